@@ -1,0 +1,36 @@
+/// <summary>
+/// Same settings as the removed-power-cell cue: 1f volume, 75 falloff, Player_Bus and no loop.
+/// </summary>
+public class Area1_InsertPowerCell_Asset
+{
+	public static bool loop;
+
+	public static string clipName = "Area1_InsertPowerCell";
+
+	public static float volume = 1f;
+
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop);
+	}
+
+	public static string ReturnStateGroupName()
+	{
+		return "";
+	}
+
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+
+	public static float ReturnAttenuation()
+	{
+		return 75f;
+	}
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return Player_Bus.instance;
+	}
+}

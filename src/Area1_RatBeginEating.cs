@@ -1,0 +1,186 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Plays one scripted clip on its own AudioSource, scales it by its mixer bus's volume and pitch,
+/// and crossfades to a new clip when its state group changes.
+/// </summary>
+public class Area1_RatBeginEating : AudioEvent {
+    public static Area1_RatBeginEating instance;
+    public bool init = false;
+    private AudioSource audioArea1_RatBeginEating_Asset;
+    
+    
+    
+    public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	private float volume = 1f;
+	private float busVolume = 1f;
+	private float pitch = 1f;
+	private float busPitch = 1f;
+    
+    public void Awake() {
+        // Store instance for static methods, if needed
+        instance = this;
+        // Rat_BeginEating - Sample
+        audioArea1_RatBeginEating_Asset = gameObject.AddComponent<AudioSource>();
+       
+        
+        audioArea1_RatBeginEating_Asset.maxDistance = Area1_RatBeginEating_Asset.ReturnAttenuation();
+        audioArea1_RatBeginEating_Asset.rolloffMode = AudioRolloffMode.Custom;
+        audioArea1_RatBeginEating_Asset.spread = 20;
+        // Playback starts only from PlayEvent or the crossfade, never on its own when the
+        // component wakes.
+        audioArea1_RatBeginEating_Asset.playOnAwake = false;
+        
+        
+        // Link to bus for instant volume and pitch adjustments
+        AudioBus busInstance = Area1_RatBeginEating_Asset.ReturnBusInstance();
+        // These handlers are called for every later bus change, so the source follows the bus
+        // without polling.
+        busInstance.OnVolumeAdjustment += new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        busInstance.OnPitchAdjustment += new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+
+        // Link to state updaters after intial values are set
+        stateGroupName = Area1_RatBeginEating_Asset.ReturnStateGroupName();
+        // Any non-empty group name is replaced by the class name, so state changes must name this
+        // class to reach it.
+        if (stateGroupName != string.Empty) {
+            stateGroupName = "Area1_RatBeginEating";
+            audioArea1_RatBeginEating_Asset.loop = true;
+            AudioWrapper.OnStateChange += new Delegates.VoidDoubleStringDelegate(StateUpdated);
+        } // IF STATEMENT
+        
+        // PlayEvent does nothing until init is true, so this flag must be set before the call
+        // below.
+        init = true;
+        PlayEvent();
+    }
+    
+    public override void PlayEvent() {
+        if (init) {
+            // Rat_BeginEating
+            WwiseClipInfo _rat_BeginEating_SampleToPlayOnAwake = Area1_RatBeginEating_Asset.ReturnClip();
+            // The literal "NULL" means there is no clip; in that case the source keeps its current
+            // settings and stays silent.
+            if (_rat_BeginEating_SampleToPlayOnAwake.clipName != "NULL") {
+                // Save off current state for future comparison
+                lastSavedState = _rat_BeginEating_SampleToPlayOnAwake.initialStateName;
+                // Set sample from clip load in
+                audioArea1_RatBeginEating_Asset.clip = Resources.Load("SFX/" + _rat_BeginEating_SampleToPlayOnAwake.clipName) as AudioClip;
+                // Set volume
+                audioArea1_RatBeginEating_Asset.volume = _rat_BeginEating_SampleToPlayOnAwake.volume * busVolume;
+                // The clip volume is kept unscaled so later bus changes can multiply it again.
+                volume = _rat_BeginEating_SampleToPlayOnAwake.volume;
+                // Set pitch
+                audioArea1_RatBeginEating_Asset.pitch = _rat_BeginEating_SampleToPlayOnAwake.pitch * pitch;
+                busPitch = _rat_BeginEating_SampleToPlayOnAwake.pitch;
+                // Set loop
+                audioArea1_RatBeginEating_Asset.loop = _rat_BeginEating_SampleToPlayOnAwake.loop;
+                // Play
+                audioArea1_RatBeginEating_Asset.Play();
+            }
+        } // IF STATEMENT
+    }
+
+    
+    /// <summary>
+    /// RatExplode.PlayEvent reaches this method by name through SendMessage, so renaming it breaks
+    /// that stop.
+    /// </summary>
+    public void audioArea1_RatBeginEating_Asset_Stop() {
+        if (audioArea1_RatBeginEating_Asset != null) {
+            audioArea1_RatBeginEating_Asset.Stop();
+        } // IF STATEMENT
+    }
+    
+    /// <summary>
+    /// speed is the number of seconds a fade from full volume to zero takes, e.g. speed 2 lowers
+    /// volume by 0.5 per second. The loop ends once the volume is exactly 0.
+    /// </summary>
+    public IEnumerator _audioArea1_RatBeginEating_Asset_Stop(float speed) {
+        float startVol = audioArea1_RatBeginEating_Asset.volume;
+        while (audioArea1_RatBeginEating_Asset.volume != 0) {
+            startVol = Mathf.MoveTowards(startVol, 0.0f, Time.deltaTime * (1f / speed));
+            audioArea1_RatBeginEating_Asset.volume = startVol;
+            yield return null;
+        } // WHILE LOOP
+        audioArea1_RatBeginEating_Asset.Stop();
+    }
+	
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay) {
+        yield return new WaitForSeconds(delay);
+        s.Play();
+    }
+	
+	public void AdjustPitchFromBus(float newPitch) {
+		if (audioArea1_RatBeginEating_Asset != null) {audioArea1_RatBeginEating_Asset.pitch = (newPitch * pitch);}
+		busPitch = newPitch;
+	}
+	
+    public void AdjustVolumeFromBus(float newVolume) {
+		// The stored clip volume is multiplied by the new bus value, so repeated bus changes do
+		// not compound.
+		if (audioArea1_RatBeginEating_Asset != null) {audioArea1_RatBeginEating_Asset.volume = (newVolume * volume);}
+		busVolume = newVolume;
+    }
+    
+    
+	public void StateUpdated(string group, string state) {
+		// A repeat of the current state is ignored, so the same state sent twice does not restart
+		// the fade.
+		if (stateGroupName == group && lastSavedState != state) {
+			// The copy must start first so source2 takes the old clip before the fade-in swaps it.
+			StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+			StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+			lastSavedState = state;
+		} // IF STATEMENT
+	}
+	
+	
+	private IEnumerator ShiftAudioSource1ToSource2AndFadeOut() {
+		float fadeTime = Area1_RatBeginEating_Asset.ReturnFadeInTime();
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		// Copy all values from 1 to 2
+		source2.clip = audioArea1_RatBeginEating_Asset.clip;
+		source2.Play();
+		// The time is set after Play so the copy picks up where the old clip was.
+		source2.time = audioArea1_RatBeginEating_Asset.time;
+		source2.volume = audioArea1_RatBeginEating_Asset.volume;
+		source2.pitch = audioArea1_RatBeginEating_Asset.pitch;
+		// Fade out source2, then destroy it
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while (source2.volume > 0) {
+			float t = ( Time.realtimeSinceStartup - startTime ) / fadeTime;
+			// Lerp clamps t to 1, so the volume reaches exactly 0 and the loop ends.
+			source2.volume = Mathf.Lerp(startVolume, 0, t);
+			yield return null;
+		}
+		Destroy(source2);
+	}
+	
+	private IEnumerator CreateNewStateAtSource1AndFadeIn() {
+		WwiseClipInfo info = Area1_RatBeginEating_Asset.ReturnClip();
+		if (info.clipName != "NULL") {
+			volume = info.volume;
+			float fadeTime = Area1_RatBeginEating_Asset.ReturnFadeInTime();
+			float targetVolume = volume * busVolume;
+			audioArea1_RatBeginEating_Asset.volume = 0;
+			audioArea1_RatBeginEating_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioArea1_RatBeginEating_Asset.Play();
+			float startTime = Time.realtimeSinceStartup;
+			// If the target is 0 the loop is skipped. Otherwise, with a 2 s fade and a 0.8 target,
+			// the volume is 0.4 after 1 s.
+			while (audioArea1_RatBeginEating_Asset.volume < targetVolume) {
+				float t = ( Time.realtimeSinceStartup - startTime ) / fadeTime;
+				audioArea1_RatBeginEating_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+				yield return null;
+			}
+			audioArea1_RatBeginEating_Asset.volume = targetVolume;
+		} else {
+			audioArea1_RatBeginEating_Asset.volume = 0;
+			volume = 0;
+		}
+	}
+}

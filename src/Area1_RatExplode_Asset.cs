@@ -1,0 +1,36 @@
+public class Area1_RatExplode_Asset
+{
+	/// <summary>
+	/// Left false by default, so the explosion does not loop.
+	/// </summary>
+	public static bool loop;
+
+	public static string clipName = "Area1_RatExplode";
+
+	public static float volume = 1f;
+
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop);
+	}
+
+	public static string ReturnStateGroupName()
+	{
+		return "";
+	}
+
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+
+	public static float ReturnAttenuation()
+	{
+		return 75f;
+	}
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return Player_Bus.instance;
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Picked by Area2_Ambience_Layer_Asset for Recycling; volume 0.3162278 times the layer's volume
+/// field, 1 by default.
+/// </summary>
+public class Area2_AmbientElement_02_Asset{
+	
+	public static string clipName = "Area2_AmbientElement_02";
+	public static float volume = 0.3162278f;
+	public static bool loop = true;
+	
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName,volume,1f,loop,string.Empty);
+	}
+
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+	
+	public static float ReturnAttenuation()
+	{
+		return 500f;
+	}
+			
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+public class ArmyRobot_DeathInCover_Asset
+{
+	public static float volume = 1.0f; 
+	/// <summary>
+	/// Picks one of three variants with equal odds (0–2). Because volume is a mutable static,
+	/// assigning it rescales every later pick.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip()
+	{
+		int rndClip = Random.Range (0, 3);
+		switch (rndClip) {
+		case 0: {
+			WwiseClipInfo output = ArmyRobot_DeathInCover_01_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		case 1: {
+			WwiseClipInfo output = ArmyRobot_DeathInCover_02_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		case 2: {
+			WwiseClipInfo output = ArmyRobot_DeathInCover_03_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		}
+		// Runs only if the random index misses every case. It exists so that every path returns.
+		WwiseClipInfo fout = ArmyRobot_DeathInCover_01_Asset.ReturnClip ();
+		fout.volume *= volume;
+		return fout;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 45;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return NPC_Bus.instance;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+}

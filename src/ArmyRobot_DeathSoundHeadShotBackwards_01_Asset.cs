@@ -1,0 +1,29 @@
+using UnityEngine;
+public class ArmyRobot_DeathSoundHeadShotBackwards_01_Asset
+{
+	public static string clipName = "ArmyRobot_DeathSoundHeadShotBackwards_01";
+	public static float volume = 1;
+	public static bool loop;
+	public static WwiseClipInfo ReturnClip()
+	{
+		// Built fresh on each call, so a caller scaling the returned volume never changes this
+		// class's stored volume.
+		WwiseClipInfo wwiseClipInfo = new WwiseClipInfo( clipName,  volume,  1,  loop,  string.Empty);
+			return wwiseClipInfo;}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

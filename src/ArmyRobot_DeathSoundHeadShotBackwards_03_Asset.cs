@@ -1,0 +1,29 @@
+using UnityEngine;
+public class ArmyRobot_DeathSoundHeadShotBackwards_03_Asset
+{
+	public static string clipName = "ArmyRobot_DeathSoundHeadShotBackwards_03";
+	public static float volume = 1;
+	public static bool loop;
+	public static WwiseClipInfo ReturnClip()
+	{
+		// A fresh instance per call, so scaling the result here or in the group never accumulates
+		// across plays.
+		WwiseClipInfo wwiseClipInfo = new WwiseClipInfo( clipName,  volume,  1,  loop,  string.Empty);
+			return wwiseClipInfo;}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+public class ArmyRobot_DeathSoundHeadShotBackwards_Asset
+{
+	public static float volume = 1.0f; 
+	/// <summary>
+	/// Picks one of three variants with equal odds (Random.Range(0, 3) gives 0–2). Each comes back
+	/// at 1 × 1.0 = 1 unless volume is reassigned.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip()
+	{
+		int rndClip = Random.Range (0, 3);
+		switch (rndClip) {
+		case 0: {
+			WwiseClipInfo output =	ArmyRobot_DeathSoundHeadShotBackwards_01_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		case 1: {
+			WwiseClipInfo output = ArmyRobot_DeathSoundHeadShotBackwards_02_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		case 2: {
+			WwiseClipInfo output = ArmyRobot_DeathSoundHeadShotBackwards_03_Asset.ReturnClip ();
+				output.volume *= volume;
+			return output;
+		}
+		}
+		// Runs only if the range and the cases drift apart. C# still needs a return on every path.
+		WwiseClipInfo fout = ArmyRobot_DeathSoundHeadShotBackwards_01_Asset.ReturnClip ();
+		fout.volume *= volume;
+		return fout;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 45;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return NPC_Bus.instance;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+public class ArmyRobot_DeathSound_02_Asset
+{
+	public static string clipName = "ArmyRobot_DeathSound_02";
+	public static float volume = 1;
+	public static bool loop;
+	public static WwiseClipInfo ReturnClip()
+	{
+		// A fresh instance per call. Only the returned object's volume is scaled by the group.
+		WwiseClipInfo wwiseClipInfo = new WwiseClipInfo( clipName,  volume,  1,  loop,  string.Empty);
+			return wwiseClipInfo;}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

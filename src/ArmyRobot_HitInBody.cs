@@ -1,0 +1,195 @@
+using UnityEngine;
+using System.Collections;
+
+public class ArmyRobot_HitInBody : AudioEvent
+{
+	/// <summary>
+	/// Only the most recently woken component is kept here; each Awake overwrites it.
+	/// </summary>
+	public static ArmyRobot_HitInBody instance;
+	public bool   init;
+	AudioSource   audioArmyRobot_HitInBody_Asset;
+    public string stateGroupName = string.Empty;
+    public string lastSavedState = string.Empty;
+    float         volume         = 1f;
+    float         busVolume      = 1f;
+    float         pitch          = 1f;
+    float         busPitch       = 1f;
+	
+	public void Awake ()
+	{
+		instance                     = this;
+		audioArmyRobot_HitInBody_Asset      = gameObject.AddComponent<AudioSource> ();
+		// The audible range comes from the asset, while the falloff shape is the source's custom
+		// rolloff curve.
+		audioArmyRobot_HitInBody_Asset.maxDistance = ArmyRobot_HitInBody_Asset.ReturnAttenuation();
+		audioArmyRobot_HitInBody_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioArmyRobot_HitInBody_Asset.spread = 20f;
+		audioArmyRobot_HitInBody_Asset.playOnAwake = false;
+		
+		AudioBus bus = ArmyRobot_HitInBody_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment   += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment    += AdjustPitchFromBus;
+		
+		// A non-empty group from the asset only switches state following on; the name matched in
+		// StateUpdated is the fixed class name set next.
+		stateGroupName = ArmyRobot_HitInBody_Asset.ReturnStateGroupName();
+		if (stateGroupName != string.Empty)
+        {
+            stateGroupName = "ArmyRobot_HitInBody";
+			audioArmyRobot_HitInBody_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+		
+		init = true;
+		// Playback starts as soon as the component wakes, so init must be set first or PlayEvent
+		// would do nothing.
+		PlayEvent ();	
+	}
+	
+	public override void PlayEvent ()
+	{
+		if(init)
+		{
+			WwiseClipInfo clips = ArmyRobot_HitInBody_Asset.ReturnClip ();
+			// The clip name "NULL" marks that there is no clip, so nothing is loaded or played.
+			if (clips.clipName != "NULL") 
+			{
+                lastSavedState = clips.initialStateName;
+				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
+				// The final volume is the clip volume times the bus volume, for example 1.0 * 0.7
+				// = 0.7. The clip volume is kept so bus changes can rescale it.
+				audioArmyRobot_HitInBody_Asset.volume = clips.volume * busVolume;
+				volume = clips.volume;
+				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * pitch;
+				busPitch = clips.pitch;
+				audioArmyRobot_HitInBody_Asset.loop = clips.loop;
+				audioArmyRobot_HitInBody_Asset.Play ();
+			}
+		}
+	}
+
+	public void audioArmyRobot_HitInBody_Asset_Stop ()
+	{
+		if (audioArmyRobot_HitInBody_Asset != null) 
+		{
+			audioArmyRobot_HitInBody_Asset.Stop ();
+		}
+	}
+
+    public IEnumerator _audioArmyRobot_HitInBody_Asset_Stop(float speed)
+	{
+		float startVol = audioArmyRobot_HitInBody_Asset.volume;
+			
+		while (audioArmyRobot_HitInBody_Asset.volume != 0) 
+		{
+			// speed is the number of seconds per unit of volume. For example, speed 0.5 from 0.7
+			// reaches 0 in 0.35 s. MoveTowards hits 0 exactly, which ends the loop.
+			startVol = Mathf.MoveTowards (startVol, 0f, Time.deltaTime * (1f / speed));
+			audioArmyRobot_HitInBody_Asset.volume = startVol;
+				
+			yield return null;
+		}
+		audioArmyRobot_HitInBody_Asset.Stop ();
+		yield break;
+	}
+
+    public IEnumerator PlaySourceOnDelay(AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds (delay);
+		s.Play ();
+		yield break;
+	}
+
+    public void AdjustPitchFromBus(float newPitch)
+    {
+        if (audioArmyRobot_HitInBody_Asset != null)
+        {
+            audioArmyRobot_HitInBody_Asset.pitch = newPitch * pitch;
+        }
+        busPitch = newPitch;
+    }
+
+    public void AdjustVolumeFromBus(float newVolume)
+    {
+        if (audioArmyRobot_HitInBody_Asset != null)
+        {
+            audioArmyRobot_HitInBody_Asset.volume = newVolume * volume;
+        }
+        // Stored even when the source is missing, so the value is ready for later plays.
+        busVolume = newVolume;
+    }
+
+    public void StateUpdated(string group, string state)
+    {
+        // A repeated state is ignored, so only a real change starts a cross-fade.
+        if (stateGroupName == group && lastSavedState != state)
+        {
+            // Both coroutines start in the same frame, so the old clip is copied before the
+            // fade-in replaces it.
+            StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+            StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+            lastSavedState = state;
+        }
+    }
+
+    IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+    {
+        float fadeTime = ArmyRobot_HitInBody_Asset.ReturnFadeInTime();
+        AudioSource source2 = gameObject.AddComponent<AudioSource>();
+        source2.clip = audioArmyRobot_HitInBody_Asset.clip;
+        // Play is called before the position is copied, so the old sound carries on from where the
+        // main source was.
+        source2.Play();
+        source2.time = audioArmyRobot_HitInBody_Asset.time;
+        source2.volume = audioArmyRobot_HitInBody_Asset.volume;
+        source2.pitch = audioArmyRobot_HitInBody_Asset.pitch;
+        // Real time is used, so the fade is unaffected by Time.timeScale.
+        float startTime = Time.realtimeSinceStartup;
+        float startVolume = source2.volume;
+
+        while (source2.volume > 0)
+        {
+            // Lerp clamps t at 1, so the volume reaches 0 after fadeTime and the copy is then
+            // destroyed.
+            float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+            source2.volume = Mathf.Lerp(startVolume, 0, t);
+            yield return null;
+        }
+        Destroy(source2);
+        yield break;
+ 
+    }
+
+    IEnumerator CreateNewStateAtSource1AndFadeIn()
+    {
+        WwiseClipInfo info = ArmyRobot_HitInBody_Asset.ReturnClip();
+        if (info.clipName != "NULL")
+        {
+            volume = info.volume;
+            float fadeTime = ArmyRobot_HitInBody_Asset.ReturnFadeInTime();
+            // The target uses the bus volume as it is when the fade starts.
+            float targetVolume = volume * busVolume;
+            audioArmyRobot_HitInBody_Asset.volume = 0;
+            audioArmyRobot_HitInBody_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+            audioArmyRobot_HitInBody_Asset.Play();
+            float startTime = Time.realtimeSinceStartup;
+            while (audioArmyRobot_HitInBody_Asset.volume < targetVolume)
+            {
+                float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+                audioArmyRobot_HitInBody_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+                yield return null;
+            }
+            // Pins the exact target after the loop, or leaves the volume at 0 when the target is
+            // 0.
+            audioArmyRobot_HitInBody_Asset.volume = targetVolume;
+        }
+        else
+        {
+            audioArmyRobot_HitInBody_Asset.volume = 0;
+            // With no clip for the new state, the source is muted, and bus changes keep it at 0.
+            volume = 0f;
+        }
+        yield break;
+    }
+}

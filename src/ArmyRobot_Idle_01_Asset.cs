@@ -1,0 +1,28 @@
+using UnityEngine;
+public class ArmyRobot_Idle_01_Asset
+{
+	public static string clipName = "ArmyRobot_Idle_01";
+	public static float volume = 1;
+	public static bool loop;
+	public static WwiseClipInfo ReturnClip()
+	{
+		// Fresh on each call, so the group's 0.501187265 scaling stays on the returned copy only.
+		WwiseClipInfo wwiseClipInfo = new WwiseClipInfo( clipName,  volume,  1,  loop,  string.Empty);
+			return wwiseClipInfo;}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

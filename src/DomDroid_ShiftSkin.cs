@@ -1,0 +1,186 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays its configured clip as soon as the component wakes, follows its bus for volume and pitch,
+/// and crossfades to a new clip when its state group changes.
+/// </summary>
+public class DomDroid_ShiftSkin : AudioEvent
+{
+	
+	public static DomDroid_ShiftSkin instance;
+	public bool init = false;
+	
+	AudioSource audioDomDroid_ShiftSkin_Asset;
+	
+	
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	float volume = 1;
+	float busVolume = 1;
+	float pitch = 1;
+	float busPitch = 1;
+	
+	public void Awake()
+	{
+		instance = this;
+		audioDomDroid_ShiftSkin_Asset = gameObject.AddComponent<AudioSource>();
+		audioDomDroid_ShiftSkin_Asset.maxDistance = DomDroid_ShiftSkin_Asset.ReturnAttenuation();
+		audioDomDroid_ShiftSkin_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioDomDroid_ShiftSkin_Asset.spread = 20;
+		audioDomDroid_ShiftSkin_Asset.playOnAwake = false;
+		AudioBus ourBus = DomDroid_ShiftSkin_Asset.ReturnBusInstance();
+		ourBus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		ourBus.OnPitchAdjustment += AdjustPitchFromBus;
+		stateGroupName = DomDroid_ShiftSkin_Asset.ReturnStateGroupName();
+		// Any non-empty group name from the asset is replaced by this class name, so state changes
+		// must be raised with that name to be matched.
+		if (stateGroupName != string.Empty)
+		{
+			stateGroupName = "DomDroid_ShiftSkin";
+			audioDomDroid_ShiftSkin_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+		init = true;
+		// Runs last so that init is already true; otherwise PlayEvent would do nothing.
+		PlayEvent();
+	}
+	
+	public override void PlayEvent()
+	{
+		if (init)
+		{
+			WwiseClipInfo t1 = DomDroid_ShiftSkin_Asset.ReturnClip();
+			// A clip name of "NULL" means there is nothing to play, and the source keeps its
+			// earlier settings.
+			if (t1.clipName != "NULL")
+			{
+				lastSavedState = t1.initialStateName;
+				audioDomDroid_ShiftSkin_Asset.clip = Resources.Load("SFX/" + t1.clipName) as AudioClip;
+				// The stored clip volume is multiplied by the latest bus volume, e.g. 0.8 clip at
+				// 0.5 bus plays at 0.4.
+				audioDomDroid_ShiftSkin_Asset.volume = t1.volume * busVolume;
+				volume = t1.volume;
+				audioDomDroid_ShiftSkin_Asset.pitch = t1.pitch * pitch;
+				busPitch = t1.pitch;
+				audioDomDroid_ShiftSkin_Asset.loop = t1.loop;
+				audioDomDroid_ShiftSkin_Asset.Play();
+			}
+		}
+	}
+	
+	public void audioDomDroid_ShiftSkin_Asset_Stop()
+	{
+		if (audioDomDroid_ShiftSkin_Asset != null)
+		{
+			audioDomDroid_ShiftSkin_Asset.Stop();
+		}
+	}
+	
+	public IEnumerator _audioDomDroid_ShiftSkin_Asset_Stop(float speed)
+	{
+		float startVol = audioDomDroid_ShiftSkin_Asset.volume;
+		// Ends only when the volume is exactly zero, which MoveTowards reaches without
+		// overshooting; speed is the seconds needed to fall from full volume.
+		while (audioDomDroid_ShiftSkin_Asset.volume != 0)
+		{
+			startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * (1f / speed));
+			audioDomDroid_ShiftSkin_Asset.volume = startVol;
+			yield return null;
+		}
+		audioDomDroid_ShiftSkin_Asset.Stop();
+	}
+	
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+	
+	public void AdjustPitchFromBus(float newPitch)
+	{
+		if (audioDomDroid_ShiftSkin_Asset != null)
+		{
+			audioDomDroid_ShiftSkin_Asset.pitch = newPitch * pitch;
+		}
+		busPitch = newPitch;
+	}
+	
+	// Setting the volume of Audio Source from the volume set from the bus instance
+	public void AdjustVolumeFromBus(float newVolume)
+	{
+		if (audioDomDroid_ShiftSkin_Asset != null)
+		{
+			audioDomDroid_ShiftSkin_Asset.volume = newVolume * volume;
+		}
+		busVolume = newVolume;
+	}
+	
+	public void StateUpdated(string group, string state)
+	{
+		// A repeat of the current state is ignored, so a duplicate event starts no second
+		// crossfade.
+		if (stateGroupName == group && lastSavedState != state)
+		{
+			StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+			StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+			lastSavedState = state;
+		}
+	}
+	
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+	{
+		float fadeTime = DomDroid_ShiftSkin_Asset.ReturnFadeInTime();
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		source2.clip = audioDomDroid_ShiftSkin_Asset.clip;
+		source2.Play();
+		// The time is set after Play so the copy resumes where the old clip had reached.
+		source2.time = audioDomDroid_ShiftSkin_Asset.time;
+		source2.volume = audioDomDroid_ShiftSkin_Asset.volume;
+		source2.pitch = audioDomDroid_ShiftSkin_Asset.pitch;        
+		
+		
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while (source2.volume > 0)
+		{
+			// Real time is used, so the fade runs even when the game's time scale is zero. E.g. a
+			// 2 s fade at 1.0 volume reaches 0.5 after 1 s.
+			float t = (Time.realtimeSinceStartup-startTime)/fadeTime;        
+			source2.volume = Mathf.Lerp(startVolume, 0, t);
+			yield return null;
+		}
+		Destroy(source2);
+	}
+	
+	IEnumerator CreateNewStateAtSource1AndFadeIn()
+	{
+		WwiseClipInfo info = DomDroid_ShiftSkin_Asset.ReturnClip();
+		if (info.clipName != "NULL")
+		{
+			volume = info.volume;
+			float fadeTime = DomDroid_ShiftSkin_Asset.ReturnFadeInTime();
+			float targetVolume = volume * busVolume;
+			audioDomDroid_ShiftSkin_Asset.volume = 0;
+			audioDomDroid_ShiftSkin_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioDomDroid_ShiftSkin_Asset.Play();
+			
+			float startTime = Time.realtimeSinceStartup;
+			// Lerp clamps t to 1, so the loop ends once fadeTime has passed, as long as
+			// targetVolume is above zero.
+			while (audioDomDroid_ShiftSkin_Asset.volume < targetVolume)
+			{
+				float t = (Time.realtimeSinceStartup-startTime)/fadeTime;        
+				audioDomDroid_ShiftSkin_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+				yield return null;
+			}
+			// Sets the exact target after the loop exits.
+			audioDomDroid_ShiftSkin_Asset.volume = targetVolume;
+		}
+		else 
+		{
+			audioDomDroid_ShiftSkin_Asset.volume = 0;
+			volume = 0;
+		}
+	}
+}

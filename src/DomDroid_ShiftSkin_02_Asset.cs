@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class DomDroid_ShiftSkin_02_Asset  {
+	
+	public static string clipName = "DomDroid_ShiftSkin_02";
+	public static float volume = 1f;
+	public static bool loop = false;
+	
+	public static WwiseClipInfo ReturnClip() {
+		// Each call returns a new object, so the picker's volume scaling does not alter this
+		// class's field.
+		return new WwiseClipInfo(clipName, volume, 1f, loop, "");
+	}
+	
+	public static string ReturnStateGroupName() {
+      return "";
+   }
+	
+	public static float ReturnFadeInTime() {
+		return 2;
+	}
+	
+	public static float ReturnAttenuation() {
+		return 500;
+	}
+	
+	public static AudioBus ReturnBusInstance() {
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

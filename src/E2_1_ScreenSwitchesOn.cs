@@ -1,0 +1,164 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays one sound-effect clip on its own AudioSource, follows bus volume and pitch, and crossfades
+/// to a new clip when its state group changes.
+/// </summary>
+public class E2_1_ScreenSwitchesOn : AudioEvent {
+
+    public static E2_1_ScreenSwitchesOn instance;
+    public bool init = false;
+
+    private AudioSource audioGeneric_ScreenSwitchesOn_Asset;
+    
+    public string stateGroupName = string.Empty;
+    public string lastSavedState = string.Empty;
+    
+    private float volume = 1.0f;
+    private float busVolume = 1.0f;
+    private float pitch = 1.0f;
+    private float busPitch = 1.0f;
+    
+    public void Awake(){
+        instance = this;
+        
+        audioGeneric_ScreenSwitchesOn_Asset = gameObject.AddComponent<AudioSource>();
+        audioGeneric_ScreenSwitchesOn_Asset.maxDistance = Generic_ScreenSwitchesOn_Asset.ReturnAttenuation();
+        audioGeneric_ScreenSwitchesOn_Asset.rolloffMode = AudioRolloffMode.Linear;
+        audioGeneric_ScreenSwitchesOn_Asset.spread = 20;
+        audioGeneric_ScreenSwitchesOn_Asset.playOnAwake = false;
+        
+        AudioBus bus = Generic_ScreenSwitchesOn_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+        bus.OnPitchAdjustment += AdjustPitchFromBus;
+        
+        stateGroupName = Generic_ScreenSwitchesOn_Asset.ReturnStateGroupName();
+        // Only events that have a state group listen for state changes and loop by default, and
+        // the group is then matched by this event's own name rather than the value returned.
+        if (stateGroupName != string.Empty){
+            stateGroupName = "E2_1_ScreenSwitchesOn";
+            audioGeneric_ScreenSwitchesOn_Asset.loop = true;
+            AudioWrapper.OnStateChange += StateUpdated; 
+        }
+        
+        init = true;
+        // PlayEvent does nothing until init is set, so the flag must come before this call.
+        this.PlayEvent();
+    }
+    
+    public override void PlayEvent()
+    {
+        if (init){
+            WwiseClipInfo _ClipInfo = Generic_ScreenSwitchesOn_Asset.ReturnClip();
+            // The literal "NULL" marks "no clip"; the source then keeps its settings and stays
+            // silent.
+            if (_ClipInfo.clipName != "NULL"){
+                lastSavedState = _ClipInfo.initialStateName;
+                audioGeneric_ScreenSwitchesOn_Asset.clip = Resources.Load("SFX/"+_ClipInfo.clipName) as AudioClip;
+                // Output volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4; the clip
+                // volume is kept separately so later bus changes can rescale it.
+                audioGeneric_ScreenSwitchesOn_Asset.volume = _ClipInfo.volume*busVolume;
+                volume = _ClipInfo.volume;
+                audioGeneric_ScreenSwitchesOn_Asset.pitch = _ClipInfo.pitch*pitch;
+                busPitch = _ClipInfo.pitch;
+                audioGeneric_ScreenSwitchesOn_Asset.loop = _ClipInfo.loop;
+                audioGeneric_ScreenSwitchesOn_Asset.Play();
+            }
+        }
+    }
+    
+    public void audioGeneric_ScreenSwitchesOn_Asset_Stop() {
+        if(audioGeneric_ScreenSwitchesOn_Asset != null) audioGeneric_ScreenSwitchesOn_Asset.Stop();
+    }
+    public IEnumerator _audioGeneric_ScreenSwitchesOn_Asset_Stop(float speed) {
+         float startVol = audioGeneric_ScreenSwitchesOn_Asset.volume;
+        
+        // MoveTowards stops exactly at 0, so this loop ends; a speed of 0 makes the step infinite
+        // and silences it in one frame.
+        while (audioGeneric_ScreenSwitchesOn_Asset.volume != 0) {
+            startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * (1 / speed));
+            audioGeneric_ScreenSwitchesOn_Asset.volume = startVol;
+            yield return null;
+        }
+        audioGeneric_ScreenSwitchesOn_Asset.Stop();
+    }
+    public IEnumerator PlaySourceOnDelay(AudioSource s, float delay){
+        yield return new WaitForSeconds(delay);
+        s.Play();
+    }
+    public void AdjustPitchFromBus(float newPitch){
+        if (audioGeneric_ScreenSwitchesOn_Asset != null) audioGeneric_ScreenSwitchesOn_Asset.pitch = newPitch * pitch;
+        busPitch = newPitch;
+    }
+    public void AdjustVolumeFromBus(float newVolume){
+        if (audioGeneric_ScreenSwitchesOn_Asset != null) audioGeneric_ScreenSwitchesOn_Asset.volume = newVolume * volume;
+        busVolume = newVolume;
+    }
+    public void StateUpdated(string group, string state){
+        // Repeating the current state is ignored, so no crossfade starts.
+        if (stateGroupName == group && lastSavedState != state){
+            // Both coroutines start in the same frame; the fade-out copies the old clip, time and
+            // volume before the fade-in swaps the clip, because a coroutine runs up to its first
+            // yield when started.
+            StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+            StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+            lastSavedState = state;
+        }
+    }
+    
+    //If we change the state, source 1 is shifted to source 2 and then faded out linearly wrt. switch transition time //
+    private IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+    {
+        float fadeTime = Generic_ScreenSwitchesOn_Asset.ReturnFadeInTime();
+        AudioSource source2 = gameObject.AddComponent<AudioSource>();
+
+        source2.clip = audioGeneric_ScreenSwitchesOn_Asset.clip;
+        source2.Play();
+        // Time is set after Play so the copy resumes where the main source was instead of from the
+        // start.
+        source2.time = audioGeneric_ScreenSwitchesOn_Asset.time;
+        source2.volume = audioGeneric_ScreenSwitchesOn_Asset.volume;
+        source2.pitch = audioGeneric_ScreenSwitchesOn_Asset.pitch;
+        
+        float startTime = Time.realtimeSinceStartup;
+
+        float startVolume = source2.volume;
+        while (source2.volume > 0){
+            // Real time is used, so the fade runs even when the game is paused or time-scaled;
+            // after fadeTime seconds Lerp clamps the volume to 0 and the loop ends.
+            float t = (Time.realtimeSinceStartup - startTime) / fadeTime; 
+            source2.volume = Mathf.Lerp(startVolume, 0, t);
+            yield return null;
+        }
+        Destroy(source2);
+    }
+    private IEnumerator CreateNewStateAtSource1AndFadeIn()
+    {
+        WwiseClipInfo info = Generic_ScreenSwitchesOn_Asset.ReturnClip();
+        if (info.clipName != "NULL"){
+            volume = info.volume;
+            float fadeTime = Generic_ScreenSwitchesOn_Asset.ReturnFadeInTime(); 
+            float targetVolume = volume * busVolume;
+            audioGeneric_ScreenSwitchesOn_Asset.volume = 0;
+        	audioGeneric_ScreenSwitchesOn_Asset.clip = Resources.Load("SFX/"+info.clipName) as AudioClip;
+            audioGeneric_ScreenSwitchesOn_Asset.Play();
+            
+            float startTime = Time.realtimeSinceStartup;
+            
+            // Lerp clamps t to 1, so volume reaches targetVolume and the loop ends; a target of 0
+            // skips the loop.
+            while (audioGeneric_ScreenSwitchesOn_Asset.volume < targetVolume){
+                float t = (Time.realtimeSinceStartup - startTime) / fadeTime; 
+                audioGeneric_ScreenSwitchesOn_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+                yield return null;
+            }
+            audioGeneric_ScreenSwitchesOn_Asset.volume = targetVolume;
+        } else {
+            // Without a clip for the new state the event goes silent and stays silent under later
+            // bus changes, since volume is 0.
+            audioGeneric_ScreenSwitchesOn_Asset.volume = 0;
+            volume = 0;
+        }
+    }
+}

@@ -1,0 +1,200 @@
+using UnityEngine;
+using System.Collections;
+using EventTable = EventTableManager.EventTableStorageContainer;
+
+/// <summary>
+/// Same behaviour as E2_4_GenocideRow2, but it listens to state changes sent under its own class
+/// name.
+/// </summary>
+public class E2_4_GenocideRow3 : AudioEvent
+{
+	public static E2_4_GenocideRow3 instance;
+	public bool init;
+
+	AudioSource audioE2_4_GenocideRow1_Asset;
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+
+	float volume = 1.0f;
+	float busVolume = 1.0f;
+	
+	float pitch = 1.0f;
+	float busPitch = 1.0f;
+
+	public void Awake()
+	{
+		instance = this;
+
+		audioE2_4_GenocideRow1_Asset = gameObject.AddComponent<AudioSource>();
+		audioE2_4_GenocideRow1_Asset.maxDistance = E2_4_GenocideRow1_Asset.ReturnAttenuation();
+		audioE2_4_GenocideRow1_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioE2_4_GenocideRow1_Asset.spread = 20;
+		audioE2_4_GenocideRow1_Asset.playOnAwake = false;
+		
+		AudioBus E2_4_GenocideRow1_Asset_bus = E2_4_GenocideRow1_Asset.ReturnBusInstance();
+		E2_4_GenocideRow1_Asset_bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		E2_4_GenocideRow1_Asset_bus.OnPitchAdjustment += AdjustPitchFromBus;
+
+		stateGroupName = E2_4_GenocideRow1_Asset.ReturnStateGroupName();
+		if (stateGroupName != string.Empty)
+		{
+			// Any non-empty group from the table is replaced by this class's name, so state
+			// changes must be sent under "E2_4_GenocideRow3".
+			stateGroupName = "E2_4_GenocideRow3";
+			audioE2_4_GenocideRow1_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+		
+		// PlayEvent does nothing until this flag is set, so it must be set before the call below.
+		init = true;
+		PlayEvent();
+	}
+
+	public override void PlayEvent()
+	{
+		if (init)
+		{
+			WwiseClipInfo clip = E2_4_GenocideRow1_Asset.ReturnClip();
+			// "NULL" marks an empty entry; then no clip is loaded and lastSavedState stays empty.
+			if (clip.clipName != "NULL")
+			{
+				lastSavedState = clip.initialStateName;
+				audioE2_4_GenocideRow1_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
+				// Clip volume times bus volume, e.g. 0.8 × 0.5 = 0.4; volume keeps 0.8 so that
+				// AdjustVolumeFromBus can rescale it.
+				audioE2_4_GenocideRow1_Asset.volume = clip.volume * busVolume;
+				volume = clip.volume;
+				
+				audioE2_4_GenocideRow1_Asset.pitch = clip.pitch * pitch;
+				busPitch = clip.pitch;
+				
+				audioE2_4_GenocideRow1_Asset.loop = clip.loop;
+				audioE2_4_GenocideRow1_Asset.Play();
+			}
+		}
+	}
+
+	public void audioE2_4_GenocideRow1_Asset_Stop()
+	{
+		if(audioE2_4_GenocideRow1_Asset != null)
+		{
+			audioE2_4_GenocideRow1_Asset.Stop();
+		}
+	}
+
+	/// <summary>
+	/// The volume drops by deltaTime / speed each frame, e.g. 0.6 at speed 2 reaches 0 after 1.2 s.
+	/// </summary>
+	public IEnumerator _audioE2_4_GenocideRow1_Asset_Stop(float speed)
+	{
+		float startVol = audioE2_4_GenocideRow1_Asset.volume;
+		while(audioE2_4_GenocideRow1_Asset.volume != 0)
+		{
+			startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * 1/speed);
+			audioE2_4_GenocideRow1_Asset.volume = startVol;
+			yield return null;
+		}
+		audioE2_4_GenocideRow1_Asset.Stop();
+	}
+
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+
+	public void AdjustPitchFromBus(float newPitch)
+	{
+		if(audioE2_4_GenocideRow1_Asset != null)
+		{
+			audioE2_4_GenocideRow1_Asset.pitch = newPitch * pitch;
+		}
+		
+		busPitch = newPitch;
+	}
+	
+	public void AdjustVolumeFromBus(float newVolume)
+	{
+		if(audioE2_4_GenocideRow1_Asset != null)
+		{
+			// Bus changes rescale from the stored clip volume and override any fade that is
+			// running.
+			audioE2_4_GenocideRow1_Asset.volume = newVolume * volume;
+		}
+		
+		busVolume = newVolume;
+	}
+
+	public void StateUpdated(string group, string state)
+	{
+		if(stateGroupName == group)
+		{
+			if(lastSavedState != state) //if state has changed
+			{
+				// Both start in the same frame, so the copy takes the old clip and position before
+				// the fade-in replaces the clip.
+				StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+				StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+				
+				lastSavedState = state;
+			}
+		}
+	}
+	
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+	{
+		float fadeTime = E2_4_GenocideRow1_Asset.ReturnFadeInTime();
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		source2.clip = audioE2_4_GenocideRow1_Asset.clip;
+		source2.Play();
+		// The time is set after Play so that the copy continues from the main source's position.
+		source2.time = audioE2_4_GenocideRow1_Asset.time;
+		source2.volume = audioE2_4_GenocideRow1_Asset.volume;
+		source2.pitch = audioE2_4_GenocideRow1_Asset.pitch;
+			
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while(source2.volume > 0)
+		{
+			// Real time keeps the fade running while the game is paused; a fade time of 0 finishes
+			// it in one step.
+			float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+			source2.volume = Mathf.Lerp(startVolume, 0, t);
+			yield return null;
+		}
+		
+		Destroy(source2);
+	}
+
+	IEnumerator CreateNewStateAtSource1AndFadeIn()
+	{
+		WwiseClipInfo info = E2_4_GenocideRow1_Asset.ReturnClip();
+		if(info.clipName != "NULL")
+		{
+			volume = info.volume;
+			float fadeTime = E2_4_GenocideRow1_Asset.ReturnFadeInTime();
+			float targetVolume = volume * busVolume;
+	
+			audioE2_4_GenocideRow1_Asset.volume = 0;
+
+			audioE2_4_GenocideRow1_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioE2_4_GenocideRow1_Asset.Play();
+
+			float startTime = Time.realtimeSinceStartup;
+			// Lerp clamps t to 1, so the loop ends when the fade time has passed.
+			while(audioE2_4_GenocideRow1_Asset.volume < targetVolume)
+			{
+				float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+				audioE2_4_GenocideRow1_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+				yield return null;
+			}
+			
+			audioE2_4_GenocideRow1_Asset.volume = targetVolume;
+		}
+		else
+		{
+			audioE2_4_GenocideRow1_Asset.volume = 0;
+			volume = 0;
+		}
+	}
+}

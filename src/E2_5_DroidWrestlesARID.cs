@@ -1,0 +1,179 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays one configured asset on its own audio source, follows its bus volume and pitch, and
+/// crossfades when its state group changes.
+/// </summary>
+public class E2_5_DroidWrestlesARID : AudioEvent
+{
+	
+	public static E2_5_DroidWrestlesARID instance;
+	
+	public bool init = false;
+	private AudioSource audioE2_5_DroidWrestlesARID_Asset;
+	
+	public string stateGroupName = string.Empty;
+	public string lastSavedState= string.Empty;
+	
+	private float volume = 1f;
+	private float busVolume = 1f;
+	private float pitch = 1f;
+	private float busPitch = 1f;
+	
+	public void Awake ()
+	{
+		// Last instance to wake wins.
+		instance = this;
+
+		audioE2_5_DroidWrestlesARID_Asset = gameObject.AddComponent<AudioSource>();
+		audioE2_5_DroidWrestlesARID_Asset.maxDistance = E2_5_DroidWrestlesARID_Asset.ReturnAttenuation();
+		audioE2_5_DroidWrestlesARID_Asset.rolloffMode = AudioRolloffMode.Linear;
+		audioE2_5_DroidWrestlesARID_Asset.spread = 20;
+		audioE2_5_DroidWrestlesARID_Asset.playOnAwake = false;
+
+		AudioBus bus = E2_5_DroidWrestlesARID_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
+
+		stateGroupName = E2_5_DroidWrestlesARID_Asset.ReturnStateGroupName();
+
+		// A non-empty group is replaced by the class name, which StateUpdated compares against.
+		if(stateGroupName != string.Empty) {
+			stateGroupName = "E2_5_DroidWrestlesARID";
+			audioE2_5_DroidWrestlesARID_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+
+		// Set before PlayEvent, which returns early while init is false.
+		init = true;
+		PlayEvent();
+	}
+
+	public override void PlayEvent()
+	{
+		if(init==true) {
+			WwiseClipInfo clip = E2_5_DroidWrestlesARID_Asset.ReturnClip();
+			if(clip.clipName != "NULL") {
+				lastSavedState = clip.initialStateName;
+				audioE2_5_DroidWrestlesARID_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
+				// Clip volume 0.8 with bus 0.5 gives 0.4; volume keeps 0.8 so bus changes rescale
+				// correctly.
+				audioE2_5_DroidWrestlesARID_Asset.volume = clip.volume * busVolume;
+				volume = clip.volume;
+				audioE2_5_DroidWrestlesARID_Asset.pitch = clip.pitch * pitch;
+				busPitch = clip.pitch;
+				// Overrides the loop forced on in Awake.
+				audioE2_5_DroidWrestlesARID_Asset.loop = clip.loop;
+				audioE2_5_DroidWrestlesARID_Asset.Play();
+			}
+		}
+	}
+
+	public void audioE2_5_DroidWrestlesARID_Asset_Stop ()
+	{
+		if(audioE2_5_DroidWrestlesARID_Asset != null) {
+			audioE2_5_DroidWrestlesARID_Asset.Stop();
+		}
+	}
+
+	public IEnumerator _audioE2_5_DroidWrestlesARID_Asset_Stop (float speed)
+	{
+		float startVol = audioE2_5_DroidWrestlesARID_Asset.volume;
+		// Ends only when MoveTowards clamps exactly to 0; speed is seconds per unit of volume.
+		while (audioE2_5_DroidWrestlesARID_Asset.volume != 0f)
+		{
+			startVol = Mathf.MoveTowards(startVol, 0f, Time.deltaTime * (1f / speed));
+			audioE2_5_DroidWrestlesARID_Asset.volume = startVol;
+			yield return null;
+		}
+		audioE2_5_DroidWrestlesARID_Asset.Stop();
+	}
+
+	public IEnumerator PlaySourceOnDelay (AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+
+	public void AdjustPitchFromBus(float newPitch)
+	{
+		if(audioE2_5_DroidWrestlesARID_Asset != null) {
+			audioE2_5_DroidWrestlesARID_Asset.pitch = newPitch * pitch;
+		}
+		busPitch = newPitch;
+	}
+
+	public void AdjustVolumeFromBus(float newVolume)
+	{
+		if(audioE2_5_DroidWrestlesARID_Asset != null) {
+			audioE2_5_DroidWrestlesARID_Asset.volume = newVolume * volume;
+		}
+		busVolume = newVolume;
+	}
+
+	public void StateUpdated(string group, string state)
+	{
+		if(stateGroupName == group) {
+			// A repeated state starts no new crossfade.
+			if(lastSavedState != state) {
+				// Same-frame start lets the copy take the old clip and time before the fade-in
+				// replaces them.
+				StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+				StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+				lastSavedState = state;
+			}
+		}
+	}
+
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+	{
+		float fadeTime = E2_5_DroidWrestlesARID_Asset.ReturnFadeInTime();
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		source2.clip = audioE2_5_DroidWrestlesARID_Asset.clip;
+		source2.Play();
+		// Set after Play so the copy continues from the main source's position.
+		source2.time = audioE2_5_DroidWrestlesARID_Asset.time;
+		source2.volume = audioE2_5_DroidWrestlesARID_Asset.volume;
+		source2.pitch = audioE2_5_DroidWrestlesARID_Asset.pitch;
+
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		
+		while(source2.volume > 0)
+		{
+			// Real time keeps fading while Time.timeScale is 0.
+			float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+			source2.volume = Mathf.Lerp(startVolume, 0, t);
+			yield return null;
+		}
+		Destroy(source2);
+	}
+
+	IEnumerator CreateNewStateAtSource1AndFadeIn()
+	{
+		WwiseClipInfo info = E2_5_DroidWrestlesARID_Asset.ReturnClip();
+		if(info.clipName != "NULL") {
+			volume = info.volume;
+			float fadeTime = E2_5_DroidWrestlesARID_Asset.ReturnFadeInTime();
+			// Bus volume is read once; the final assignment overwrites later bus changes.
+			float targetVolume = volume * busVolume;
+			audioE2_5_DroidWrestlesARID_Asset.volume = 0;
+			audioE2_5_DroidWrestlesARID_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioE2_5_DroidWrestlesARID_Asset.Play();
+			float startTime = Time.realtimeSinceStartup;
+			while(audioE2_5_DroidWrestlesARID_Asset.volume < (targetVolume))
+			{
+				float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+				audioE2_5_DroidWrestlesARID_Asset.volume = Mathf.Lerp(0, targetVolume, t);
+				yield return null;
+			}
+			audioE2_5_DroidWrestlesARID_Asset.volume = targetVolume;
+		}
+		else {
+			// No clip mutes the source and zeroes volume so bus changes keep it silent.
+			audioE2_5_DroidWrestlesARID_Asset.volume = 0;
+			volume = 0;
+		}
+	}
+}

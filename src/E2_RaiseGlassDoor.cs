@@ -1,0 +1,158 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays one configured clip on its own AudioSource, scaled by its bus, and crossfades to a new
+/// clip when its state group changes.
+/// </summary>
+public class E2_RaiseGlassDoor : AudioEvent {
+	public static E2_RaiseGlassDoor instance;
+	public bool init = false;
+	AudioSource audioE2_RaiseGlassDoor_Asset;
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	float volume = 1.0f;
+	float busVolume = 1.0f;
+	float pitch = 1.0f;
+	float busPitch = 1.0f;
+	
+	
+	public void Awake () {
+		instance = this;
+		audioE2_RaiseGlassDoor_Asset = gameObject.AddComponent<AudioSource>();
+		audioE2_RaiseGlassDoor_Asset.maxDistance = E2_RaiseGlassDoor_Asset.ReturnAttenuation();
+		audioE2_RaiseGlassDoor_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioE2_RaiseGlassDoor_Asset.spread = 20;
+		audioE2_RaiseGlassDoor_Asset.playOnAwake = false;
+
+		AudioBus _bus = E2_RaiseGlassDoor_Asset.ReturnBusInstance();
+		_bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		_bus.OnPitchAdjustment += AdjustPitchFromBus;
+
+
+		stateGroupName = E2_RaiseGlassDoor_Asset.ReturnStateGroupName();
+		// Any non-empty group name from the asset is replaced by "E2_RaiseGlassDoor"; only then
+		// are state changes followed.
+		if(stateGroupName != string.Empty){
+			stateGroupName = "E2_RaiseGlassDoor";
+			audioE2_RaiseGlassDoor_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+		init = true;
+		// init must be true first, or PlayEvent does nothing.
+		PlayEvent();
+	}
+	
+	public override void PlayEvent () {
+		if(init){
+			WwiseClipInfo sounds = E2_RaiseGlassDoor_Asset.ReturnClip();
+			// The text "NULL" as clip name means no clip; nothing plays and lastSavedState keeps
+			// its value.
+			if(sounds.clipName != "NULL"){
+				lastSavedState = sounds.initialStateName;
+				audioE2_RaiseGlassDoor_Asset.clip = Resources.Load("SFX/" + sounds.clipName) as AudioClip;
+				// Effective volume is clip volume times bus volume, e.g. 0.5 * 0.8 = 0.4.
+				audioE2_RaiseGlassDoor_Asset.volume = sounds.volume*busVolume;
+				volume = sounds.volume;
+				audioE2_RaiseGlassDoor_Asset.pitch = sounds.pitch*pitch;
+				busPitch = sounds.pitch;
+				audioE2_RaiseGlassDoor_Asset.loop = sounds.loop;
+				audioE2_RaiseGlassDoor_Asset.Play();
+			}
+		}
+	}
+	
+	public void audioE2_RaiseGlassDoor_Asset_Stop () {
+		if(audioE2_RaiseGlassDoor_Asset != null){
+			audioE2_RaiseGlassDoor_Asset.Stop();
+		}
+	}
+	public IEnumerator _audioE2_RaiseGlassDoor_Asset_Stop (float speed) {
+		float startVol = audioE2_RaiseGlassDoor_Asset.volume;
+		// Ends only at exactly 0, which MoveTowards reaches. With speed 1, volume 0.5 reaches 0
+		// after half a second.
+		while (audioE2_RaiseGlassDoor_Asset.volume != 0){
+			startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * (1 / speed));
+			audioE2_RaiseGlassDoor_Asset.volume = startVol;
+			yield return null;
+		}
+		audioE2_RaiseGlassDoor_Asset.Stop();
+	}
+	
+	public IEnumerator PlaySourceOnDelay (AudioSource s, float delay) {
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+	public void AdjustPitchFromBus (float newPitch){
+		if(audioE2_RaiseGlassDoor_Asset != null){
+			audioE2_RaiseGlassDoor_Asset.pitch = newPitch*pitch;
+		}
+		busPitch = newPitch;
+	}
+	public void AdjustVolumeFromBus (float newVolume){
+		if(audioE2_RaiseGlassDoor_Asset != null){
+			// Volume is rebuilt from the stored clip volume, so bus changes never compound.
+			audioE2_RaiseGlassDoor_Asset.volume = newVolume*volume;
+		}
+		busVolume = newVolume;
+	}
+	
+	
+	public void StateUpdated(string group, string state){
+		// A crossfade starts only when the matching group moves to a different state.
+		if(stateGroupName == group && lastSavedState != state){
+			StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+			// Starts in the same call as the fade-out, after the copy has taken the old clip.
+			StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+			lastSavedState = state;
+		}
+	}
+	
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut () {
+		float fadeTime = E2_RaiseGlassDoor_Asset.ReturnFadeInTime();
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		source2.clip = audioE2_RaiseGlassDoor_Asset.clip;
+		source2.Play();
+		// Time is set after Play so the copy keeps the old play position.
+		source2.time = audioE2_RaiseGlassDoor_Asset.time;
+		source2.volume = audioE2_RaiseGlassDoor_Asset.volume;
+		source2.pitch = audioE2_RaiseGlassDoor_Asset.pitch;
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while(source2.volume > 0.0f){
+			// Real time keeps the fade going during pause. With fadeTime 1, after 0.25 seconds the
+			// copy is at three quarters of its start volume.
+			float t = (Time.realtimeSinceStartup-startTime) / fadeTime;
+			source2.volume = Mathf.Lerp(startVolume, 0.0f, t);
+			yield return null;
+		}
+		Destroy(source2);
+	}
+	
+	IEnumerator CreateNewStateAtSource1AndFadeIn () {
+		WwiseClipInfo info = E2_RaiseGlassDoor_Asset.ReturnClip();
+		if(info.clipName != "NULL"){
+			volume = info.volume;
+			float fadeTime = E2_RaiseGlassDoor_Asset.ReturnFadeInTime();
+			float targetVolume = volume*busVolume;
+			audioE2_RaiseGlassDoor_Asset.volume = 0.0f;
+			audioE2_RaiseGlassDoor_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioE2_RaiseGlassDoor_Asset.Play();
+			float startTime = Time.realtimeSinceStartup;
+			// Lerp clamps t at 1, so volume reaches targetVolume and the loop ends.
+			while(audioE2_RaiseGlassDoor_Asset.volume < targetVolume){
+				float t = (Time.realtimeSinceStartup-startTime) / fadeTime;
+				audioE2_RaiseGlassDoor_Asset.volume = Mathf.Lerp(0.0f, targetVolume, t);
+				yield return null;
+			}
+			audioE2_RaiseGlassDoor_Asset.volume = targetVolume;
+		}
+		else{
+			// A "NULL" clip silences the source and zeroes volume so bus changes keep it silent.
+			audioE2_RaiseGlassDoor_Asset.volume = 0.0f;
+			volume = 0.0f;
+		}
+	}
+	
+
+}

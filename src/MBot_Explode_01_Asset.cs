@@ -1,0 +1,39 @@
+/// <summary>
+/// Mbot_Explode_Asset picks this variant and scales its volume by its own 1.0. The group reports
+/// falloff 75 instead of this one.
+/// </summary>
+public class MBot_Explode_01_Asset
+{
+    //Find this sfx at this clip name
+    public static string clipName = "MBot_Explode_01";
+
+    //This changes the volume of this play instance
+    public static float volume = 1.0f;
+    public static bool loop = false;
+
+    public static WwiseClipInfo ReturnClip()
+    {
+        return new WwiseClipInfo(clipName,volume,1.0f,loop,string.Empty);
+    }
+
+    public static string ReturnStateGroupName()
+    {
+        return string.Empty;
+    }
+
+    public static float ReturnFadeInTime()
+    {
+        return 2.0f;
+    }
+
+    //The falloff distance for each and every instance of this clip
+    public static float ReturnAttenuation()
+    {
+        return 500.0f;
+    }
+
+    public static AudioBus ReturnBusInstance()
+    {
+        return Master_Audio_Bus_Bus.instance;
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class MainMenu_DrawBrightness_Asset {
+	public static string clipName = "MainMenu_DrawBrightness";
+	public static float volume = 0.6309574f;
+	public static bool loop;
+
+	public static WwiseClipInfo ReturnClip() {
+		// Pitch is fixed at 1 and the state group is left empty for this menu sound.
+		return new WwiseClipInfo(clipName, volume, 1f, loop, string.Empty);
+	}
+
+	public static string ReturnStateGroupName() {
+		return string.Empty;
+	}
+
+	public static float ReturnFadeInTime() {
+		return 2f;
+	}
+
+	public static float ReturnAttenuation() {
+		return 500f;
+	}
+
+	public static AudioBus ReturnBusInstance() {
+		return UI_Bus.instance;
+	}
+}

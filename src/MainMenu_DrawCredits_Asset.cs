@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class MainMenu_DrawCredits_Asset {
+	public static string clipName = "MainMenu_DrawCredits";
+	public static float volume = 0.7079458f;
+	public static bool loop;
+
+	public static WwiseClipInfo ReturnClip() {
+		return new WwiseClipInfo(clipName, volume, 1f, loop, string.Empty);
+	}
+
+	public static string ReturnStateGroupName() {
+		return string.Empty;
+	}
+
+	public static float ReturnFadeInTime() {
+		return 2f;
+	}
+
+	public static float ReturnAttenuation() {
+		return 500f;
+	}
+
+	/// <summary>
+	/// UI_Bus.instance is read on each call, not cached, so this follows whichever instance is
+	/// current then.
+	/// </summary>
+	public static AudioBus ReturnBusInstance() {
+		return UI_Bus.instance;
+	}
+}

@@ -1,0 +1,132 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Child of the non-environment bus; its volume is the parent's level times its own level.
+/// </summary>
+public class Music_Bus : AudioBus
+{
+    public static Music_Bus instance;
+    private float _volume = 1f;
+    public float volume = 1f;
+    public float parentVolume = 1f;
+    public float _pitch = 1f;
+    public float pitch = 1f;
+    public float parentPitch = 1f;
+
+
+    public Music_Bus()
+    {
+    }
+    public void Awake()
+    {
+        // Assigned in Awake so that the scripts listening to this bus can find it when their Start
+        // runs.
+        instance = this;
+        volume = _volume * 1f;
+    }
+    public void Start()
+    {
+        // Subscribes in Start because NonEnvironmental_Bus.instance is set in that bus's Awake.
+        NonEnvironmental_Bus.instance.OnVolumeAdjustment += AdjustVolumeFromBus;
+        NonEnvironmental_Bus.instance.OnPitchAdjustment += AdjustPitchFromBus;
+    }
+    public void AdjustPitchFromBus(float newPitch)
+    {
+        parentPitch = newPitch;
+        pitch = _pitch * newPitch;
+        if (OnPitchAdjustment != null)
+        {
+            OnPitchAdjustment(pitch);
+        }
+    }
+    public void AdjustVolumeFromBus(float newVolume)
+    {
+        parentVolume = newVolume;
+        // For example, a parent level of 0.5 and an own level of 0.6 send 0.3 to listeners.
+        volume = _volume * newVolume;
+        if (OnVolumeAdjustment != null)
+        {
+            OnVolumeAdjustment(volume);
+        }
+    }
+    public void SetPitch(float delay, float time, float newPitch)
+    {
+        // Both delay and time must be zero to skip the coroutine.
+        if (delay == 0 && time == 0)
+        {
+            _pitch = newPitch;
+            pitch = parentPitch *newPitch;
+            if (OnPitchAdjustment != null)
+            {
+                OnPitchAdjustment(pitch);
+            }
+            return;
+        }
+        StartCoroutine(AdjustPitchWithDelays(delay, time, newPitch));
+    }
+
+    public void SetVolume(float delay, float time, float newVolume)
+    {
+        if (delay == 0 && time == 0)
+        {
+            _volume = newVolume;
+            volume = parentVolume * newVolume;
+            if (OnVolumeAdjustment != null)
+            {
+                OnVolumeAdjustment(volume);
+            }
+            return;
+        }
+        StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume));
+    }
+    IEnumerator AdjustPitchWithDelays(float delay, float time, float newPitch)
+    {
+        yield return new WaitForSeconds(delay);
+        float startTime = Time.realtimeSinceStartup;
+        float oldPitch = _pitch;
+        // Uses real time, so the fade is not affected by Time.timeScale; overlapping fades are not
+        // stopped.
+        while (Time.realtimeSinceStartup - startTime < time)
+        {
+            float t = (Time.realtimeSinceStartup - startTime) / time;
+            _pitch = Mathf.Lerp(oldPitch, newPitch, t);
+            pitch = parentPitch * _pitch;
+            if (OnPitchAdjustment != null)
+            {
+                OnPitchAdjustment(pitch);
+            }
+            yield return null;
+        }
+        // The final assignment lands exactly on the target after the last frame below t = 1.
+        _pitch = newPitch;
+        pitch = parentPitch * _pitch;
+        if (OnPitchAdjustment != null)
+        {
+            OnPitchAdjustment(pitch);
+        }
+    }
+    IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume)
+    {
+        yield return new WaitForSeconds(delay);
+        float startTime = Time.realtimeSinceStartup;
+        float oldVolume = _volume;
+        while (Time.realtimeSinceStartup - startTime < time)
+        {
+            float t = (Time.realtimeSinceStartup - startTime) / time;
+            _volume = Mathf.Lerp(oldVolume, newVolume, t);
+            volume = parentVolume * _volume;
+            if (OnVolumeAdjustment != null)
+            {
+                OnVolumeAdjustment(volume);
+            }
+            yield return null;
+        }
+        _volume = newVolume;
+        volume = parentVolume * _volume;
+        if (OnVolumeAdjustment != null)
+        {
+            OnVolumeAdjustment(volume);
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Child of the environment bus; it sends the parent's level times its own to its listeners.
+/// </summary>
+public class Player_Bus : AudioBus
+{
+    public static Player_Bus instance;
+    private float _volume = 1f;
+    public float volume = 1f;
+    public float parentVolume = 1f;
+    public float _pitch = 1f;
+    public float pitch = 1f;
+    public float parentPitch = 1f;
+
+
+    public Player_Bus()
+    {
+    }
+    public void Awake()
+    {
+        // Set in Awake so that listeners can subscribe to this bus in their Start.
+        instance = this;
+        volume = _volume * 1f;
+    }
+    public void Start()
+    {
+        // Runs in Start, after Environmental_Bus has assigned its instance in Awake.
+        Environmental_Bus.instance.OnVolumeAdjustment += AdjustVolumeFromBus;
+        Environmental_Bus.instance.OnPitchAdjustment += AdjustPitchFromBus;
+    }
+    public void AdjustPitchFromBus(float newPitch)
+    {
+        parentPitch = newPitch;
+        pitch = _pitch * newPitch;
+        if (OnPitchAdjustment != null)
+        {
+            OnPitchAdjustment(pitch);
+        }
+    }
+    public void AdjustVolumeFromBus(float newVolume)
+    {
+        parentVolume = newVolume;
+        // For example, a parent level of 0.5 and an own level of 0.5 send 0.25 to listeners.
+        volume = _volume * newVolume;
+        if (OnVolumeAdjustment != null)
+        {
+            OnVolumeAdjustment(volume);
+        }
+    }
+    public void SetPitch(float delay, float time, float newPitch)
+    {
+        // Only when both delay and time are zero does the change skip the coroutine.
+        if (delay == 0 && time == 0)
+        {
+            _pitch = newPitch;
+            pitch = parentPitch *newPitch;
+            if (OnPitchAdjustment != null)
+            {
+                OnPitchAdjustment(pitch);
+            }
+            return;
+        }
+        StartCoroutine(AdjustPitchWithDelays(delay, time, newPitch));
+    }
+
+    public void SetVolume(float delay, float time, float newVolume)
+    {
+        if (delay == 0 && time == 0)
+        {
+            _volume = newVolume;
+            volume = parentVolume * newVolume;
+            if (OnVolumeAdjustment != null)
+            {
+                OnVolumeAdjustment(volume);
+            }
+            return;
+        }
+        StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume));
+    }
+    IEnumerator AdjustPitchWithDelays(float delay, float time, float newPitch)
+    {
+        yield return new WaitForSeconds(delay);
+        float startTime = Time.realtimeSinceStartup;
+        float oldPitch = _pitch;
+        // Uses real time, so the fade is unaffected by Time.timeScale; a second fade does not stop
+        // the first.
+        while (Time.realtimeSinceStartup - startTime < time)
+        {
+            float t = (Time.realtimeSinceStartup - startTime) / time;
+            _pitch = Mathf.Lerp(oldPitch, newPitch, t);
+            pitch = parentPitch * _pitch;
+            if (OnPitchAdjustment != null)
+            {
+                OnPitchAdjustment(pitch);
+            }
+            yield return null;
+        }
+        // Sets the exact target, because the loop ends before t reaches 1.
+        _pitch = newPitch;
+        pitch = parentPitch * _pitch;
+        if (OnPitchAdjustment != null)
+        {
+            OnPitchAdjustment(pitch);
+        }
+    }
+    IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume)
+    {
+        yield return new WaitForSeconds(delay);
+        float startTime = Time.realtimeSinceStartup;
+        float oldVolume = _volume;
+        while (Time.realtimeSinceStartup - startTime < time)
+        {
+            float t = (Time.realtimeSinceStartup - startTime) / time;
+            _volume = Mathf.Lerp(oldVolume, newVolume, t);
+            volume = parentVolume * _volume;
+            if (OnVolumeAdjustment != null)
+            {
+                OnVolumeAdjustment(volume);
+            }
+            yield return null;
+        }
+        _volume = newVolume;
+        volume = parentVolume * _volume;
+        if (OnVolumeAdjustment != null)
+        {
+            OnVolumeAdjustment(volume);
+        }
+    }
+}

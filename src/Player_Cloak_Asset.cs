@@ -1,0 +1,39 @@
+public class Player_Cloak_Asset
+{
+    //Find this sfx at this clip name
+    public static string clipName = "Player_Cloak";
+
+    //This changes the volume of this play instance
+    public static float volume = 1.0f;
+    /// <summary>
+    /// This one-shot is paired by name with Player_DeCloak_Asset. Both use 75 falloff, Player_Bus
+    /// and full 1.0 volume.
+    /// </summary>
+    public static bool loop = false;
+
+    public static WwiseClipInfo ReturnClip()
+    {
+        return new WwiseClipInfo(clipName,volume,1.0f,loop,string.Empty);
+    }
+
+    public static string ReturnStateGroupName()
+    {
+        return string.Empty;
+    }
+
+    public static float ReturnFadeInTime()
+    {
+        return 2.0f;
+    }
+
+    //The falloff distance for each and every instance of this clip
+    public static float ReturnAttenuation()
+    {
+        return 75.0f;
+    }
+
+    public static AudioBus ReturnBusInstance()
+    {
+        return Player_Bus.instance;
+    }
+}

@@ -1,0 +1,173 @@
+using System.Collections;
+using UnityEngine;
+using System.Collections.Generic;
+
+
+/// <summary>
+/// Plays the force-field-broken clip on one source and crossfades to the asset's current clip when
+/// its state group changes.
+/// </summary>
+public class Player_ForceFieldBroken : AudioEvent
+{
+	
+	public static Player_ForceFieldBroken instance;
+	public bool init;
+	
+	private AudioSource audioPlayer_ForceFieldBroken_Asset;
+	
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	private float volume = 1;
+	private float busVolume = 1;
+	private float pitch = 1;
+	private float busPitch = 1;
+	
+	public void Awake()
+	{
+		instance = this;
+		
+		
+		
+		audioPlayer_ForceFieldBroken_Asset = gameObject.AddComponent<AudioSource>();
+		audioPlayer_ForceFieldBroken_Asset.maxDistance = Player_ForceFieldBroken_Asset.ReturnAttenuation();
+		audioPlayer_ForceFieldBroken_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioPlayer_ForceFieldBroken_Asset.spread = 20.0f;
+		audioPlayer_ForceFieldBroken_Asset.playOnAwake = false;
+		AudioBus bus = Player_ForceFieldBroken_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment += new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		
+		stateGroupName = Player_ForceFieldBroken_Asset.ReturnStateGroupName();
+		// Any non-empty group name from the asset is replaced with this fixed name, and only that
+		// fixed name is matched in StateUpdated.
+		if (stateGroupName != string.Empty) {
+			stateGroupName = "Player_ForceFieldBroken";
+			audioPlayer_ForceFieldBroken_Asset.loop = true;
+			AudioWrapper.OnStateChange += new Delegates.VoidDoubleStringDelegate(StateUpdated);
+		}
+		
+		
+		// init must be set before PlayEvent, which does nothing while it is false.
+		init = true;
+		PlayEvent();
+	}
+	
+	public override void PlayEvent()
+	{
+	
+		if (init) {
+			WwiseClipInfo clip = Player_ForceFieldBroken_Asset.ReturnClip();
+			// The literal "NULL" marks an asset with no clip; the source then stays unconfigured
+			// and silent.
+			if (clip.clipName != "NULL") {
+				lastSavedState = clip.initialStateName;
+				audioPlayer_ForceFieldBroken_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
+				audioPlayer_ForceFieldBroken_Asset.volume = clip.volume * busVolume;
+				volume = clip.volume;
+				audioPlayer_ForceFieldBroken_Asset.pitch = clip.pitch * pitch;
+				busPitch = clip.pitch;
+				audioPlayer_ForceFieldBroken_Asset.loop = clip.loop;
+				audioPlayer_ForceFieldBroken_Asset.Play();
+			}
+			
+		}
+	}
+	
+	
+	public void audioPlayer_ForceFieldBroken_Asset_Stop () {
+		if (audioPlayer_ForceFieldBroken_Asset != null) {
+			audioPlayer_ForceFieldBroken_Asset.Stop();
+		}
+	}
+	public IEnumerator _audioPlayer_ForceFieldBroken_Asset_Stop(float speed) {
+		float startVol = audioPlayer_ForceFieldBroken_Asset.volume;
+		// Exits only when the volume is exactly 0; MoveTowards reaches 0 without overshoot. With
+		// speed 2 and a volume of 1, the fade takes 2 seconds.
+		while (audioPlayer_ForceFieldBroken_Asset.volume != 0.0f)	{
+			startVol = Mathf.MoveTowards(startVol, 0.0f, Time.deltaTime * (1/speed));
+			audioPlayer_ForceFieldBroken_Asset.volume = startVol;
+			yield return null;
+		}
+		audioPlayer_ForceFieldBroken_Asset.Stop();
+	}
+	
+	
+	
+	
+	
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay) {
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+	
+	
+	
+	public void AdjustPitchFromBus(float newPitch) {
+		if (audioPlayer_ForceFieldBroken_Asset != null) {
+			audioPlayer_ForceFieldBroken_Asset.pitch = newPitch * pitch;
+		}
+		busPitch = newPitch;
+	}
+	public void AdjustVolumeFromBus(float newVolume) {
+		if (audioPlayer_ForceFieldBroken_Asset != null) {
+			audioPlayer_ForceFieldBroken_Asset.volume = newVolume * volume;
+		}
+		busVolume = newVolume;
+	}
+	
+	public void StateUpdated (string group, string state) {
+		// Only a different state in this group starts a crossfade, so repeated notifications are
+		// ignored.
+		if (stateGroupName == group && lastSavedState != state) {
+			StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+			StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+			lastSavedState = state;
+		}
+	}
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut() {
+		float fadeTime = Player_ForceFieldBroken_Asset.ReturnFadeInTime();
+		AudioSource source2= gameObject.AddComponent<AudioSource>();
+		source2.clip = audioPlayer_ForceFieldBroken_Asset.clip;
+		source2.Play();
+		// Play comes before the time is set, so the copy continues from the old source's position.
+		source2.time = audioPlayer_ForceFieldBroken_Asset.time;
+		source2.volume = audioPlayer_ForceFieldBroken_Asset.volume;
+		source2.pitch = audioPlayer_ForceFieldBroken_Asset.pitch;
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while (source2.volume > 0)
+  		{             
+            // Real time keeps the fade running under a paused or scaled timeScale. For example,
+            // fadeTime 0.5 with 0.25 s elapsed gives half volume.
+            float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+			source2.volume = Mathf.Lerp(startVolume, 0.0f, t); 
+            yield return null; 
+		}
+		Destroy (source2);
+	}
+	IEnumerator CreateNewStateAtSource1AndFadeIn() {
+		WwiseClipInfo info = Player_ForceFieldBroken_Asset.ReturnClip();
+		if (info.clipName != "NULL") {
+			volume = info.volume;
+			float fadeTime = Player_ForceFieldBroken_Asset.ReturnFadeInTime();
+			float targetVolume = volume * busVolume;
+			audioPlayer_ForceFieldBroken_Asset.volume = 0.0f;
+			audioPlayer_ForceFieldBroken_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
+			audioPlayer_ForceFieldBroken_Asset.Play();
+			float startTime = Time.realtimeSinceStartup;     
+			while (audioPlayer_ForceFieldBroken_Asset.volume < targetVolume) {   
+	            float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+				audioPlayer_ForceFieldBroken_Asset.volume = Mathf.Lerp(0.0f, targetVolume, t); 
+	            yield return null; 
+			}
+			// Snaps to the exact target after the loop, which can end slightly off.
+			audioPlayer_ForceFieldBroken_Asset.volume = targetVolume;
+		}
+		else {
+			// With no clip the source is muted and volume is zeroed, so bus changes keep it
+			// silent.
+			audioPlayer_ForceFieldBroken_Asset.volume = 0.0f;
+			volume = 0;
+		}
+	}
+}

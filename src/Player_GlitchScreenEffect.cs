@@ -1,0 +1,239 @@
+using UnityEngine;
+using System.Collections;
+/// <summary>
+/// Plays one sound asset through its own AudioSource, scaling clip volume and pitch by the shared
+/// bus values and cross-fading to a fresh clip when its state group changes.
+/// </summary>
+public class Player_GlitchScreenEffect : AudioEvent
+{
+	/// <summary>
+	/// Overwritten by each Awake, so it refers to the most recently woken instance.
+	/// </summary>
+	public static Player_GlitchScreenEffect instance;
+	public bool init;
+
+	AudioSource audioPlayer_GlitchScreenEffect_Asset;
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	/// <summary>
+	/// Clip-level values and bus multipliers are kept apart so either side can change and the
+	/// source is set to their product, e.g. clip 0.5 and bus 0.8 give 0.4.
+	/// </summary>
+	float volume = 1f, busVolume = 1f, pitch = 1f, busPitch = 1f;
+
+	public void Awake()
+	{
+		instance = this;
+
+		//Add audio source for Player_GlitchScreenEffect asset
+		audioPlayer_GlitchScreenEffect_Asset = gameObject.AddComponent<AudioSource>();
+		// Attenuation, rolloff and spread are fixed once here; clips loaded later keep these
+		// settings.
+		audioPlayer_GlitchScreenEffect_Asset.maxDistance = Player_GlitchScreenEffect_Asset.ReturnAttenuation();
+		audioPlayer_GlitchScreenEffect_Asset.rolloffMode = AudioRolloffMode.Custom;
+		audioPlayer_GlitchScreenEffect_Asset.spread = 20f;
+		audioPlayer_GlitchScreenEffect_Asset.playOnAwake = false;
+
+		AudioBus audioBus_Player_GlitchScreenEffect_Asset = Player_GlitchScreenEffect_Asset.ReturnBusInstance();
+
+		//Register to changes in parameters
+		audioBus_Player_GlitchScreenEffect_Asset.OnVolumeAdjustment += AdjustVolumeFromBus;
+		audioBus_Player_GlitchScreenEffect_Asset.OnPitchAdjustment += AdjustPitchFromBus;
+
+
+		//Set state group if there is one saved
+		stateGroupName = Player_GlitchScreenEffect_Asset.ReturnStateGroupName();
+		// Any non-empty saved group name is replaced by the class name, so StateUpdated only
+		// reacts to that group.
+		if(stateGroupName != string.Empty)
+		{
+			stateGroupName = "Player_GlitchScreenEffect";
+			audioPlayer_GlitchScreenEffect_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;
+		}
+
+		// PlayEvent does nothing until this is set.
+		init = true;
+
+		//Play if you should start playing
+		PlayEvent();
+	}
+
+	public override void PlayEvent()
+	{
+		//Play on awake
+		if(init)
+		{
+			WwiseClipInfo play_Player_GlitchScreenEffect_Asset = Player_GlitchScreenEffect_Asset.ReturnClip();
+			if(play_Player_GlitchScreenEffect_Asset.clipName != "NULL")
+			{
+				// Recording the starting state stops a state change to that same state from
+				// triggering a cross-fade.
+				lastSavedState = play_Player_GlitchScreenEffect_Asset.initialStateName;
+
+				audioPlayer_GlitchScreenEffect_Asset.clip = Resources.Load("SFX/" + play_Player_GlitchScreenEffect_Asset.clipName) as AudioClip;
+				audioPlayer_GlitchScreenEffect_Asset.volume = play_Player_GlitchScreenEffect_Asset.volume * busVolume;
+				volume = play_Player_GlitchScreenEffect_Asset.volume;
+				audioPlayer_GlitchScreenEffect_Asset.pitch = play_Player_GlitchScreenEffect_Asset.pitch * busPitch;
+				pitch = play_Player_GlitchScreenEffect_Asset.pitch;
+				audioPlayer_GlitchScreenEffect_Asset.loop = play_Player_GlitchScreenEffect_Asset.loop;
+				audioPlayer_GlitchScreenEffect_Asset.Play();
+			}
+		}
+	}
+
+	public void audioPlayer_GlitchScreenEffect_Asset_Stop()
+	{
+		if(audioPlayer_GlitchScreenEffect_Asset != null)
+		{
+			audioPlayer_GlitchScreenEffect_Asset.Stop();
+		}
+	}
+
+	public IEnumerator _audioPlayer_GlitchScreenEffect_Asset_Stop(float speed)
+	{
+		 float startVol = audioPlayer_GlitchScreenEffect_Asset.volume;
+		 // The volume is set from startVol each frame and MoveTowards ends exactly on zero, so the
+		 // exact comparison does terminate; a smaller speed fades faster, e.g. speed 0.5 removes 2
+		 // units of volume per second.
+		 while (audioPlayer_GlitchScreenEffect_Asset.volume != 0)
+		 {
+			startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * (1 / speed));
+			audioPlayer_GlitchScreenEffect_Asset.volume = startVol;
+			yield return null;
+		 }
+
+		 audioPlayer_GlitchScreenEffect_Asset.Stop();
+	}
+
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+
+	public void AdjustPitchFromBus(float newPitch)
+	{
+		if(audioPlayer_GlitchScreenEffect_Asset != null)
+		{
+			audioPlayer_GlitchScreenEffect_Asset.pitch = newPitch * pitch;
+		}
+
+		// Stored even when there is no source yet, so the next PlayEvent picks up the current bus
+		// pitch.
+		busPitch = newPitch;
+
+	}
+
+	public void AdjustVolumeFromBus(float newVolume)
+	{
+		if(audioPlayer_GlitchScreenEffect_Asset != null)
+		{
+			// Uses the stored clip volume, not the current source volume, so repeated bus changes
+			// do not compound.
+			audioPlayer_GlitchScreenEffect_Asset.volume = newVolume * volume;
+		}
+
+		busVolume = newVolume;
+
+	}
+
+
+
+	public void StateUpdated(string group, string state)
+	{
+		// Ignores repeats of the current state, so an unchanged state never starts a second
+		// cross-fade.
+		if(stateGroupName == group && lastSavedState != state)
+		{
+			// Both coroutines start on the same frame: the fade-out copy must capture the old
+			// clip, time and volume before the fade-in coroutine swaps the clip and zeroes the
+			// volume.
+			StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+
+			StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+
+			lastSavedState = state;
+		}
+	}
+
+	//Fades out source2
+	//Changes the current one to source 1 to play
+	//Resets source1 and plays
+	//Fades in source1
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+	{
+		float fadeTime = Player_GlitchScreenEffect_Asset.ReturnFadeInTime();
+
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+
+		//Put this at the same position :0
+		source2.clip = audioPlayer_GlitchScreenEffect_Asset.clip;
+		source2.Play();
+		// Time is set after Play so the copy continues from where the main source was.
+		source2.time = audioPlayer_GlitchScreenEffect_Asset.time;
+		source2.volume = audioPlayer_GlitchScreenEffect_Asset.volume;
+		source2.pitch = audioPlayer_GlitchScreenEffect_Asset.pitch;
+
+		//Fade out
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+
+		while(source2.volume > 0)
+		{
+			// Real time is used, so the fade keeps running while the game is paused or time is
+			// scaled; e.g. a fadeTime of 2 reaches half volume after 1 second.
+			float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+
+			source2.volume = Mathf.Lerp(startVolume, 0f, t);
+
+			yield return null;
+		}
+
+
+		// The temporary source is removed once silent, so each state change adds only one
+		// short-lived component.
+		Destroy(source2);
+	}
+
+	IEnumerator CreateNewStateAtSource1AndFadeIn()
+	{
+		//Grab a new state to play
+		WwiseClipInfo playInfo = Player_GlitchScreenEffect_Asset.ReturnClip();
+
+		//If there's a clip get all of its info, otherwise just stop it playing
+		if(playInfo.clipName != "NULL")
+		{
+			volume = playInfo.volume;
+
+			float fadeTime = Player_GlitchScreenEffect_Asset.ReturnFadeInTime();
+			// Bus volume is read once here; a bus change during the fade is overwritten at the end
+			// by this value.
+			float targetVolume = volume * busVolume;
+
+			audioPlayer_GlitchScreenEffect_Asset.volume = 0f;
+			audioPlayer_GlitchScreenEffect_Asset.clip = Resources.Load("SFX/" + playInfo.clipName) as AudioClip;
+			audioPlayer_GlitchScreenEffect_Asset.Play();
+
+			//Fade in
+			float startTime = Time.realtimeSinceStartup;
+
+			while(audioPlayer_GlitchScreenEffect_Asset.volume < targetVolume)
+			{
+				float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+
+				audioPlayer_GlitchScreenEffect_Asset.volume = Mathf.Lerp(0f, targetVolume, t);
+
+				yield return null;
+			}
+
+			// Snaps to the exact target in case the last interpolation step fell short.
+			audioPlayer_GlitchScreenEffect_Asset.volume = targetVolume;
+		}
+		else
+		{
+			audioPlayer_GlitchScreenEffect_Asset.volume = 0f;
+			volume = 0f;
+		}
+	}
+}

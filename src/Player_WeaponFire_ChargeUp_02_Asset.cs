@@ -1,0 +1,46 @@
+using UnityEngine;
+/// <summary>
+/// All members are static; the empty constructor gives instances no state.
+/// </summary>
+public class Player_WeaponFire_ChargeUp_02_Asset {
+
+	public static bool loop = false;
+	public Player_WeaponFire_ChargeUp_02_Asset(){
+
+	}
+
+	public static string clipName  = "Player_WeaponFire_ChargeUp_02";
+	public static float volume = 1f;
+
+
+	/// <summary>
+	/// Builds a new clip per call; scaling its volume leaves the static field intact.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip(){
+		WwiseClipInfo returnedClip = new WwiseClipInfo(clipName, 
+				volume,//volume 
+				1.0f,//pitch 
+				loop, 
+				string.Empty);//strStateGroupState
+
+	   return returnedClip;
+	   }
+
+	   public static string ReturnStateGroupName(){return string.Empty;}
+	public static float ReturnFadeInTime(){return 2f;}
+
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+
+
+
+
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+
+}

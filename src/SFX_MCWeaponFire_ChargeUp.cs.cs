@@ -1,0 +1,208 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays the charge-up clip configured on the linked sound asset through its own AudioSource,
+/// follows bus volume and pitch, and crossfades when its state group changes.
+/// </summary>
+public class Player_WeaponCharge : AudioEvent
+{
+	public static Player_WeaponCharge instance;
+	public bool init;
+	private AudioSource audioPlayer_WeaponFire_ChargeUp_Asset;
+	public string stateGroupName = string.Empty;
+	public string lastSavedState = string.Empty;
+	private float volume = 1;
+	private float busVolume = 1;
+	private float pitch = 1;
+	private float busPitch = 1;
+	
+
+	public void Awake()
+	{
+		// Only the most recently awakened instance is kept here, so a second copy in the scene
+		// replaces the first.
+		instance = this;
+		audioPlayer_WeaponFire_ChargeUp_Asset = gameObject.AddComponent<AudioSource>();
+		audioPlayer_WeaponFire_ChargeUp_Asset.maxDistance = Player_WeaponFire_ChargeUp_Asset.ReturnAttenuation();
+		audioPlayer_WeaponFire_ChargeUp_Asset.rolloffMode = AudioRolloffMode.Linear;
+		audioPlayer_WeaponFire_ChargeUp_Asset.spread = 20;
+		audioPlayer_WeaponFire_ChargeUp_Asset.playOnAwake = false;
+		AudioBus wwiseBusRef = Player_WeaponFire_ChargeUp_Asset.ReturnBusInstance();
+		wwiseBusRef.OnVolumeAdjustment += AdjustVolumeFromBus;
+		wwiseBusRef.OnPitchAdjustment += AdjustPitchFromBus;
+		stateGroupName = Player_WeaponFire_ChargeUp_Asset.ReturnStateGroupName();
+		// A non-empty group name from the asset is replaced by the class name, so StateUpdated
+		// only reacts to state changes sent under that group.
+		if(stateGroupName != string.Empty)
+		{
+			stateGroupName = "Player_WeaponCharge";
+			audioPlayer_WeaponFire_ChargeUp_Asset.loop = true;
+			AudioWrapper.OnStateChange += StateUpdated;	
+		}
+		// PlayEvent does nothing until this flag is set, so the source must be configured before
+		// it is raised.
+		init = true;
+		PlayEvent();
+		
+	}
+
+	public override void PlayEvent()
+	{
+		if(init)
+		{
+			WwiseClipInfo wwiseClipInfo = Player_WeaponFire_ChargeUp_Asset.ReturnClip();
+			if(wwiseClipInfo.clipName != "NULL")
+			{
+				lastSavedState = wwiseClipInfo.initialStateName;
+				audioPlayer_WeaponFire_ChargeUp_Asset.clip = Resources.Load("SFX/" + wwiseClipInfo.clipName) as AudioClip;
+				// Final volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4; the clip
+				// volume is kept so later bus changes can rescale it.
+				audioPlayer_WeaponFire_ChargeUp_Asset.volume = wwiseClipInfo.volume * busVolume;
+				volume = wwiseClipInfo.volume;
+				audioPlayer_WeaponFire_ChargeUp_Asset.pitch = wwiseClipInfo.pitch * pitch;
+				busPitch = wwiseClipInfo.pitch;
+				audioPlayer_WeaponFire_ChargeUp_Asset.loop = wwiseClipInfo.loop;
+				audioPlayer_WeaponFire_ChargeUp_Asset.Play();
+			}
+		}	
+	}
+
+	public void audioPlayer_WeaponFire_ChargeUp_Asset_Stop()
+	{
+		if(audioPlayer_WeaponFire_ChargeUp_Asset != null)
+		{
+		 audioPlayer_WeaponFire_ChargeUp_Asset.Stop();
+		}
+	}
+
+
+	public IEnumerator _audioPlayer_WeaponFire_ChargeUp_Asset_Stop(float speed)
+	{
+		float startVol = audioPlayer_WeaponFire_ChargeUp_Asset.volume;
+		while(audioPlayer_WeaponFire_ChargeUp_Asset.volume != 0)
+		{
+			// The step per frame is deltaTime / speed, so with speed 2 a full-volume sound reaches
+			// zero after two seconds.
+			startVol = Mathf.MoveTowards(startVol, 0, Time.deltaTime * (1/speed));			   		
+			audioPlayer_WeaponFire_ChargeUp_Asset.volume = startVol;			
+			yield return null;
+		}
+		audioPlayer_WeaponFire_ChargeUp_Asset.Stop();
+	}
+
+	public IEnumerator PlaySourceOnDelay(AudioSource s, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		s.Play();
+	}
+
+
+	/// <summary>
+	/// Adjust Pitch Functions
+	/// </summary>
+
+	public void AdjustPitchFromBus(float newPitch)
+	{
+		if(audioPlayer_WeaponFire_ChargeUp_Asset != null)
+		{
+			audioPlayer_WeaponFire_ChargeUp_Asset.pitch = newPitch * pitch;
+		}
+		busPitch = newPitch;
+	}
+
+	/// <summary>
+	/// Adjust Volume Functions
+	/// </summary>
+
+	public void AdjustVolumeFromBus(float newVolume)
+	{
+		if(audioPlayer_WeaponFire_ChargeUp_Asset != null)
+		{
+			// Uses the stored clip volume, not the current source volume, so repeated bus changes
+			// do not compound.
+			audioPlayer_WeaponFire_ChargeUp_Asset.volume = newVolume * volume;
+		}
+		busVolume = newVolume;
+	}
+
+	
+	public void StateUpdated(string group, string state)
+	{
+		if(stateGroupName == group)
+		{
+			if(lastSavedState != state)
+			{
+				// Both coroutines run together: the copy fades out the old clip while the main
+				// source fades in the new one.
+				StartCoroutine(ShiftAudioSource1ToSource2AndFadeOut());
+				StartCoroutine(CreateNewStateAtSource1AndFadeIn());
+				// Recording the state stops a repeated event with the same state from starting
+				// another crossfade.
+				lastSavedState = state;
+				
+				
+			}
+		}
+	}
+	
+	IEnumerator ShiftAudioSource1ToSource2AndFadeOut()
+	{
+		float fadeTime = Player_WeaponFire_ChargeUp_Asset.ReturnFadeInTime();
+		
+		AudioSource source2 = gameObject.AddComponent<AudioSource>();
+		source2.clip = audioPlayer_WeaponFire_ChargeUp_Asset.clip;
+		source2.Play();
+		// The time is copied after Play so the copy continues from the same point in the clip.
+		source2.time = audioPlayer_WeaponFire_ChargeUp_Asset.time;
+		source2.volume = audioPlayer_WeaponFire_ChargeUp_Asset.volume;
+		source2.pitch = audioPlayer_WeaponFire_ChargeUp_Asset.pitch;
+		float startTime = Time.realtimeSinceStartup;
+		float startVolume = source2.volume;
+		while(source2.volume > 0)
+		{
+			// Real time keeps the fade running while Time.timeScale is zero; at t >= 1 the volume
+			// is clamped to 0 and the loop ends.
+			float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+			source2.volume = Mathf.Lerp(startVolume, 0.0f, t);
+			yield return null;
+		}
+		Destroy(source2);
+			
+	}
+
+	
+
+
+	IEnumerator CreateNewStateAtSource1AndFadeIn()
+	{
+		WwiseClipInfo wwiseClipInfo = Player_WeaponFire_ChargeUp_Asset.ReturnClip();
+		if(wwiseClipInfo.clipName != "NULL")
+		{
+			volume = wwiseClipInfo.volume;
+			float fadeTime = Player_WeaponFire_ChargeUp_Asset.ReturnFadeInTime();
+			float targetVolume = volume * busVolume;
+			audioPlayer_WeaponFire_ChargeUp_Asset.volume = 0;
+			audioPlayer_WeaponFire_ChargeUp_Asset.clip = Resources.Load("SFX/" + wwiseClipInfo.clipName) as AudioClip;
+			audioPlayer_WeaponFire_ChargeUp_Asset.Play();
+			float startTime = Time.realtimeSinceStartup;
+			// The loop ends when Lerp reaches targetVolume at t = 1, e.g. after fadeTime seconds
+			// with a target of 0.6.
+			while(audioPlayer_WeaponFire_ChargeUp_Asset.volume < targetVolume)
+			{
+				float t = (Time.realtimeSinceStartup - startTime) / fadeTime;
+				audioPlayer_WeaponFire_ChargeUp_Asset.volume = Mathf.Lerp(0.0f, targetVolume, t);
+				yield return null;
+			}
+			audioPlayer_WeaponFire_ChargeUp_Asset.volume = targetVolume;
+		}
+		else
+		{			
+			// With no clip the main source is silenced, and a zero clip volume keeps later bus
+			// changes from raising it.
+			audioPlayer_WeaponFire_ChargeUp_Asset.volume = 0;
+			volume = 0;
+		}
+			
+	}
+}

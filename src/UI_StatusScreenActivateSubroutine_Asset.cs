@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class UI_StatusScreenActivateSubroutine_Asset {
+	public static string clipName = "UI_StatusScreenActivateSubroutine";
+	public static float volume = 1f;
+	public static bool loop;
+
+	public static WwiseClipInfo ReturnClip() {
+		return new WwiseClipInfo(clipName, volume, 1f, loop, string.Empty);
+	}
+
+	public static string ReturnStateGroupName() {
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// Two seconds, the same fade-in every asset here returns, looping or not, for this sound.
+	/// </summary>
+	public static float ReturnFadeInTime() {
+		return 2f;
+	}
+
+	public static float ReturnAttenuation() {
+		return 500f;
+	}
+
+	public static AudioBus ReturnBusInstance() {
+		return UI_Bus.instance;
+	}
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using System;
+
+public class WalkCement_Asset
+{
+public static float volume = 1f;
+public static WwiseClipInfo ReturnClip (){
+	WwiseClipInfo clip = new WwiseClipInfo();
+	// Range(int,int) excludes 5, so Play is 0 to 4 and each of the five cement clips has a
+	// one-in-five chance.
+	int Play = UnityEngine.Random.Range(0,5);
+	if(Play == 0){
+		clip = sfx_mc_fs_cement_walk_01_Asset.ReturnClip();
+		clip.volume *= volume;
+		// Float Range includes both ends, so pitch falls between 0.8958333 and 1.104167, about
+		// 10.4% either side of 1. Volume is the surface value times the clip value.
+		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
+		return clip;
+	}
+	else if(Play == 1){
+		clip = sfx_mc_fs_cement_walk_02_Asset.ReturnClip();
+		clip.volume *= volume;
+		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
+		return clip;
+	}
+	else if(Play == 2){
+		clip = sfx_mc_fs_cement_walk_03_Asset.ReturnClip();
+		clip.volume *= volume;
+		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
+		return clip;
+	}
+	else if(Play == 3){
+		clip = sfx_mc_fs_cement_walk_04_Asset.ReturnClip();
+		clip.volume *= volume;
+		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
+		return clip;
+	}
+	else if(Play == 4){
+		clip = sfx_mc_fs_cement_walk_05_Asset.ReturnClip();
+		clip.volume *= volume;
+		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
+		return clip;
+	}
+	clip = sfx_mc_fs_cement_walk_01_Asset.ReturnClip();
+	clip.volume *= volume;
+	return clip;
+}
+public static float ReturnAttenuation(){
+	float attenuation = 500;
+	return attenuation;
+}
+public static AudioBus ReturnBusInstance ( ){
+	// Cement reports Player_Bus, not the Master bus its individual clips report.
+	AudioBus audioBus =Player_Bus.instance;
+	return audioBus;
+}
+public static float ReturnFadeInTime(){
+	float fadeintime = 2;
+	return fadeintime;
+}
+public static string ReturnStateGroupName(){
+	string stateGroup = string.Empty;
+	return stateGroup;
+}
+}

@@ -1,0 +1,28 @@
+public class chimeA_Asset {
+	public static string clipName = "chimeA";
+	public static bool loop = false;
+	public static float volume = 1;
+
+	/// <summary>
+	/// A new info is created per call, so scaling the result never alters this class's volume
+	/// field.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip (){
+		WwiseClipInfo info = new WwiseClipInfo(clipName, volume, 1, loop, string.Empty);
+		return info;
+	}
+
+	public static string ReturnStateGroupName (){
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime (){
+		return 2;
+	}
+	public static float ReturnAttenuation (){
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance (){
+		return Master_Audio_Bus_Bus.instance;
+	}
+	
+}

@@ -1,0 +1,27 @@
+public class chimeD_Asset {
+	public static string clipName = "chimeD";
+	public static bool loop = false;
+	public static float volume = 1;
+
+	/// <summary>
+	/// Each call builds its own info, so concurrent plays of this chime do not share a volume.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip (){
+		WwiseClipInfo info = new WwiseClipInfo(clipName, volume, 1, loop, string.Empty);
+		return info;
+	}
+
+	public static string ReturnStateGroupName (){
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime (){
+		return 2;
+	}
+	public static float ReturnAttenuation (){
+		return 500;
+	}
+	public static AudioBus ReturnBusInstance (){
+		return Master_Audio_Bus_Bus.instance;
+	}
+	
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+/// <summary>
+/// First crouch variation; all members are static.
+/// </summary>
+public class sfx_mc_foley_crouch_01_Asset {
+
+	public static bool loop = false;
+	public sfx_mc_foley_crouch_01_Asset(){
+
+	}
+
+	public static string clipName  = "sfx_mc_foley_crouch_01";
+	public static float volume = 1f;
+
+
+	/// <summary>
+	/// Fresh clip each call, so Crouch_Asset's scaling leaves this field unchanged.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip(){
+		WwiseClipInfo returnedClip = new WwiseClipInfo(clipName, 
+				volume,//volume 
+				1.0f,//pitch 
+				loop, 
+				string.Empty);//strStateGroupState
+
+	   return returnedClip;
+	   }
+
+	   public static string ReturnStateGroupName(){return string.Empty;}
+	public static float ReturnFadeInTime(){return 2f;}
+
+	public static float ReturnAttenuation()
+	{
+		return 500;
+	}
+
+
+
+
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+
+}

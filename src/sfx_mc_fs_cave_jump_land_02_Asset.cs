@@ -1,0 +1,28 @@
+public class sfx_mc_fs_cave_jump_land_02_Asset
+{
+	public static string clipName = "sfx_mc_fs_cave_jump_land_02";
+	public static float volume = 1f;
+	public static bool loop = false;
+	public static WwiseClipInfo ReturnClip()
+	{
+		// Each call returns a fresh object, so a picker's volume multiply applies to that result
+		// alone.
+		return new WwiseClipInfo(clipName, volume, 1f, loop, string.Empty);
+	}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500f;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}

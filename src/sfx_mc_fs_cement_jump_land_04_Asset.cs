@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class sfx_mc_fs_cement_jump_land_04_Asset
+{
+    public static bool loop = false;
+
+    public sfx_mc_fs_cement_jump_land_04_Asset() { }
+    public static string clipName = "sfx_mc_fs_cement_jump_land_04";
+
+    /// <summary>
+    /// Shared by every caller. Setting it to 0.5 makes every later ReturnClip result start at 0.5
+    /// instead of 1.
+    /// </summary>
+    public static float volume = 1;
+
+    public static WwiseClipInfo ReturnClip()
+    {
+        return new WwiseClipInfo(clipName,volume,1, loop, string.Empty); 
+    }
+
+    public static string ReturnStateGroupName()
+    {
+        return string.Empty;
+    }
+
+    public static float ReturnFadeInTime()
+    {
+        return 2f;
+    }
+
+    public static float ReturnAttenuation()
+    {
+        return 500f;
+    }
+
+    public static AudioBus ReturnBusInstance()
+    {
+        return Master_Audio_Bus_Bus.instance;
+    }
+}

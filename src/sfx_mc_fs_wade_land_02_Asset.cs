@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class sfx_mc_fs_wade_land_02_Asset
+{
+    public static bool loop = false;
+
+    public sfx_mc_fs_wade_land_02_Asset() { }
+    public static string clipName = "sfx_mc_fs_wade_land_02";
+
+    /// <summary>
+    /// Public static and writable. A value of 0.9 here plays at 0.9 × group 1 = 0.9 whenever
+    /// picked.
+    /// </summary>
+    public static float volume = 1;
+
+    public static WwiseClipInfo ReturnClip()
+    {
+        return new WwiseClipInfo(clipName,volume,1, loop, string.Empty); 
+    }
+
+    public static string ReturnStateGroupName()
+    {
+        return string.Empty;
+    }
+
+    public static float ReturnFadeInTime()
+    {
+        return 2f;
+    }
+
+    public static float ReturnAttenuation()
+    {
+        return 500f;
+    }
+
+    public static AudioBus ReturnBusInstance()
+    {
+        return Master_Audio_Bus_Bus.instance;
+    }
+}

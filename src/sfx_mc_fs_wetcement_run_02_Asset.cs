@@ -1,0 +1,33 @@
+using System;
+
+public class sfx_mc_fs_wetcement_run_02_Asset
+{
+    public static String clipName = "sfx_mc_fs_wetcement_run_02";
+    public static float volume = 1f;
+    public static bool loop = false;
+    /// <summary>
+    /// Builds a new clip from the statics above at pitch 1. Changes the caller makes to that clip
+    /// do not flow back here.
+    /// </summary>
+    public static WwiseClipInfo ReturnClip()
+    {
+        return new WwiseClipInfo(clipName, volume, 1f, loop, String.Empty);
+    }
+    public static String ReturnStateGroupName()
+    {
+        return String.Empty;
+    }
+    public static float ReturnFadeInTime()
+    {
+        return 2f;
+    }
+    public static float ReturnAttenuation()
+    {
+        return 500f;
+    }
+
+    public static AudioBus ReturnBusInstance()
+    {
+        return Master_Audio_Bus_Bus.instance;
+    }
+}

@@ -1,0 +1,30 @@
+public class sfx_mc_fs_wetmoss_jump_03_Asset
+{
+	public static string clipName = "sfx_mc_fs_wetmoss_jump_03";
+	public static float volume = 1f;
+	public static bool loop = false;
+	/// <summary>
+	/// A new WwiseClipInfo is made every call, so edits by a caller never reach this class's static
+	/// fields.
+	/// </summary>
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop, string.Empty);
+	}
+	public static string ReturnStateGroupName()
+	{
+		return string.Empty;
+	}
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+	public static float ReturnAttenuation()
+	{
+		return 500f;
+	}
+	public static AudioBus ReturnBusInstance()
+	{
+		return Master_Audio_Bus_Bus.instance;
+	}
+}
