@@ -14,7 +14,7 @@ public bool loop;
 public bool destructable;
 public string initialStateName;
 
-public WwiseClipInfo(string cn, float v, float p, bool l, string intState)
+public WwiseClipInfo(string cn, float v, float p, bool l, string intState = "")
     {
     clipName=cn;
     volume=v;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
-using Scion;
 
 /// <summary>
 /// Builds a Conversation from the exported conversation file, looked up by conversation title.

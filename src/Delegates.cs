@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shared delegate signatures, used for dialogue visibility, access and gate checks.
 /// </summary>
-public class Delegates{
+namespace Delegates{
 	public delegate void VoidDelegate();
 	public delegate bool BoolDelegate();
 	public delegate int IntDelegate();

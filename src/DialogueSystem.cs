@@ -263,7 +263,7 @@ public class DialogueSystem : MonoBehaviour
                     GUI.Label(new Rect(Screen.width * 0.38f, Screen.height * 0.210f, Screen.width * 0.37f, Screen.height * 0.15f), typedString, "30Left");
                     // The key hint appears only for languages other than English, one second after
                     // typing ends, since only those lines wait for a key press.
-                    if (Strings.currentLanguage != Strings.Language.English && typedString == currentStatement.statement && finishedTypingTime + 1.0f < Time.realtimeSinceStartup && !choice) GUI.Label(new Rect(Screen.width * 0.63f, Screen.height * 0.35f, Screen.width * 0.1f, Screen.width * 0.025f), "[" + Inputs.keyMoveDialogueString + "]", "32Right");
+                    if (Strings.currentLanguage != Strings.CurrentLanguage.English && typedString == currentStatement.statement && finishedTypingTime + 1.0f < Time.realtimeSinceStartup && !choice) GUI.Label(new Rect(Screen.width * 0.63f, Screen.height * 0.35f, Screen.width * 0.1f, Screen.width * 0.025f), "[" + Inputs.keyMoveDialogueString + "]", "32Right");
                 }
                 else
                 {
@@ -271,7 +271,7 @@ public class DialogueSystem : MonoBehaviour
                     // edge.
                     GUI.DrawTexture(new Rect(Screen.width * 0.73f, Screen.height * 0.19f, -Screen.height * 0.19f, Screen.height * 0.19f), avatar);
                     GUI.Label(new Rect(Screen.width * 0.27f, Screen.height * 0.210f, Screen.width * 0.37f, Screen.height * 0.155f), typedString, "30Left");
-                    if (Strings.currentLanguage != Strings.Language.English && typedString == currentStatement.statement && finishedTypingTime + 1.0f < Time.realtimeSinceStartup && !choice) GUI.Label(new Rect(Screen.width * 0.27f, Screen.height * 0.35f, Screen.width * 0.1f, Screen.width * 0.025f), "[" + Inputs.keyMoveDialogueString + "]");
+                    if (Strings.currentLanguage != Strings.CurrentLanguage.English && typedString == currentStatement.statement && finishedTypingTime + 1.0f < Time.realtimeSinceStartup && !choice) GUI.Label(new Rect(Screen.width * 0.27f, Screen.height * 0.35f, Screen.width * 0.1f, Screen.width * 0.025f), "[" + Inputs.keyMoveDialogueString + "]");
                 }
             }
             if (choice)
@@ -682,7 +682,7 @@ public class DialogueSystem : MonoBehaviour
             (skippedStatement == false) &&
             (dialogueAudioSource.isPlaying ||
             (isPlayingAudio == false && elipsisSkipping == true) ||
-            (Strings.currentLanguage != Strings.Language.English || typedString != currentStatement.statement)))
+            (Strings.currentLanguage != Strings.CurrentLanguage.English || typedString != currentStatement.statement)))
         {
             yield return null;
         }
@@ -699,7 +699,7 @@ public class DialogueSystem : MonoBehaviour
             (skippedStatement == false) &&
             ((dialogueAudioSource.isPlaying ||
               isPlayingAudio == false ||
-              Strings.currentLanguage != Strings.Language.English || typedString != currentStatement.statement) &&
+              Strings.currentLanguage != Strings.CurrentLanguage.English || typedString != currentStatement.statement) &&
               isComputer == false))
               {
             yield return null;

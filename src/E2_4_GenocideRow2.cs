@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EventTable = EventTableManager.EventTableStorageContainer;
 
 /// <summary>
 /// Plays one sound-table entry on a source it adds itself, scales it by its bus's volume and pitch,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EventTable = EventTableManager.EventTableStorageContainer;
 
 /// <summary>
 /// Same behaviour as E2_4_GenocideRow2, but it listens to state changes sent under its own class

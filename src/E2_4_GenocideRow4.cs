@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EventTable = EventTableManager.EventTableStorageContainer;
 
 /// <summary>
 /// Like the other rows, but each PlayEvent also asks components on this object to stop the alarm

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EventTable = EventTableManager.EventTableStorageContainer;
 
 /// <summary>
 /// Plays the sound-table entry for this event, follows its bus, and crossfades when its state group

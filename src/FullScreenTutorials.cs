@@ -91,7 +91,7 @@ public class FullScreenTutorials : MonoBehaviour {
 		GUI.Label(new Rect(Screen.width*0.5f - Screen.width*0.4f*0.5f, Screen.height*0.35f, Screen.width*0.4f, Screen.height*0.2f), title, "32Centered");
 		GUI.Label(new Rect(Screen.width*0.5f - Screen.width*0.4f*0.5f, Screen.height*0.445f, Screen.width*0.4f, Screen.height*0.1f), body, "32Centered");
 
-		if (Strings.currentLanguage == Strings.Language.English) {
+		if (Strings.currentLanguage == Strings.CurrentLanguage.English) {
 			GUI.Label(new Rect(Screen.width*0.5f - Screen.width*0.4f*0.5f, Screen.height*0.65f, Screen.width*0.4f, Screen.height*0.2f), Strings.PressActivate, "32Centered");
 		} else {
 			GUI.Label(new Rect(Screen.width*0.5f - Screen.width*0.4f*0.5f, Screen.height*0.65f, Screen.width*0.4f, Screen.height*0.2f), Strings.PressActivate, "32Centered");

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Steamworks;
 using System.Collections.Generic;
 
 /// <summary>
@@ -695,7 +694,7 @@ public class MainMenu : MonoBehaviour {
     {
         // Switches control scheme when the other kind of input shows up, so prompts follow the
         // last device used.
-        if (Inputs.controlType == Inputs.ControlType.KeyboardMouse)
+        if (Inputs.controlType == Inputs.ControlType.WindowsController)
         {
             if (Inputs.IsDetectingKeyboardInput())
             {

@@ -547,7 +547,7 @@ public class NIS_Evaluator : SavableObject {
 	public GameObject sparks;
 	public MovingPlatform elevator;
 	
-	void SaveManager_Load () {
+	public override void SaveManager_Load () {
 		// When loading a completed save, the triggers are re-enabled only while shooting is still
 		// locked.
 		if (!UserData.canShoot) {

@@ -921,7 +921,7 @@ public class Samus : MonoBehaviour
         }
 
         // Switches the control scheme live to whichever device last gave input.
-        if (Inputs.controlType == Inputs.ControlType.Windows360Gamepad)
+        if (Inputs.controlType == Inputs.ControlType.WindowsController)
         {
             if (Inputs.IsDetectingKeyboardInput())
                 Inputs.ConfigureForKeyboardMouse();
@@ -1920,7 +1920,7 @@ public class Samus : MonoBehaviour
     /// the player is stuck for more than 0.5 s it gives up and shows a "blocked" message instead.
     /// The player ends up snapped to the exact x in both cases.
     /// </summary>
-    public IEnumerator WalkToTargetAndCallBack(Vector3 target, float distance, bool doubleSided, MonoBehaviour callBack, string callBackMethod, Delegates.BoolDelegate conditional, Delegates.VoidDelegate conditionalFunction, bool lockOrientation)
+    public IEnumerator WalkToTargetAndCallBack(Vector3 target, float distance, bool doubleSided, MonoBehaviour callBack, string callBackMethod, Delegates.BoolDelegate conditional = null, Delegates.VoidDelegate conditionalFunction = null, bool lockOrientation = false)
     {
         // NIS stops Update's state methods from moving the player at the same time.
         state = State.NIS;
@@ -5535,7 +5535,7 @@ public class Samus : MonoBehaviour
         {
             GUI.depth = -101;
             GUI.skin = GlobalGUI.hudSkin;
-            if (Strings.currentLanguage == Strings.Language.English)
+            if (Strings.currentLanguage == Strings.CurrentLanguage.English)
             {
                 GUI.Label(new Rect(Screen.width * 0.85f, Screen.height * 0.8f, Screen.width * 0.3f, Screen.height * 0.03f), savingString, "25Left");
             }

@@ -75,7 +75,7 @@ public class SlugForaging : MonoBehaviour
                     AudioWrapper.PostEvent("Slug_StartEating", slug.gameObject);
                     // Top slugs take their tint from the pipe, bottom slugs from the mushroom; an
                     // untinted source leaves the slug white.
-                    if (!bottom && BrokenPipe.instance.state != BrokenPipe.State.Regular)
+                    if (!bottom && BrokenPipe.instance.state != BrokenPipe.State.Normal)
                     {
                         if (BrokenPipe.instance.state == BrokenPipe.State.Yellow)
                         {

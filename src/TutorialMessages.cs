@@ -30,7 +30,7 @@ public class TutorialMessages : MonoBehaviour {
     /// notice is dropped. s must not be null. When pause is true, drawing is enabled with no timer
     /// and stays on until Disable is called.
     /// </summary>
-    public static void DisplayMessage(string s, Texture2D t, bool pause)
+    public static void DisplayMessage(string s, Texture2D t = null, bool pause = false)
     {
         AudioWrapper.PostEvent("UI_TutorialShow", main.gameObject);
         if (AudioWrapper.notUsingWwise)

@@ -1,0 +1,463 @@
+// Stand-in for the Unity engine (4.x API): the engine's loop, and the one entry by which the host (the
+// example, a test) builds a scene, presses keys, steps frames and reads what the GUI drew. Scenes are
+// built by the host's own code (the engine would read them from scene files); a level change asked for
+// by a script goes to that builder at the end of the frame.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		// The simulated frame: 50 frames a second of game time.
+		public const float frameTime = 0.02f;
+
+		// Builds the named scene's objects; set by the host.
+		public static Action<string> sceneBuilder;
+		// The scenes in build order, for LoadLevel(index) and OnLevelWasLoaded.
+		public static string[] levels = new string[0];
+		// Folders that Resources.Load reads, searched in order.
+		public static List<string> resourceFolders = new List<string>();
+		// The text that the GUI drew in the last frame, in drawing order.
+		public static readonly List<string> guiText = new List<string>();
+		// Exceptions that scripts threw; the engine logs them and runs on.
+		public static readonly List<Exception> exceptions = new List<Exception>();
+		public static bool quitRequested;
+		public static int frameCount;
+
+		internal static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<Object> pendingDestroy = new List<Object>();
+		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		internal static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+		internal static string pendingLevel;
+		internal static AsyncOperation pendingOperation;
+		static int building;
+		static float fixedTimeLeft;
+		static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
+		static Host()
+		{
+			string dir = AppContext.BaseDirectory;
+			while (dir != null && !Directory.Exists(Path.Combine(dir, "Resources"))) dir = Path.GetDirectoryName(dir);
+			if (dir != null) resourceFolders.Add(Path.Combine(dir, "Resources"));
+		}
+
+		/// <summary>Builds objects as a scene would hold them: Awake runs once all are made.</summary>
+		public static void Build(Action build)
+		{
+			building++;
+			try { build(); }
+			finally { building--; }
+			if (building == 0) FlushAwake();
+		}
+
+		/// <summary>Loads a scene now, by name, as the engine does at the end of a frame.</summary>
+		public static void LoadLevel(string name)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null && !go.keep) DestroyNow(go);
+			Application.loadedLevel = name;
+			Time.levelLoadTime = Time.time;
+			Build(() => { if (sceneBuilder != null) sceneBuilder(name); });
+			int index = Array.IndexOf(levels, name);
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy) Send(go, "OnLevelWasLoaded", index);
+		}
+
+		/// <summary>Presses a key for the next frame.</summary>
+		public static void Press(KeyCode key) { Input.toTap.Add(key); }
+
+		/// <summary>Holds a key down until it is released.</summary>
+		public static void Hold(KeyCode key, bool down)
+		{
+			if (down) Input.toHold.Add(key);
+			else Input.released.Add(key);
+		}
+
+		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+
+		/// <summary>A clip for an Animation, as the scene's assets would give it.</summary>
+		public static AnimationClip Clip(float length, bool loop) { return new AnimationClip(length, loop); }
+
+		/// <summary>Steps frames for the given seconds of real time.</summary>
+		public static void Run(float seconds)
+		{
+			for (int i = 0; i < Mathf.RoundToInt(seconds / frameTime); i++) Frame();
+		}
+
+		/// <summary>Clears every object, coroutine, key and the clock: a fresh start for a test.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			objects.Clear();
+			pendingDestroy.Clear();
+			coroutines.Clear();
+			pendingAwake.Clear();
+			pendingLevel = null;
+			pendingOperation = null;
+			guiText.Clear();
+			exceptions.Clear();
+			quitRequested = false;
+			frameCount = 0;
+			fixedTimeLeft = 0f;
+			Time.Reset();
+			Input.Reset();
+			Screen.Reset();
+			Application.loadedLevel = "";
+			Random.Seed(0);
+			PlayerPrefs.Reload();
+		}
+
+		/// <summary>One frame: Start, FixedUpdate, Update, coroutines, LateUpdate, Destroy, OnGUI, level change.</summary>
+		public static void Frame()
+		{
+			frameCount++;
+			Time.Advance(frameTime);
+			Input.BeginFrame();
+			foreach (MonoBehaviour m in Behaviours())
+				if (!m.started && m.awoken)
+				{
+					m.started = true;
+					Call(m, "Start", null, false);
+				}
+			fixedTimeLeft += Time.deltaTime;
+			while (fixedTimeLeft >= frameTime)
+			{
+				fixedTimeLeft -= frameTime;
+				foreach (MonoBehaviour m in Behaviours()) Call(m, "FixedUpdate", null, false);
+			}
+			foreach (MonoBehaviour m in Behaviours()) Call(m, "Update", null, false);
+			StepCoroutines();
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.EngineUpdate(Time.deltaTime);
+			foreach (MonoBehaviour m in Behaviours()) Call(m, "LateUpdate", null, false);
+			FlushDestroy();
+			guiText.Clear();
+			Event.current = new Event();
+			foreach (MonoBehaviour m in Behaviours()) Call(m, "OnGUI", null, false);
+			Event.current = null;
+			FlushDestroy();
+			if (pendingOperation != null && pendingOperation.allowActivation)
+			{
+				pendingLevel = pendingOperation.level;
+				pendingOperation.done = true;
+				pendingOperation = null;
+			}
+			if (pendingLevel != null)
+			{
+				string level = pendingLevel;
+				pendingLevel = null;
+				LoadLevel(level);
+			}
+		}
+
+		static List<MonoBehaviour> Behaviours()
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				foreach (Component c in go.components.ToArray())
+				{
+					MonoBehaviour m = c as MonoBehaviour;
+					if (m != null && !m.destroyed && m.enabled) list.Add(m);
+				}
+			}
+			return list;
+		}
+
+		internal static void ComponentAdded(Component c)
+		{
+			MonoBehaviour m = c as MonoBehaviour;
+			if (m == null || !c.owner.inScene) return;
+			pendingAwake.Add(m);
+			if (building == 0) FlushAwake();
+		}
+
+		static void FlushAwake()
+		{
+			while (pendingAwake.Count > 0)
+			{
+				MonoBehaviour m = pendingAwake[0];
+				pendingAwake.RemoveAt(0);
+				if (m.destroyed || m.awoken || !m.owner.activeInHierarchy) continue;
+				m.awoken = true;
+				Call(m, "Awake", null, false);
+				if (m.enabled && !m.destroyed && m.owner.activeInHierarchy) Call(m, "OnEnable", null, false);
+			}
+		}
+
+		internal static void AwakeHierarchy(GameObject go)
+		{
+			List<MonoBehaviour> all = new List<MonoBehaviour>();
+			Collect(go, all, true);
+			pendingAwake.AddRange(all);
+			if (building == 0) FlushAwake();
+		}
+
+		internal static void ActiveChanged(GameObject go, bool nowActive)
+		{
+			List<MonoBehaviour> all = new List<MonoBehaviour>();
+			Collect(go, all, true);
+			if (nowActive)
+			{
+				foreach (MonoBehaviour m in all)
+				{
+					if (!m.awoken) pendingAwake.Add(m);
+					else if (m.enabled) Call(m, "OnEnable", null, false);
+				}
+				if (building == 0) FlushAwake();
+			}
+			else
+			{
+				List<MonoBehaviour> before = new List<MonoBehaviour>();
+				go.activeSelf = true;
+				Collect(go, before, true);
+				go.activeSelf = false;
+				foreach (MonoBehaviour m in before)
+				{
+					if (m.awoken && m.enabled) Call(m, "OnDisable", null, false);
+					foreach (Coroutine c in coroutines) if (c.owner == m) c.done = true;
+				}
+			}
+		}
+
+		// Components of type T on go and its children; only active ones unless all is set.
+		internal static void Collect<T>(GameObject go, List<T> found, bool activeOnly) where T : class
+		{
+			if (go.destroyed || !go.activeSelf && activeOnly) return;
+			foreach (Component c in go.components)
+				if (!c.destroyed && c is T) found.Add(c as T);
+			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, found, activeOnly);
+		}
+
+		static void FlushDestroy()
+		{
+			while (pendingDestroy.Count > 0)
+			{
+				Object o = pendingDestroy[0];
+				pendingDestroy.RemoveAt(0);
+				DestroyNow(o);
+			}
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (ReferenceEquals(obj, null) || obj.destroyed) return;
+			GameObject go = obj as GameObject;
+			if (go != null)
+			{
+				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+				bool active = go.activeInHierarchy;
+				foreach (Component c in go.components.ToArray()) Dispose(c, active);
+				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+				go.destroyed = true;
+				objects.Remove(go);
+				return;
+			}
+			Component comp = (Component)obj;
+			if (comp is Transform) return;
+			Dispose(comp, comp.owner.activeInHierarchy);
+			comp.owner.components.Remove(comp);
+		}
+
+		static void Dispose(Component c, bool active)
+		{
+			MonoBehaviour m = c as MonoBehaviour;
+			if (m != null && m.awoken && active)
+			{
+				if (m.enabled) Call(m, "OnDisable", null, false);
+				Call(m, "OnDestroy", null, false);
+			}
+			c.destroyed = true;
+			foreach (Coroutine co in coroutines) if (co.owner == c) co.done = true;
+		}
+
+		internal static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
+		{
+			GameObject go = new GameObject(source.name, true);
+			map[source] = go;
+			map[source.transform] = go.transform;
+			go.activeSelf = source.activeSelf;
+			go.tag = source.tag;
+			go.layer = source.layer;
+			go.transform.localPos = source.transform.localPos;
+			go.transform.localRot = source.transform.localRot;
+			go.transform.localScl = source.transform.localScl;
+			if (parent != null)
+			{
+				go.transform.parentTransform = parent;
+				parent.children.Add(go.transform);
+			}
+			foreach (Component c in source.components)
+			{
+				if (c is Transform || c.destroyed) continue;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.owner = go;
+				go.components.Add(copy);
+				if (c is Behaviour) ((Behaviour)copy).enabled = ((Behaviour)c).enabled;
+				map[c] = copy;
+			}
+			foreach (Transform child in source.transform.children) Clone(child.gameObject, go.transform, map);
+			return go;
+		}
+
+		// Copies the fields of a cloned component, pointing references inside the clone at their copies.
+		internal static void RemapFields(Object source, Object copy, Dictionary<Object, Object> map)
+		{
+			if (source is GameObject || source is Transform) return;
+			for (Type t = source.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					object value = f.GetValue(source);
+					Object o = value as Object;
+					if (!ReferenceEquals(o, null) && map.ContainsKey(o)) value = map[o];
+					f.SetValue(copy, value);
+				}
+			}
+		}
+
+		internal static Type FindComponentType(string name)
+		{
+			Type type;
+			if (componentTypes.TryGetValue(name, out type)) return type;
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = a.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { types = e.Types; }
+				foreach (Type t in types)
+					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) type = t;
+			}
+			if (type != null) componentTypes[name] = type;
+			return type;
+		}
+
+		// Messages are found by name on the class and its bases, private ones included, as the engine does.
+		internal static MethodInfo FindMethod(Type type, string name)
+		{
+			string key = type.FullName + "." + name;
+			MethodInfo found;
+			if (methods.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && found == null; t = t.BaseType)
+			{
+				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (mi.Name == name && mi.GetParameters().Length <= 1 && (found == null || mi.GetParameters().Length > found.GetParameters().Length))
+						found = mi;
+			}
+			methods[key] = found;
+			return found;
+		}
+
+		internal static bool Send(GameObject go, string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in go.components.ToArray())
+			{
+				MonoBehaviour m = c as MonoBehaviour;
+				if (m != null && !m.destroyed) received |= Call(m, methodName, value, true);
+			}
+			return received;
+		}
+
+		// Calls a message; one that returns IEnumerator runs as a coroutine. An exception is logged and
+		// the frame runs on, as in the engine.
+		internal static bool Call(MonoBehaviour m, string methodName, object value, bool passValue)
+		{
+			MethodInfo method = FindMethod(m.GetType(), methodName);
+			if (method == null) return false;
+			object[] args = new object[method.GetParameters().Length];
+			if (args.Length == 1 && passValue) args[0] = value;
+			else if (args.Length == 1 && method.GetParameters()[0].ParameterType.IsValueType)
+				args[0] = Activator.CreateInstance(method.GetParameters()[0].ParameterType);
+			try
+			{
+				object result = method.Invoke(m, args);
+				IEnumerator routine = result as IEnumerator;
+				if (routine != null) StartCoroutine(m, routine, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Report(e.InnerException);
+			}
+			return true;
+		}
+
+		static void Report(Exception e)
+		{
+			exceptions.Add(e);
+			Debug.LogError(e.ToString());
+		}
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			Coroutine c = new Coroutine();
+			c.owner = owner;
+			c.routine = routine;
+			c.methodName = methodName;
+			if (routine == null || !owner.owner.activeInHierarchy)
+			{
+				c.done = true;
+				return c;
+			}
+			coroutines.Add(c);
+			Step(c);
+			return c;
+		}
+
+		static void Step(Coroutine c)
+		{
+			c.steppedInFrame = frameCount;
+			try
+			{
+				if (!c.routine.MoveNext())
+				{
+					c.done = true;
+					return;
+				}
+			}
+			catch (Exception e)
+			{
+				c.done = true;
+				Report(e);
+				return;
+			}
+			c.waitingFor = c.routine.Current;
+			WaitForSeconds wait = c.waitingFor as WaitForSeconds;
+			if (wait != null) c.resumeAt = Time.time + wait.seconds;
+		}
+
+		static void StepCoroutines()
+		{
+			// Later passes resume only those whose inner coroutine ended in this frame.
+			for (bool first = true, progress = true; progress; first = false)
+			{
+				progress = false;
+				foreach (Coroutine c in coroutines.ToArray())
+				{
+					if (c.done || c.steppedInFrame == frameCount) continue;
+					if (c.owner.destroyed)
+					{
+						c.done = true;
+						continue;
+					}
+					object w = c.waitingFor;
+					if (!first && !(w is Coroutine)) continue;
+					if (w is WaitForSeconds && Time.time < c.resumeAt) continue;
+					if (w is Coroutine && !((Coroutine)w).done) continue;
+					if (w is AsyncOperation && !((AsyncOperation)w).isDone) continue;
+					Step(c);
+					progress = true;
+				}
+			}
+			coroutines.RemoveAll(c => c.done);
+		}
+	}
+}
