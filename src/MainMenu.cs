@@ -489,7 +489,7 @@ public class MainMenu : MonoBehaviour {
                     GUI.Label(new Rect(Screen.width * 0.5f - Screen.width * 0.41f * 0.5f, Screen.height * 0.45f, Screen.width * 0.41f, Screen.height * 0.04f), Strings.savesProgressAutomatically, "32Centered");
                     // English gets a narrow box at the centre without a style; other languages get
                     // a full-width centred label, since the text length differs.
-                    if (Strings.currentLanguage == Strings.languageEnum.enUS) {
+                    if (Strings.currentLanguage == Strings.CurrentLanguage.English) {
                         GUI.Label(new Rect(Screen.width * 0.5f - Screen.width * 0.09f * 0.5f, Screen.height * 0.6f, Screen.width * 0.09f, Screen.height * 0.03f), savingString);
                     } else {
                         GUI.Label(new Rect(0, Screen.height * 0.6f, Screen.width, Screen.height * 0.03f), savingString, "32Centered");
