@@ -16,5 +16,28 @@ public static partial class Scenes
 
 	static void Build(string name)
 	{
+		switch (name)
+		{
+			case "Level1":
+			case "Level2":
+			case "Level3":
+				BuildLevel(name);
+				break;
+		}
 	}
+
+	/// <summary>
+	/// What every level holds to run: the buses, the level's bank loader and music, the interface
+	/// singletons and the player; no level content beyond that.
+	/// </summary>
+	public static void BuildLevel(string name)
+	{
+		BuildAudio(name);
+		BuildInterface();
+		BuildPlayer();
+	}
+
+	static partial void BuildAudio(string level);
+	static partial void BuildInterface();
+	static partial void BuildPlayer();
 }
