@@ -58,23 +58,19 @@ public class KillRoomGenerator : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Flashes rend regardless of the material passed, so the two coroutines drive the same
-    /// renderer.
-    /// </summary>
     private IEnumerator FlashMaterialDeath(Material mat) {
-        rend.material.SetFloat("_Modulator", 0f);
+        mat.SetFloat("_Modulator", 0f);
         yield return new WaitForSeconds(0.1f);
-        rend.material.SetFloat("_Modulator", 0.3f);
+        mat.SetFloat("_Modulator", 0.3f);
         yield return new WaitForSeconds(0.05f);
-        rend.material.SetFloat("_Modulator", 0f);
+        mat.SetFloat("_Modulator", 0f);
         yield return new WaitForSeconds(0.1f);
-        rend.material.SetFloat("_Modulator", 0.3f);
+        mat.SetFloat("_Modulator", 0.3f);
         yield return new WaitForSeconds(0.05f);
-        rend.material.SetFloat("_Modulator", 0);
+        mat.SetFloat("_Modulator", 0);
         yield return new WaitForSeconds(0.1f);
-        rend.material.SetFloat("_Modulator", 0.3f);
+        mat.SetFloat("_Modulator", 0.3f);
         yield return new WaitForSeconds(0.05f);
-        rend.material.SetFloat("_Modulator", 0f);
+        mat.SetFloat("_Modulator", 0f);
     }
 }
