@@ -76,11 +76,8 @@ public class Area1_Ambience_Layer : AudioEvent
     this.audioArea1_Ambience_Layer_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
     this.audioArea1_Ambience_Layer_Asset.volume = info.volume * this.busVolume;
     this.volume = info.volume;
-    // Pitch multiplies by the local pitch while busPitch takes the clip's pitch, unlike the volume
-    // lines above, where the clip value becomes the local volume and the bus value is the
-    // multiplier.
-    this.audioArea1_Ambience_Layer_Asset.pitch = info.pitch * this.pitch;
-    this.busPitch = info.pitch;
+    this.audioArea1_Ambience_Layer_Asset.pitch = info.pitch * this.busPitch;
+    this.pitch = info.pitch;
     this.audioArea1_Ambience_Layer_Asset.loop = info.loop;
     this.audioArea1_Ambience_Layer_Asset.Play();
   }

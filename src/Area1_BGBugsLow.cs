@@ -75,8 +75,8 @@ public class Area1_BGBugsLow : AudioEvent
     // Output volume is clip volume times bus volume; with 0.8 and 0.5 the source plays at 0.4.
     this.audioArea1_BGBugsLow_Asset.volume = info.volume * this.busVolume;
     this.volume = info.volume;
-    this.audioArea1_BGBugsLow_Asset.pitch = info.pitch * this.pitch;
-    this.busPitch = info.pitch;
+    this.audioArea1_BGBugsLow_Asset.pitch = info.pitch * this.busPitch;
+    this.pitch = info.pitch;
     this.audioArea1_BGBugsLow_Asset.loop = info.loop;
     this.audioArea1_BGBugsLow_Asset.Play();
   }

@@ -75,9 +75,8 @@ public class Area1_BGCrossIdle : AudioEvent
     this.audioArea1_CloakedARIDloop_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
     this.audioArea1_CloakedARIDloop_Asset.volume = info.volume * this.busVolume;
     this.volume = info.volume;
-    // Pitch is clip pitch times local pitch, not bus pitch.
-    this.audioArea1_CloakedARIDloop_Asset.pitch = info.pitch * this.pitch;
-    this.busPitch = info.pitch;
+    this.audioArea1_CloakedARIDloop_Asset.pitch = info.pitch * this.busPitch;
+    this.pitch = info.pitch;
     this.audioArea1_CloakedARIDloop_Asset.loop = info.loop;
     this.audioArea1_CloakedARIDloop_Asset.Play();
   }

@@ -75,8 +75,8 @@ public class Area1_BGRunningWatter : AudioEvent
     // Clip volume 0.5 on bus volume 0.6 plays at 0.3.
     this.audioArea1_BGRunningWater_Asset.volume = info.volume * this.busVolume;
     this.volume = info.volume;
-    this.audioArea1_BGRunningWater_Asset.pitch = info.pitch * this.pitch;
-    this.busPitch = info.pitch;
+    this.audioArea1_BGRunningWater_Asset.pitch = info.pitch * this.busPitch;
+    this.pitch = info.pitch;
     this.audioArea1_BGRunningWater_Asset.loop = info.loop;
     this.audioArea1_BGRunningWater_Asset.Play();
   }

@@ -49,8 +49,8 @@ public class Area1_CrossCollapse : AudioEvent
 				audioArea1_CrossCollapse_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 					audioArea1_CrossCollapse_Asset.volume = clip.volume * this.busVolume;
 				this.volume = clip.volume;
-					audioArea1_CrossCollapse_Asset.pitch = clip.pitch * this.pitch;
-				this.busPitch = clip.pitch;
+					audioArea1_CrossCollapse_Asset.pitch = clip.pitch * this.busPitch;
+				this.pitch = clip.pitch;
 					audioArea1_CrossCollapse_Asset.loop = clip.loop;
 					audioArea1_CrossCollapse_Asset.Play();
 			}

@@ -48,8 +48,8 @@ public class Area1_CrossCrash : AudioEvent
 				audioArea1_CrossCrash_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 					audioArea1_CrossCrash_Asset.volume = clip.volume * this.busVolume;
 				this.volume = clip.volume;
-					audioArea1_CrossCrash_Asset.pitch = clip.pitch * this.pitch;
-				this.busPitch = clip.pitch;
+					audioArea1_CrossCrash_Asset.pitch = clip.pitch * this.busPitch;
+				this.pitch = clip.pitch;
 					audioArea1_CrossCrash_Asset.loop = clip.loop;
 					audioArea1_CrossCrash_Asset.Play();
 			}

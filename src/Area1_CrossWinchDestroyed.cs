@@ -54,8 +54,8 @@ public class Area1_CrossWinchDestroyed : AudioEvent
 				audioArea1_CrossWinchDestroyed_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 					audioArea1_CrossWinchDestroyed_Asset.volume = clip.volume * this.busVolume;
 				this.volume = clip.volume;
-					audioArea1_CrossWinchDestroyed_Asset.pitch = clip.pitch * this.pitch;
-				this.busPitch = clip.pitch;
+					audioArea1_CrossWinchDestroyed_Asset.pitch = clip.pitch * this.busPitch;
+				this.pitch = clip.pitch;
 					audioArea1_CrossWinchDestroyed_Asset.loop = clip.loop;
 					audioArea1_CrossWinchDestroyed_Asset.Play();
 			}

@@ -48,8 +48,8 @@ public class Area1_DroidStalk_Cross : AudioEvent
 				audioArea1_DroidStalk_Cross_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 					audioArea1_DroidStalk_Cross_Asset.volume = clip.volume * this.busVolume;
 				this.volume = clip.volume;
-					audioArea1_DroidStalk_Cross_Asset.pitch = clip.pitch * this.pitch;
-				this.busPitch = clip.pitch;
+					audioArea1_DroidStalk_Cross_Asset.pitch = clip.pitch * this.busPitch;
+				this.pitch = clip.pitch;
 					audioArea1_DroidStalk_Cross_Asset.loop = clip.loop;
 					audioArea1_DroidStalk_Cross_Asset.Play();
 			}

@@ -80,10 +80,8 @@ public class Area1_EvaluatorDoorOpen : AudioEvent
                 // for the bus callbacks to recombine.
                 volume = StateName.volume;
                 //Set the pitch from Wwise
-                audioArea1_EvalutatorDoorOpen_Asset.pitch = StateName.pitch * pitch;
-                // The clip pitch is stored in busPitch while the multiplier used by
-                // AdjustPitchFromBus stays in pitch.
-                busPitch = StateName.pitch;
+                audioArea1_EvalutatorDoorOpen_Asset.pitch = StateName.pitch * busPitch;
+                pitch = StateName.pitch;
                 //Play the sound
                 audioArea1_EvalutatorDoorOpen_Asset.loop = StateName.loop;
                 audioArea1_EvalutatorDoorOpen_Asset.Play();

@@ -80,10 +80,8 @@ public class Area1_EvaluatorExplosion : AudioEvent
                 // for the bus callbacks to recombine.
                 volume = StateName.volume;
                 //Set the pitch from Wwise
-                audioArea1_EvaluatorExplosion_Asset.pitch = StateName.pitch * pitch;
-                // The clip pitch is stored in busPitch while the multiplier used by
-                // AdjustPitchFromBus stays in pitch.
-                busPitch = StateName.pitch;
+                audioArea1_EvaluatorExplosion_Asset.pitch = StateName.pitch * busPitch;
+                pitch = StateName.pitch;
                 //Play the sound
                 audioArea1_EvaluatorExplosion_Asset.loop = StateName.loop;
                 audioArea1_EvaluatorExplosion_Asset.Play();

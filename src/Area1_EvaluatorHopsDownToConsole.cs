@@ -56,8 +56,8 @@ public class Area1_EvaluatorHopsDownToConsole : AudioEvent {
 				// part is kept in volume so later bus changes can rescale it.
 				audioArea1_EvaluatorHopsDownToConsole_Asset.volume = nextClip.volume*busVolume;
 				volume = nextClip.volume;
-				audioArea1_EvaluatorHopsDownToConsole_Asset.pitch = nextClip.pitch*pitch;
-				busPitch = nextClip.pitch;
+				audioArea1_EvaluatorHopsDownToConsole_Asset.pitch = nextClip.pitch*busPitch;
+				pitch = nextClip.pitch;
 				audioArea1_EvaluatorHopsDownToConsole_Asset.loop = nextClip.loop;
 				audioArea1_EvaluatorHopsDownToConsole_Asset.Play();
 			}
@@ -85,8 +85,6 @@ public class Area1_EvaluatorHopsDownToConsole : AudioEvent {
 	}
 	public void AdjustPitchFromBus(float newPitch){
 		if(audioArea1_EvaluatorHopsDownToConsole_Asset != null){	
-			// The source pitch is bus pitch times the pitch field, which nothing here changes from
-			// 1.0.
 			audioArea1_EvaluatorHopsDownToConsole_Asset.pitch = newPitch * pitch;
 		}
 		busPitch = newPitch;

@@ -56,8 +56,8 @@ public class Area1_EvaluatorScrewUpScreen : AudioEvent {
 				// rescaling on bus changes.
 				audioArea1_EvaluatorScrewUpScreen_Asset.volume = nextClip.volume*busVolume;
 				volume = nextClip.volume;
-				audioArea1_EvaluatorScrewUpScreen_Asset.pitch = nextClip.pitch*pitch;
-				busPitch = nextClip.pitch;
+				audioArea1_EvaluatorScrewUpScreen_Asset.pitch = nextClip.pitch*busPitch;
+				pitch = nextClip.pitch;
 				audioArea1_EvaluatorScrewUpScreen_Asset.loop = nextClip.loop;
 				audioArea1_EvaluatorScrewUpScreen_Asset.Play();
 			}

@@ -57,8 +57,8 @@ public class Area1_EvaluatorShutDoorLockingPlayerIn : AudioEvent {
 				// for later bus changes.
 				audioArea1_EvaluatorShutDoorLockingPlayerIn_Asset.volume = nextClip.volume*busVolume;
 				volume = nextClip.volume;
-				audioArea1_EvaluatorShutDoorLockingPlayerIn_Asset.pitch = nextClip.pitch*pitch;
-				busPitch = nextClip.pitch;
+				audioArea1_EvaluatorShutDoorLockingPlayerIn_Asset.pitch = nextClip.pitch*busPitch;
+				pitch = nextClip.pitch;
 				audioArea1_EvaluatorShutDoorLockingPlayerIn_Asset.loop = nextClip.loop;
 				audioArea1_EvaluatorShutDoorLockingPlayerIn_Asset.Play();
 			}

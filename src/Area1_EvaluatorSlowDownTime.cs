@@ -59,8 +59,8 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 				audioPlayer_HeartBeatLoop_Asset.clip = Resources.Load("SFX/"+nextClip.clipName) as AudioClip;
 				audioPlayer_HeartBeatLoop_Asset.volume = nextClip.volume*busVolume;
 				volume = nextClip.volume;
-				audioPlayer_HeartBeatLoop_Asset.pitch = nextClip.pitch*pitch;
-				busPitch = nextClip.pitch;
+				audioPlayer_HeartBeatLoop_Asset.pitch = nextClip.pitch*busPitch;
+				pitch = nextClip.pitch;
 				audioPlayer_HeartBeatLoop_Asset.loop = nextClip.loop;
 				audioPlayer_HeartBeatLoop_Asset.Play();
 
@@ -73,8 +73,8 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 				audioSlowDownTime_Asset.clip = Resources.Load("SFX/"+nextClip2.clipName) as AudioClip;
 				audioSlowDownTime_Asset.volume = nextClip2.volume*busVolume;
 				volume = nextClip2.volume;
-				audioSlowDownTime_Asset.pitch = nextClip2.pitch*pitch;
-				busPitch = nextClip2.pitch;
+				audioSlowDownTime_Asset.pitch = nextClip2.pitch*busPitch;
+				pitch = nextClip2.pitch;
 				audioSlowDownTime_Asset.loop = nextClip2.loop;
 				audioSlowDownTime_Asset.Play();
 

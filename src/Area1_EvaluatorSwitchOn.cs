@@ -64,8 +64,8 @@ public class Area1_EvaluatorSwitchOn : AudioEvent {
 			// 0.4.
 			audioArea1_EvaluatorSwitchOn_Asset.volume = _clip.volume * busVolume;
 			volume = _clip.volume;
-			audioArea1_EvaluatorSwitchOn_Asset.pitch = _clip.pitch * pitch;
-			busPitch = _clip.pitch;
+			audioArea1_EvaluatorSwitchOn_Asset.pitch = _clip.pitch * busPitch;
+			pitch = _clip.pitch;
 			// This runs after Awake set loop for the state group, so the clip's own loop flag has
 			// the final say.
 			audioArea1_EvaluatorSwitchOn_Asset.loop = _clip.loop;

@@ -59,8 +59,8 @@ public class Area1_FallenARIDRemovedPowerCell : AudioEvent {
 			// volume is stored so later bus changes can rescale it.
 			audioArea1_FallenARIDRemovedPowerCell_Asset.volume = _clip.volume * busVolume;
 			volume = _clip.volume;
-			audioArea1_FallenARIDRemovedPowerCell_Asset.pitch = _clip.pitch * pitch;
-			busPitch = _clip.pitch;
+			audioArea1_FallenARIDRemovedPowerCell_Asset.pitch = _clip.pitch * busPitch;
+			pitch = _clip.pitch;
 			audioArea1_FallenARIDRemovedPowerCell_Asset.loop = _clip.loop;
 			audioArea1_FallenARIDRemovedPowerCell_Asset.Play();
 		}

@@ -62,12 +62,12 @@ public class Area1_FreightElevatorStart : AudioEvent {
 			audioArea1_FreightElevatorStart_Asset.clip = Resources.Load("SFX/"+_clip.clipName) as AudioClip;
 			audioArea1_FreightElevatorStart_Asset.volume = _clip.volume * busVolume;
 			volume = _clip.volume;
-			audioArea1_FreightElevatorStart_Asset.pitch = _clip.pitch * pitch;
-			busPitch = _clip.pitch;
+			audioArea1_FreightElevatorStart_Asset.pitch = _clip.pitch * busPitch;
+			pitch = _clip.pitch;
 			audioArea1_FreightElevatorStart_Asset.loop = _clip.loop;
 			audioArea1_FreightElevatorStart_Asset.Play();
 		}
-		// The loop clip is read second, so lastSavedState, volume and busPitch end up holding the
+		// The loop clip is read second, so lastSavedState, volume and pitch end up holding the
 		// loop clip's values when it is not "NULL".
 		_clip = Area1_FreightElevatorLoop_Asset.ReturnClip();
 		if(_clip.clipName != "NULL"){
@@ -75,8 +75,8 @@ public class Area1_FreightElevatorStart : AudioEvent {
 			audioArea1_FreightElevatorLoop_Asset.clip = Resources.Load("SFX/"+_clip.clipName) as AudioClip;
 			audioArea1_FreightElevatorLoop_Asset.volume = _clip.volume * busVolume;
 			volume = _clip.volume;
-			audioArea1_FreightElevatorLoop_Asset.pitch = _clip.pitch * pitch;
-			busPitch = _clip.pitch;
+			audioArea1_FreightElevatorLoop_Asset.pitch = _clip.pitch * busPitch;
+			pitch = _clip.pitch;
 			audioArea1_FreightElevatorLoop_Asset.loop = _clip.loop;
 			// The loop is delayed by one second of scaled time, so that is how long the start clip
 			// leads before the loop comes in.

@@ -58,8 +58,8 @@ public class Area1_FreightElevatorStop : AudioEvent {
 			audioArea1_FreightElevatorStop_Asset.clip = Resources.Load("SFX/"+_clip.clipName) as AudioClip;
 			audioArea1_FreightElevatorStop_Asset.volume = _clip.volume * busVolume;
 			volume = _clip.volume;
-			audioArea1_FreightElevatorStop_Asset.pitch = _clip.pitch * pitch;
-			busPitch = _clip.pitch;
+			audioArea1_FreightElevatorStop_Asset.pitch = _clip.pitch * busPitch;
+			pitch = _clip.pitch;
 			audioArea1_FreightElevatorStop_Asset.loop = _clip.loop;
 			audioArea1_FreightElevatorStop_Asset.Play();
 		}

@@ -55,8 +55,8 @@ public class Area1_MotionSensorFireMachinegun : AudioEvent
 				// later bus changes can reapply the product.
 				audiogun_rifle_big_blast_50_cal_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audiogun_rifle_big_blast_50_cal_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audiogun_rifle_big_blast_50_cal_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audiogun_rifle_big_blast_50_cal_Asset.loop = wwiseClipInfo.loop;
 				audiogun_rifle_big_blast_50_cal_Asset.Play();
 			}

@@ -49,8 +49,8 @@ public class Area1_MotionSensorNISReturnTimeToNormal : AudioEvent
 				audioReturnTimeToNormal_Asset.clip = Resources.Load("SFX/" + wwiseClipInfo.clipName) as AudioClip;
 				audioReturnTimeToNormal_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audioReturnTimeToNormal_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audioReturnTimeToNormal_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audioReturnTimeToNormal_Asset.loop = wwiseClipInfo.loop;
 				audioReturnTimeToNormal_Asset.Play();
 			}

@@ -47,8 +47,8 @@ public class Area1_MotionSensorNISSlowDownTime : AudioEvent
 				audioSlowDownTime_Asset.clip = Resources.Load("SFX/" + wwiseClipInfo.clipName) as AudioClip;
 				audioSlowDownTime_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audioSlowDownTime_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audioSlowDownTime_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audioSlowDownTime_Asset.loop = wwiseClipInfo.loop;
 				audioSlowDownTime_Asset.Play();
 			}

@@ -51,8 +51,8 @@ public class Area1_MotionSensorPlayerCrossedBeam : AudioEvent
 				audioArea1_MotionSensorPlayerCrossedBeam_Asset.clip = Resources.Load("SFX/" + wwiseClipInfo.clipName) as AudioClip;
 				audioArea1_MotionSensorPlayerCrossedBeam_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audioArea1_MotionSensorPlayerCrossedBeam_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audioArea1_MotionSensorPlayerCrossedBeam_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audioArea1_MotionSensorPlayerCrossedBeam_Asset.loop = wwiseClipInfo.loop;
 				audioArea1_MotionSensorPlayerCrossedBeam_Asset.Play();
 			}
@@ -91,7 +91,6 @@ public class Area1_MotionSensorPlayerCrossedBeam : AudioEvent
 	{
 		if (audioArea1_MotionSensorPlayerCrossedBeam_Asset != null)
 		{
-			// Pitch is always bus pitch times the local factor, which stays 1 in this class.
 			audioArea1_MotionSensorPlayerCrossedBeam_Asset.pitch = newPitch * pitch;
 		}
 		busPitch = newPitch;

@@ -77,8 +77,8 @@ public class Area1_PlugInPowerCell : AudioEvent {
                 // The clip volume is kept unscaled so later bus changes can multiply it again.
                 volume = _insert_PowerCell_SampleToPlayOnAwake.volume;
                 // Set pitch
-                audioArea1_InsertPowerCell_Asset.pitch = _insert_PowerCell_SampleToPlayOnAwake.pitch * pitch;
-                busPitch = _insert_PowerCell_SampleToPlayOnAwake.pitch;
+                audioArea1_InsertPowerCell_Asset.pitch = _insert_PowerCell_SampleToPlayOnAwake.pitch * busPitch;
+                pitch = _insert_PowerCell_SampleToPlayOnAwake.pitch;
                 // Set loop
                 audioArea1_InsertPowerCell_Asset.loop = _insert_PowerCell_SampleToPlayOnAwake.loop;
                 // Play

@@ -73,8 +73,8 @@ public class Area1_RatBeginEating : AudioEvent {
                 // The clip volume is kept unscaled so later bus changes can multiply it again.
                 volume = _rat_BeginEating_SampleToPlayOnAwake.volume;
                 // Set pitch
-                audioArea1_RatBeginEating_Asset.pitch = _rat_BeginEating_SampleToPlayOnAwake.pitch * pitch;
-                busPitch = _rat_BeginEating_SampleToPlayOnAwake.pitch;
+                audioArea1_RatBeginEating_Asset.pitch = _rat_BeginEating_SampleToPlayOnAwake.pitch * busPitch;
+                pitch = _rat_BeginEating_SampleToPlayOnAwake.pitch;
                 // Set loop
                 audioArea1_RatBeginEating_Asset.loop = _rat_BeginEating_SampleToPlayOnAwake.loop;
                 // Play

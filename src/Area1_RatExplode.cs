@@ -81,8 +81,8 @@ public class Area1_RatExplode : AudioEvent {
                 // The clip volume is kept unscaled so bus changes can multiply it again.
                 volume = _rat_Explode_SampleToPlayOnAwake.volume;
                 // Set pitch
-                audioArea1_RatExplode_Asset.pitch = _rat_Explode_SampleToPlayOnAwake.pitch * pitch;
-                busPitch = _rat_Explode_SampleToPlayOnAwake.pitch;
+                audioArea1_RatExplode_Asset.pitch = _rat_Explode_SampleToPlayOnAwake.pitch * busPitch;
+                pitch = _rat_Explode_SampleToPlayOnAwake.pitch;
                 // Set loop
                 audioArea1_RatExplode_Asset.loop = _rat_Explode_SampleToPlayOnAwake.loop;
                 // Play
@@ -103,8 +103,8 @@ public class Area1_RatExplode : AudioEvent {
                 // both sources.
                 volume = _rat_ScaredOnElevator_SampleToPlayOnAwake.volume;
                 // Set pitch
-                audioArea1_RatScaredOnElevator_Asset.pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch * pitch;
-                busPitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch;
+                audioArea1_RatScaredOnElevator_Asset.pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch * busPitch;
+                pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch;
                 // Set loop
                 audioArea1_RatScaredOnElevator_Asset.loop = _rat_ScaredOnElevator_SampleToPlayOnAwake.loop;
                 // Play

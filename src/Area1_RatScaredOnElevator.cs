@@ -73,8 +73,8 @@ public class Area1_RatScaredOnElevator : AudioEvent {
                 // The clip volume is kept unscaled so later bus changes can multiply it again.
                 volume = _rat_ScaredOnElevator_SampleToPlayOnAwake.volume;
                 // Set pitch
-                audioArea1_RatScaredOnElevator_Asset.pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch * pitch;
-                busPitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch;
+                audioArea1_RatScaredOnElevator_Asset.pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch * busPitch;
+                pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch;
                 // Set loop
                 audioArea1_RatScaredOnElevator_Asset.loop = _rat_ScaredOnElevator_SampleToPlayOnAwake.loop;
                 // Play

@@ -64,8 +64,8 @@ public override void PlayEvent()
 			// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 			audioArea1_RatScaredToHole_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioArea1_RatScaredToHole_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioArea1_RatScaredToHole_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audioArea1_RatScaredToHole_Asset.loop = info.loop;
 			audioArea1_RatScaredToHole_Asset.Play();
 		}

@@ -65,8 +65,8 @@ public override void PlayEvent()
 			// Effective volume is clip volume times bus volume, e.g. 0.6 * 0.5 = 0.3.
 			audioArea1_RobotArmPickUpSecurityCard_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioArea1_RobotArmPickUpSecurityCard_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioArea1_RobotArmPickUpSecurityCard_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audioArea1_RobotArmPickUpSecurityCard_Asset.loop = info.loop;
 			audioArea1_RobotArmPickUpSecurityCard_Asset.Play();
 		}

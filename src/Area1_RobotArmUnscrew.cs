@@ -62,8 +62,8 @@ public override void PlayEvent()
 			// Clip volume times bus volume, e.g. 1.0 * 0.7 = 0.7.
 			audiosfx_area1_unscrew_arm_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audiosfx_area1_unscrew_arm_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audiosfx_area1_unscrew_arm_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audiosfx_area1_unscrew_arm_Asset.loop = info.loop;
 			audiosfx_area1_unscrew_arm_Asset.Play();
 		}

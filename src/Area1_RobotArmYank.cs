@@ -62,8 +62,8 @@ public override void PlayEvent()
 			// Effective volume is clip volume times bus volume, e.g. 0.9 * 0.5 = 0.45.
 			audiosfx_area1_robot_arm_yank_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audiosfx_area1_robot_arm_yank_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audiosfx_area1_robot_arm_yank_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audiosfx_area1_robot_arm_yank_Asset.loop = info.loop;
 			audiosfx_area1_robot_arm_yank_Asset.Play();
 		}

@@ -89,8 +89,8 @@ public class Area2_AmbushMusic : AudioEvent
 				// keeps the clip part so a later bus change can rescale it.
 				audioArea2_AmbushMusic_Asset.volume = tempAudioClip.volume*busVolume;
 				volume = tempAudioClip.volume;
-			    audioArea2_AmbushMusic_Asset.pitch = tempAudioClip.pitch*pitch;
-				busPitch = tempAudioClip.pitch;
+			    audioArea2_AmbushMusic_Asset.pitch = tempAudioClip.pitch*busPitch;
+				pitch = tempAudioClip.pitch;
 				
 				audioArea2_AmbushMusic_Asset.loop = tempAudioClip.loop;
 
@@ -158,7 +158,6 @@ public class Area2_AmbushMusic : AudioEvent
 		if(audioArea2_AmbushMusic_Asset != null)
 		{
 		
-            // Bus pitch is multiplied by pitch, which keeps its initial value of 1 in this class.
             audioArea2_AmbushMusic_Asset.pitch = newPitch*pitch;
 			
 		}

@@ -89,8 +89,8 @@ public class Area2_ArriveInDomesticMusic : AudioEvent
 				// keeps the clip part so a later bus change can rescale it.
 				audioArea2_ArriveInDomesticMusic_Asset.volume = tempAudioClip.volume*busVolume;
 				volume = tempAudioClip.volume;
-			    audioArea2_ArriveInDomesticMusic_Asset.pitch = tempAudioClip.pitch*pitch;
-				busPitch = tempAudioClip.pitch;
+			    audioArea2_ArriveInDomesticMusic_Asset.pitch = tempAudioClip.pitch*busPitch;
+				pitch = tempAudioClip.pitch;
 				
 				audioArea2_ArriveInDomesticMusic_Asset.loop = tempAudioClip.loop;
 

@@ -87,8 +87,8 @@ public class Area2_BossMusic : AudioEvent
 				// keeps the clip part so a later bus change can rescale it.
 				audioArea2_BossMusic_Asset.volume = tempAudioClip.volume*busVolume;
 				volume = tempAudioClip.volume;
-			    audioArea2_BossMusic_Asset.pitch = tempAudioClip.pitch*pitch;
-				busPitch = tempAudioClip.pitch;
+			    audioArea2_BossMusic_Asset.pitch = tempAudioClip.pitch*busPitch;
+				pitch = tempAudioClip.pitch;
 				
 				audioArea2_BossMusic_Asset.loop = tempAudioClip.loop;
 

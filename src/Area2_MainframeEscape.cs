@@ -65,8 +65,8 @@ public class Area2_MainframeEscape : AudioEvent {
 				audioArea2_MainframeEscape_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
 				
-				audioArea2_MainframeEscape_Asset.pitch  = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioArea2_MainframeEscape_Asset.pitch  = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				
 				audioArea2_MainframeEscape_Asset.loop = clipInfo.loop;
 				audioArea2_MainframeEscape_Asset.Play();

@@ -62,8 +62,8 @@ public class Area2_StartMusic : AudioEvent {
 				audioArea2_StartMusic_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
 				
-				audioArea2_StartMusic_Asset.pitch  = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioArea2_StartMusic_Asset.pitch  = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				
 				audioArea2_StartMusic_Asset.loop = clipInfo.loop;
 				audioArea2_StartMusic_Asset.Play();

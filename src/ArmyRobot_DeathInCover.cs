@@ -62,8 +62,8 @@ public class ArmyRobot_DeathInCover : AudioEvent {
 				audioArmyRobot_DeathInCover_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
 				
-				audioArmyRobot_DeathInCover_Asset.pitch  = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioArmyRobot_DeathInCover_Asset.pitch  = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				
 				audioArmyRobot_DeathInCover_Asset.loop = clipInfo.loop;
 				audioArmyRobot_DeathInCover_Asset.Play();

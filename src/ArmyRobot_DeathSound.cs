@@ -62,8 +62,8 @@ public class ArmyRobot_DeathSound : AudioEvent {
 				audioArmyRobot_DeathSound_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
 				
-				audioArmyRobot_DeathSound_Asset.pitch  = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioArmyRobot_DeathSound_Asset.pitch  = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				
 				audioArmyRobot_DeathSound_Asset.loop = clipInfo.loop;
 				audioArmyRobot_DeathSound_Asset.Play();

@@ -62,8 +62,8 @@ public class ArmyRobot_Footstep : AudioEvent
 				// 0.8 * 0.5 = 0.4. The clip volume is stored so later bus changes can rescale it.
 				audioArmyRobot_Footstep_Asset.volume = clips.volume * busVolume;
 				volume = clips.volume;
-				audioArmyRobot_Footstep_Asset.pitch = clips.pitch * pitch;
-				busPitch = clips.pitch;
+				audioArmyRobot_Footstep_Asset.pitch = clips.pitch * busPitch;
+				pitch = clips.pitch;
 				audioArmyRobot_Footstep_Asset.loop = clips.loop;
 				audioArmyRobot_Footstep_Asset.Play ();
 			}

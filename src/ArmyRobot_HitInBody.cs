@@ -61,8 +61,8 @@ public class ArmyRobot_HitInBody : AudioEvent
 				// = 0.7. The clip volume is kept so bus changes can rescale it.
 				audioArmyRobot_HitInBody_Asset.volume = clips.volume * busVolume;
 				volume = clips.volume;
-				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * pitch;
-				busPitch = clips.pitch;
+				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * busPitch;
+				pitch = clips.pitch;
 				audioArmyRobot_HitInBody_Asset.loop = clips.loop;
 				audioArmyRobot_HitInBody_Asset.Play ();
 			}

@@ -70,8 +70,8 @@ public class ArmyRobot_HitInHead : AudioEvent
 				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
 				audioArmyRobot_HitInBody_Asset.volume = clips.volume * busVolume;
 				volume = clips.volume;
-				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * pitch;
-				busPitch = clips.pitch;
+				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * busPitch;
+				pitch = clips.pitch;
 				audioArmyRobot_HitInBody_Asset.loop = clips.loop;
 				audioArmyRobot_HitInBody_Asset.Play ();
 			}
@@ -85,8 +85,8 @@ public class ArmyRobot_HitInHead : AudioEvent
 				// For example, a clip volume of 0.5 on a bus at 0.8 gives 0.4.
 				audioGeneric_WeaponHitMetal_Asset.volume = clips1.volume * busVolume;
 				volume = clips1.volume;
-				audioGeneric_WeaponHitMetal_Asset.pitch = clips1.pitch * pitch;
-				busPitch = clips1.pitch;
+				audioGeneric_WeaponHitMetal_Asset.pitch = clips1.pitch * busPitch;
+				pitch = clips1.pitch;
 				audioGeneric_WeaponHitMetal_Asset.loop = clips1.loop;
 				audioGeneric_WeaponHitMetal_Asset.Play ();
 			}

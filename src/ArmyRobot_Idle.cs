@@ -60,8 +60,8 @@ public class ArmyRobot_Idle : AudioEvent
 				// = 0.5.
 				audioArmyRobot_Idle_Asset.volume = clips.volume * busVolume;
 				volume = clips.volume;
-				audioArmyRobot_Idle_Asset.pitch = clips.pitch * pitch;
-				busPitch = clips.pitch;
+				audioArmyRobot_Idle_Asset.pitch = clips.pitch * busPitch;
+				pitch = clips.pitch;
 				audioArmyRobot_Idle_Asset.loop = clips.loop;
 				audioArmyRobot_Idle_Asset.Play ();
 			}

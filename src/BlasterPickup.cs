@@ -123,7 +123,7 @@ public class BlasterPickup : SavableObject
 	
 	IEnumerator LaserSightTutorial()
 	{
-		AudioWrapper.PostEvent("Area1_PickUpWeapon", gameObject);
+		AudioWrapper.PostEvent("Area1_PickupWeapon", gameObject);
 		
 		yield return new WaitForSeconds(2.5f);
 		TutorialMessages.DisplayMessage(Strings.YouHaveWeapon);

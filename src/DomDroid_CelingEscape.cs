@@ -57,10 +57,8 @@ public class DomDroid_CelingEscape : AudioEvent {
 				audioDomDroid_CelingEscape_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				audioDomDroid_CelingEscape_Asset.volume = (info.volume * busVolume);
 				volume = info.volume;
-				// Multiplies by the local pitch field, which stays 1.0, so the played pitch equals
-				// info.pitch until a bus pitch change arrives.
-				audioDomDroid_CelingEscape_Asset.pitch = (info.pitch * pitch);
-				busPitch = info.pitch;
+				audioDomDroid_CelingEscape_Asset.pitch = (info.pitch * busPitch);
+				pitch = info.pitch;
 				audioDomDroid_CelingEscape_Asset.loop = info.loop;
 				audioDomDroid_CelingEscape_Asset.Play();
 			}
@@ -97,8 +95,7 @@ public class DomDroid_CelingEscape : AudioEvent {
 	}
 
 	/// <summary>
-	/// The bus value is multiplied by pitch, which stays 1.0, so the source pitch becomes the bus
-	/// pitch itself.
+	/// The bus value is multiplied by the clip's pitch.
 	/// </summary>
 	public void AdjustPitchFromBus(float newPitch)
 	{

@@ -53,8 +53,8 @@ public class DomDroid_Change : AudioEvent {
 				audioDomDroid_Change_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				audioDomDroid_Change_Asset.volume = (info.volume * busVolume);
 				volume = info.volume;
-				audioDomDroid_Change_Asset.pitch = (info.pitch * pitch);
-				busPitch = info.pitch;
+				audioDomDroid_Change_Asset.pitch = (info.pitch * busPitch);
+				pitch = info.pitch;
 				audioDomDroid_Change_Asset.loop = info.loop;
 				audioDomDroid_Change_Asset.Play();
 			}

@@ -54,8 +54,8 @@ public class DomDroid_Hit : AudioEvent {
 				audioArmyRobot_HitInBody_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				audioArmyRobot_HitInBody_Asset.volume = (info.volume * busVolume);
 				volume = info.volume;
-				audioArmyRobot_HitInBody_Asset.pitch = (info.pitch * pitch);
-				busPitch = info.pitch;
+				audioArmyRobot_HitInBody_Asset.pitch = (info.pitch * busPitch);
+				pitch = info.pitch;
 				audioArmyRobot_HitInBody_Asset.loop = info.loop;
 				audioArmyRobot_HitInBody_Asset.Play();
 			}

@@ -53,8 +53,8 @@ public class DomDroid_Impact : AudioEvent {
 				audioDomDroid_Impact_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				audioDomDroid_Impact_Asset.volume = (info.volume * busVolume);
 				volume = info.volume;
-				audioDomDroid_Impact_Asset.pitch = (info.pitch * pitch);
-				busPitch = info.pitch;
+				audioDomDroid_Impact_Asset.pitch = (info.pitch * busPitch);
+				pitch = info.pitch;
 				audioDomDroid_Impact_Asset.loop = info.loop;
 				audioDomDroid_Impact_Asset.Play();
 			}

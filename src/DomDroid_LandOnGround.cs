@@ -57,8 +57,8 @@ public override void PlayEvent ()
 			// Volume is the clip volume times the bus volume, e.g. 0.8 * 0.5 = 0.4.
 			audioDomDroid_LandOnGround_Asset.volume = info.volume*busVolume;
 			volume = info.volume;
-			audioDomDroid_LandOnGround_Asset.pitch = info.pitch*pitch;
-			busPitch = info.pitch;
+			audioDomDroid_LandOnGround_Asset.pitch = info.pitch*busPitch;
+			pitch = info.pitch;
 			audioDomDroid_LandOnGround_Asset.loop = info.loop;
 			audioDomDroid_LandOnGround_Asset.Play ();
 		}

@@ -57,8 +57,8 @@ public override void PlayEvent ()
 			// Volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 			audioDomDroid_PounceLand_Asset.volume = info.volume*busVolume;
 			volume = info.volume;
-			audioDomDroid_PounceLand_Asset.pitch = info.pitch*pitch;
-			busPitch = info.pitch;
+			audioDomDroid_PounceLand_Asset.pitch = info.pitch*busPitch;
+			pitch = info.pitch;
 			audioDomDroid_PounceLand_Asset.loop = info.loop;
 			audioDomDroid_PounceLand_Asset.Play ();
 		}

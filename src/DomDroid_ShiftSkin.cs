@@ -61,8 +61,8 @@ public class DomDroid_ShiftSkin : AudioEvent
 				// 0.5 bus plays at 0.4.
 				audioDomDroid_ShiftSkin_Asset.volume = t1.volume * busVolume;
 				volume = t1.volume;
-				audioDomDroid_ShiftSkin_Asset.pitch = t1.pitch * pitch;
-				busPitch = t1.pitch;
+				audioDomDroid_ShiftSkin_Asset.pitch = t1.pitch * busPitch;
+				pitch = t1.pitch;
 				audioDomDroid_ShiftSkin_Asset.loop = t1.loop;
 				audioDomDroid_ShiftSkin_Asset.Play();
 			}

@@ -61,8 +61,8 @@ public class DomDroid_StalkAnticipation : AudioEvent
 				// 0.5 bus plays at 0.4.
 				audioDomDroid_Anticipation_Asset.volume = t1.volume * busVolume;
 				volume = t1.volume;
-				audioDomDroid_Anticipation_Asset.pitch = t1.pitch * pitch;
-				busPitch = t1.pitch;
+				audioDomDroid_Anticipation_Asset.pitch = t1.pitch * busPitch;
+				pitch = t1.pitch;
 				audioDomDroid_Anticipation_Asset.loop = t1.loop;
 				audioDomDroid_Anticipation_Asset.Play();
 			}

@@ -63,8 +63,8 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 				audioE2_1_CelingPanelBreakAndIdle_Asset.clip = Resources.Load("SFX/" + t1.clipName) as AudioClip;
 				audioE2_1_CelingPanelBreakAndIdle_Asset.volume = t1.volume * busVolume;
 				volume = t1.volume;
-				audioE2_1_CelingPanelBreakAndIdle_Asset.pitch = t1.pitch * pitch;
-				busPitch = t1.pitch;
+				audioE2_1_CelingPanelBreakAndIdle_Asset.pitch = t1.pitch * busPitch;
+				pitch = t1.pitch;
 				audioE2_1_CelingPanelBreakAndIdle_Asset.loop = t1.loop;
 				audioE2_1_CelingPanelBreakAndIdle_Asset.Play();
 			}
@@ -77,8 +77,8 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 				audioE2_1_WireSpark_loop_Asset.clip = Resources.Load("SFX/" + t2.clipName) as AudioClip;
 				audioE2_1_WireSpark_loop_Asset.volume = t2.volume * busVolume;
 				volume = t2.volume;
-				audioE2_1_WireSpark_loop_Asset.pitch = t2.pitch * pitch;
-				busPitch = t2.pitch;
+				audioE2_1_WireSpark_loop_Asset.pitch = t2.pitch * busPitch;
+				pitch = t2.pitch;
 				audioE2_1_WireSpark_loop_Asset.loop = t2.loop;
 				audioE2_1_WireSpark_loop_Asset.Play();
 			}

@@ -61,8 +61,8 @@ public class E2_1_CelingPanelShot : AudioEvent
 				// 0.5 bus plays at 0.4.
 				audioE2_1_CelingPanelShot_Asset.volume = t1.volume * busVolume;
 				volume = t1.volume;
-				audioE2_1_CelingPanelShot_Asset.pitch = t1.pitch * pitch;
-				busPitch = t1.pitch;
+				audioE2_1_CelingPanelShot_Asset.pitch = t1.pitch * busPitch;
+				pitch = t1.pitch;
 				audioE2_1_CelingPanelShot_Asset.loop = t1.loop;
 				audioE2_1_CelingPanelShot_Asset.Play();
 			}

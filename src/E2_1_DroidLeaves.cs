@@ -65,8 +65,8 @@ public class E2_1_DroidLeaves : AudioEvent
 			// Volume is the clip's own level times the current bus level, e.g. 0.8 * 0.5 = 0.4.
 			audioE2_1_DroidLeaves_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioE2_1_DroidLeaves_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioE2_1_DroidLeaves_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
             audioE2_1_DroidLeaves_Asset.loop = info.loop;
 			audioE2_1_DroidLeaves_Asset.Play();
 		}

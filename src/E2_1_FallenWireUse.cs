@@ -61,8 +61,8 @@ public class E2_1_FallenWireUse : AudioEvent
 			// rescale it, e.g. clip 0.6 and bus 0.5 give 0.3.
 			audioE2_1_FallenWireUse_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioE2_1_FallenWireUse_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioE2_1_FallenWireUse_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
             audioE2_1_FallenWireUse_Asset.loop = info.loop;
 			audioE2_1_FallenWireUse_Asset.Play();
 		}

@@ -61,8 +61,8 @@ public class E2_1_PlayerSpottedCrucifiedCorpse : AudioEvent
 			// Output volume is clip volume times bus volume, e.g. 1.0 * 0.8 = 0.8.
 			audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
             audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.loop = info.loop;
 			audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.Play();
 		}
@@ -106,8 +106,6 @@ public class E2_1_PlayerSpottedCrucifiedCorpse : AudioEvent
 	{
 		if (audioE2_1_PlayerSpottedCrucifiedCorpse_Asset != null)
 		{
-			// Pitch is the bus pitch times the local pitch factor, which starts at 1 and is not
-			// changed anywhere in this class.
 			audioE2_1_PlayerSpottedCrucifiedCorpse_Asset.pitch = newPitch * pitch;
 		}
 		busPitch = newPitch;

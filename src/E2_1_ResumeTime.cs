@@ -63,8 +63,8 @@ public class E2_1_ResumeTime : AudioEvent
 			audioReturnTimeToNormal_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 			audioReturnTimeToNormal_Asset.volume = info.volume * busVolume;
 			volume = info.volume;
-			audioReturnTimeToNormal_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioReturnTimeToNormal_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
             audioReturnTimeToNormal_Asset.loop = info.loop;
 			audioReturnTimeToNormal_Asset.Play();
 		}

@@ -63,8 +63,8 @@ public class E2_1_ScreenSwitchesOff : AudioEvent {
                 // volume is kept separately so later bus changes can rescale it.
                 audioGeneric_ScreenSwitchesOff_Asset.volume = _ClipInfo.volume*busVolume;
                 volume = _ClipInfo.volume;
-                audioGeneric_ScreenSwitchesOff_Asset.pitch = _ClipInfo.pitch*pitch;
-                busPitch = _ClipInfo.pitch;
+                audioGeneric_ScreenSwitchesOff_Asset.pitch = _ClipInfo.pitch*busPitch;
+                pitch = _ClipInfo.pitch;
                 audioGeneric_ScreenSwitchesOff_Asset.loop = _ClipInfo.loop;
                 audioGeneric_ScreenSwitchesOff_Asset.Play();
             }

@@ -60,8 +60,8 @@ public class E2_1_ScreenSwitchesOn : AudioEvent {
                 // volume is kept separately so later bus changes can rescale it.
                 audioGeneric_ScreenSwitchesOn_Asset.volume = _ClipInfo.volume*busVolume;
                 volume = _ClipInfo.volume;
-                audioGeneric_ScreenSwitchesOn_Asset.pitch = _ClipInfo.pitch*pitch;
-                busPitch = _ClipInfo.pitch;
+                audioGeneric_ScreenSwitchesOn_Asset.pitch = _ClipInfo.pitch*busPitch;
+                pitch = _ClipInfo.pitch;
                 audioGeneric_ScreenSwitchesOn_Asset.loop = _ClipInfo.loop;
                 audioGeneric_ScreenSwitchesOn_Asset.Play();
             }

@@ -60,8 +60,8 @@ public class E2_1_SecurityDroidUsePannel : AudioEvent {
                 // volume is kept separately so later bus changes can rescale it.
                 audioE2_1_SecurityDroidUsePannel_NoPower_Asset.volume = _ClipInfo.volume*busVolume;
                 volume = _ClipInfo.volume;
-                audioE2_1_SecurityDroidUsePannel_NoPower_Asset.pitch = _ClipInfo.pitch*pitch;
-                busPitch = _ClipInfo.pitch;
+                audioE2_1_SecurityDroidUsePannel_NoPower_Asset.pitch = _ClipInfo.pitch*busPitch;
+                pitch = _ClipInfo.pitch;
                 audioE2_1_SecurityDroidUsePannel_NoPower_Asset.loop = _ClipInfo.loop;
                 audioE2_1_SecurityDroidUsePannel_NoPower_Asset.Play();
             }

@@ -85,8 +85,8 @@ public class E2_1_SecurityDroidUsePannelSuccess : AudioEvent
 				// 0.8 clip on a 0.5 bus plays at 0.4.
 				audioE2_1_SecurityDroidUsePannel_Power_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_1_SecurityDroidUsePannel_Power_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_1_SecurityDroidUsePannel_Power_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_1_SecurityDroidUsePannel_Power_Asset.loop = clipInfo.loop;
 								
 				audioE2_1_SecurityDroidUsePannel_Power_Asset.Play();

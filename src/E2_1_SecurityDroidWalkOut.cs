@@ -81,8 +81,8 @@ public class E2_1_SecurityDroidWalkOut : AudioEvent
 				// For example, a clip volume of 0.8 on a 0.5 bus plays at 0.4.
 				audioE2_1_SecurityDroidAlarm_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_1_SecurityDroidAlarm_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_1_SecurityDroidAlarm_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_1_SecurityDroidAlarm_Asset.loop = clipInfo.loop;
 								
 				audioE2_1_SecurityDroidAlarm_Asset.Play();

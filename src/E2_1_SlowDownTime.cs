@@ -79,8 +79,8 @@ public class E2_1_SlowDownTime : AudioEvent
 				// For example, a clip volume of 0.8 on a 0.5 bus plays at 0.4.
 				audioSlowDownTime_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioSlowDownTime_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioSlowDownTime_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioSlowDownTime_Asset.loop = clipInfo.loop;
 								
 				audioSlowDownTime_Asset.Play();

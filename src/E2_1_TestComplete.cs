@@ -78,8 +78,8 @@ public class E2_1_TestComplete : AudioEvent
 				// For example, a clip volume of 0.8 on a 0.5 bus plays at 0.4.
 				audioE2_TestComplete_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_TestComplete_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_TestComplete_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_TestComplete_Asset.loop = clipInfo.loop;
 								
 				audioE2_TestComplete_Asset.Play();

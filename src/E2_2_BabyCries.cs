@@ -74,8 +74,8 @@ public class E2_2_BabyCries : AudioEvent
                 audioE2_2_BabyCries_Asset.volume = wci.volume * busVolume;
                 volume = wci.volume;
 
-                audioE2_2_BabyCries_Asset.pitch = wci.pitch * pitch;
-                busPitch = wci.pitch;
+                audioE2_2_BabyCries_Asset.pitch = wci.pitch * busPitch;
+                pitch = wci.pitch;
 
                 // This overrides the loop flag that Awake forced on for state-driven events.
                 audioE2_2_BabyCries_Asset.loop = wci.loop;

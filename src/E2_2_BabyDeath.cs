@@ -72,8 +72,8 @@ public class E2_2_BabyDeath : AudioEvent
                 audioE2_2_BabyDeath_Asset.volume = wci.volume * busVolume;
                 volume = wci.volume;
 
-                audioE2_2_BabyDeath_Asset.pitch = wci.pitch * pitch;
-                busPitch = wci.pitch;
+                audioE2_2_BabyDeath_Asset.pitch = wci.pitch * busPitch;
+                pitch = wci.pitch;
 
                 audioE2_2_BabyDeath_Asset.loop = wci.loop;
 

@@ -72,8 +72,8 @@ public class E2_2_BoxEntry : AudioEvent
                 audioE2_2_BoxEntry_Asset.volume = wci.volume * busVolume;
                 volume = wci.volume;
 
-                audioE2_2_BoxEntry_Asset.pitch = wci.pitch * pitch;
-                busPitch = wci.pitch;
+                audioE2_2_BoxEntry_Asset.pitch = wci.pitch * busPitch;
+                pitch = wci.pitch;
 
                 // The clip's own loop flag replaces the value that Awake set.
                 audioE2_2_BoxEntry_Asset.loop = wci.loop;

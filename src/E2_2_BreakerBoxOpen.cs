@@ -74,8 +74,8 @@ public class E2_2_BreakerBoxOpen : AudioEvent
                 audioE2_2_BreakerBoxOpen_Asset.volume = wci.volume * busVolume;
                 volume = wci.volume;
 
-                audioE2_2_BreakerBoxOpen_Asset.pitch = wci.pitch * pitch;
-                busPitch = wci.pitch;
+                audioE2_2_BreakerBoxOpen_Asset.pitch = wci.pitch * busPitch;
+                pitch = wci.pitch;
 
                 audioE2_2_BreakerBoxOpen_Asset.loop = wci.loop;
 

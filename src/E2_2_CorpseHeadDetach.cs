@@ -87,8 +87,8 @@ public class E2_2_CorpseHeadDetach : AudioEvent {
 				audioE2_2_CorpseHeadDetach_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
 				
-				audioE2_2_CorpseHeadDetach_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_2_CorpseHeadDetach_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				
 				// This overrides the loop = true set in Awake for stateful events.
 				audioE2_2_CorpseHeadDetach_Asset.loop = info.loop;

@@ -66,8 +66,8 @@ public class E2_2_HeadPlacement : AudioEvent
 				// 0.8 on a bus at 0.5 plays at 0.4.
 				audioE2_2_HeadPlacement_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_2_HeadPlacement_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_2_HeadPlacement_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_2_HeadPlacement_Asset.loop = info.loop;
 				audioE2_2_HeadPlacement_Asset.Play();
 			}

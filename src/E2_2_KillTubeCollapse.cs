@@ -66,8 +66,8 @@ public class E2_2_KillTubeCollapse : AudioEvent
 				// = 0.4.
 				audioE2_2_KillTubeCollapse_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_2_KillTubeCollapse_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_2_KillTubeCollapse_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_2_KillTubeCollapse_Asset.loop = info.loop;
 				audioE2_2_KillTubeCollapse_Asset.Play();
 			}

@@ -65,8 +65,8 @@ public class E2_2_PickUpFlowers : AudioEvent
 				// = 0.3.
 				audioE2_2_PickUpFlowers_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_2_PickUpFlowers_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_2_PickUpFlowers_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_2_PickUpFlowers_Asset.loop = info.loop;
 				audioE2_2_PickUpFlowers_Asset.Play();
 			}

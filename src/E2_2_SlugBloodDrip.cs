@@ -64,8 +64,8 @@ public class E2_2_SlugBloodDrip : AudioEvent
 				// 0.25.
 				audioArea1_BloodDrip_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioArea1_BloodDrip_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioArea1_BloodDrip_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioArea1_BloodDrip_Asset.loop = info.loop;
 				audioArea1_BloodDrip_Asset.Play();
 			}

@@ -68,8 +68,8 @@ public class E2_3_AttachWireToMGR : AudioEvent {
 		// The clip volume alone is kept so later bus changes can rescale it.
 		audioE2_3_AttachWireToTruck_Asset.volume = b.volume * busVolume;
 		volume = b.volume;
-		audioE2_3_AttachWireToTruck_Asset.pitch = b.pitch * pitch;
-		busPitch = b.pitch;
+		audioE2_3_AttachWireToTruck_Asset.pitch = b.pitch * busPitch;
+		pitch = b.pitch;
 		audioE2_3_AttachWireToTruck_Asset.loop = b.loop;
 			audioE2_3_AttachWireToTruck_Asset.Play();
 		}
@@ -108,7 +108,7 @@ public class E2_3_AttachWireToMGR : AudioEvent {
 	
 	
 	    /// <summary>
-	    /// The bus pitch is multiplied by the pitch field, not by the clip's own pitch.
+	    /// The bus pitch is multiplied by the clip's own pitch.
 	    /// </summary>
 	    public void AdjustPitchFromBus(float newPitch) {
         if (audioE2_3_AttachWireToTruck_Asset != null) {

@@ -61,8 +61,8 @@ public class E2_3_AttachWireToTruck : AudioEvent {
 		// The clip volume on its own is kept for later bus changes.
 		audioE2_3_AttachWireToTruck_Asset.volume = b.volume * busVolume;
 		volume = b.volume;
-		audioE2_3_AttachWireToTruck_Asset.pitch = b.pitch * pitch;
-		busPitch = b.pitch;
+		audioE2_3_AttachWireToTruck_Asset.pitch = b.pitch * busPitch;
+		pitch = b.pitch;
 		audioE2_3_AttachWireToTruck_Asset.loop = b.loop;
 			audioE2_3_AttachWireToTruck_Asset.Play();
 		}

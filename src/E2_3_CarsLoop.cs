@@ -63,8 +63,8 @@ public class E2_3_CarsLoop : AudioEvent {
 		audioE2_3_CarsLoop_Asset.clip = Resources.Load("SFX/" + a.clipName) as AudioClip;
 		audioE2_3_CarsLoop_Asset.volume = a.volume * busVolume;
 		volume = a.volume;
-		audioE2_3_CarsLoop_Asset.pitch = a.pitch * pitch;
-		busPitch = a.pitch;
+		audioE2_3_CarsLoop_Asset.pitch = a.pitch * busPitch;
+		pitch = a.pitch;
 		audioE2_3_CarsLoop_Asset.loop = a.loop;
 			audioE2_3_CarsLoop_Asset.Play();
 		}
@@ -79,8 +79,8 @@ public class E2_3_CarsLoop : AudioEvent {
 		audioE2_3_CarsStart_Asset.volume = b.volume * busVolume;
 		// From here on, bus volume changes rescale both sources by this start-clip volume.
 		volume = b.volume;
-		audioE2_3_CarsStart_Asset.pitch = b.pitch * pitch;
-		busPitch = b.pitch;
+		audioE2_3_CarsStart_Asset.pitch = b.pitch * busPitch;
+		pitch = b.pitch;
 		audioE2_3_CarsStart_Asset.loop = b.loop;
 			audioE2_3_CarsStart_Asset.Play();
 		}

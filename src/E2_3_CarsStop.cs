@@ -58,8 +58,8 @@ public class E2_3_CarsStop : AudioEvent {
 		audioE2_3_CarsStop_Asset.clip = Resources.Load("SFX/" + a.clipName) as AudioClip;
 		audioE2_3_CarsStop_Asset.volume = a.volume * busVolume;
 		volume = a.volume;
-		audioE2_3_CarsStop_Asset.pitch = a.pitch * pitch;
-		busPitch = a.pitch;
+		audioE2_3_CarsStop_Asset.pitch = a.pitch * busPitch;
+		pitch = a.pitch;
 		audioE2_3_CarsStop_Asset.loop = a.loop;
 			audioE2_3_CarsStop_Asset.Play();
 		}

@@ -67,8 +67,8 @@ public class E2_3_LadyPickup : AudioEvent {
 				// The unscaled clip volume is kept so later bus changes can rescale it. For
 				// example, a clip volume of 0.8 with a bus volume of 0.5 gives 0.4.
 				volume = clipInfo.volume;
-				audioE2_3_LadyPickup_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_LadyPickup_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_3_LadyPickup_Asset.loop = clipInfo.loop;
 				audioE2_3_LadyPickup_Asset.Play();
 			}

@@ -60,8 +60,8 @@ public class E2_3_LadySmashed : AudioEvent {
 				// made before the first play still takes effect.
 				audioE2_3_LadySmashed_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_LadySmashed_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_LadySmashed_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_3_LadySmashed_Asset.loop = clipInfo.loop;
 				audioE2_3_LadySmashed_Asset.Play();
 			}

@@ -58,8 +58,8 @@ public class E2_3_LadyTrackBroken : AudioEvent {
 				// 0.6 gives 0.6.
 				audioE2_3_LadyTrackBroken_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_LadyTrackBroken_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_LadyTrackBroken_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_3_LadyTrackBroken_Asset.loop = clipInfo.loop;
 				audioE2_3_LadyTrackBroken_Asset.Play();
 			}

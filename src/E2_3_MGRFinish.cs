@@ -60,9 +60,8 @@ public class E2_3_MGRFinish : AudioEvent {
 				audioE2_3_MGRFinish_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				audioE2_3_MGRFinish_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				// The pitch is the clip pitch times the pitch field, which starts at 1.0.
-				audioE2_3_MGRFinish_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_MGRFinish_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_3_MGRFinish_Asset.loop = clipInfo.loop;
 				audioE2_3_MGRFinish_Asset.Play();
 			}

@@ -61,8 +61,8 @@ public class E2_3_MGRTug : AudioEvent
 				// Output is clip volume times bus volume, for example 0.8 * 0.5 = 0.4.
 				audioE2_3_MGRTug_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_3_MGRTug_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_3_MGRTug_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_3_MGRTug_Asset.loop = info.loop;
 				audioE2_3_MGRTug_Asset.Play();
 			}

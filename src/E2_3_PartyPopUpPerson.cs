@@ -64,8 +64,8 @@ public class E2_3_PartyPopUpPerson : AudioEvent
 				// Volume is clip volume times bus volume. For example, 1.0 * 0.25 gives 0.25.
 				audioE2_3_PartyPopUpPerson_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_3_PartyPopUpPerson_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_3_PartyPopUpPerson_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_3_PartyPopUpPerson_Asset.loop = info.loop;
 				audioE2_3_PartyPopUpPerson_Asset.Play();
 			}

@@ -65,8 +65,8 @@ public class E2_3_PartySkeletonFall : AudioEvent
 				// Volume is clip volume scaled by bus volume. For example, 0.5 * 0.6 = 0.3.
 				audioE2_3_PartySkeletonFall_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_3_PartySkeletonFall_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_3_PartySkeletonFall_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_3_PartySkeletonFall_Asset.loop = info.loop;
 				audioE2_3_PartySkeletonFall_Asset.Play();
 			}

@@ -63,8 +63,8 @@ public class E2_3_PoundGoldWire : AudioEvent
 				// Output is clip volume times bus volume. For example, 0.9 * 0.5 = 0.45.
 				audioE2_3_PoundGoldWire_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_3_PoundGoldWire_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_3_PoundGoldWire_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_3_PoundGoldWire_Asset.loop = info.loop;
 				audioE2_3_PoundGoldWire_Asset.Play();
 			}

@@ -61,8 +61,8 @@ public class E2_3_PowerUp : AudioEvent {
 				// = 0.4. The clip volume is kept alone so bus changes can rescale it.
 				audioE2_3_PowerUp_str_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_PowerUp_str_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_PowerUp_str_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				// This replaces the loop flag set in Awake with the clip's own setting.
 				audioE2_3_PowerUp_str_Asset.loop = clipInfo.loop;
 				audioE2_3_PowerUp_str_Asset.Play();

@@ -60,8 +60,8 @@ public class E2_3_PowerUpUltra : AudioEvent {
 				// clip volume is stored separately so a bus change can rescale it.
 				audioE2_3_PowerUpUltra_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_PowerUpUltra_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_PowerUpUltra_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				// The clip's loop flag overrides the one set in Awake.
 				audioE2_3_PowerUpUltra_Asset.loop = clipInfo.loop;
 				audioE2_3_PowerUpUltra_Asset.Play();

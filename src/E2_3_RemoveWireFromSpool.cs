@@ -62,8 +62,8 @@ public class E2_3_RemoveWireFromSpool : AudioEvent {
 				// 0.4. The clip volume is kept separately so bus changes rescale from it.
 				audioE2_3_RemoveWireFromSpool_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_RemoveWireFromSpool_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_RemoveWireFromSpool_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				// The loop flag from the clip info wins over the one set in Awake.
 				audioE2_3_RemoveWireFromSpool_Asset.loop = clipInfo.loop;
 				audioE2_3_RemoveWireFromSpool_Asset.Play();

@@ -62,8 +62,8 @@ public class E2_3_SecurityGeneratorOff : AudioEvent {
 				// stored on its own so bus changes can rescale it.
 				audioE2_3_SecurityGeneratorOff_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_SecurityGeneratorOff_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_3_SecurityGeneratorOff_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				// The clip's own loop setting replaces the one chosen in Awake.
 				audioE2_3_SecurityGeneratorOff_Asset.loop = clipInfo.loop;
 				audioE2_3_SecurityGeneratorOff_Asset.Play();

@@ -58,8 +58,8 @@ public class E2_3_Security_DroidAppear : AudioEvent
 				// rescale it. For example, a clip volume of 0.8 on a bus at 0.5 plays at 0.4.
 				audioE2_3_Security_DroidAppear_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_Security_DroidAppear_Asset.pitch = clipInfo.pitch * pitch;	
-				busPitch = clipInfo.pitch;	
+				audioE2_3_Security_DroidAppear_Asset.pitch = clipInfo.pitch * busPitch;	
+				pitch = clipInfo.pitch;	
 				audioE2_3_Security_DroidAppear_Asset.loop = clipInfo.loop;						
 				audioE2_3_Security_DroidAppear_Asset.Play();     			
 			}		   		 		   		

@@ -53,8 +53,8 @@ public class E2_3_Security_DroidExit : AudioEvent
 				// volume; for example 1.0 × 0.6 gives 0.6.
 				audioE2_3_Security_DroidExit_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_Security_DroidExit_Asset.pitch = clipInfo.pitch * pitch;	
-				busPitch = clipInfo.pitch;	
+				audioE2_3_Security_DroidExit_Asset.pitch = clipInfo.pitch * busPitch;	
+				pitch = clipInfo.pitch;	
 				audioE2_3_Security_DroidExit_Asset.loop = clipInfo.loop;						
 				audioE2_3_Security_DroidExit_Asset.Play();     			
 			}		   		 		   		

@@ -55,8 +55,8 @@ public class E2_3_Security_GlitchBotStandUp : AudioEvent
 				// at 0.25.
 				audioE2_3_Security_GlitchBotStandUp_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_3_Security_GlitchBotStandUp_Asset.pitch = clipInfo.pitch * pitch;	
-				busPitch = clipInfo.pitch;	
+				audioE2_3_Security_GlitchBotStandUp_Asset.pitch = clipInfo.pitch * busPitch;	
+				pitch = clipInfo.pitch;	
 				audioE2_3_Security_GlitchBotStandUp_Asset.loop = clipInfo.loop;						
 				audioE2_3_Security_GlitchBotStandUp_Asset.Play();     			
 			}		   		 		   		

@@ -53,8 +53,8 @@ public class E2_3_Security_ResumeTime : AudioEvent
 				// bus gives 0.9.
 				audioReturnTimeToNormal_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioReturnTimeToNormal_Asset.pitch = clipInfo.pitch * pitch;	
-				busPitch = clipInfo.pitch;	
+				audioReturnTimeToNormal_Asset.pitch = clipInfo.pitch * busPitch;	
+				pitch = clipInfo.pitch;	
 				audioReturnTimeToNormal_Asset.loop = clipInfo.loop;						
 				audioReturnTimeToNormal_Asset.Play();     			
 			}		   		 		   		

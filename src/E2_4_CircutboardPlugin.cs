@@ -68,8 +68,8 @@ audioE2_4_CircutboardPlugin_Asset.clip = Resources.Load("SFX/" + info.clipName) 
 audioE2_4_CircutboardPlugin_Asset.volume = info.volume * busVolume;
 // Only the clip volume is kept here, so a later bus change can be re-applied on top of it.
 volume = info.volume;
-audioE2_4_CircutboardPlugin_Asset.pitch = info.pitch * pitch;
-busPitch = info.pitch;
+audioE2_4_CircutboardPlugin_Asset.pitch = info.pitch * busPitch;
+pitch = info.pitch;
 audioE2_4_CircutboardPlugin_Asset.loop = info.loop;
 audioE2_4_CircutboardPlugin_Asset.Play();
 }

@@ -59,8 +59,8 @@ audioE2_4_Coffee_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioCli
 // stored, so bus changes can be re-applied.
 audioE2_4_Coffee_Asset.volume = info.volume * busVolume;
 volume = info.volume;
-audioE2_4_Coffee_Asset.pitch = info.pitch * pitch;
-busPitch = info.pitch;
+audioE2_4_Coffee_Asset.pitch = info.pitch * busPitch;
+pitch = info.pitch;
 audioE2_4_Coffee_Asset.loop = info.loop;
 audioE2_4_Coffee_Asset.Play();
 }

@@ -64,8 +64,8 @@ lastSavedState = info.initialStateName;
 audioE2_4_GeneratorsPower_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 audioE2_4_GeneratorsPower_Asset.volume = info.volume * busVolume;
 volume = info.volume;
-audioE2_4_GeneratorsPower_Asset.pitch = info.pitch * pitch;
-busPitch = info.pitch;
+audioE2_4_GeneratorsPower_Asset.pitch = info.pitch * busPitch;
+pitch = info.pitch;
 audioE2_4_GeneratorsPower_Asset.loop = info.loop;
 audioE2_4_GeneratorsPower_Asset.Play();
 }
@@ -80,8 +80,8 @@ audioE2_4_GeneratorsPower_loop_Asset.clip = Resources.Load("SFX/" + info1.clipNa
 // For example, a clip volume of 0.6 with a bus volume of 0.5 gives 0.3.
 audioE2_4_GeneratorsPower_loop_Asset.volume = info1.volume * busVolume;
 volume = info1.volume;
-audioE2_4_GeneratorsPower_loop_Asset.pitch = info1.pitch * pitch;
-busPitch = info1.pitch;
+audioE2_4_GeneratorsPower_loop_Asset.pitch = info1.pitch * busPitch;
+pitch = info1.pitch;
 audioE2_4_GeneratorsPower_loop_Asset.loop = info1.loop;
 audioE2_4_GeneratorsPower_loop_Asset.Play();
 }

@@ -63,8 +63,8 @@ lastSavedState = info.initialStateName;
 audioE2_4_GenocideRow1_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 audioE2_4_GenocideRow1_Asset.volume = info.volume * busVolume;
 volume = info.volume;
-audioE2_4_GenocideRow1_Asset.pitch = info.pitch * pitch;
-busPitch = info.pitch;
+audioE2_4_GenocideRow1_Asset.pitch = info.pitch * busPitch;
+pitch = info.pitch;
 audioE2_4_GenocideRow1_Asset.loop = info.loop;
 audioE2_4_GenocideRow1_Asset.Play();
 }
@@ -78,8 +78,8 @@ audioE2_4_Genocide_Str_Asset.clip = Resources.Load("SFX/" + info1.clipName) as A
 // For example, a clip volume of 0.7 with a bus volume of 1.0 gives 0.7.
 audioE2_4_Genocide_Str_Asset.volume = info1.volume * busVolume;
 volume = info1.volume;
-audioE2_4_Genocide_Str_Asset.pitch = info1.pitch * pitch;
-busPitch = info1.pitch;
+audioE2_4_Genocide_Str_Asset.pitch = info1.pitch * busPitch;
+pitch = info1.pitch;
 audioE2_4_Genocide_Str_Asset.loop = info1.loop;
 audioE2_4_Genocide_Str_Asset.Play();
 }

@@ -69,8 +69,8 @@ public class E2_4_GenocideRow2 : AudioEvent
 				audioE2_4_GenocideRow1_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioE2_4_GenocideRow1_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioE2_4_GenocideRow1_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioE2_4_GenocideRow1_Asset.loop = clip.loop;
 				audioE2_4_GenocideRow1_Asset.Play();

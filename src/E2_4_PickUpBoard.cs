@@ -64,8 +64,8 @@ public class E2_4_PickUpBoard : AudioEvent
 				audioE2_4_PickUpBoard_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioE2_4_PickUpBoard_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioE2_4_PickUpBoard_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioE2_4_PickUpBoard_Asset.loop = clip.loop;
 				audioE2_4_PickUpBoard_Asset.Play();

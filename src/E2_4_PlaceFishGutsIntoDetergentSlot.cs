@@ -67,12 +67,8 @@ public class E2_4_PlaceFishGutsIntoDetergentSlot : AudioEvent {
 				audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.clip = Resources.Load ("SFX/" + clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.clipName) as AudioClip; //Loads in the music from the resource folder. You will need to use this to read the clip
 				audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.volume = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.volume * busVolume; //Set the volume of the audio asset multiplied with the volume of the bus it is plugged into.
 				volume = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.volume;
-				// The clip pitch is multiplied by the pitch field, which nothing shown ever
-				// changes from 1. The clip pitch itself goes into busPitch. For example, clip
-				// pitch 1.2 and bus pitch 0.8 give a source pitch of 1.2 here, and 0.8 only after
-				// the next bus pitch callback.
-				audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.pitch = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.pitch * pitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
-				busPitch = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.pitch;
+				audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.pitch = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
+				pitch = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.pitch;
 				// This replaces the loop = true set in Awake for state-driven assets, so the clip
 				// setting decides looping.
 				audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.loop = clipInfoE2_4_PlaceFishGutsIntoDetergentSlot.loop; //Loop the clip from the wwise side
@@ -107,8 +103,6 @@ public class E2_4_PlaceFishGutsIntoDetergentSlot : AudioEvent {
 	}
 	public void AdjustPitchFromBus(float newPitch) { //Used to adjust the pitch of the bus on the fly
 		if (audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset != null) {
-			// Uses the pitch field, not the clip pitch, so a bus change drops any pitch set from
-			// the clip.
 			audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.pitch = newPitch * pitch;
 		}
 		busPitch = newPitch;

@@ -56,10 +56,8 @@ public class E2_4_PourSuperconductiveFluid : AudioEvent {
 				audioE2_4_PourSuperconductiveFluid_Asset.clip = Resources.Load ("SFX/" + clipInfoE2_4_PourSuperconductiveFluid.clipName) as AudioClip; //Loads in the music from the resource folder. You will need to use this to read the clip
 				audioE2_4_PourSuperconductiveFluid_Asset.volume = clipInfoE2_4_PourSuperconductiveFluid.volume * busVolume; //Set the volume of the audio asset multiplied with the volume of the bus it is plugged into.
 				volume = clipInfoE2_4_PourSuperconductiveFluid.volume;
-				// The pitch field stays at 1, so only the clip pitch counts here. busPitch holds
-				// the clip pitch until a bus callback replaces it.
-				audioE2_4_PourSuperconductiveFluid_Asset.pitch = clipInfoE2_4_PourSuperconductiveFluid.pitch * pitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
-				busPitch = clipInfoE2_4_PourSuperconductiveFluid.pitch;
+				audioE2_4_PourSuperconductiveFluid_Asset.pitch = clipInfoE2_4_PourSuperconductiveFluid.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
+				pitch = clipInfoE2_4_PourSuperconductiveFluid.pitch;
 				// This overrides the forced loop from Awake.
 				audioE2_4_PourSuperconductiveFluid_Asset.loop = clipInfoE2_4_PourSuperconductiveFluid.loop; //Loop the clip from the wwise side
 				audioE2_4_PourSuperconductiveFluid_Asset.Play(); //Play the clip

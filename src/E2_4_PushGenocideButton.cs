@@ -60,8 +60,8 @@ public class E2_4_PushGenocideButton : AudioEvent {
 				audioE2_4_PushGenocideButton_Asset.clip = Resources.Load ("SFX/" + clipInfoE2_4_PushGenocideButton.clipName) as AudioClip; //Loads in the music from the resource folder. You will need to use this to read the clip
 				audioE2_4_PushGenocideButton_Asset.volume = clipInfoE2_4_PushGenocideButton.volume * busVolume; //Set the volume of the audio asset multiplied with the volume of the bus it is plugged into.
 				volume = clipInfoE2_4_PushGenocideButton.volume;
-				audioE2_4_PushGenocideButton_Asset.pitch = clipInfoE2_4_PushGenocideButton.pitch * pitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
-				busPitch = clipInfoE2_4_PushGenocideButton.pitch;
+				audioE2_4_PushGenocideButton_Asset.pitch = clipInfoE2_4_PushGenocideButton.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
+				pitch = clipInfoE2_4_PushGenocideButton.pitch;
 				audioE2_4_PushGenocideButton_Asset.loop = clipInfoE2_4_PushGenocideButton.loop; //Loop the clip from the wwise side
 				audioE2_4_PushGenocideButton_Asset.Play(); //Play the clip
 			}
@@ -77,8 +77,8 @@ public class E2_4_PushGenocideButton : AudioEvent {
 				// The shared volume field now holds the alarm volume, so later bus volume changes
 				// scale both sources by the alarm's value.
 				volume = clipInfoE2_4_PushGenocideButton_Alarm.volume;
-				audioE2_4_PushGenocideButton_Alarm_Asset.pitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch * pitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
-				busPitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch;
+				audioE2_4_PushGenocideButton_Alarm_Asset.pitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
+				pitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch;
 				audioE2_4_PushGenocideButton_Alarm_Asset.loop = clipInfoE2_4_PushGenocideButton_Alarm.loop; //Loop the clip from the wwise side
 				// The alarm is played through a coroutine 0.5 seconds later, so it sounds after
 				// the main clip. Stopping the alarm within that half second does not cancel the
@@ -130,8 +130,8 @@ public class E2_4_PushGenocideButton : AudioEvent {
 			audioE2_4_PushGenocideButton_Asset.pitch = newPitch * pitch;
 		}
 		if (audioE2_4_PushGenocideButton_Alarm_Asset != null) {
-			// Both sources get the same bus pitch times 1, so any clip pitch difference between
-			// them is lost here.
+			// Both sources get the same bus pitch times the last clip's pitch, so any clip pitch
+			// difference between them is lost here.
 			audioE2_4_PushGenocideButton_Alarm_Asset.pitch = newPitch * pitch;
 		}
 		busPitch = newPitch;

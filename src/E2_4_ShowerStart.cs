@@ -53,10 +53,8 @@ public class E2_4_ShowerStart : AudioEvent {
 				audioE2_4_ShowerStart_Asset.clip = Resources.Load ("SFX/" + clipInfoE2_4_ShowerStart.clipName) as AudioClip; //Loads in the music from the resource folder. You will need to use this to read the clip
 				audioE2_4_ShowerStart_Asset.volume = clipInfoE2_4_ShowerStart.volume * busVolume; //Set the volume of the audio asset multiplied with the volume of the bus it is plugged into.
 				volume = clipInfoE2_4_ShowerStart.volume;
-				// The pitch field is always 1 here, and the clip pitch is saved into busPitch
-				// instead.
-				audioE2_4_ShowerStart_Asset.pitch = clipInfoE2_4_ShowerStart.pitch * pitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
-				busPitch = clipInfoE2_4_ShowerStart.pitch;
+				audioE2_4_ShowerStart_Asset.pitch = clipInfoE2_4_ShowerStart.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
+				pitch = clipInfoE2_4_ShowerStart.pitch;
 				audioE2_4_ShowerStart_Asset.loop = clipInfoE2_4_ShowerStart.loop; //Loop the clip from the wwise side
 				audioE2_4_ShowerStart_Asset.Play(); //Play the clip
 			}

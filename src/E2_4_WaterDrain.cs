@@ -83,10 +83,8 @@ public class E2_4_WaterDrain : AudioEvent
 				// it.
 				audioE2_4_WaterDrain_Str_Asset.volume = ACInfo_E2_4_WaterDrain_Str_Asset.volume*busVolume;
 				volume = ACInfo_E2_4_WaterDrain_Str_Asset.volume;
-				// Pitch is multiplied by the local pitch, which stays 1, and the clip pitch is
-				// then written into busPitch.
-				audioE2_4_WaterDrain_Str_Asset.pitch = ACInfo_E2_4_WaterDrain_Str_Asset.pitch*pitch;
-				busPitch = ACInfo_E2_4_WaterDrain_Str_Asset.pitch;
+				audioE2_4_WaterDrain_Str_Asset.pitch = ACInfo_E2_4_WaterDrain_Str_Asset.pitch*busPitch;
+				pitch = ACInfo_E2_4_WaterDrain_Str_Asset.pitch;
 								audioE2_4_WaterDrain_Str_Asset.loop = ACInfo_E2_4_WaterDrain_Str_Asset.loop;
 								audioE2_4_WaterDrain_Str_Asset.Play();
 			}
@@ -128,8 +126,6 @@ public class E2_4_WaterDrain : AudioEvent
 	{
 		if (audioE2_4_WaterDrain_Str_Asset != null)
 		{
-			// The bus value is multiplied by the local pitch, not by the clip pitch that PlayEvent
-			// applied, so a clip pitch other than 1 is replaced here.
 			audioE2_4_WaterDrain_Str_Asset.pitch = newPitch*pitch;
 																}
 		busPitch = newPitch;

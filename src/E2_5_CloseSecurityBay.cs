@@ -80,8 +80,8 @@ public class E2_5_CloseSecurityBay : AudioEvent
 				// 0.5 plays at 0.3 and returns to 0.6 when the bus is back at 1.
 				audioE2_5_CloseSecurityBay_Asset.volume = ACInfo_E2_5_CloseSecurityBay_Asset.volume*busVolume;
 				volume = ACInfo_E2_5_CloseSecurityBay_Asset.volume;
-				audioE2_5_CloseSecurityBay_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch*pitch;
-				busPitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch;
+				audioE2_5_CloseSecurityBay_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch*busPitch;
+				pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch;
 								audioE2_5_CloseSecurityBay_Asset.loop = ACInfo_E2_5_CloseSecurityBay_Asset.loop;
 								audioE2_5_CloseSecurityBay_Asset.Play();
 			}
@@ -121,8 +121,6 @@ public class E2_5_CloseSecurityBay : AudioEvent
 	{
 		if (audioE2_5_CloseSecurityBay_Asset != null)
 		{
-			// The local pitch is always 1, so the bus value replaces whatever clip pitch PlayEvent
-			// set.
 			audioE2_5_CloseSecurityBay_Asset.pitch = newPitch*pitch;
 																}
 		busPitch = newPitch;

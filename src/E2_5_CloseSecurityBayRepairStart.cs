@@ -89,8 +89,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 				audioE2_5_CloseSecurityBay_Asset.clip = Resources.Load("SFX/" + ACInfo_E2_5_CloseSecurityBay_Asset.clipName) as AudioClip;
 				audioE2_5_CloseSecurityBay_Asset.volume = ACInfo_E2_5_CloseSecurityBay_Asset.volume*busVolume;
 				volume = ACInfo_E2_5_CloseSecurityBay_Asset.volume;
-				audioE2_5_CloseSecurityBay_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch*pitch;
-				busPitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch;
+				audioE2_5_CloseSecurityBay_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch*busPitch;
+				pitch = ACInfo_E2_5_CloseSecurityBay_Asset.pitch;
 								audioE2_5_CloseSecurityBay_Asset.loop = ACInfo_E2_5_CloseSecurityBay_Asset.loop;
 								audioE2_5_CloseSecurityBay_Asset.Play();
 			}
@@ -98,7 +98,7 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 						ACInfo_E2_5_CloseSecurityBay_Repair_Asset = E2_5_CloseSecurityBay_Repair_Asset.ReturnClip();
 			if (ACInfo_E2_5_CloseSecurityBay_Repair_Asset.clipName != "NULL")
 			{
-				// Each clip that loads overwrites lastSavedState, volume and busPitch, so the
+				// Each clip that loads overwrites lastSavedState, volume and pitch, so the
 				// values from the last clip that loads, usually the Off clip, are the ones kept.
 				lastSavedState = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.initialStateName;
 				audioE2_5_CloseSecurityBay_Repair_Asset.clip = Resources.Load("SFX/" + ACInfo_E2_5_CloseSecurityBay_Repair_Asset.clipName) as AudioClip;
@@ -106,8 +106,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 				// Because this shared volume is overwritten, AdjustVolumeFromBus later gives all
 				// three sources the volume of the last clip that loaded.
 				volume = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.volume;
-				audioE2_5_CloseSecurityBay_Repair_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch*pitch;
-				busPitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch;
+				audioE2_5_CloseSecurityBay_Repair_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch*busPitch;
+				pitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch;
 																audioE2_5_CloseSecurityBay_Repair_Asset.loop = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.loop;
 								// The delay is in scaled game time, so Time.timeScale 0 holds this
 								// start back; the source is not checked again before Play.
@@ -121,8 +121,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 				audioE2_5_CloseSecurityBayOff_Asset.clip = Resources.Load("SFX/" + ACInfo_E2_5_CloseSecurityBayOff_Asset.clipName) as AudioClip;
 				audioE2_5_CloseSecurityBayOff_Asset.volume = ACInfo_E2_5_CloseSecurityBayOff_Asset.volume*busVolume;
 				volume = ACInfo_E2_5_CloseSecurityBayOff_Asset.volume;
-				audioE2_5_CloseSecurityBayOff_Asset.pitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch*pitch;
-				busPitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch;
+				audioE2_5_CloseSecurityBayOff_Asset.pitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch*busPitch;
+				pitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch;
 																audioE2_5_CloseSecurityBayOff_Asset.loop = ACInfo_E2_5_CloseSecurityBayOff_Asset.loop;
 								// Started 0.25 s after the repair clip and 0.75 s after the first
 								// clip.
@@ -209,8 +209,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 																}
 		if (audioE2_5_CloseSecurityBay_Repair_Asset != null)
 		{
-			// All three sources receive the same product, so any clip pitch set in PlayEvent is
-			// replaced by the bus pitch.
+			// All three sources receive the same product, so each takes the pitch of the last clip
+			// that loaded.
 			audioE2_5_CloseSecurityBay_Repair_Asset.pitch = newPitch*pitch;
 																}
 		if (audioE2_5_CloseSecurityBayOff_Asset != null)

@@ -75,8 +75,8 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 				// bus. For example, 0.8 × 0.5 gives 0.5 × 0.8 = 0.4 on the source.
 				audioE2_5_DroidBeingsHackingMainframe_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_5_DroidBeingsHackingMainframe_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_5_DroidBeingsHackingMainframe_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_5_DroidBeingsHackingMainframe_Asset.loop = clipInfo.loop;
 				audioE2_5_DroidBeingsHackingMainframe_Asset.Play ();
 			}
@@ -88,8 +88,8 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.clip = ((AudioClip)(Resources.Load (("SFX/" + clipInfo_loop.clipName))));
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.volume = clipInfo_loop.volume * busVolume;
 				volume = clipInfo_loop.volume;
-				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.pitch = clipInfo_loop.pitch * pitch;
-				busPitch = clipInfo_loop.pitch;
+				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.pitch = clipInfo_loop.pitch * busPitch;
+				pitch = clipInfo_loop.pitch;
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.loop = clipInfo_loop.loop;
 				// The loop layer starts 0.5 s after the main clip, and the wait is in scaled time.
 				StartCoroutine(PlaySourceOnDelay (audioE2_5_DroidBeingsHackingMainframe_loop_Asset, 0.5f));
@@ -147,7 +147,7 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 	}
 
 	/// <summary>
-	/// Both sources get the new bus pitch times the local pitch, which stays at 1.
+	/// Both sources get the new bus pitch times the local pitch.
 	/// </summary>
 	public void AdjustPitchFromBus(float newPitch)
 	{	

@@ -63,8 +63,8 @@ public class E2_5_DroidJumpsOffCross : AudioEvent
 				// the bus factor is not applied twice.
 				audioE2_5_DroidJumpsOffCross_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_5_DroidJumpsOffCross_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_5_DroidJumpsOffCross_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_5_DroidJumpsOffCross_Asset.loop = clipInfo.loop;
 				audioE2_5_DroidJumpsOffCross_Asset.Play ();
 			}

@@ -60,8 +60,8 @@ public class E2_5_DroidLands : AudioEvent
 				// until the first bus event arrives.
 				audioE2_5_DroidLands_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE2_5_DroidLands_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE2_5_DroidLands_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE2_5_DroidLands_Asset.loop = clipInfo.loop;
 				audioE2_5_DroidLands_Asset.Play ();
 			}

@@ -74,8 +74,8 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 				// keeps the unscaled 0.8 for later bus changes.
 				audioSlowDownTime_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioSlowDownTime_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioSlowDownTime_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				// Overrides the loop forced on in Awake, so the clip's own setting decides.
 				audioSlowDownTime_Asset.loop = clip.loop;
 				audioSlowDownTime_Asset.Play();
@@ -86,8 +86,8 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 				audioE2_5_DroidRipsOutLifeSupport_Asset.clip = Resources.Load("SFX/" + clip_1.clipName) as AudioClip;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.volume = clip_1.volume * busVolume;
 				volume = clip_1.volume;
-				audioE2_5_DroidRipsOutLifeSupport_Asset.pitch = clip_1.pitch * pitch;
-				busPitch = clip_1.pitch;
+				audioE2_5_DroidRipsOutLifeSupport_Asset.pitch = clip_1.pitch * busPitch;
+				pitch = clip_1.pitch;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.loop = clip_1.loop;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.Play();
 			}

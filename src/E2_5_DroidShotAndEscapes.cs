@@ -62,8 +62,8 @@ public class E2_5_DroidShotAndEscapes : AudioEvent
 				// 0.8 for later bus changes.
 				audioE2_5_DroidShotAndEscapes_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioE2_5_DroidShotAndEscapes_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioE2_5_DroidShotAndEscapes_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				// Overrides the loop forced on in Awake.
 				audioE2_5_DroidShotAndEscapes_Asset.loop = clip.loop;
 				audioE2_5_DroidShotAndEscapes_Asset.Play();

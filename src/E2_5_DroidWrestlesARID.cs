@@ -61,8 +61,8 @@ public class E2_5_DroidWrestlesARID : AudioEvent
 				// correctly.
 				audioE2_5_DroidWrestlesARID_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioE2_5_DroidWrestlesARID_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioE2_5_DroidWrestlesARID_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				// Overrides the loop forced on in Awake.
 				audioE2_5_DroidWrestlesARID_Asset.loop = clip.loop;
 				audioE2_5_DroidWrestlesARID_Asset.Play();

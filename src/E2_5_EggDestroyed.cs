@@ -60,8 +60,8 @@ public class E2_5_EggDestroyed : AudioEvent
 				// Clip volume 0.8 with bus 0.5 gives 0.4; volume keeps 0.8 for later bus changes.
 				audioE2_5_EggDestroyed_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioE2_5_EggDestroyed_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioE2_5_EggDestroyed_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				// Overrides the loop forced on in Awake.
 				audioE2_5_EggDestroyed_Asset.loop = clip.loop;
 				audioE2_5_EggDestroyed_Asset.Play();

@@ -95,8 +95,8 @@ public class E2_5_FishBitesHangingStuff : AudioEvent {
 					// 0.4.
 					audioE2_5_FishBitesHangingStuff_Asset.volume = (asset_info.volume * busVolume);
 					volume = asset_info.volume;
-					audioE2_5_FishBitesHangingStuff_Asset.pitch = asset_info.pitch * pitch;
-					busPitch = asset_info.pitch;
+					audioE2_5_FishBitesHangingStuff_Asset.pitch = asset_info.pitch * busPitch;
+					pitch = asset_info.pitch;
 					audioE2_5_FishBitesHangingStuff_Asset.loop = asset_info.loop;
 					audioE2_5_FishBitesHangingStuff_Asset.Play();
 				}

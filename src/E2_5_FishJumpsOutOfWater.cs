@@ -89,8 +89,8 @@ public class E2_5_FishJumpsOutOfWater : AudioEvent {
 					// example 1.0 × 0.25 = 0.25.
 					audioE2_5_FishJumpsOutOfWater_Asset.volume = (asset_info.volume * busVolume);
 					volume = asset_info.volume;
-					audioE2_5_FishJumpsOutOfWater_Asset.pitch = asset_info.pitch * pitch;
-					busPitch = asset_info.pitch;
+					audioE2_5_FishJumpsOutOfWater_Asset.pitch = asset_info.pitch * busPitch;
+					pitch = asset_info.pitch;
 					audioE2_5_FishJumpsOutOfWater_Asset.loop = asset_info.loop;
 					audioE2_5_FishJumpsOutOfWater_Asset.Play();
 				}

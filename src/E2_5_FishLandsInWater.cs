@@ -86,8 +86,8 @@ public class E2_5_FishLandsInWater : AudioEvent {
 					// Event volume × bus volume, for example 0.6 × 0.5 = 0.3.
 					audioE2_5_FishLandsInWater_Asset.volume = (asset_info.volume * busVolume);
 					volume = asset_info.volume;
-					audioE2_5_FishLandsInWater_Asset.pitch = asset_info.pitch * pitch;
-					busPitch = asset_info.pitch;
+					audioE2_5_FishLandsInWater_Asset.pitch = asset_info.pitch * busPitch;
+					pitch = asset_info.pitch;
 					audioE2_5_FishLandsInWater_Asset.loop = asset_info.loop;
 					audioE2_5_FishLandsInWater_Asset.Play();
 				}

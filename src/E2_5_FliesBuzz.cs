@@ -68,8 +68,8 @@ public class E2_5_FliesBuzz : AudioEvent
 				// Final volume is clip volume times bus volume, e.g. 0.8 * 0.5 gives 0.4.
 				audioArea2_FliesLow_Asset.volume = val.volume * busVolume;
 				volume = val.volume;
-				audioArea2_FliesLow_Asset.pitch = val.pitch * pitch;
-				busPitch = val.pitch;
+				audioArea2_FliesLow_Asset.pitch = val.pitch * busPitch;
+				pitch = val.pitch;
 				audioArea2_FliesLow_Asset.loop = val.loop;
 				audioArea2_FliesLow_Asset.Play();
 			}

@@ -68,8 +68,8 @@ public class E2_5_GrabFliesJar : AudioEvent
 				// Final volume is clip volume times bus volume, e.g. 0.8 * 0.5 gives 0.4.
 				audioE2_5_GrabFliesJar_Asset.volume = val.volume * busVolume;
 				volume = val.volume;
-				audioE2_5_GrabFliesJar_Asset.pitch = val.pitch * pitch;
-				busPitch = val.pitch;
+				audioE2_5_GrabFliesJar_Asset.pitch = val.pitch * busPitch;
+				pitch = val.pitch;
 				audioE2_5_GrabFliesJar_Asset.loop = val.loop;
 				audioE2_5_GrabFliesJar_Asset.Play();
 			}

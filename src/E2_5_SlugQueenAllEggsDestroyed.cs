@@ -76,10 +76,8 @@ public class E2_5_SlugQueenAllEggsDestroyed : AudioEvent
 				// this still applies: 0.8 clip at 0.5 bus plays at 0.4.
 				this.audioE2_5_SlugQueenAllEggsDestroyed_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_5_SlugQueenAllEggsDestroyed_Asset.pitch = info.pitch * pitch;
-				// busPitch takes the clip pitch here, while the source pitch is built from the
-				// pitch field, which stays at 1.
-				this.busPitch = info.pitch;
+				this.audioE2_5_SlugQueenAllEggsDestroyed_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_5_SlugQueenAllEggsDestroyed_Asset.loop = info.loop;
 				this.audioE2_5_SlugQueenAllEggsDestroyed_Asset.Play();
 			}

@@ -76,8 +76,8 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 				this.audioE2_5_SlugQueenColorChange_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_5_SlugQueenColorChange_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_5_SlugQueenColorChange_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_5_SlugQueenColorChange_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_5_SlugQueenColorChange_Asset.loop = info.loop;
 				this.audioE2_5_SlugQueenColorChange_Asset.Play();
 			}
@@ -94,8 +94,8 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 				// Only one volume field exists, so after this both sources use the groan's clip
 				// volume on the next bus change.
 				this.volume = info.volume;
-				this.audioE2_5_SlugQueenGroan_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_5_SlugQueenGroan_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_5_SlugQueenGroan_Asset.loop = info.loop;
 				this.audioE2_5_SlugQueenGroan_Asset.Play();
 			}

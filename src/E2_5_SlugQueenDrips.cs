@@ -64,10 +64,8 @@ public class E2_5_SlugQueenDrips : AudioEvent
 				this.audioE2_5_SlugQueenDrips_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_5_SlugQueenDrips_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				// Source pitch uses the pitch field, which stays at 1; busPitch takes the clip
-				// pitch.
-				this.audioE2_5_SlugQueenDrips_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_5_SlugQueenDrips_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_5_SlugQueenDrips_Asset.loop = info.loop;
 				this.audioE2_5_SlugQueenDrips_Asset.Play();
 			}

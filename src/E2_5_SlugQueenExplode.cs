@@ -71,7 +71,7 @@ public class E2_5_SlugQueenExplode : AudioEvent {
             if (init)
             {
 
-			// Both clips write to the same volume, busPitch and lastSavedState fields, so after
+			// Both clips write to the same volume, pitch and lastSavedState fields, so after
 			// this method the groan's values win and later bus volume changes scale both sources
 			// by the groan's clip volume.
 			WwiseClipInfo e2_5_SlugQueenExplode_Asset_Clip = E2_5_SlugQueenExplode_Asset.ReturnClip();
@@ -81,8 +81,8 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 				audioE2_5_SlugQueenExplode_Asset.clip = Resources.Load("SFX/"+e2_5_SlugQueenExplode_Asset_Clip.clipName) as AudioClip;
 				audioE2_5_SlugQueenExplode_Asset.volume = e2_5_SlugQueenExplode_Asset_Clip.volume * busVolume;
 				volume = e2_5_SlugQueenExplode_Asset_Clip.volume;
-				audioE2_5_SlugQueenExplode_Asset.pitch = e2_5_SlugQueenExplode_Asset_Clip.pitch * pitch;
-				busPitch = e2_5_SlugQueenExplode_Asset_Clip.pitch;
+				audioE2_5_SlugQueenExplode_Asset.pitch = e2_5_SlugQueenExplode_Asset_Clip.pitch * busPitch;
+				pitch = e2_5_SlugQueenExplode_Asset_Clip.pitch;
 				audioE2_5_SlugQueenExplode_Asset.loop = e2_5_SlugQueenExplode_Asset_Clip.loop;
 				audioE2_5_SlugQueenExplode_Asset.Play();
 	        }
@@ -92,8 +92,8 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 				audioE2_5_SlugQueenGroan_Asset.clip = Resources.Load("SFX/"+e2_5_SlugQueenGroan_Asset_Clip.clipName) as AudioClip;
 				audioE2_5_SlugQueenGroan_Asset.volume = e2_5_SlugQueenGroan_Asset_Clip.volume * busVolume;
 				volume = e2_5_SlugQueenGroan_Asset_Clip.volume;
-				audioE2_5_SlugQueenGroan_Asset.pitch = e2_5_SlugQueenGroan_Asset_Clip.pitch * pitch;
-				busPitch = e2_5_SlugQueenGroan_Asset_Clip.pitch;
+				audioE2_5_SlugQueenGroan_Asset.pitch = e2_5_SlugQueenGroan_Asset_Clip.pitch * busPitch;
+				pitch = e2_5_SlugQueenGroan_Asset_Clip.pitch;
 				audioE2_5_SlugQueenGroan_Asset.loop = e2_5_SlugQueenGroan_Asset_Clip.loop;
 				audioE2_5_SlugQueenGroan_Asset.Play();
 	        }

@@ -74,8 +74,8 @@ public class E2_5_SlugQueenFeed : AudioEvent {
 				audioE2_5_SlugQueenFeed_Asset.clip = Resources.Load("SFX/"+e2_5_SlugQueenFeed_Asset_Clip.clipName) as AudioClip;
 				audioE2_5_SlugQueenFeed_Asset.volume = e2_5_SlugQueenFeed_Asset_Clip.volume * busVolume;
 				volume = e2_5_SlugQueenFeed_Asset_Clip.volume;
-				audioE2_5_SlugQueenFeed_Asset.pitch = e2_5_SlugQueenFeed_Asset_Clip.pitch * pitch;
-				busPitch = e2_5_SlugQueenFeed_Asset_Clip.pitch;
+				audioE2_5_SlugQueenFeed_Asset.pitch = e2_5_SlugQueenFeed_Asset_Clip.pitch * busPitch;
+				pitch = e2_5_SlugQueenFeed_Asset_Clip.pitch;
 				audioE2_5_SlugQueenFeed_Asset.loop = e2_5_SlugQueenFeed_Asset_Clip.loop;
 				audioE2_5_SlugQueenFeed_Asset.Play();
 	        }
@@ -111,10 +111,6 @@ public class E2_5_SlugQueenFeed : AudioEvent {
 
 
 
-		/// <summary>
-		/// Pitch from the bus multiplies the fixed pitch field, which stays 1, so the source ends
-		/// up at exactly the bus pitch.
-		/// </summary>
 		public void AdjustPitchFromBus(float newPitch)
 		{
 			if (audioE2_5_SlugQueenFeed_Asset != null) {

@@ -75,8 +75,8 @@ public class E2_5_SlugQueenIdle : AudioEvent {
 				audioE2_5_SlugQueenIdle_Asset.clip = Resources.Load("SFX/"+e2_5_SlugQueenIdle_Asset_Clip.clipName) as AudioClip;
 				audioE2_5_SlugQueenIdle_Asset.volume = e2_5_SlugQueenIdle_Asset_Clip.volume * busVolume;
 				volume = e2_5_SlugQueenIdle_Asset_Clip.volume;
-				audioE2_5_SlugQueenIdle_Asset.pitch = e2_5_SlugQueenIdle_Asset_Clip.pitch * pitch;
-				busPitch = e2_5_SlugQueenIdle_Asset_Clip.pitch;
+				audioE2_5_SlugQueenIdle_Asset.pitch = e2_5_SlugQueenIdle_Asset_Clip.pitch * busPitch;
+				pitch = e2_5_SlugQueenIdle_Asset_Clip.pitch;
 				audioE2_5_SlugQueenIdle_Asset.loop = e2_5_SlugQueenIdle_Asset_Clip.loop;
 				audioE2_5_SlugQueenIdle_Asset.Play();
 	        }

@@ -74,8 +74,8 @@ public class E2_5_TimeReturnsToNormal : AudioEvent {
 				audioReturnTimeToNormal_Asset.clip = Resources.Load("SFX/"+returnTimeToNormal_Asset_Clip.clipName) as AudioClip;
 				audioReturnTimeToNormal_Asset.volume = returnTimeToNormal_Asset_Clip.volume * busVolume;
 				volume = returnTimeToNormal_Asset_Clip.volume;
-				audioReturnTimeToNormal_Asset.pitch = returnTimeToNormal_Asset_Clip.pitch * pitch;
-				busPitch = returnTimeToNormal_Asset_Clip.pitch;
+				audioReturnTimeToNormal_Asset.pitch = returnTimeToNormal_Asset_Clip.pitch * busPitch;
+				pitch = returnTimeToNormal_Asset_Clip.pitch;
 				audioReturnTimeToNormal_Asset.loop = returnTimeToNormal_Asset_Clip.loop;
 				audioReturnTimeToNormal_Asset.Play();
 	        }

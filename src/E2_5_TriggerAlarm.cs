@@ -61,8 +61,8 @@ public class E2_5_TriggerAlarm : AudioEvent
 				// gives 0.4.
 				audioE2_5_TriggerAlarm_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_5_TriggerAlarm_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_5_TriggerAlarm_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_5_TriggerAlarm_Asset.loop = info.loop;
 				audioE2_5_TriggerAlarm_Asset.Play();
 			}

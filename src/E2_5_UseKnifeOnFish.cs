@@ -60,8 +60,8 @@ public class E2_5_UseKnifeOnFish : AudioEvent
 				// 0.25 gives 0.25.
 				audioE2_5_UseKnifeOnFish_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioE2_5_UseKnifeOnFish_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioE2_5_UseKnifeOnFish_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioE2_5_UseKnifeOnFish_Asset.loop = info.loop;
 				audioE2_5_UseKnifeOnFish_Asset.Play();
 			}

@@ -58,8 +58,8 @@ public class E2_5_UseSyrup : AudioEvent
 				// Clip volume times bus volume. For example, 0.6 × 0.5 gives 0.3.
 				audioArea2_FliesHigh_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioArea2_FliesHigh_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioArea2_FliesHigh_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioArea2_FliesHigh_Asset.loop = info.loop;
 				audioArea2_FliesHigh_Asset.Play();
 			}

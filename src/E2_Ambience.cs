@@ -57,8 +57,8 @@ public class E2_Ambience : AudioEvent
 				// Output equals clip volume times bus volume. For example, 0.5 × 0.8 gives 0.4.
 				audioArea2_Ambience_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioArea2_Ambience_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioArea2_Ambience_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioArea2_Ambience_Asset.loop = info.loop;
 				audioArea2_Ambience_Asset.Play();
 			}

@@ -78,8 +78,8 @@ public class E2_Ambience_Bats : AudioEvent
 				// again.
 				audioE2_Ambience_Bats_Asset.volume = p_Info.volume * busVolume;
 				volume = p_Info.volume;
-				audioE2_Ambience_Bats_Asset.pitch = p_Info.pitch * pitch;
-				busPitch = p_Info.pitch;
+				audioE2_Ambience_Bats_Asset.pitch = p_Info.pitch * busPitch;
+				pitch = p_Info.pitch;
 				audioE2_Ambience_Bats_Asset.loop = p_Info.loop;
 				audioE2_Ambience_Bats_Asset.Play();
 			}

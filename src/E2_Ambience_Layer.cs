@@ -72,10 +72,8 @@ public class E2_Ambience_Layer : AudioEvent
 				audioArea2_Ambience_Layer_Asset.clip = UnityEngine.Resources.Load("SFX/" + p_Info.clipName) as UnityEngine.AudioClip;
 				audioArea2_Ambience_Layer_Asset.volume = p_Info.volume * busVolume;
 				volume = p_Info.volume;
-				// Pitch is the clip pitch times the local multiplier; the clip pitch is also
-				// stored as busPitch.
-				audioArea2_Ambience_Layer_Asset.pitch = p_Info.pitch * pitch;
-				busPitch = p_Info.pitch;
+				audioArea2_Ambience_Layer_Asset.pitch = p_Info.pitch * busPitch;
+				pitch = p_Info.pitch;
 				audioArea2_Ambience_Layer_Asset.loop = p_Info.loop;
 				audioArea2_Ambience_Layer_Asset.Play();
 			}

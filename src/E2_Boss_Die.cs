@@ -75,8 +75,8 @@ public class E2_Boss_Die : AudioEvent
 				audioE2_Boss_Die_Asset.clip = UnityEngine.Resources.Load("SFX/" + p_Info.clipName) as UnityEngine.AudioClip;
 				audioE2_Boss_Die_Asset.volume = p_Info.volume * busVolume;
 				volume = p_Info.volume;
-				audioE2_Boss_Die_Asset.pitch = p_Info.pitch * pitch;
-				busPitch = p_Info.pitch;
+				audioE2_Boss_Die_Asset.pitch = p_Info.pitch * busPitch;
+				pitch = p_Info.pitch;
 				audioE2_Boss_Die_Asset.loop = p_Info.loop;
 				audioE2_Boss_Die_Asset.Play();
 			}

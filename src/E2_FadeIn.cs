@@ -59,8 +59,8 @@ public class E2_FadeIn : AudioEvent
 				this.audioE2_FadeIn_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_FadeIn_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_FadeIn_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_FadeIn_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_FadeIn_Asset.loop = info.loop;
 				audioE2_FadeIn_Asset.Play();
 			}

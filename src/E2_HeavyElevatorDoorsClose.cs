@@ -60,8 +60,8 @@ public class E2_HeavyElevatorDoorsClose : AudioEvent
 				// channel gives 0.4.
 				this.audioE2_HeavyElevatorDoorsClose_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_HeavyElevatorDoorsClose_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_HeavyElevatorDoorsClose_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_HeavyElevatorDoorsClose_Asset.loop = info.loop;
 				audioE2_HeavyElevatorDoorsClose_Asset.Play();
 			}

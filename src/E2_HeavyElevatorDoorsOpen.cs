@@ -56,8 +56,8 @@ public class E2_HeavyElevatorDoorsOpen : AudioEvent
 				this.audioE2_HeavyElevatorDoorsOpen_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_HeavyElevatorDoorsOpen_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_HeavyElevatorDoorsOpen_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_HeavyElevatorDoorsOpen_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				// The configured loop flag replaces the loop value set in Awake for state-driven
 				// events.
 				this.audioE2_HeavyElevatorDoorsOpen_Asset.loop = info.loop;

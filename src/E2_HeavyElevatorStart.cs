@@ -61,8 +61,8 @@ public class E2_HeavyElevatorStart : AudioEvent
 				this.audioE2_HeavyElevatorStart_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_HeavyElevatorStart_Asset.volume = info.volume * busVolume;
 				this.volume = info.volume;
-				this.audioE2_HeavyElevatorStart_Asset.pitch = info.pitch * pitch;
-				this.busPitch = info.pitch;
+				this.audioE2_HeavyElevatorStart_Asset.pitch = info.pitch * busPitch;
+				this.pitch = info.pitch;
 				this.audioE2_HeavyElevatorStart_Asset.loop = info.loop;
 				audioE2_HeavyElevatorStart_Asset.Play();
 			}
@@ -77,8 +77,8 @@ public class E2_HeavyElevatorStart : AudioEvent
 				// This shared stored volume is what channel changes use for both sources, so both
 				// end up at the loop clip's volume.
 				this.volume = info1.volume;
-				this.audioE2_HeavyElevatorLoop_Asset.pitch = info1.pitch * pitch;
-				this.busPitch = info1.pitch;
+				this.audioE2_HeavyElevatorLoop_Asset.pitch = info1.pitch * busPitch;
+				this.pitch = info1.pitch;
 				this.audioE2_HeavyElevatorLoop_Asset.loop = info1.loop;
 				audioE2_HeavyElevatorLoop_Asset.Play();
 			}

@@ -58,8 +58,8 @@ public class E2_Music : AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audioArea2_Music_Asset.volume = sounds.volume*busVolume;
 				volume = sounds.volume;
-				audioArea2_Music_Asset.pitch = sounds.pitch*pitch;
-				busPitch = sounds.pitch;
+				audioArea2_Music_Asset.pitch = sounds.pitch*busPitch;
+				pitch = sounds.pitch;
 				audioArea2_Music_Asset.loop = sounds.loop;
 				audioArea2_Music_Asset.Play();
 			}
@@ -89,7 +89,6 @@ public class E2_Music : AudioEvent {
 	}
 	public void AdjustPitchFromBus (float newPitch){
 		if(audioArea2_Music_Asset != null){
-			// Pitch on the source is the bus pitch times the field pitch, which stays 1.
 			audioArea2_Music_Asset.pitch = newPitch*pitch;
 		}
 		busPitch = newPitch;

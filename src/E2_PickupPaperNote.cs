@@ -54,8 +54,8 @@ public class E2_PickupPaperNote : AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 1.0 * 0.25 = 0.25.
 				audioE2_PickupPaperNote_Asset.volume = sounds.volume*busVolume;
 				volume = sounds.volume;
-				audioE2_PickupPaperNote_Asset.pitch = sounds.pitch*pitch;
-				busPitch = sounds.pitch;
+				audioE2_PickupPaperNote_Asset.pitch = sounds.pitch*busPitch;
+				pitch = sounds.pitch;
 				audioE2_PickupPaperNote_Asset.loop = sounds.loop;
 				audioE2_PickupPaperNote_Asset.Play();
 			}

@@ -57,8 +57,8 @@ public class E2_PushElevatorButton : AudioEvent {
 				// 0.3.
 				audioE2_PushElevatorButton_Asset.volume = sounds.volume*busVolume;
 				volume = sounds.volume;
-				audioE2_PushElevatorButton_Asset.pitch = sounds.pitch*pitch;
-				busPitch = sounds.pitch;
+				audioE2_PushElevatorButton_Asset.pitch = sounds.pitch*busPitch;
+				pitch = sounds.pitch;
 				audioE2_PushElevatorButton_Asset.loop = sounds.loop;
 				audioE2_PushElevatorButton_Asset.Play();
 			}
@@ -88,7 +88,6 @@ public class E2_PushElevatorButton : AudioEvent {
 	}
 	public void AdjustPitchFromBus (float newPitch){
 		if(audioE2_PushElevatorButton_Asset != null){
-			// The source pitch uses the field pitch, which stays 1, times the new bus pitch.
 			audioE2_PushElevatorButton_Asset.pitch = newPitch*pitch;
 		}
 		busPitch = newPitch;

@@ -54,8 +54,8 @@ public class E2_RaiseGlassDoor : AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 0.5 * 0.8 = 0.4.
 				audioE2_RaiseGlassDoor_Asset.volume = sounds.volume*busVolume;
 				volume = sounds.volume;
-				audioE2_RaiseGlassDoor_Asset.pitch = sounds.pitch*pitch;
-				busPitch = sounds.pitch;
+				audioE2_RaiseGlassDoor_Asset.pitch = sounds.pitch*busPitch;
+				pitch = sounds.pitch;
 				audioE2_RaiseGlassDoor_Asset.loop = sounds.loop;
 				audioE2_RaiseGlassDoor_Asset.Play();
 			}

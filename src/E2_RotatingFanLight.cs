@@ -75,8 +75,8 @@ public class E2_RotatingFanLight : AudioEvent {
 					// still applies; for example 0.8 * 0.5 gives 0.5 * 0.8 = 0.4.
 					audioE2_Amb_Vent_Fan_Loop_Asset.volume = info.volume * busVolume;
 					volume = info.volume;
-					audioE2_Amb_Vent_Fan_Loop_Asset.pitch = info.pitch * pitch;
-					busPitch = info.pitch;
+					audioE2_Amb_Vent_Fan_Loop_Asset.pitch = info.pitch * busPitch;
+					pitch = info.pitch;
 					audioE2_Amb_Vent_Fan_Loop_Asset.loop = info.loop;
 					
 									audioE2_Amb_Vent_Fan_Loop_Asset.Play();

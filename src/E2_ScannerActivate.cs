@@ -88,8 +88,8 @@ public class E2_ScannerActivate : AudioEvent {
 					audioE2_ScannerActivate_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 					audioE2_ScannerActivate_Asset.volume = info.volume * busVolume;
 					volume = info.volume;
-					audioE2_ScannerActivate_Asset.pitch = info.pitch * pitch;
-					busPitch = info.pitch;
+					audioE2_ScannerActivate_Asset.pitch = info.pitch * busPitch;
+					pitch = info.pitch;
 					audioE2_ScannerActivate_Asset.loop = info.loop;
 					
 									audioE2_ScannerActivate_Asset.Play();
@@ -109,8 +109,8 @@ public class E2_ScannerActivate : AudioEvent {
 					audioE2_ScannerActivate_Scan_Asset.clip = Resources.Load("SFX/" + info2.clipName) as AudioClip;
 					audioE2_ScannerActivate_Scan_Asset.volume = info2.volume * busVolume;
 					volume = info2.volume;
-					audioE2_ScannerActivate_Scan_Asset.pitch = info2.pitch * pitch;
-					busPitch = info2.pitch;
+					audioE2_ScannerActivate_Scan_Asset.pitch = info2.pitch * busPitch;
+					pitch = info2.pitch;
 					audioE2_ScannerActivate_Scan_Asset.loop = info2.loop;
 					
 									audioE2_ScannerActivate_Scan_Asset.Play();

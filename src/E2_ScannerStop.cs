@@ -66,8 +66,8 @@ public class E2_ScannerStop : AudioEvent {
 					audioE2_ScannerStop_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 					audioE2_ScannerStop_Asset.volume = info.volume * busVolume;
 					volume = info.volume;
-					audioE2_ScannerStop_Asset.pitch = info.pitch * pitch;
-					busPitch = info.pitch;
+					audioE2_ScannerStop_Asset.pitch = info.pitch * busPitch;
+					pitch = info.pitch;
 					audioE2_ScannerStop_Asset.loop = info.loop;
 					
 									// Plays before the scan loop is stopped, so the two sounds are

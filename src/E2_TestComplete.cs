@@ -68,10 +68,8 @@ public class E2_TestComplete : AudioEvent {
 					audioE2_TestComplete_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 					audioE2_TestComplete_Asset.volume = info.volume * busVolume;
 					volume = info.volume;
-					audioE2_TestComplete_Asset.pitch = info.pitch * pitch;
-					// This stores the clip pitch in busPitch while pitch stays 1, so bus pitch
-					// changes replace the clip's own pitch instead of scaling it.
-					busPitch = info.pitch;
+					audioE2_TestComplete_Asset.pitch = info.pitch * busPitch;
+					pitch = info.pitch;
 					audioE2_TestComplete_Asset.loop = info.loop;
 					
 									audioE2_TestComplete_Asset.Play();

@@ -62,9 +62,9 @@ WwiseClipInfo wwiseClipInfo = E2_TestFailed_Asset.ReturnClip();
 	            audioE2_TestFailed_Asset.volume = wwiseClipInfo.volume * busVolume;
 
 	            volume = wwiseClipInfo.volume;
-	            audioE2_TestFailed_Asset.pitch = wwiseClipInfo.pitch * pitch;
+	            audioE2_TestFailed_Asset.pitch = wwiseClipInfo.pitch * busPitch;
 
-	            busPitch = wwiseClipInfo.pitch;
+	            pitch = wwiseClipInfo.pitch;
 
             	// The clip's own loop flag overrides the loop set in Awake for stateful events.
             	audioE2_TestFailed_Asset.loop = wwiseClipInfo.loop;
@@ -106,7 +106,6 @@ audioE2_TestFailed_Asset.Stop();
         {
             if (audioE2_TestFailed_Asset != null)
             {
-                // The bus value is multiplied by the local pitch field, not by the clip pitch.
                 audioE2_TestFailed_Asset.pitch = newPitch * pitch;
             }
             busPitch = newPitch;

@@ -65,9 +65,9 @@ WwiseClipInfo wwiseClipInfo = E2_UseHandScanner_Asset.ReturnClip();
 	            audioE2_UseHandScanner_Asset.volume = wwiseClipInfo.volume * busVolume;
 
 	            volume = wwiseClipInfo.volume;
-	            audioE2_UseHandScanner_Asset.pitch = wwiseClipInfo.pitch * pitch;
+	            audioE2_UseHandScanner_Asset.pitch = wwiseClipInfo.pitch * busPitch;
 
-	            busPitch = wwiseClipInfo.pitch;
+	            pitch = wwiseClipInfo.pitch;
 
             	audioE2_UseHandScanner_Asset.loop = wwiseClipInfo.loop;
 	            audioE2_UseHandScanner_Asset.Play();
@@ -84,9 +84,9 @@ WwiseClipInfo wwiseClipInfo_Gore = E2_HandScanner_Gore_Asset.ReturnClip();
 	            volume = wwiseClipInfo_Gore.volume;
 	            // Both sources use the same local pitch field, so a bus pitch change scales both
 	            // alike.
-	            audioE2_HandScanner_Gore_Asset.pitch = wwiseClipInfo_Gore.pitch * pitch;
+	            audioE2_HandScanner_Gore_Asset.pitch = wwiseClipInfo_Gore.pitch * busPitch;
 
-	            busPitch = wwiseClipInfo_Gore.pitch;
+	            pitch = wwiseClipInfo_Gore.pitch;
 
             	audioE2_HandScanner_Gore_Asset.loop = wwiseClipInfo_Gore.loop;
 	            audioE2_HandScanner_Gore_Asset.Play();

@@ -60,9 +60,9 @@ WwiseClipInfo wwiseClipInfo = Area3_Ambience_Asset.ReturnClip();
 	            audioArea3_Ambience_Asset.volume = wwiseClipInfo.volume * busVolume;
 
 	            volume = wwiseClipInfo.volume;
-	            audioArea3_Ambience_Asset.pitch = wwiseClipInfo.pitch * pitch;
+	            audioArea3_Ambience_Asset.pitch = wwiseClipInfo.pitch * busPitch;
 
-	            busPitch = wwiseClipInfo.pitch;
+	            pitch = wwiseClipInfo.pitch;
 
             	audioArea3_Ambience_Asset.loop = wwiseClipInfo.loop;
 	            audioArea3_Ambience_Asset.Play();

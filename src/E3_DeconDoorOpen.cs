@@ -61,9 +61,9 @@ WwiseClipInfo wwiseClipInfo = E3_DeconDoorOpen_Asset.ReturnClip();
 	            audioE3_DeconDoorOpen_Asset.volume = wwiseClipInfo.volume * busVolume;
 
 	            volume = wwiseClipInfo.volume;
-	            audioE3_DeconDoorOpen_Asset.pitch = wwiseClipInfo.pitch * pitch;
+	            audioE3_DeconDoorOpen_Asset.pitch = wwiseClipInfo.pitch * busPitch;
 
-	            busPitch = wwiseClipInfo.pitch;
+	            pitch = wwiseClipInfo.pitch;
 
             	audioE3_DeconDoorOpen_Asset.loop = wwiseClipInfo.loop;
 	            audioE3_DeconDoorOpen_Asset.Play();

@@ -73,8 +73,8 @@ public class E3_DroidRemovesArmAndDrags : AudioEvent
                 // = 0.4.
                 audioE3_DroidRemovesArmAndDrags_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_DroidRemovesArmAndDrags_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_DroidRemovesArmAndDrags_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_DroidRemovesArmAndDrags_Asset.loop = clipInfo.loop;
                 audioE3_DroidRemovesArmAndDrags_Asset.Play();
             }

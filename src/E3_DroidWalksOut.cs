@@ -68,8 +68,8 @@ public class E3_DroidWalksOut : AudioEvent
                 // The clip volume is scaled by the bus volume, for example 1.0 * 0.25 = 0.25.
                 audioE3_DroidWalksOut_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_DroidWalksOut_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_DroidWalksOut_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_DroidWalksOut_Asset.loop = clipInfo.loop;
                 audioE3_DroidWalksOut_Asset.Play();
             }

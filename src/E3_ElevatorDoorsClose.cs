@@ -68,8 +68,8 @@ public class E3_ElevatorDoorsClose : AudioEvent
                 // Volume = clip volume × bus volume, for example 0.5 × 0.5 = 0.25.
                 audioE3_ElevatorDoorsClose_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_ElevatorDoorsClose_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_ElevatorDoorsClose_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_ElevatorDoorsClose_Asset.loop = clipInfo.loop;
                 audioE3_ElevatorDoorsClose_Asset.Play();
             }

@@ -68,8 +68,8 @@ public class E3_ElevatorDoorsOpen : AudioEvent
                 // Scaled by the bus, for example a clip at 0.9 on a bus at 1.0 plays at 0.9.
                 audioE3_ElevatorDoorsOpen_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_ElevatorDoorsOpen_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_ElevatorDoorsOpen_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_ElevatorDoorsOpen_Asset.loop = clipInfo.loop;
                 audioE3_ElevatorDoorsOpen_Asset.Play();
             }

@@ -81,8 +81,8 @@ public class E3_ElevatorFadeIn : AudioEvent
                 // 0.5 = 0.4; the clip part is kept so later bus changes can rescale it.
                 audioE3_ElevatorFadeIn_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_ElevatorFadeIn_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_ElevatorFadeIn_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_ElevatorFadeIn_Asset.loop = clipInfo.loop;
                 audioE3_ElevatorFadeIn_Asset.Play();
             }

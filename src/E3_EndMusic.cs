@@ -79,8 +79,8 @@ public class E3_EndMusic : AudioEvent
                 // 0.5 = 0.4.
                 audioE3_EndMusic_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_EndMusic_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_EndMusic_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_EndMusic_Asset.loop = clipInfo.loop;
                 audioE3_EndMusic_Asset.Play();
             }

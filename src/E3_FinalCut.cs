@@ -77,8 +77,8 @@ public class E3_FinalCut : AudioEvent
                 // 0.5 = 0.4.
                 audioE3_FinalCut_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_FinalCut_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_FinalCut_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_FinalCut_Asset.loop = clipInfo.loop;
                 audioE3_FinalCut_Asset.Play();
             }

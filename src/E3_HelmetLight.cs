@@ -77,8 +77,8 @@ public class E3_HelmetLight : AudioEvent
                 // 0.5 = 0.4.
                 audioE3_HelmetLight_Asset.volume = clipInfo.volume * busVolume;
                 volume = clipInfo.volume;
-                audioE3_HelmetLight_Asset.pitch = clipInfo.pitch * pitch;
-                busPitch = clipInfo.pitch;
+                audioE3_HelmetLight_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 audioE3_HelmetLight_Asset.loop = clipInfo.loop;
                 audioE3_HelmetLight_Asset.Play();
             }

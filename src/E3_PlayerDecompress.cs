@@ -60,8 +60,8 @@ public class E3_PlayerDecompress : AudioEvent {
 				// clip 0.8 with bus 0.5 gives 0.4.
 				audioE3_PlayerDecompress_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE3_PlayerDecompress_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE3_PlayerDecompress_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE3_PlayerDecompress_Asset.loop = clipInfo.loop;
 				audioE3_PlayerDecompress_Asset.Play();
 			}

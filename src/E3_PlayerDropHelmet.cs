@@ -60,8 +60,8 @@ public class E3_PlayerDropHelmet : AudioEvent {
 				// 0.6 with bus 0.5 gives 0.3.
 				audioE3_PlayerDropHelmet_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE3_PlayerDropHelmet_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE3_PlayerDropHelmet_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE3_PlayerDropHelmet_Asset.loop = clipInfo.loop;
 				audioE3_PlayerDropHelmet_Asset.Play();
 			}

@@ -60,8 +60,8 @@ public class E3_PlayerHelmetHitGround : AudioEvent {
 				// with bus 0.4 gives 0.4 on the source.
 				audioE3_PlayerHelmetHitGround_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE3_PlayerHelmetHitGround_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE3_PlayerHelmetHitGround_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE3_PlayerHelmetHitGround_Asset.loop = clipInfo.loop;
 				audioE3_PlayerHelmetHitGround_Asset.Play();
 			}

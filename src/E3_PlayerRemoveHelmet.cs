@@ -60,8 +60,8 @@ public class E3_PlayerRemoveHelmet : AudioEvent {
 				// bus 0.5 gives 0.25.
 				audioE3_PlayerRemoveHelmet_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audioE3_PlayerRemoveHelmet_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioE3_PlayerRemoveHelmet_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioE3_PlayerRemoveHelmet_Asset.loop = clipInfo.loop;
 				audioE3_PlayerRemoveHelmet_Asset.Play();
 			}

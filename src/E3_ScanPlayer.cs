@@ -61,8 +61,8 @@ public class E3_ScanPlayer : AudioEvent
                 // scale it again.
                 audioE3_ScanPlayer_Asset.volume = g.volume * busVolume;
                 volume = g.volume;
-                audioE3_ScanPlayer_Asset.pitch = g.pitch * pitch;
-                busPitch = g.pitch;
+                audioE3_ScanPlayer_Asset.pitch = g.pitch * busPitch;
+                pitch = g.pitch;
 				audioE3_ScanPlayer_Asset.loop = g.loop;
 				audioE3_ScanPlayer_Asset.Play();
 			}

@@ -61,8 +61,8 @@ public class E3_ScreenOff : AudioEvent
                 // scale it again.
                 audioGeneric_ScreenSwitchesOff_Asset.volume = g.volume * busVolume;
                 volume = g.volume;
-                audioGeneric_ScreenSwitchesOff_Asset.pitch = g.pitch * pitch;
-                busPitch = g.pitch;
+                audioGeneric_ScreenSwitchesOff_Asset.pitch = g.pitch * busPitch;
+                pitch = g.pitch;
 				audioGeneric_ScreenSwitchesOff_Asset.loop = g.loop;
 				audioGeneric_ScreenSwitchesOff_Asset.Play();
 			}

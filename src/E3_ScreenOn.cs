@@ -61,8 +61,8 @@ public class E3_ScreenOn : AudioEvent
                 // scale it again.
                 audioGeneric_ScreenSwitchesOn_Asset.volume = g.volume * busVolume;
                 volume = g.volume;
-                audioGeneric_ScreenSwitchesOn_Asset.pitch = g.pitch * pitch;
-                busPitch = g.pitch;
+                audioGeneric_ScreenSwitchesOn_Asset.pitch = g.pitch * busPitch;
+                pitch = g.pitch;
 				audioGeneric_ScreenSwitchesOn_Asset.loop = g.loop;
 				audioGeneric_ScreenSwitchesOn_Asset.Play();
 			}

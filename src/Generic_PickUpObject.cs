@@ -61,8 +61,8 @@ public class Generic_PickUpObject : AudioEvent
                 // scale it again.
                 audioGeneric_PickUpObject_Asset.volume = g.volume * busVolume;
                 volume = g.volume;
-                audioGeneric_PickUpObject_Asset.pitch = g.pitch * pitch;
-                busPitch = g.pitch;
+                audioGeneric_PickUpObject_Asset.pitch = g.pitch * busPitch;
+                pitch = g.pitch;
 				audioGeneric_PickUpObject_Asset.loop = g.loop;
 				audioGeneric_PickUpObject_Asset.Play();
 			}

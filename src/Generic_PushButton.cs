@@ -58,8 +58,8 @@ public class Generic_PushButton: AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audioGeneric_PushButton_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioGeneric_PushButton_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioGeneric_PushButton_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioGeneric_PushButton_Asset.loop = clip.loop;
 				audioGeneric_PushButton_Asset.Play();
 			}

@@ -57,8 +57,8 @@ public class Generic_SwipeKeyCard: AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audioGeneric_SwipeKeyCard_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioGeneric_SwipeKeyCard_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioGeneric_SwipeKeyCard_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioGeneric_SwipeKeyCard_Asset.loop = clip.loop;
 				// The clip and settings are applied now, but the sound starts 0.75 s of scaled
 				// time later.

@@ -57,8 +57,8 @@ public class Generic_WeaponHitDirt: AudioEvent {
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audioGeneric_WeaponHitDirt_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioGeneric_WeaponHitDirt_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioGeneric_WeaponHitDirt_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioGeneric_WeaponHitDirt_Asset.loop = clip.loop;
 				audioGeneric_WeaponHitDirt_Asset.Play();
 			}

@@ -83,10 +83,8 @@ public class Generic_WeaponHitMetal : AudioEvent
 				audioGeneric_WeaponHitMetal_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioGeneric_WeaponHitMetal_Asset.pitch = clip.pitch * pitch;
-				// The clip pitch is stored in busPitch here, while the source pitch is clip.pitch
-				// times the pitch field.
-				busPitch = clip.pitch;
+				audioGeneric_WeaponHitMetal_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioGeneric_WeaponHitMetal_Asset.loop = clip.loop;
 				

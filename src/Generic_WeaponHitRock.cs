@@ -83,8 +83,8 @@ public class Generic_WeaponHitRock : AudioEvent
 				audioGeneric_WeaponHitCement_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioGeneric_WeaponHitCement_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioGeneric_WeaponHitCement_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioGeneric_WeaponHitCement_Asset.loop = clip.loop;
 				

@@ -80,8 +80,8 @@ public class Intro_1 : AudioEvent
 				audioIntro_1_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioIntro_1_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioIntro_1_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioIntro_1_Asset.loop = clip.loop;
 				

@@ -81,8 +81,8 @@ public class Intro_3 : AudioEvent
 				audioIntro_3_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioIntro_3_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioIntro_3_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioIntro_3_Asset.loop = clip.loop;
 				

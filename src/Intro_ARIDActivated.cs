@@ -82,10 +82,8 @@ public class Intro_ARIDActivated : AudioEvent
 				audioIntro_ARIDActivated_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				
-				audioIntro_ARIDActivated_Asset.pitch = clip.pitch * pitch;
-				// The clip pitch is stored in busPitch here, while the source uses clip.pitch
-				// times the pitch field.
-				busPitch = clip.pitch;
+				audioIntro_ARIDActivated_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				
 				audioIntro_ARIDActivated_Asset.loop = clip.loop;
 				

@@ -79,8 +79,8 @@ public class MBot_StopScan : AudioEvent
 				// The clip's own volume is kept apart from the bus level, so a later bus change
 				// yields bus times clip. For example, 0.5 times 0.8 gives 0.4.
 				volume = info.volume;
-				audioMBot_StopScan_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch ;
+				audioMBot_StopScan_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch ;
 				audioMBot_StopScan_Asset.loop = info.loop;
 				
 				

@@ -75,8 +75,8 @@ public class MainMenu_DrawBrightness : AudioEvent
 				// The clip volume is stored so AdjustVolumeFromBus can recombine it with a new bus
 				// level.
 				volume = info.volume;
-				audioMainMenu_DrawBrightness_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch ;
+				audioMainMenu_DrawBrightness_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch ;
 				audioMainMenu_DrawBrightness_Asset.loop = info.loop;
 				
 				

@@ -75,8 +75,8 @@ public class MainMenu_DrawConfirmStartNew : AudioEvent
 				audioMainMenu_DrawConfirmStartNew_Asset.clip = Resources.Load("SFX/"+info.clipName) as AudioClip;
 				audioMainMenu_DrawConfirmStartNew_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioMainMenu_DrawConfirmStartNew_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch ;
+				audioMainMenu_DrawConfirmStartNew_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch ;
 				audioMainMenu_DrawConfirmStartNew_Asset.loop = info.loop;
 				
 				

@@ -72,8 +72,8 @@ public class MainMenu_DrawCredits : AudioEvent
 				// Keeping the clip volume lets a bus change rescale playback; 0.8 on bus 0.5 plays
 				// at 0.4.
 				volume = info.volume;
-				audioMainMenu_DrawCredits_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch ;
+				audioMainMenu_DrawCredits_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch ;
 				audioMainMenu_DrawCredits_Asset.loop = info.loop;
 				
 				

@@ -65,10 +65,8 @@ public class MainMenu_DrawLoadGame : AudioEvent
 				// bus at 0.5 plays at 0.4.
 				audioMainMenu_DrawLoadGame_Asset.volume = Clip.volume * busVolume;
 				volume = Clip.volume;
-				audioMainMenu_DrawLoadGame_Asset.pitch = Clip.pitch * pitch;
-				// The clip pitch is stored in busPitch, while the source pitch is clip pitch times
-				// the class pitch field.
-				busPitch = Clip.pitch;
+				audioMainMenu_DrawLoadGame_Asset.pitch = Clip.pitch * busPitch;
+				pitch = Clip.pitch;
 				audioMainMenu_DrawLoadGame_Asset.loop = Clip.loop;
 				audioMainMenu_DrawLoadGame_Asset.Play();
 			}			

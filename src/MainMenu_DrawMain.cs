@@ -60,8 +60,8 @@ public class MainMenu_DrawMain : AudioEvent
 				// A clip at 0.8 on a bus at 0.5 plays at 0.4.
 				audioMainMenu_DrawMain_Asset.volume = Clip.volume * busVolume;
 				volume = Clip.volume;
-				audioMainMenu_DrawMain_Asset.pitch = Clip.pitch * pitch;
-				busPitch = Clip.pitch;
+				audioMainMenu_DrawMain_Asset.pitch = Clip.pitch * busPitch;
+				pitch = Clip.pitch;
 				audioMainMenu_DrawMain_Asset.loop = Clip.loop;
 				audioMainMenu_DrawMain_Asset.Play();
 			}			

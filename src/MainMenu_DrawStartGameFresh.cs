@@ -59,10 +59,8 @@ public class MainMenu_DrawStartGameFresh : AudioEvent
 				audioMainMenu_DrawStartGameFresh_Asset.clip = (Resources.Load("SFX/" + Clip.clipName)) as AudioClip;
 				audioMainMenu_DrawStartGameFresh_Asset.volume = Clip.volume * busVolume;
 				volume = Clip.volume;
-				// The source pitch is clip pitch times the class pitch field, while the clip pitch
-				// itself is kept in busPitch.
-				audioMainMenu_DrawStartGameFresh_Asset.pitch = Clip.pitch * pitch;
-				busPitch = Clip.pitch;
+				audioMainMenu_DrawStartGameFresh_Asset.pitch = Clip.pitch * busPitch;
+				pitch = Clip.pitch;
 				audioMainMenu_DrawStartGameFresh_Asset.loop = Clip.loop;
 				audioMainMenu_DrawStartGameFresh_Asset.Play();
 			}			

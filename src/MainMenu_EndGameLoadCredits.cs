@@ -65,13 +65,13 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 				audioMainMenu_Start_Asset.clip = (Resources.Load("SFX/" + Clip.clipName)) as AudioClip;
 				audioMainMenu_Start_Asset.volume = Clip.volume * busVolume;
 				volume = Clip.volume;
-				audioMainMenu_Start_Asset.pitch = Clip.pitch * pitch;
-				busPitch = Clip.pitch;
+				audioMainMenu_Start_Asset.pitch = Clip.pitch * busPitch;
+				pitch = Clip.pitch;
 				audioMainMenu_Start_Asset.loop = Clip.loop;
 				audioMainMenu_Start_Asset.Play();
 			}
 			// The ambient clip runs after the start clip and overwrites lastSavedState, volume and
-			// busPitch whenever its own clip is present.
+			// pitch whenever its own clip is present.
 			WwiseClipInfo Clip1 = MainMenu_AmbientLoop_Asset.ReturnClip();
 			if(Clip1.clipName != "NULL")
 			{
@@ -80,8 +80,8 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 				// A clip at 0.6 on a bus at 0.5 plays at 0.3.
 				audioMainMenu_AmbientLoop_Asset.volume = Clip1.volume * busVolume;
 				volume = Clip1.volume;
-				audioMainMenu_AmbientLoop_Asset.pitch = Clip1.pitch * pitch;
-				busPitch = Clip1.pitch;
+				audioMainMenu_AmbientLoop_Asset.pitch = Clip1.pitch * busPitch;
+				pitch = Clip1.pitch;
 				audioMainMenu_AmbientLoop_Asset.loop = Clip1.loop;
 				audioMainMenu_AmbientLoop_Asset.Play();
 			}			

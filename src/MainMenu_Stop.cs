@@ -41,7 +41,7 @@ public class MainMenu_Stop : AudioEvent {
 		if(init) {
 			// DontRequireReceiver makes each message a silent no-op when no component on this
 			// object has a method of that name.
-			gameObject.SendMessage("audioMainMenu_Start_loop_Asset_Stop", SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("audioMainMenu_Start_Asset_Stop", SendMessageOptions.DontRequireReceiver);
 			// This calls the plain stop, so the loop cuts off at once with no fade.
 			gameObject.SendMessage("audioMainMenu_AmbientLoop_Asset_Stop", SendMessageOptions.DontRequireReceiver);
 		}

@@ -37,7 +37,7 @@ public class MainframeScreen : MonoBehaviour
 
 	private void CallBackFromFirstConvo ()
 	{
-		AudioWrapper.PostEvent("E5_5_MainframeTerminalOn", interfaceDP.gameObject);
+		AudioWrapper.PostEvent("E2_5_MainframeTerminalOn", interfaceDP.gameObject);
 		interfaceDP.SetActive(true);
 		interfaceLight.SetActive(true);
 		interfaceScreen.material.SetFloat("_multiplier", 0.4f);

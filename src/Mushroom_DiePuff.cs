@@ -88,8 +88,8 @@ public class Mushroom_DiePuff : AudioEvent  {
 				audioMushroom_DieNoPuff_Asset.volume = currentClip.volume * busVolume;
 				volume = currentClip.volume;
 				
-				audioMushroom_DieNoPuff_Asset.pitch = currentClip.pitch * pitch;
-				busPitch = currentClip.pitch;
+				audioMushroom_DieNoPuff_Asset.pitch = currentClip.pitch * busPitch;
+				pitch = currentClip.pitch;
 				
 				
 				audioMushroom_DieNoPuff_Asset.loop = currentClip.loop;
@@ -106,8 +106,8 @@ public class Mushroom_DiePuff : AudioEvent  {
 				audioMushroom_Puff_Asset.volume = currentClip.volume * busVolume;
 				volume = currentClip.volume;
 				
-				audioMushroom_Puff_Asset.pitch = currentClip.pitch * pitch;
-				busPitch = currentClip.pitch;
+				audioMushroom_Puff_Asset.pitch = currentClip.pitch * busPitch;
+				pitch = currentClip.pitch;
 				
 				
 				audioMushroom_Puff_Asset.loop = currentClip.loop;
@@ -169,7 +169,7 @@ public class Mushroom_DiePuff : AudioEvent  {
 	}
 	
 	/// <summary>
-	/// The bus value is multiplied by this emitter's own pitch factor, not by the clip pitch.
+	/// The bus value is multiplied by this emitter's own pitch factor.
 	/// </summary>
 	public void AdjustPitchFromBus(float newPitch) {	
 		if(audioMushroom_DieNoPuff_Asset != null) {

@@ -72,8 +72,8 @@ public class Mushroom_Puff : AudioEvent  {
 				audioMushroom_Puff_Asset.volume = currentClip.volume * busVolume;
 				volume = currentClip.volume;
 				
-				audioMushroom_Puff_Asset.pitch = currentClip.pitch * pitch;
-				busPitch = currentClip.pitch;
+				audioMushroom_Puff_Asset.pitch = currentClip.pitch * busPitch;
+				pitch = currentClip.pitch;
 				
 				
 				audioMushroom_Puff_Asset.loop = currentClip.loop;

@@ -72,8 +72,8 @@ public class Mushroom_PuffAnticipation : AudioEvent  {
 				audioMushroom_PuffAnticipation_Asset.volume = currentClip.volume * busVolume;
 				volume = currentClip.volume;
 				
-				audioMushroom_PuffAnticipation_Asset.pitch = currentClip.pitch * pitch;
-				busPitch = currentClip.pitch;
+				audioMushroom_PuffAnticipation_Asset.pitch = currentClip.pitch * busPitch;
+				pitch = currentClip.pitch;
 				
 				
 				audioMushroom_PuffAnticipation_Asset.loop = currentClip.loop;

@@ -71,8 +71,8 @@ public class Play_Movement : AudioEvent  {
 				audioMovement_Asset.volume = currentClip.volume * busVolume;
 				volume = currentClip.volume;
 				
-				audioMovement_Asset.pitch = currentClip.pitch * pitch;
-				busPitch = currentClip.pitch;
+				audioMovement_Asset.pitch = currentClip.pitch * busPitch;
+				pitch = currentClip.pitch;
 				
 				
 				audioMovement_Asset.loop = currentClip.loop;

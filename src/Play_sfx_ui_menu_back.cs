@@ -65,8 +65,8 @@ public class Play_sfx_ui_menu_back : AudioEvent
 				// Volume is the clip's own volume times the bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audiosfx_ui_menu_back_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audiosfx_ui_menu_back_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audiosfx_ui_menu_back_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audiosfx_ui_menu_back_Asset.loop = clipInfo.loop;
 				audiosfx_ui_menu_back_Asset.Play();
 			}
@@ -109,7 +109,6 @@ public class Play_sfx_ui_menu_back : AudioEvent
 	{
 		if(audiosfx_ui_menu_back_Asset != null)
 		{
-			// The bus pitch is combined with the local pitch factor, not with the clip's pitch.
 			audiosfx_ui_menu_back_Asset.pitch = newPitch * pitch;
 		}
         busPitch = newPitch;

@@ -63,8 +63,8 @@ public class Play_sfx_ui_menu_select : AudioEvent
 				// Volume is the clip's own volume times the bus volume, e.g. 0.8 * 0.5 = 0.4.
 				audiosfx_ui_menu_select_Asset.volume = clipInfo.volume * busVolume;
 				volume = clipInfo.volume;
-				audiosfx_ui_menu_select_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audiosfx_ui_menu_select_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audiosfx_ui_menu_select_Asset.loop = clipInfo.loop;
 				audiosfx_ui_menu_select_Asset.Play();
 			}

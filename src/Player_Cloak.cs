@@ -77,15 +77,15 @@ public class Player_Cloak : AudioEvent
 		if(info.clipName != "NULL")
 		{	
 			// When both clips load, the loop clip's values win for lastSavedState, volume and
-			// busPitch, because its block runs second.
+			// pitch, because its block runs second.
 			lastSavedState = info.initialStateName ; 
 			audioPlayer_Cloak_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 			audioPlayer_Cloak_Asset.volume = info.volume * busVolume ;
 			// Example: clip volume 0.8 and bus 0.5 give a source volume of 0.4, while 0.8 is kept
 			// for later bus changes.
 			volume = info.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
-			audioPlayer_Cloak_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioPlayer_Cloak_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audioPlayer_Cloak_Asset.loop = info.loop;
 			audioPlayer_Cloak_Asset.Play();
 		}
@@ -100,8 +100,8 @@ public class Player_Cloak : AudioEvent
 			audioPlayer_CloakLoop_Asset.clip = Resources.Load("SFX/" + info1.clipName) as AudioClip;
 			audioPlayer_CloakLoop_Asset.volume = info1.volume * busVolume ;
 			volume = info1.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
-			audioPlayer_CloakLoop_Asset.pitch = info1.pitch * pitch;
-			busPitch = info1.pitch;
+			audioPlayer_CloakLoop_Asset.pitch = info1.pitch * busPitch;
+			pitch = info1.pitch;
 			audioPlayer_CloakLoop_Asset.loop = info1.loop;
 			audioPlayer_CloakLoop_Asset.Play();
 		}
@@ -169,7 +169,7 @@ public class Player_Cloak : AudioEvent
 	}
 	
 	/// <summary>
-	/// Both sources get the same bus-scaled pitch; each clip's own pitch is not reapplied here.
+	/// Both sources get the same bus-scaled pitch, that of the last clip played.
 	/// </summary>
 	public void AdjustPitchFromBus(float newPitch)
 	{

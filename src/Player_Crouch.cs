@@ -68,8 +68,8 @@ public class Player_Crouch : AudioEvent
 			// Example: clip volume 0.8 and bus 0.5 give 0.4 on the source, while 0.8 is kept for
 			// later bus changes.
 			volume = info.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
-			audioCrouch_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioCrouch_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audioCrouch_Asset.loop = info.loop;
 			audioCrouch_Asset.Play();
 		}

@@ -71,8 +71,8 @@ public class Player_DeCloak : AudioEvent
 			// Example: clip volume 0.8 and bus 0.5 give 0.4 on the source, while 0.8 is kept for
 			// later bus changes.
 			volume = info.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
-			audioPlayer_DeCloak_Asset.pitch = info.pitch * pitch;
-			busPitch = info.pitch;
+			audioPlayer_DeCloak_Asset.pitch = info.pitch * busPitch;
+			pitch = info.pitch;
 			audioPlayer_DeCloak_Asset.loop = info.loop;
 			audioPlayer_DeCloak_Asset.Play();
 		}

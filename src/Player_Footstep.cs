@@ -73,11 +73,11 @@ public class Player_Footstep : AudioEvent
 				audioPlayer_Footstep_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 				audioPlayer_Footstep_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_Footstep_Asset.pitch = clip.pitch * pitch;
-				// The movement block below overwrites lastSavedState, volume and busPitch, so when
+				audioPlayer_Footstep_Asset.pitch = clip.pitch * busPitch;
+				// The movement block below overwrites lastSavedState, volume and pitch, so when
 				// both clips exist the later bus volume changes use the movement clip's volume for
 				// both sources.
-				busPitch = clip.pitch;
+				pitch = clip.pitch;
 				audioPlayer_Footstep_Asset.loop = clip.loop;
 				audioPlayer_Footstep_Asset.Play();
 			}
@@ -88,8 +88,8 @@ public class Player_Footstep : AudioEvent
 				audioMovement_Asset.clip = Resources.Load("SFX/" + altClip.clipName) as AudioClip;
 				audioMovement_Asset.volume = altClip.volume * busVolume;
 				volume = altClip.volume;
-				audioMovement_Asset.pitch = altClip.pitch * pitch;
-				busPitch = altClip.pitch;
+				audioMovement_Asset.pitch = altClip.pitch * busPitch;
+				pitch = altClip.pitch;
 				audioMovement_Asset.loop = altClip.loop;
 				audioMovement_Asset.Play();
 			}

@@ -64,8 +64,8 @@ public class Player_ForceFieldBroken : AudioEvent
 				audioPlayer_ForceFieldBroken_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 				audioPlayer_ForceFieldBroken_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_ForceFieldBroken_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPlayer_ForceFieldBroken_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPlayer_ForceFieldBroken_Asset.loop = clip.loop;
 				audioPlayer_ForceFieldBroken_Asset.Play();
 			}

@@ -64,8 +64,8 @@ public class Player_ForceFieldDamaged : AudioEvent
 				audioPlayer_ForceField_Damaged_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 				audioPlayer_ForceField_Damaged_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_ForceField_Damaged_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPlayer_ForceField_Damaged_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPlayer_ForceField_Damaged_Asset.loop = clip.loop;
 				audioPlayer_ForceField_Damaged_Asset.Play();
 			}

@@ -64,8 +64,8 @@ public class Player_ForceFieldRecharge : AudioEvent
 				audioPlayer_ForceFieldRecharge_Asset.clip = Resources.Load("SFX/" + clip.clipName) as AudioClip;
 				audioPlayer_ForceFieldRecharge_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_ForceFieldRecharge_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPlayer_ForceFieldRecharge_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPlayer_ForceFieldRecharge_Asset.loop = clip.loop;
 				audioPlayer_ForceFieldRecharge_Asset.Play();
 			}

@@ -85,8 +85,8 @@ public class Player_MoveOutOfCover : AudioEvent {
 				// starts still counts: clip 0.8 on bus 0.5 plays at 0.4.
 				audioPlayer_MoveOutOfCover_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_MoveOutOfCover_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPlayer_MoveOutOfCover_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPlayer_MoveOutOfCover_Asset.loop = clip.loop;
 				audioPlayer_MoveOutOfCover_Asset.Play();
 			}

@@ -79,8 +79,8 @@ public class Player_Network : AudioEvent {
 				// The stored bus volume is applied here: clip 0.8 on bus 0.5 plays at 0.4.
 				audioUI_NeuralInterface_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioUI_NeuralInterface_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioUI_NeuralInterface_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioUI_NeuralInterface_Asset.loop = clip.loop;
 				audioUI_NeuralInterface_Asset.Play();
 			}

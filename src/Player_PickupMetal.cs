@@ -79,8 +79,8 @@ public class Player_PickupMetal : AudioEvent {
 				// The stored bus volume is applied here: clip 0.8 on bus 0.5 plays at 0.4.
 				audioPickup_Metal_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPickup_Metal_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPickup_Metal_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPickup_Metal_Asset.loop = clip.loop;
 				audioPickup_Metal_Asset.Play();
 			}

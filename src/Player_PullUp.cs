@@ -84,8 +84,8 @@ public class Player_PullUp : AudioEvent {
 				audioPlayer_PullUp_Asset.clip = Resources.Load( "SFX/" + clip.clipName ) as AudioClip;
 				audioPlayer_PullUp_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
-				audioPlayer_PullUp_Asset.pitch = clip.pitch * pitch;
-				busPitch = clip.pitch;
+				audioPlayer_PullUp_Asset.pitch = clip.pitch * busPitch;
+				pitch = clip.pitch;
 				audioPlayer_PullUp_Asset.loop = clip.loop;
 				audioPlayer_PullUp_Asset.Play();
 			}
@@ -103,8 +103,8 @@ public class Player_PullUp : AudioEvent {
 				// 0.3.
 				audioMovement_Asset.volume = movementClip.volume * busVolume;
 				volume = movementClip.volume;
-				audioMovement_Asset.pitch = movementClip.pitch * pitch;
-				busPitch = movementClip.pitch;
+				audioMovement_Asset.pitch = movementClip.pitch * busPitch;
+				pitch = movementClip.pitch;
 				audioMovement_Asset.loop = movementClip.loop;
 				audioMovement_Asset.Play();
 			}

@@ -72,8 +72,8 @@ public class Player_ReadDataPoint : AudioEvent
 				// volume is kept so later bus changes can rescale it.
 				audiosfx_ui_info_appear_Asset.volume = sfx_ui_info_appear_Asset_clipInfo.volume * busVolume;				
 				volume = sfx_ui_info_appear_Asset_clipInfo.volume;				
-				audiosfx_ui_info_appear_Asset.pitch = sfx_ui_info_appear_Asset_clipInfo.pitch * pitch;
-				busPitch = sfx_ui_info_appear_Asset_clipInfo.pitch;
+				audiosfx_ui_info_appear_Asset.pitch = sfx_ui_info_appear_Asset_clipInfo.pitch * busPitch;
+				pitch = sfx_ui_info_appear_Asset_clipInfo.pitch;
 				audiosfx_ui_info_appear_Asset.loop = sfx_ui_info_appear_Asset_clipInfo.loop;
 				audiosfx_ui_info_appear_Asset.Play();
 			}

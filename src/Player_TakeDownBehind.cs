@@ -73,8 +73,8 @@ public class Player_TakeDownBehind : AudioEvent
 				// unscaled clip volume is stored for later bus updates.
 				audioPlayer_TakeDownBehind_Asset.volume = audioPlayer_TakeDownBehind_Asset_clipInfo.volume * busVolume;				
 				volume = audioPlayer_TakeDownBehind_Asset_clipInfo.volume;				
-				audioPlayer_TakeDownBehind_Asset.pitch = audioPlayer_TakeDownBehind_Asset_clipInfo.pitch * pitch;
-				busPitch = audioPlayer_TakeDownBehind_Asset_clipInfo.pitch;
+				audioPlayer_TakeDownBehind_Asset.pitch = audioPlayer_TakeDownBehind_Asset_clipInfo.pitch * busPitch;
+				pitch = audioPlayer_TakeDownBehind_Asset_clipInfo.pitch;
 				audioPlayer_TakeDownBehind_Asset.loop = audioPlayer_TakeDownBehind_Asset_clipInfo.loop;
 				audioPlayer_TakeDownBehind_Asset.Play();
 			}

@@ -71,8 +71,8 @@ public class Player_TakeDownRip : AudioEvent
 				// value is saved to reapply on bus changes.
 				audioPlayer_TakeDownRip_Asset.volume = audioPlayer_TakeDownRip_Asset_clipInfo.volume * busVolume;				
 				volume = audioPlayer_TakeDownRip_Asset_clipInfo.volume;				
-				audioPlayer_TakeDownRip_Asset.pitch = audioPlayer_TakeDownRip_Asset_clipInfo.pitch * pitch;
-				busPitch = audioPlayer_TakeDownRip_Asset_clipInfo.pitch;
+				audioPlayer_TakeDownRip_Asset.pitch = audioPlayer_TakeDownRip_Asset_clipInfo.pitch * busPitch;
+				pitch = audioPlayer_TakeDownRip_Asset_clipInfo.pitch;
 				audioPlayer_TakeDownRip_Asset.loop = audioPlayer_TakeDownRip_Asset_clipInfo.loop;
 				audioPlayer_TakeDownRip_Asset.Play();
 			}

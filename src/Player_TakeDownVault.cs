@@ -70,8 +70,8 @@ public class Player_TakeDownVault : AudioEvent
 				// clip volume is saved for bus rescaling.
 				audioPlayer_TakeDownVault_Asset.volume = audioPlayer_TakeDownVault_Asset_clipInfo.volume * busVolume;				
 				volume = audioPlayer_TakeDownVault_Asset_clipInfo.volume;				
-				audioPlayer_TakeDownVault_Asset.pitch = audioPlayer_TakeDownVault_Asset_clipInfo.pitch * pitch;
-				busPitch = audioPlayer_TakeDownVault_Asset_clipInfo.pitch;
+				audioPlayer_TakeDownVault_Asset.pitch = audioPlayer_TakeDownVault_Asset_clipInfo.pitch * busPitch;
+				pitch = audioPlayer_TakeDownVault_Asset_clipInfo.pitch;
 				audioPlayer_TakeDownVault_Asset.loop = audioPlayer_TakeDownVault_Asset_clipInfo.loop;
 				audioPlayer_TakeDownVault_Asset.Play();
 			}

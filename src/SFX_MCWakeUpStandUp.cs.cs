@@ -60,8 +60,8 @@ public class Player_WakeUpStandUp : AudioEvent
 				// volume is stored separately so later bus changes can rescale it.
 				audiosfx_mc_wakeup_standup_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audiosfx_mc_wakeup_standup_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audiosfx_mc_wakeup_standup_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audiosfx_mc_wakeup_standup_Asset.loop = wwiseClipInfo.loop;
 				audiosfx_mc_wakeup_standup_Asset.Play();
 			}

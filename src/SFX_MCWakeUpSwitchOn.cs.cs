@@ -60,8 +60,8 @@ public class Player_WakeUpSwitchOn : AudioEvent
 				// volume is kept so later bus changes can rescale it.
 				audiosfx_mc_powerup_switchon_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audiosfx_mc_powerup_switchon_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audiosfx_mc_powerup_switchon_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audiosfx_mc_powerup_switchon_Asset.loop = wwiseClipInfo.loop;
 				audiosfx_mc_powerup_switchon_Asset.Play();
 			}

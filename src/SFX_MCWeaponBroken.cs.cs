@@ -60,8 +60,8 @@ public class Player_WeaponBroken : AudioEvent
 				// volume is kept for later bus changes.
 				audioPlayer_WeaponBroken_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audioPlayer_WeaponBroken_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audioPlayer_WeaponBroken_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audioPlayer_WeaponBroken_Asset.loop = wwiseClipInfo.loop;
 				audioPlayer_WeaponBroken_Asset.Play();
 			}

@@ -60,8 +60,8 @@ public class Player_WeaponCharge : AudioEvent
 				// volume is kept so later bus changes can rescale it.
 				audioPlayer_WeaponFire_ChargeUp_Asset.volume = wwiseClipInfo.volume * busVolume;
 				volume = wwiseClipInfo.volume;
-				audioPlayer_WeaponFire_ChargeUp_Asset.pitch = wwiseClipInfo.pitch * pitch;
-				busPitch = wwiseClipInfo.pitch;
+				audioPlayer_WeaponFire_ChargeUp_Asset.pitch = wwiseClipInfo.pitch * busPitch;
+				pitch = wwiseClipInfo.pitch;
 				audioPlayer_WeaponFire_ChargeUp_Asset.loop = wwiseClipInfo.loop;
 				audioPlayer_WeaponFire_ChargeUp_Asset.Play();
 			}

@@ -82,8 +82,8 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 				// the unscaled 0.8 so later bus changes can rescale it.
 				audioSlugProjectile_HitPlayer_Asset.volume = clipInfo.volume * busVolume;			
 				volume = clipInfo.volume;
-				audioSlugProjectile_HitPlayer_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioSlugProjectile_HitPlayer_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioSlugProjectile_HitPlayer_Asset.loop = clipInfo.loop;
 				audioSlugProjectile_HitPlayer_Asset.Play();
 			}
@@ -96,14 +96,14 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 			// Switch Groups
 			WwiseClipInfo clipInfo = Player_ForceField_Damaged_Asset.ReturnClip();
 			if(clipInfo.clipName != "NULL") {
-				// Both blocks write the shared lastSavedState, volume and busPitch, so the force
+				// Both blocks write the shared lastSavedState, volume and pitch, so the force
 				// field values win when both clips exist.
 				lastSavedState = clipInfo.initialStateName;
 				audioPlayer_ForceField_Damaged_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				audioPlayer_ForceField_Damaged_Asset.volume = clipInfo.volume * busVolume;			
 				volume = clipInfo.volume;
-				audioPlayer_ForceField_Damaged_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioPlayer_ForceField_Damaged_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioPlayer_ForceField_Damaged_Asset.loop = clipInfo.loop;
 				audioPlayer_ForceField_Damaged_Asset.Play();
 			}

@@ -63,8 +63,8 @@ public class SlugProjectile_HitSurface : AudioEvent {
 				// later bus changes.
 				audioSlugProjectile_HitPlayer_Asset.volume = clipInfo.volume * busVolume;			
 				volume = clipInfo.volume;
-				audioSlugProjectile_HitPlayer_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioSlugProjectile_HitPlayer_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioSlugProjectile_HitPlayer_Asset.loop = clipInfo.loop;
 				audioSlugProjectile_HitPlayer_Asset.Play();
 			}

@@ -62,8 +62,8 @@ public class Slug_Crawl : AudioEvent {
 				// rescaling.
 				audioSlug_Crawl_Asset.volume = clipInfo.volume * busVolume;			
 				volume = clipInfo.volume;
-				audioSlug_Crawl_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioSlug_Crawl_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioSlug_Crawl_Asset.loop = clipInfo.loop;
 				audioSlug_Crawl_Asset.Play();
 			}

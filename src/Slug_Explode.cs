@@ -60,8 +60,8 @@ public class Slug_Explode : AudioEvent {
 				// Clip volume times bus volume, e.g. 0.9 * 0.5 = 0.45; the 0.9 stays in volume.
 				audioSlug_Explode_Asset.volume = clipInfo.volume * busVolume;			
 				volume = clipInfo.volume;
-				audioSlug_Explode_Asset.pitch = clipInfo.pitch * pitch;
-				busPitch = clipInfo.pitch;
+				audioSlug_Explode_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
 				audioSlug_Explode_Asset.loop = clipInfo.loop;
 				audioSlug_Explode_Asset.Play();
 			}

@@ -62,12 +62,12 @@ public class Slug_FlashlightOn : AudioEvent {
 				// part so a later bus change can rescale it.
 				audioSlug_FlashlightOn_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioSlug_FlashlightOn_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioSlug_FlashlightOn_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioSlug_FlashlightOn_Asset.loop = info.loop;
 				audioSlug_FlashlightOn_Asset.Play();
 			}
-			// The second clip runs after the first and overwrites volume, busPitch and
+			// The second clip runs after the first and overwrites volume, pitch and
 			// lastSavedState, so bus volume changes scale both sources by the second clip's
 			// volume.
 			var info1 = Slug_Screech_Asset.ReturnClip();
@@ -76,8 +76,8 @@ public class Slug_FlashlightOn : AudioEvent {
 				audioSlug_Screech_Asset.clip = Resources.Load("SFX/"+info1.clipName) as AudioClip;
 				audioSlug_Screech_Asset.volume = info1.volume * busVolume;
 				volume = info1.volume;
-				audioSlug_Screech_Asset.pitch = info1.pitch * pitch;
-				busPitch = info1.pitch;
+				audioSlug_Screech_Asset.pitch = info1.pitch * busPitch;
+				pitch = info1.pitch;
 				audioSlug_Screech_Asset.loop = info1.loop;
 				audioSlug_Screech_Asset.Play();
 			}

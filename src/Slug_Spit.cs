@@ -51,8 +51,8 @@ public class Slug_Spit : AudioEvent {
 				// last bus value.
 				audioSlug_Spit_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioSlug_Spit_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioSlug_Spit_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioSlug_Spit_Asset.loop = info.loop;
 				audioSlug_Spit_Asset.Play();
 			}

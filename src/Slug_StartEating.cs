@@ -49,8 +49,8 @@ public class Slug_StartEating : AudioEvent {
 				audioSlug_Eat_Asset.clip = Resources.Load("SFX/"+info.clipName) as AudioClip;
 				audioSlug_Eat_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioSlug_Eat_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioSlug_Eat_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioSlug_Eat_Asset.loop = info.loop;
 				audioSlug_Eat_Asset.Play();
 			}

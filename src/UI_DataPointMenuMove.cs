@@ -53,8 +53,8 @@ public class UI_DataPointMenuMove : AudioEvent {
 				// bus value, 1 until the bus reports.
 				audioUI_DataPointMenuMove_Asset.volume = info.volume * busVolume;
 				volume = info.volume;
-				audioUI_DataPointMenuMove_Asset.pitch = info.pitch * pitch;
-				busPitch = info.pitch;
+				audioUI_DataPointMenuMove_Asset.pitch = info.pitch * busPitch;
+				pitch = info.pitch;
 				audioUI_DataPointMenuMove_Asset.loop = info.loop;
 				audioUI_DataPointMenuMove_Asset.Play();
 			}
@@ -90,7 +90,6 @@ public class UI_DataPointMenuMove : AudioEvent {
 	public void AdjustPitchFromBus(float newPitch)
 	{
 		if(audioUI_DataPointMenuMove_Asset != null) {
-		// pitch stays 1 in this class, so the bus pitch is applied directly.
 		audioUI_DataPointMenuMove_Asset.pitch = newPitch*pitch;
 
 		}

@@ -89,8 +89,8 @@ public class UI_OSFBootSequenceScanDraw : AudioEvent
                 audioUI_OSFBootSequenceScanDraw_Asset.volume = myClip.volume * busVolume;
                 volume = myClip.volume;
                 
-                audioUI_OSFBootSequenceScanDraw_Asset.pitch = myClip.pitch * pitch;
-                busPitch = myClip.pitch;
+                audioUI_OSFBootSequenceScanDraw_Asset.pitch = myClip.pitch * busPitch;
+                pitch = myClip.pitch;
                 
                 // This runs after Awake, so the clip's own loop flag replaces the loop set for
                 // stateful events.

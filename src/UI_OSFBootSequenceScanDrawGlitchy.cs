@@ -91,8 +91,8 @@ public class UI_OSFBootSequenceScanDrawGlitchy : AudioEvent
                 audioUI_OSFBootSequenceScanDrawGlitchy_Asset.volume = myClip.volume * busVolume;
                 volume = myClip.volume;
                 
-                audioUI_OSFBootSequenceScanDrawGlitchy_Asset.pitch = myClip.pitch * pitch;
-                busPitch = myClip.pitch;
+                audioUI_OSFBootSequenceScanDrawGlitchy_Asset.pitch = myClip.pitch * busPitch;
+                pitch = myClip.pitch;
                 
                 // This runs after Awake, so the clip's own loop flag replaces the loop set for
                 // stateful events.

@@ -72,8 +72,8 @@ public class UI_OSFastBoot2 : AudioEvent
 				// The source volume is clip volume times bus volume, for example 0.8 * 0.5 = 0.4.
 				audioUI_OSFastBoot2_Asset.volume = (clipInfo.volume * busVolume);
 				this.volume = clipInfo.volume;
-				audioUI_OSFastBoot2_Asset.pitch = (clipInfo.pitch * pitch);
-				busPitch = clipInfo.pitch;
+				audioUI_OSFastBoot2_Asset.pitch = (clipInfo.pitch * busPitch);
+				pitch = clipInfo.pitch;
 				// This overrides the loop = true set in Awake for state-driven events.
 				audioUI_OSFastBoot2_Asset.loop = clipInfo.loop;
 				audioUI_OSFastBoot2_Asset.Play();

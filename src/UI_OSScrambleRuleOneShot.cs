@@ -73,8 +73,8 @@ public class UI_OSScrambleRuleOneShot : AudioEvent
 				// The source volume is clip volume times bus volume, for example 0.8 * 0.5 = 0.4.
 				audioUI_OSScrambleRuleOneShot_Asset.volume = (clipInfo.volume * busVolume);
 				this.volume = clipInfo.volume;
-				audioUI_OSScrambleRuleOneShot_Asset.pitch = (clipInfo.pitch * pitch);
-				busPitch = clipInfo.pitch;
+				audioUI_OSScrambleRuleOneShot_Asset.pitch = (clipInfo.pitch * busPitch);
+				pitch = clipInfo.pitch;
 				// The clip's loop flag decides whether the sound repeats, overriding the loop =
 				// true set in Awake.
 				audioUI_OSScrambleRuleOneShot_Asset.loop = clipInfo.loop;

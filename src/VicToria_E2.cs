@@ -77,10 +77,8 @@ public class E2_3_EscapeDroidClimbLadder : AudioEvent
 				// again.
 				audioE2_3_EscapeDroidClimbLadder_Asset.volume = temp.volume*busVolume;
 				volume = temp.volume;
-				// The clip pitch is multiplied by the pitch field, which stays at 1, while the
-				// clip pitch itself is stored in busPitch.
-				audioE2_3_EscapeDroidClimbLadder_Asset.pitch = temp.pitch*pitch;
-				busPitch = temp.pitch;
+				audioE2_3_EscapeDroidClimbLadder_Asset.pitch = temp.pitch*busPitch;
+				pitch = temp.pitch;
 				// The clip's own loop flag replaces the loop forced on in Awake for state-driven
 				// cues.
 				audioE2_3_EscapeDroidClimbLadder_Asset.loop = temp.loop;
@@ -132,8 +130,6 @@ public class E2_3_EscapeDroidClimbLadder : AudioEvent
 	{
 		if(audioE2_3_EscapeDroidClimbLadder_Asset != null)
 		{
-			// Pitch is set to the bus value times the pitch field, which stays at 1, so the bus
-			// pitch replaces whatever pitch the clip set.
 			audioE2_3_EscapeDroidClimbLadder_Asset.pitch = newPitch * pitch;
 		}
 
@@ -299,8 +295,8 @@ public class E2_3_EscapeRaiseLadder : AudioEvent
 				audioE2_3_EscapeRaiseLadder_Asset.clip = Resources.Load("SFX/" + temp.clipName) as AudioClip;
 				audioE2_3_EscapeRaiseLadder_Asset.volume = temp.volume*busVolume;
 				volume = temp.volume;
-				audioE2_3_EscapeRaiseLadder_Asset.pitch = temp.pitch*pitch;
-				busPitch = temp.pitch;
+				audioE2_3_EscapeRaiseLadder_Asset.pitch = temp.pitch*busPitch;
+				pitch = temp.pitch;
 				audioE2_3_EscapeRaiseLadder_Asset.loop = temp.loop;
 				audioE2_3_EscapeRaiseLadder_Asset.Play();
 			}
@@ -480,8 +476,8 @@ public class E2_3_LadyAlmostHitByCars : AudioEvent
 				audioE2_3_LadyAlmostHitByCars_Asset.clip = Resources.Load("SFX/" + temp.clipName) as AudioClip;
 				audioE2_3_LadyAlmostHitByCars_Asset.volume = temp.volume*busVolume;
 				volume = temp.volume;
-				audioE2_3_LadyAlmostHitByCars_Asset.pitch = temp.pitch*pitch;
-				busPitch = temp.pitch;
+				audioE2_3_LadyAlmostHitByCars_Asset.pitch = temp.pitch*busPitch;
+				pitch = temp.pitch;
 				audioE2_3_LadyAlmostHitByCars_Asset.loop = temp.loop;
 				audioE2_3_LadyAlmostHitByCars_Asset.Play();
 			}
@@ -677,8 +673,8 @@ public class E2_3_LadyBeginsWalk : AudioEvent
 				audioE2_3_LadyBeginsWalk_Asset.clip = Resources.Load("SFX/" + temp.clipName) as AudioClip;
 				audioE2_3_LadyBeginsWalk_Asset.volume = temp.volume*busVolume;
 				volume = temp.volume;
-				audioE2_3_LadyBeginsWalk_Asset.pitch = temp.pitch*pitch;
-				busPitch = temp.pitch;
+				audioE2_3_LadyBeginsWalk_Asset.pitch = temp.pitch*busPitch;
+				pitch = temp.pitch;
 				audioE2_3_LadyBeginsWalk_Asset.loop = temp.loop;
 				audioE2_3_LadyBeginsWalk_Asset.Play();
 			}
@@ -691,11 +687,11 @@ public class E2_3_LadyBeginsWalk : AudioEvent
 				// load in the clip from the game's resources directory
 				audioE2_3_LadyBeginsWalkLoop_Asset.clip = Resources.Load("SFX/" + temp2.clipName) as AudioClip;
 				audioE2_3_LadyBeginsWalkLoop_Asset.volume = temp2.volume*busVolume;
-				// volume and busPitch end up holding the loop clip's values, so later bus changes
+				// volume and pitch end up holding the loop clip's values, so later bus changes
 				// scale both sources by the loop clip's volume.
 				volume = temp2.volume;
-				audioE2_3_LadyBeginsWalkLoop_Asset.pitch = temp2.pitch*pitch;
-				busPitch = temp2.pitch;
+				audioE2_3_LadyBeginsWalkLoop_Asset.pitch = temp2.pitch*busPitch;
+				pitch = temp2.pitch;
 				audioE2_3_LadyBeginsWalkLoop_Asset.loop = temp2.loop;
 				// The loop starts one second after the walk cue; a stop call inside that second
 				// finds nothing playing, and the loop still starts afterwards.
