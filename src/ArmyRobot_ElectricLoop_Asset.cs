@@ -1,0 +1,33 @@
+public class ArmyRobot_ElectricLoop_Asset
+{
+	public static bool loop = true;
+
+	public static string clipName = "ArmyRobot_ElectricLoop";
+
+	public static float volume = 1f;
+
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop);
+	}
+
+	public static string ReturnStateGroupName()
+	{
+		return "";
+	}
+
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+
+	public static float ReturnAttenuation()
+	{
+		return 45f;
+	}
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return NPC_Bus.instance;
+	}
+}

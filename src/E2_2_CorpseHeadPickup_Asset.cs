@@ -1,0 +1,33 @@
+public class E2_2_CorpseHeadPickup_Asset
+{
+	public static bool loop;
+
+	public static string clipName = "E2_2_CorpseHeadPickup";
+
+	public static float volume = 1f;
+
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop);
+	}
+
+	public static string ReturnStateGroupName()
+	{
+		return "";
+	}
+
+	public static float ReturnFadeInTime()
+	{
+		return 2f;
+	}
+
+	public static float ReturnAttenuation()
+	{
+		return 500f;
+	}
+
+	public static AudioBus ReturnBusInstance()
+	{
+		return Player_Bus.instance;
+	}
+}

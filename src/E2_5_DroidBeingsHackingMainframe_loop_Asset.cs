@@ -1,0 +1,18 @@
+public class E2_5_DroidBeingsHackingMainframe_loop_Asset
+{
+	public static bool loop = true;
+
+	public static string clipName = "E2_5_DroidBeingsHackingMainframe_loop";
+
+	public static float volume = 1f;
+
+	public static WwiseClipInfo ReturnClip()
+	{
+		return new WwiseClipInfo(clipName, volume, 1f, loop);
+	}
+
+	public static float ReturnAttenuation()
+	{
+		return 30f;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class sfx_mc_wade_03_Asset
+{
+public static bool loop = false;
+public static string clipName = "sfx_mc_wade_03";
+public static float volume = 1f;
+public static WwiseClipInfo ReturnClip (){
+	WwiseClipInfo clip = new WwiseClipInfo(clipName,volume,1,loop,string.Empty);
+	return clip;
+}
+}
