@@ -68,7 +68,10 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 					if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
-			return found.ToArray();
+			// An array of the type asked for, as the engine's, so that `as AudioSource[]` holds.
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
