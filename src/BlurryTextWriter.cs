@@ -59,17 +59,17 @@ public class BlurryTextWriter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows how many of the level's data points have been read, e.g. "3/12".
+	/// Shows on the last line how many of the level's data points have been read, e.g. "3/12".
 	/// </summary>
 	public void FoundDataPoint () {
-		WriteLine(1, UserData.dataPointsFound + "/" + UserData.dataPoints);
+		WriteLine(lineCount, UserData.dataPointsFound + "/" + UserData.dataPoints);
 	}
 
 	/// <summary>
-	/// Shows how many meaningful points have been found.
+	/// Shows on the last line how many meaningful points have been found.
 	/// </summary>
 	public void FoundMeaningfulPoint () {
-		WriteLine(1, UserData.meaningfulPointsFound.ToString());
+		WriteLine(lineCount, UserData.meaningfulPointsFound.ToString());
 	}
 
 	void Update () {
