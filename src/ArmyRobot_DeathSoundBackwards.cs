@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 /// <summary>
-/// Plays the clip of ArmyRobot_DeathSoundBackwards_Asset on an audio source of its own, follows its bus and crossfades
+/// Plays the clip of its data class on an audio source of its own, follows its bus and crossfades
 /// when its state group changes.
 /// </summary>
 public class ArmyRobot_DeathSoundBackwards : AudioEvent {
