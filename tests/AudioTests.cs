@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Sound events posted by name, the mixer's buses, music and ambience. Clips come from AudioData/,
+/// blank WAVs of a quarter second.
+/// </summary>
+public class AudioTests : GameTest, IDisposable
+{
+	static readonly string data = Path.Combine(Here(), "AudioData");
+
+	public AudioTests()
+	{
+		Host.resourceFolders.Add(data);
+	}
+
+	void IDisposable.Dispose()
+	{
+		Host.resourceFolders.Remove(data);
+		Dispose();
+	}
+
+	static string Here([CallerFilePath] string file = null)
+	{
+		return Path.GetDirectoryName(file);
+	}
+
+	static GameObject BuildBusesAnd(string name)
+	{
+		GameObject go = null;
+		Host.Build(() =>
+		{
+			Scenes.BuildBuses();
+			go = new GameObject(name);
+		});
+		Host.Frame();
+		return go;
+	}
+
+	// Job 31.
+	[Fact]
+	public void PostedEventPlaysItsClipReplaysAndStops()
+	{
+		GameObject go = BuildBusesAnd("Drip");
+
+		AudioWrapper.PostEvent("Area1_BloodDrip", go);
+		AudioSource source = go.GetComponent<AudioSource>();
+		Assert.NotNull(go.GetComponent("Area1_BloodDrip"));
+		Assert.True(source.isPlaying);
+		Assert.StartsWith("Area1_BloodDrip_", source.clip.name);
+		Assert.Equal(0.2511886f * 1f, source.volume, 5);
+
+		Host.Run(0.3f);
+		Assert.False(source.isPlaying);
+		AudioWrapper.PostEvent("Area1_BloodDrip", go);
+		Assert.True(source.isPlaying);
+		Assert.Single(go.transform.GetComponentsInChildren<AudioSource>());
+
+		go.SendMessage("audioArea1_BloodDrip_Asset_Stop");
+		Assert.False(source.isPlaying);
+
+		AudioWrapper.PostEvent("Area1_BloodDrip", go);
+		go.SendMessage("_audioArea1_BloodDrip_Asset_Stop", 0.25f);
+		Host.Frame();
+		Assert.True(source.isPlaying);
+		Assert.InRange(source.volume, 0.01f, 0.2f);
+		Host.Run(0.1f);
+		Assert.False(source.isPlaying);
+		Assert.Equal(0f, source.volume);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Job 32.
+	[Fact]
+	public void BusVolumeAndPitchReachTheSoundsUnderIt()
+	{
+		GameObject go = BuildBusesAnd("SlugDrip");
+		AudioWrapper.PostEvent("E2_2_SlugBloodDrip", go);
+		AudioSource source = go.GetComponent<AudioSource>();
+		float clipPitch = source.pitch;
+
+		Master_Audio_Bus_Bus.instance.SetVolume(0f, 0f, 0.5f);
+		Environmental_Bus.instance.SetPitch(0f, 0f, 0.5f);
+		Assert.Equal(0.2511886f * 0.5f, source.volume, 5);
+		Assert.Equal(clipPitch * 0.5f, source.pitch, 5);
+
+		// Posted again while the bus is down and slowed: the new variant plays at both.
+		Host.Run(0.6f);
+		AudioWrapper.PostEvent("E2_2_SlugBloodDrip", go);
+		Assert.True(source.isPlaying);
+		Assert.Equal(0.2511886f * 0.5f, source.volume, 5);
+		float slowed = source.pitch;
+		Assert.InRange(slowed, 0.8958333f * 0.5f, 1.104167f * 0.5f);
+
+		// Back to speed, the variant keeps its own pitch.
+		Environmental_Bus.instance.SetPitch(0f, 0f, 1f);
+		Assert.Equal(slowed * 2f, source.pitch, 5);
+		Assert.NotEqual(1f, source.pitch);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void TimedBusFadeRunsOnRealTime()
+	{
+		GameObject go = BuildBusesAnd("Drip");
+		AudioWrapper.PostEvent("Area1_BloodDrip", go);
+		AudioSource source = go.GetComponent<AudioSource>();
+
+		Time.timeScale = 0f;
+		Master_Audio_Bus_Bus.instance.SetVolume(0f, 1f, 0f);
+		Host.Run(0.5f);
+		Assert.InRange(source.volume, 0.2511886f * 0.4f, 0.2511886f * 0.6f);
+		Host.Run(0.6f);
+		Assert.Equal(0f, source.volume);
+	}
+
+	[Fact]
+	public void VariantsArePickedAtRandomEachPost()
+	{
+		GameObject go = BuildBusesAnd("Drip");
+		HashSet<string> clips = new HashSet<string>();
+		HashSet<float> pitches = new HashSet<float>();
+		for (int i = 0; i < 30; i++)
+		{
+			AudioWrapper.PostEvent("Area1_BloodDrip", go);
+			AudioSource source = go.GetComponent<AudioSource>();
+			clips.Add(source.clip.name);
+			pitches.Add(source.pitch);
+			Assert.InRange(source.pitch, 0.8958333f, 1.104167f);
+		}
+		Assert.Equal(new HashSet<string> { "Area1_BloodDrip_1", "Area1_BloodDrip_2", "Area1_BloodDrip_3" }, clips);
+		Assert.True(pitches.Count > 1);
+	}
+
+	[Fact]
+	public void MissingClipOrUnknownNamePlaysNothing()
+	{
+		GameObject go = BuildBusesAnd("Player");
+
+		AudioWrapper.PostEvent("Player_HitInHead", go);
+		AudioWrapper.PostEvent("Player_HitInHead", go);
+		AudioSource source = go.GetComponent<AudioSource>();
+		Assert.Null(source.clip);
+		Assert.False(source.isPlaying);
+
+		GameObject other = new GameObject("Other");
+		AudioWrapper.PostEvent("NoSuchSound", other);
+		Assert.Null(other.GetComponent<AudioSource>());
+		Assert.Null(other.GetComponent("NoSuchSound"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void StopEventSilencesWhatTheStartEventPlays()
+	{
+		GameObject go = BuildBusesAnd("Menu");
+		AudioWrapper.PostEvent("MainMenu_Start", go);
+		AudioSource[] sources = go.transform.GetComponentsInChildren<AudioSource>();
+		Assert.All(sources, s => Assert.True(s.isPlaying));
+
+		AudioWrapper.PostEvent("MainMenu_Stop", go);
+		Assert.All(sources, s => Assert.False(s.isPlaying));
+	}
+}
