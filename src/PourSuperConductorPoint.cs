@@ -10,7 +10,7 @@ public class PourSuperConductorPoint : InteractiveObject {
 
 	public static PourSuperConductorPoint instance;
 
-	// The coated board, as PickupObject describes an item; description is a loc key.
+	// The coated board, as PickupObject describes an item.
 	public string myName;
 	public string description;
 	public string uid;
@@ -20,7 +20,6 @@ public class PourSuperConductorPoint : InteractiveObject {
 
 	void Start () {
 		instance = this;
-		description = Strings.GetLocTextWithKey(description);
 	}
 
 	public void SetEnable () {
