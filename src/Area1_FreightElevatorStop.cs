@@ -64,9 +64,9 @@ public class Area1_FreightElevatorStop : AudioEvent {
 			audioArea1_FreightElevatorStop_Asset.Play();
 		}
 			// The message reaches components on this same GameObject only, and is ignored if none
-			// handles it. The 0.25 passed is a double while the handler takes a float. A handler
-			// that returns IEnumerator is not run as a coroutine by SendMessage.
-			gameObject.SendMessage("_audioArea1_FreightElevatorLoop_Asset_Stop", 0.25, SendMessageOptions.DontRequireReceiver); 
+			// handles it. A handler that returns IEnumerator is not run as a coroutine by
+			// SendMessage.
+			gameObject.SendMessage("_audioArea1_FreightElevatorLoop_Asset_Stop", 0.25f, SendMessageOptions.DontRequireReceiver); 
 		}
 	}
 	//To be called by sequencer for play/stop.

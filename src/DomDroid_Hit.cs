@@ -61,7 +61,7 @@ public class DomDroid_Hit : AudioEvent {
 			}
 			// Runs even when no clip plays; DontRequireReceiver makes this harmless when no
 			// DomDroid_Change sits on this GameObject.
-			gameObject.SendMessage("_audioDomDroid_Change_Asset_Stop", 0.5, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioDomDroid_Change_Asset_Stop", 0.5f, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

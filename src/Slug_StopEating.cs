@@ -27,7 +27,7 @@ public class Slug_StopEating : AudioEvent {
 		if(init){
 			// The argument is passed to the fading stop as its speed, so a full-volume sound falls
 			// silent in about half a second; DontRequireReceiver ignores a missing receiver.
-			gameObject.SendMessage("_audioSlug_Eat_Asset_Stop", 0.5, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioSlug_Eat_Asset_Stop", 0.5f, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	
