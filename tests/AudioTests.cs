@@ -16,6 +16,7 @@ public class AudioTests : GameTest, IDisposable
 	public AudioTests()
 	{
 		Host.resourceFolders.Add(data);
+		AudioWrapper.ResetOnLoad();
 	}
 
 	void IDisposable.Dispose()
@@ -101,6 +102,60 @@ public class AudioTests : GameTest, IDisposable
 		Assert.Equal(slowed * 2f, source.pitch, 5);
 		Assert.NotEqual(1f, source.pitch);
 		Assert.Empty(Host.exceptions);
+	}
+
+	// Job 33.
+	[Fact]
+	public void AmbienceCrossfadesAndCombatMusicComesAndGoes()
+	{
+		Host.LoadLevel("Level1");
+		Host.Run(0.1f);
+		GameObject holder = UnityEngine.Object.FindObjectsOfType<Area1Ambience>()[0].gameObject;
+		AudioSource ambience = Source(holder, "amb_cave_low_loop");
+		AudioSource music = Source(holder, "Area1_Music_Curious");
+		Assert.True(ambience.isPlaying && music.isPlaying);
+
+		// The player walks into another area: the old ambience fades out as the new one fades in.
+		GameObject area = null;
+		Host.Build(() =>
+		{
+			area = new GameObject("AreaSwitch");
+			AudioAreaSwitchTrigger trigger = area.AddComponent<AudioAreaSwitchTrigger>();
+			trigger.switchName = "Area1_Ambience";
+			trigger.inName = "bottom";
+		});
+		area.SendMessage("OnTriggerEnter", Samus.instance.controller);
+		Host.Run(1f);
+		AudioSource fading = Source(holder, "amb_cave_low_loop");
+		Assert.Equal("amb_cave_airy_loop", ambience.clip.name);
+		Assert.InRange(ambience.volume, 0.3f, 0.7f);
+		Assert.InRange(fading.volume, 0.3f, 0.7f);
+		Host.Run(1.1f);
+		Assert.Equal(1f, ambience.volume, 3);
+		Assert.True(fading == null);
+
+		// Two enemies spot the player; the music turns to combat until the last of them dies.
+		GameObject first = new GameObject("Enemy1");
+		GameObject second = new GameObject("Enemy2");
+		AudioWrapper.EnemySpottedPlayer(first);
+		AudioWrapper.EnemySpottedPlayer(second);
+		Host.Run(2.1f);
+		Assert.Equal("Combat_Music", music.clip.name);
+		AudioWrapper.AngryEnemyDied();
+		Host.Run(2.1f);
+		Assert.Equal("Combat_Music", music.clip.name);
+		AudioWrapper.AngryEnemyDied();
+		Host.Run(2.1f);
+		Assert.Equal("Area1_Music_Curious", music.clip.name);
+		Assert.True(music.isPlaying);
+		Assert.Empty(Host.exceptions);
+	}
+
+	static AudioSource Source(GameObject holder, string clip)
+	{
+		foreach (AudioSource source in holder.transform.GetComponentsInChildren<AudioSource>())
+			if (source.clip != null && source.clip.name == clip) return source;
+		return null;
 	}
 
 	[Fact]
