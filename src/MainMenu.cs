@@ -1011,6 +1011,9 @@ public class MainMenu : MonoBehaviour {
                             {
                                 horizSelection = 1;
                             }
+                            // The slot is fixed before every path so the new or loaded game
+                            // uses it.
+                            SaveManager.saveSlot = selectionNumber;
                             if (horizSelection == 2)
                             {
                                 screenState = ScreenState.ConfirmStartNew;
@@ -1018,9 +1021,6 @@ public class MainMenu : MonoBehaviour {
                             }
                             else
                             {
-                                // The slot is fixed before either path so the new or loaded game
-                                // uses it.
-                                SaveManager.saveSlot = selectionNumber;
                                 if ((selectionNumber == 1 && !SaveManager.hasSlot1SaveData) || (selectionNumber == 2 && !SaveManager.hasSlot2SaveData) || (selectionNumber == 3 && !SaveManager.hasSlot3SaveData))
                                 {
                                     screenState = ScreenState.BrightnessAdjust;
@@ -1057,8 +1057,7 @@ public class MainMenu : MonoBehaviour {
                         AudioWrapper.PostEvent("Play_sfx_ui_menu_select", gameObject);
                         if (selectionNumber == 2)
                         {
-                            // Yes goes on to brightness and then a new game; the slot was not set
-                            // in this path, so `SaveManager.saveSlot` keeps its earlier value.
+                            // Yes goes on to brightness and then a new game in the chosen slot.
                             screenState = ScreenState.BrightnessAdjust;
                             StartCoroutine(DrawBrightnessAdjust());
                         }
