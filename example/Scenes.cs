@@ -18,12 +18,125 @@ public static partial class Scenes
 	{
 		switch (name)
 		{
+			case "SplashScreen":
+				BuildSplashScreen();
+				break;
+			case "MainMenu":
+				BuildMainMenu();
+				break;
+			case "Intro_Adjusted":
+				BuildIntro();
+				break;
+			case "Intro_2_Flipped":
+				BuildIntroTitle();
+				break;
+			case "Loading":
+				BuildLoading();
+				break;
 			case "Level1":
 			case "Level2":
 			case "Level3":
 				BuildLevel(name);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// The movie with its sound, which fades out into the main menu; the game's language is set
+	/// here, once, from Steam's.
+	/// </summary>
+	static void BuildSplashScreen()
+	{
+		Fader();
+		GameObject splash = new GameObject("SplashScreen");
+		splash.AddComponent<AudioSource>();
+		splash.AddComponent<SplashScreen>().mov = new MovieTexture();
+		new GameObject("SetSteamLanguage").AddComponent<SetSteamLanguage>();
+	}
+
+	/// <summary>
+	/// The menu with its camera (whose brightness the calibration screen sets), the circles that
+	/// show on that screen, its materials, and the buses its sounds play on.
+	/// </summary>
+	static void BuildMainMenu()
+	{
+		BuildBuses();
+		Fader();
+		new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
+		GameObject camera = MainCamera();
+		GameObject circles = new GameObject("Circles");
+		circles.transform.parent = camera.transform;
+		MeshRenderer circlesRenderer = circles.AddComponent<MeshRenderer>();
+		circlesRenderer.enabled = false;
+
+		MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
+		menu.brightness = camera.AddComponent<CC_BrightnessContrastGamma>();
+		menu.circles = circlesRenderer;
+		menu.mat = new Material((Shader)null);
+		menu.mat2 = new Material((Shader)null);
+		menu.matBrightness = new Material((Shader)null);
+	}
+
+	/// <summary>
+	/// The first intro scene: the presents line and the title (Intro), its music, and the skipper.
+	/// </summary>
+	static void BuildIntro()
+	{
+		IntroScene();
+		GameObject music = new GameObject("Music");
+		music.AddComponent<Intro_Start>();
+		Intro intro = new GameObject("Intro").AddComponent<Intro>();
+		intro.anim = intro.gameObject.AddComponent<Animation>();
+		intro.mat = new Material((Shader)null);
+		intro.text = new GameObject("Text").AddComponent<TextMesh>();
+		intro.music = music;
+	}
+
+	/// <summary>
+	/// The second intro scene: the title typed on a text mesh with the console's typing sound, then
+	/// the loading screen for Level1.
+	/// </summary>
+	static void BuildIntroTitle()
+	{
+		IntroScene();
+		GameObject writer = new GameObject("BlurryTextWriter");
+		writer.AddComponent<AudioSource>();
+		writer.AddComponent<BlurryTextWriter>();
+		new GameObject("Music").AddComponent<Intro_1>();
+		AscentionTitle title = new GameObject("AscentionTitle").AddComponent<AscentionTitle>();
+		title.text = new GameObject("Text").AddComponent<TextMesh>();
+	}
+
+	static void IntroScene()
+	{
+		BuildBuses();
+		Fader();
+		new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
+		MainCamera();
+		new GameObject("IntroBankLoader").AddComponent<IntroBankLoader>();
+		new GameObject("IntroSkipper").AddComponent<IntroSkipper>();
+	}
+
+	static void BuildLoading()
+	{
+		Fader();
+		new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
+		MainCamera();
+		new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
+	}
+
+	static GameObject MainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioListener>();
+		return camera;
+	}
+
+	static FadeInOut Fader()
+	{
+		return new GameObject("FadeInOut").AddComponent<FadeInOut>();
 	}
 
 	/// <summary>
