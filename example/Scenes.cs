@@ -34,11 +34,26 @@ public static partial class Scenes
 				BuildLoading();
 				break;
 			case "Level1":
+				BuildLevel(name);
+				BuildLandingSite();
+				break;
 			case "Level2":
 			case "Level3":
 				BuildLevel(name);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// Where a new game wakes the player in Level1: the dirt that falls from the entry point above.
+	/// </summary>
+	static void BuildLandingSite()
+	{
+		TriggeredParticles particles = new GameObject("TriggeredParticles").AddComponent<TriggeredParticles>();
+		particles.entryPoint = new GameObject("EntryPoint").transform;
+		particles.fallingDirt = new GameObject("FallingDirt");
+		particles.fallingDirt.AddComponent<ParticleSystem>();
+		particles.fallingDirt.SetActive(false);
 	}
 
 	/// <summary>
