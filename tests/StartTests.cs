@@ -47,6 +47,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void NewGameOverASaveGoesThroughTheIntroToLevel1WithItsSlotCleared()
 	{
+		// A game saved in Level1 into slots 1 and 2; slot 1 stays the last one chosen.
 		Host.LoadLevel("Level1");
 		Host.Run(0.1f);
 		UserData.AddMeritPoint();
