@@ -20,6 +20,41 @@ public abstract class GameTest : IDisposable
 		Scenes.Install();
 	}
 
+	/// <summary>
+	/// Adds objects to a level as its scene would hold them, each time the level is built.
+	/// </summary>
+	protected static void InLevel(System.Action<string> extra)
+	{
+		System.Action<string> build = Host.sceneBuilder;
+		Host.sceneBuilder = name =>
+		{
+			build(name);
+			if (name.StartsWith("Level")) extra(name);
+		};
+	}
+
+	/// <summary>
+	/// A new game in the slot, with the level running.
+	/// </summary>
+	protected static void NewGame(int slot)
+	{
+		Strings.SetLanguageToEnglish();
+		SaveManager.saveSlot = slot;
+		SaveManager.ClearCurrentSaveSlot();
+		Host.LoadLevel("Level1");
+		Host.Frame();
+	}
+
+	/// <summary>
+	/// Loads the slot's save, through the loading screen, until the level's first frame has run.
+	/// </summary>
+	protected static void LoadSave()
+	{
+		SaveManager.Load();
+		for (int i = 0; i < 1000 && UnityEngine.Object.FindObjectsOfType<SaveManager>().Length > 0; i++)
+			Host.Frame();
+	}
+
 	public void Dispose()
 	{
 		Host.Reset();

@@ -1,0 +1,111 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Saving progress into a slot and continuing it: what a save records, what a load brings back,
+/// and the slot rules they rest on.
+/// </summary>
+public class SaveTests : GameTest
+{
+	// Job 4: a save point entered saves the level, the player's place and facing, the story flags,
+	// the music state and the objects registered, and the slot then shows a save.
+	[Fact]
+	public void ASavePointSavesTheGameIntoTheChosenSlot()
+	{
+		GameObject gate = null;
+		InLevel(level =>
+		{
+			gate = new GameObject("Gate");
+			SaveTrigger trigger = new GameObject("SavePoint").AddComponent<SaveTrigger>();
+			trigger.stuffToDestroy = new[] { gate };
+		});
+		NewGame(2);
+		UserData.canCloak = true;
+		AudioWrapper.SetMusicState("Area1_Music", "Curious");
+		Samus.instance.transform.position = new Vector3(12f, 3f, 0f);
+		Samus.instance.SetOrientationToLeft();
+
+		Object.FindObjectsOfType<SaveTrigger>()[0].SendMessage("TriggerEntered");
+		Host.Frame();
+
+		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
+		Assert.True(gate != null);
+		SaveManager.CheckForSaveSlotContent();
+		Assert.True(SaveManager.hasSlot2SaveData);
+		Assert.False(SaveManager.hasSlot1SaveData || SaveManager.hasSlot3SaveData);
+
+		// What the save holds comes back on a load, the save point's hook removing what it names.
+		UserData.canCloak = false;
+		AudioWrapper.SetMusicState("Area1_Music", "combat");
+		Samus.instance.transform.position = Vector3.zero;
+		LoadSave();
+		Assert.True(UserData.canCloak);
+		Assert.Equal("Curious", AudioWrapper.currentMusicState);
+		Assert.Equal(new Vector3(12f, 4f, 0f), Samus.instance.transform.position);
+		Assert.True(Samus.facingLeft);
+		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
+		Assert.True(gate == null);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Values set since the last save are held back: a load drops them, and a key never saved
+	// reads as the caller's default.
+	[Fact]
+	public void ALoadReturnsToTheLastSaveAndDropsWhatWasSetSince()
+	{
+		NewGame(1);
+		SaveManager.SetInt("hasThoughtCars", 1);
+		SaveManager.Save();
+		SaveManager.SetInt("hasThoughtCars", 0);
+		SaveManager.SetInt("neverSaved", 5);
+		Assert.Equal(5, SaveManager.GetInt("neverSaved", 7));
+
+		LoadSave();
+		Assert.Equal(1, SaveManager.GetInt("hasThoughtCars", 0));
+		Assert.Equal(7, SaveManager.GetInt("neverSaved", 7));
+		Assert.Equal("fallback", SaveManager.GetString("neverSaved", "fallback"));
+	}
+
+	// A new game empties its slot and starts without progress, items or read logs; the other
+	// slots keep their saves.
+	[Fact]
+	public void ClearingTheSlotStartsFromNothingAndLeavesTheOthers()
+	{
+		NewGame(1);
+		UserData.canShoot = true;
+		SaveManager.Save();
+		SaveManager.saveSlot = 3;
+		SaveManager.Save();
+		Inventory.inventory.Add(new Item("Wire", "A length of wire", "wire", null));
+
+		SaveManager.ClearCurrentSaveSlot();
+		Assert.False(SaveManager.hasSlot3SaveData);
+		Assert.True(SaveManager.hasSlot1SaveData);
+		Assert.False(UserData.canShoot);
+		Assert.Empty(Inventory.inventory);
+		Assert.Equal(0, SaveManager.GetInt("canShoot", 0));
+		SaveManager.saveSlot = 1;
+		Assert.Equal(1, SaveManager.GetInt("canShoot", 0));
+	}
+
+	// An object registered twice keeps one entry, with the later argument: the lab's PDA counts as
+	// read on a load only when its read tag came last.
+	[Fact]
+	public void TheLaterArgumentOfAnObjectIsTheOneItsHookGets()
+	{
+		InLevel(level => new GameObject("ScavengerPDA").AddComponent<LabPDA>());
+		NewGame(1);
+		GameObject pda = Object.FindObjectsOfType<LabPDA>()[0].gameObject;
+		SaveManager.AddGameObjectToSaveList(pda, "Unread");
+		SaveManager.AddGameObjectToSaveList(pda, "ReadScavLog");
+		SaveManager.Save();
+		LoadSave();
+		Assert.Single(Inventory.viewedLogs);
+
+		pda = Object.FindObjectsOfType<LabPDA>()[0].gameObject;
+		SaveManager.AddGameObjectToSaveList(pda, "Unread");
+		SaveManager.Save();
+		LoadSave();
+		Assert.Empty(Inventory.viewedLogs);
+	}
+}
