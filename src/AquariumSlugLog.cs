@@ -10,6 +10,7 @@ public class AquariumSlugLog : LogPickup {
 	public override void ComputerConversationEnd ()
 	{
 		hasRead = true;
+		Time.timeScale = 1f;
 		Samus.instance.transferToNIS = false;
 		Samus.state = Samus.State.Idle;
 	}

@@ -4,11 +4,11 @@ using System.Collections;
 public class LabComputer : MonoBehaviour
 {
     public Texture2D bgImage;
-    ComputerCovo_DomesticMaintinence convo;
+    ComputerCovo_Lab convo;
 
     void Start ()
     {
-        convo = new ComputerCovo_DomesticMaintinence();
+        convo = new ComputerCovo_Lab();
     }
 
     void Talk ()

@@ -9,7 +9,6 @@ using Delegates;
 /// </summary>
 public class PartyTestSpeaker : CivicTestSpeaker {
 
-	bool hasPassedTest;
 	bool hasFailed;
 
 	public GameObject[] stuffToEnable;
@@ -181,7 +180,7 @@ public class PartyTestSpeaker : CivicTestSpeaker {
 	}
 	
 	public override int PassedTest () {
-		if(hasPassedTest){
+		if(testComplete){
 			return 1;
 		}
 		else{
