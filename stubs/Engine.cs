@@ -315,9 +315,10 @@ namespace UnityEngine
 			return b.ToString();
 		}
 
+		// A null string is kept as an empty one, as the engine does.
 		static void Set(string key, string value)
 		{
-			Values[key] = value;
+			Values[key] = value ?? string.Empty;
 			Write();
 		}
 
