@@ -402,7 +402,7 @@ namespace UnityEngine
 			c.owner = owner;
 			c.routine = routine;
 			c.methodName = methodName;
-			if (routine == null || !owner.owner.activeInHierarchy)
+			if (routine == null || owner.destroyed || !owner.owner.activeInHierarchy)
 			{
 				c.done = true;
 				return c;

@@ -40,7 +40,8 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
+		// Collections find an object by reference; only null matches a destroyed one besides itself.
+		public override bool Equals(object o) { return ReferenceEquals(this, o) || o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 

@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYER_PREFS_DIR", prefsDir);
 		Host.Reset();
+		AudioWrapper.ResetOnLoad();
 		Scenes.Install();
 	}
 

@@ -84,8 +84,10 @@ public class SaveTests : GameTest
 		Assert.False(UserData.canShoot);
 		Assert.Empty(Inventory.inventory);
 		Assert.Equal(0, SaveManager.GetInt("canShoot", 0));
+
 		SaveManager.saveSlot = 1;
-		Assert.Equal(1, SaveManager.GetInt("canShoot", 0));
+		LoadSave();
+		Assert.True(UserData.canShoot);
 	}
 
 	// An object registered twice keeps one entry, with the later argument: the lab's PDA counts as
