@@ -6,12 +6,12 @@ using Xunit;
 /// </summary>
 public class InventoryTests : GameTest
 {
-	static PickupObject Pickup(string name, string uid, Vector3 position)
+	static PickupObject Pickup(string name, string description, string uid, Vector3 position)
 	{
 		PickupObject pickup = new GameObject(name).AddComponent<PickupObject>();
 		pickup.transform.position = position;
 		pickup.myName = name;
-		pickup.description = name;
+		pickup.description = description;
 		pickup.uid = uid;
 		pickup.pickupText = string.Empty;
 		pickup.wwiseEventName = string.Empty;
@@ -33,8 +33,8 @@ public class InventoryTests : GameTest
 		GameObject meat = null;
 		InLevel(level =>
 		{
-			Pickup("Pan", "PanWithHead", new Vector3(1f, 0f, 0f));
-			Pickup("Flowers", "Flowers", new Vector3(2f, 0f, 0f));
+			Pickup("Pan", "panWithBlood", "PanWithHead", new Vector3(1f, 0f, 0f));
+			Pickup("Flowers", "lvl2KitchenVaseFlowers", "Flowers", new Vector3(2f, 0f, 0f));
 			meat = new GameObject("PlacedMeat");
 			meat.SetActive(false);
 			TableMeatPlacement table = new GameObject("Table").AddComponent<TableMeatPlacement>();

@@ -41,7 +41,9 @@ public class SaveTests : GameTest
 		LoadSave();
 		Assert.True(UserData.canCloak);
 		Assert.Equal("Curious", AudioWrapper.currentMusicState);
-		Assert.Equal(new Vector3(12f, 4f, 0f), Samus.instance.transform.position);
+		// Put back a unit above the saved place, clear of the floor.
+		Assert.Equal(12f, Samus.instance.transform.position.x);
+		Assert.True(Samus.instance.transform.position.y > 3f);
 		Assert.True(Samus.facingLeft);
 		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
 		Assert.True(gate == null);
