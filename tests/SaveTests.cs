@@ -7,38 +7,74 @@ using Xunit;
 /// </summary>
 public class SaveTests : GameTest
 {
-	// Job 4: a save point entered saves the level, the player's place and facing, the story flags,
-	// the music state and the objects registered, and the slot then shows a save.
-	[Fact]
-	public void ASavePointSavesTheGameIntoTheChosenSlot()
+	/// <summary>
+	/// A level holding a save point that removes a gate once the save is loaded.
+	/// </summary>
+	static GameObject gate;
+
+	static void LevelWithASavePoint()
 	{
-		GameObject gate = null;
 		InLevel(level =>
 		{
 			gate = new GameObject("Gate");
 			SaveTrigger trigger = new GameObject("SavePoint").AddComponent<SaveTrigger>();
 			trigger.stuffToDestroy = new[] { gate };
 		});
+	}
+
+	/// <summary>
+	/// Plays on to the save point in slot 2 with a flag, a music state and the player's place.
+	/// </summary>
+	static void SaveAtTheSavePoint()
+	{
 		NewGame(2);
 		UserData.canCloak = true;
 		AudioWrapper.SetMusicState("Area1_Music", "Curious");
 		Samus.instance.transform.position = new Vector3(12f, 3f, 0f);
 		Samus.instance.SetOrientationToLeft();
-
 		Object.FindObjectsOfType<SaveTrigger>()[0].SendMessage("TriggerEntered");
 		Host.Frame();
+	}
 
+	// Job 4: a save point entered saves the game into the chosen slot, and only that slot then
+	// shows a save; the save point is gone, its gate not yet.
+	[Fact]
+	public void ASavePointSavesTheGameIntoTheChosenSlot()
+	{
+		LevelWithASavePoint();
+		SaveAtTheSavePoint();
 		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
 		Assert.True(gate != null);
 		SaveManager.CheckForSaveSlotContent();
 		Assert.True(SaveManager.hasSlot2SaveData);
 		Assert.False(SaveManager.hasSlot1SaveData || SaveManager.hasSlot3SaveData);
+		Assert.Empty(Host.exceptions);
+	}
 
-		// What the save holds comes back on a load, the save point's hook removing what it names.
+	// Job 3: after a fresh start, Continue on the slot in the main menu goes back into the saved
+	// level with its flags, music state, the player's place and facing, and the save point's
+	// hook removing what it names.
+	[Fact]
+	public void ContinueInTheMainMenuGoesBackIntoTheSavedGame()
+	{
+		LevelWithASavePoint();
+		SaveAtTheSavePoint();
+		Host.Reset();
+		AudioWrapper.ResetOnLoad();
+		AudioWrapper.currentMusicState = null;
 		UserData.canCloak = false;
-		AudioWrapper.SetMusicState("Area1_Music", "combat");
-		Samus.instance.transform.position = Vector3.zero;
-		LoadSave();
+
+		Host.LoadLevel(Scenes.levels[0]);
+		Host.Run(10f);
+		foreach (KeyCode key in new[] { KeyCode.Return, KeyCode.DownArrow, KeyCode.Return })
+		{
+			Host.Press(key);
+			Host.Run(3f);
+		}
+		for (int i = 0; i < 1000 && (Application.loadedLevelName != "Level1" || Object.FindObjectsOfType<SaveManager>().Length > 0); i++)
+			Host.Frame();
+
+		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.True(UserData.canCloak);
 		Assert.Equal("Curious", AudioWrapper.currentMusicState);
 		// Put back a unit above the saved place, clear of the floor.
