@@ -1,0 +1,151 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Saving progress into a slot and continuing it: what a save records, what a load brings back,
+/// and the slot rules they rest on.
+/// </summary>
+public class SaveTests : GameTest
+{
+	/// <summary>
+	/// A level holding a save point that removes a gate once the save is loaded.
+	/// </summary>
+	static GameObject gate;
+
+	static void LevelWithASavePoint()
+	{
+		InLevel(level =>
+		{
+			gate = new GameObject("Gate");
+			SaveTrigger trigger = new GameObject("SavePoint").AddComponent<SaveTrigger>();
+			trigger.stuffToDestroy = new[] { gate };
+		});
+	}
+
+	/// <summary>
+	/// Plays on to the save point in slot 2 with a flag, a music state and the player's place.
+	/// </summary>
+	static void SaveAtTheSavePoint()
+	{
+		NewGame(2);
+		UserData.canCloak = true;
+		AudioWrapper.SetMusicState("Area1_Music", "Curious");
+		Samus.instance.transform.position = new Vector3(12f, 3f, 0f);
+		Samus.instance.SetOrientationToLeft();
+		Object.FindObjectsOfType<SaveTrigger>()[0].SendMessage("TriggerEntered");
+		Host.Frame();
+	}
+
+	// Job 4: a save point entered saves the game into the chosen slot, and only that slot then
+	// shows a save; the save point is gone, its gate not yet.
+	[Fact]
+	public void ASavePointSavesTheGameIntoTheChosenSlot()
+	{
+		LevelWithASavePoint();
+		SaveAtTheSavePoint();
+		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
+		Assert.True(gate != null);
+		SaveManager.CheckForSaveSlotContent();
+		Assert.True(SaveManager.hasSlot2SaveData);
+		Assert.False(SaveManager.hasSlot1SaveData || SaveManager.hasSlot3SaveData);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Job 3: after a fresh start, Continue on the slot in the main menu goes back into the saved
+	// level with its flags, music state, the player's place and facing, and the save point's
+	// hook removing what it names.
+	[Fact]
+	public void ContinueInTheMainMenuGoesBackIntoTheSavedGame()
+	{
+		LevelWithASavePoint();
+		SaveAtTheSavePoint();
+		Host.Reset();
+		AudioWrapper.ResetOnLoad();
+		AudioWrapper.currentMusicState = null;
+		UserData.canCloak = false;
+
+		Host.LoadLevel(Scenes.levels[0]);
+		Host.Run(10f);
+		foreach (KeyCode key in new[] { KeyCode.Return, KeyCode.DownArrow, KeyCode.Return })
+		{
+			Host.Press(key);
+			Host.Run(3f);
+		}
+		for (int i = 0; i < 1000 && (Application.loadedLevelName != "Level1" || Object.FindObjectsOfType<SaveManager>().Length > 0); i++)
+			Host.Frame();
+
+		Assert.Equal("Level1", Application.loadedLevelName);
+		Assert.True(UserData.canCloak);
+		Assert.Equal("Curious", AudioWrapper.currentMusicState);
+		// Put back a unit above the saved place, clear of the floor.
+		Assert.Equal(12f, Samus.instance.transform.position.x);
+		Assert.True(Samus.instance.transform.position.y > 3f);
+		Assert.True(Samus.facingLeft);
+		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
+		Assert.True(gate == null);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Values set since the last save are held back: a load drops them, and a key never saved
+	// reads as the caller's default.
+	[Fact]
+	public void ALoadReturnsToTheLastSaveAndDropsWhatWasSetSince()
+	{
+		NewGame(1);
+		SaveManager.SetInt("hasThoughtCars", 1);
+		SaveManager.Save();
+		SaveManager.SetInt("hasThoughtCars", 0);
+		SaveManager.SetInt("neverSaved", 5);
+		Assert.Equal(5, SaveManager.GetInt("neverSaved", 7));
+
+		LoadSave();
+		Assert.Equal(1, SaveManager.GetInt("hasThoughtCars", 0));
+		Assert.Equal(7, SaveManager.GetInt("neverSaved", 7));
+		Assert.Equal("fallback", SaveManager.GetString("neverSaved", "fallback"));
+	}
+
+	// A new game empties its slot and starts without progress, items or read logs; the other
+	// slots keep their saves.
+	[Fact]
+	public void ClearingTheSlotStartsFromNothingAndLeavesTheOthers()
+	{
+		NewGame(1);
+		UserData.canShoot = true;
+		SaveManager.Save();
+		SaveManager.saveSlot = 3;
+		SaveManager.Save();
+		Inventory.inventory.Add(new Item("Wire", "A length of wire", "wire", null));
+
+		SaveManager.ClearCurrentSaveSlot();
+		Assert.False(SaveManager.hasSlot3SaveData);
+		Assert.True(SaveManager.hasSlot1SaveData);
+		Assert.False(UserData.canShoot);
+		Assert.Empty(Inventory.inventory);
+		Assert.Equal(0, SaveManager.GetInt("canShoot", 0));
+
+		SaveManager.saveSlot = 1;
+		LoadSave();
+		Assert.True(UserData.canShoot);
+	}
+
+	// An object registered twice keeps one entry, with the later argument: the lab's PDA counts as
+	// read on a load only when its read tag came last.
+	[Fact]
+	public void TheLaterArgumentOfAnObjectIsTheOneItsHookGets()
+	{
+		InLevel(level => new GameObject("ScavengerPDA").AddComponent<LabPDA>());
+		NewGame(1);
+		GameObject pda = Object.FindObjectsOfType<LabPDA>()[0].gameObject;
+		SaveManager.AddGameObjectToSaveList(pda, "Unread");
+		SaveManager.AddGameObjectToSaveList(pda, "ReadScavLog");
+		SaveManager.Save();
+		LoadSave();
+		Assert.Single(Inventory.viewedLogs);
+
+		pda = Object.FindObjectsOfType<LabPDA>()[0].gameObject;
+		SaveManager.AddGameObjectToSaveList(pda, "Unread");
+		SaveManager.Save();
+		LoadSave();
+		Assert.Empty(Inventory.viewedLogs);
+	}
+}
