@@ -42,6 +42,13 @@ public class AudioTests : GameTest, IDisposable
 		return go;
 	}
 
+	static AudioSource Source(GameObject holder, string clip)
+	{
+		foreach (AudioSource source in holder.transform.GetComponentsInChildren<AudioSource>())
+			if (source.clip != null && source.clip.name == clip) return source;
+		return null;
+	}
+
 	// Job 31.
 	[Fact]
 	public void PostedEventPlaysItsClipReplaysAndStops()
@@ -151,11 +158,39 @@ public class AudioTests : GameTest, IDisposable
 		Assert.Empty(Host.exceptions);
 	}
 
-	static AudioSource Source(GameObject holder, string clip)
+	// Job 33: the music state across a save and a load.
+	[Fact]
+	public void MusicAndAmbienceStatesAreSavedWithoutCombatAndRestoredOnLoad()
 	{
-		foreach (AudioSource source in holder.transform.GetComponentsInChildren<AudioSource>())
-			if (source.clip != null && source.clip.name == clip) return source;
-		return null;
+		Host.LoadLevel("Level2");
+		Host.Run(0.1f);
+		GameObject labs = null;
+		Host.Build(() =>
+		{
+			labs = new GameObject("LabsSwitch");
+			AudioAreaSwitchTrigger ambience = labs.AddComponent<AudioAreaSwitchTrigger>();
+			ambience.switchName = "E2_Ambience";
+			ambience.inName = "Labs";
+			MusicSwitchTrigger music = labs.AddComponent<MusicSwitchTrigger>();
+			music.switchName = "E2_Music";
+			music.inName = "Labs";
+		});
+		labs.SendMessage("OnTriggerEnter", Samus.instance.controller);
+		AudioWrapper.EnemySpottedPlayer(new GameObject("Enemy"));
+		Assert.Equal("Combat", AudioWrapper.E2_Music);
+		SaveManager.Save();
+
+		// Through the loading screen, then the restored states crossfade in.
+		SaveManager.Load();
+		Host.Run(3.5f);
+		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.False(AudioWrapper.inCombat);
+		Assert.Equal("Labs", AudioWrapper.E2_Music);
+		Assert.Equal("Labs", E2_Music.instance.lastSavedState);
+		GameObject holder = UnityEngine.Object.FindObjectsOfType<Level2AmbienceAndMusic>()[0].gameObject;
+		Assert.True(Source(holder, "E2_Amb_Labs").isPlaying);
+		Assert.Null(Source(holder, "E2_Amb_Opening"));
+		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
