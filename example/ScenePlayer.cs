@@ -156,6 +156,7 @@ public static partial class Scenes
 		mainCamera.AddComponent<CC_FastVignette>();
 		mainCamera.AddComponent<FastBloom>();
 		mainCamera.AddComponent<ApplyBrightness>();
+		mainCamera.AddComponent<LetterBox>();
 		GameObject camoCamera = Inactive(Part("CamoCamera", cameras.transform));
 		camoCamera.AddComponent<Camera>();
 		samus.camoCamera = camoCamera;
