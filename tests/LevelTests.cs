@@ -9,17 +9,30 @@ using Xunit;
 /// a test sends the trigger messages that touching colliders would, and hands a shot to the
 /// collider its ray would meet.
 /// </summary>
-public class LevelTests : GameTest
+public class LevelTests : GameTest, System.IDisposable
 {
-	/// <summary>
-	/// The game keeps this state in statics across levels: a fresh game starts without it.
-	/// </summary>
 	public LevelTests()
+	{
+		Fresh();
+	}
+
+	void System.IDisposable.Dispose()
+	{
+		Fresh();
+		Dispose();
+	}
+
+	/// <summary>
+	/// The game keeps this state in statics across levels, and a new game does not clear it: each
+	/// test starts, and leaves, a fresh game.
+	/// </summary>
+	static void Fresh()
 	{
 		AudioWrapper.ResetOnLoad();
 		Mainframe.hacked = false;
 		SlugQueen.foraging = false;
 		MainMenu.skipToCredits = false;
+		UserData.hasSemiAuto = false;
 	}
 
 	/// <summary>
@@ -869,7 +882,6 @@ public class LevelTests : GameTest
 		Assert.True(MainMenu.skipToCredits);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Empty(Host.exceptions);
-		MainMenu.skipToCredits = false;
 	}
 
 	[Fact]
