@@ -255,20 +255,7 @@ public class LevelTests : GameTest, System.IDisposable
 		SaveManager.Save();
 
 		// The loading screen, then the level as saved.
-		Host.sceneBuilder = name =>
-		{
-			if (name == "Loading")
-			{
-				new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
-				new GameObject("FadeInOut").AddComponent<FadeInOut>();
-				new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
-			}
-			else
-			{
-				Scenes.BuildLevel(name);
-				Queen();
-			}
-		};
+		InLevel(name => Queen());
 		SaveManager.Load();
 		RunUntil(() => SlugQueen.instance != null && SlugQueen.instance != queen, 5f);
 		Host.Frame();
