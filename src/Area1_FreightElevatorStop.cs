@@ -64,8 +64,7 @@ public class Area1_FreightElevatorStop : AudioEvent {
 			audioArea1_FreightElevatorStop_Asset.Play();
 		}
 			// The message reaches components on this same GameObject only, and is ignored if none
-			// handles it. A handler that returns IEnumerator is not run as a coroutine by
-			// SendMessage.
+			// handles it.
 			gameObject.SendMessage("_audioArea1_FreightElevatorLoop_Asset_Stop", 0.25f, SendMessageOptions.DontRequireReceiver); 
 		}
 	}

@@ -82,8 +82,8 @@ WwiseClipInfo wwiseClipInfo_Gore = E2_HandScanner_Gore_Asset.ReturnClip();
 	            audioE2_HandScanner_Gore_Asset.volume = wwiseClipInfo_Gore.volume * busVolume;
 
 	            volume = wwiseClipInfo_Gore.volume;
-	            // Both sources use the same local pitch field, so a bus pitch change scales both
-	            // alike.
+	            // Both sources share the one pitch field, which this clip's pitch overwrites, so a
+	            // bus pitch change scales both alike.
 	            audioE2_HandScanner_Gore_Asset.pitch = wwiseClipInfo_Gore.pitch * busPitch;
 
 	            pitch = wwiseClipInfo_Gore.pitch;
