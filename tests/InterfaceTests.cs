@@ -343,15 +343,26 @@ public class InterfaceTests : GameTest
 		Assert.Equal(32, centered.fontSize);
 	}
 
-	// The skip key leaves the intro for the first level through the loading screen, marking the
-	// skip so the intro's own scripts do not load their next scene; a new intro starts unskipped.
+	// Holding the activate key, as the hint says, leaves the intro for the first level through the
+	// loading screen, marking the skip so the intro's own scripts do not load their next scene; a
+	// tap does not skip, and a new intro starts unskipped.
 	[Fact]
-	public void IntroSkipperLoadsTheFirstLevelAndMarksTheSkip()
+	public void HoldingActivateSkipsTheIntroToTheFirstLevel()
 	{
 		Inputs.ConfigureForKeyboardMouse();
-		Host.Build(() => new GameObject("IntroSkipper").AddComponent<IntroSkipper>());
-		Host.Press(KeyCode.Escape);
-		Host.Frame();
+		Host.Build(() =>
+		{
+			new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
+			new GameObject("IntroSkipper").AddComponent<IntroSkipper>();
+		});
+		Host.Press(Inputs.keyActivate);
+		Host.Run(1.5f);
+		Assert.False(IntroSkipper.skipping);
+		Assert.Contains(Strings.HoldToSkip, Host.guiText);
+
+		Host.Hold(Inputs.keyActivate, true);
+		for (int i = 0; i < 100 && !IntroSkipper.skipping; i++) Host.Frame();
+		Host.Hold(Inputs.keyActivate, false);
 		Assert.True(IntroSkipper.skipping);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("Level1", LoadingScreen.levelToLoad);
