@@ -173,10 +173,7 @@ public class SaveManager : MonoBehaviour {
             SetInt("SaveListHasArg" + i, savedArgs[i] != null ? 1 : 0);
             SetString("SaveListArg" + i, savedArgs[i] ?? string.Empty);
         }
-        if (Samus.instance != null)
-        {
-            Samus.instance.SaveManager_Save();
-        }
+        Samus.instance.SaveManager_Save();
         UserData.Save();
         AudioWrapper.Save();
 
@@ -194,10 +191,7 @@ public class SaveManager : MonoBehaviour {
         pending.Clear();
         CheckForSaveSlotContent();
 
-        if (Samus.instance != null)
-        {
-            Samus.instance.ShowSaveText();
-        }
+        Samus.instance.ShowSaveText();
     }
 
     /// <summary>
@@ -279,10 +273,7 @@ public class SaveManager : MonoBehaviour {
         }
         restore = false;
         AudioWrapper.Load();
-        if (Samus.instance != null)
-        {
-            Samus.instance.SaveManager_Load();
-        }
+        Samus.instance.SaveManager_Load();
 
         Dictionary<string, GameObject> scene = new Dictionary<string, GameObject>();
         foreach (Transform t in FindObjectsOfType<Transform>())
