@@ -128,19 +128,19 @@ namespace UnityEngine
 			while (fixedTimeLeft >= frameTime)
 			{
 				fixedTimeLeft -= frameTime;
-				foreach (MonoBehaviour m in Behaviours()) Call(m, "FixedUpdate", null, false);
+				SendToStarted("FixedUpdate");
 			}
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "Update", null, false);
+			SendToStarted("Update");
 			StepCoroutines();
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.EngineUpdate(Time.deltaTime);
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "LateUpdate", null, false);
+			SendToStarted("LateUpdate");
 			FlushDestroy();
 			guiText.Clear();
 			Event.current = new Event();
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "OnGUI", null, false);
+			SendToStarted("OnGUI");
 			Event.current = null;
 			FlushDestroy();
 			if (pendingOperation != null && pendingOperation.allowActivation)
@@ -170,6 +170,13 @@ namespace UnityEngine
 				}
 			}
 			return list;
+		}
+
+		// The messages of a frame reach a behaviour only once its Start has run, as in the engine.
+		static void SendToStarted(string methodName)
+		{
+			foreach (MonoBehaviour m in Behaviours())
+				if (m.started) Call(m, methodName, null, false);
 		}
 
 		internal static void ComponentAdded(Component c)
