@@ -134,7 +134,7 @@ namespace UnityEngine
 	// A state plays for its clip's length, then stops unless the clip loops.
 	public class Animation : Behaviour
 	{
-		readonly List<AnimationState> states = new List<AnimationState>();
+		List<AnimationState> states = new List<AnimationState>();
 
 		public Animation() { playAutomatically = true; }
 
@@ -150,6 +150,9 @@ namespace UnityEngine
 			RemoveClip(newName);
 			states.Add(new AnimationState(newName, clip));
 		}
+
+		// A copy made by Instantiate gets states of its own, for the same clips.
+		internal void CopyStates(Animation source) { states = source.states.ConvertAll(s => new AnimationState(s.name, s.clip)); }
 
 		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 

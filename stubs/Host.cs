@@ -323,12 +323,24 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					object value = f.GetValue(source);
-					Object o = value as Object;
-					if (!ReferenceEquals(o, null) && map.ContainsKey(o)) value = map[o];
-					f.SetValue(copy, value);
+					f.SetValue(copy, Remap(f.GetValue(source), map));
 				}
 			}
+			// The copy's animation states are its own.
+			Animation anim = copy as Animation;
+			if (anim != null) anim.CopyStates((Animation)source);
+		}
+
+		// An array is copied, element by element, as the engine copies a serialized one.
+		static object Remap(object value, Dictionary<Object, Object> map)
+		{
+			Object o = value as Object;
+			if (!ReferenceEquals(o, null)) return map.ContainsKey(o) ? map[o] : o;
+			Array array = value as Array;
+			if (array == null) return value;
+			array = (Array)array.Clone();
+			for (int i = 0; i < array.Length; i++) array.SetValue(Remap(array.GetValue(i), map), i);
+			return array;
 		}
 
 		internal static Type FindComponentType(string name)
