@@ -203,7 +203,7 @@ namespace UnityEngine
 		internal static void AwakeHierarchy(GameObject go)
 		{
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			Collect(go, all, true);
+			Collect(go, all);
 			pendingAwake.AddRange(all);
 			if (building == 0) FlushAwake();
 		}
@@ -211,7 +211,7 @@ namespace UnityEngine
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			Collect(go, all, true);
+			Collect(go, all);
 			if (nowActive)
 			{
 				foreach (MonoBehaviour m in all)
@@ -225,7 +225,7 @@ namespace UnityEngine
 			{
 				List<MonoBehaviour> before = new List<MonoBehaviour>();
 				go.activeSelf = true;
-				Collect(go, before, true);
+				Collect(go, before);
 				go.activeSelf = false;
 				foreach (MonoBehaviour m in before)
 				{
@@ -235,13 +235,13 @@ namespace UnityEngine
 			}
 		}
 
-		// Components of type T on go and its children; only active ones unless all is set.
-		internal static void Collect<T>(GameObject go, List<T> found, bool activeOnly) where T : class
+		// Components of type T on go and its active children.
+		internal static void Collect<T>(GameObject go, List<T> found) where T : class
 		{
-			if (go.destroyed || !go.activeSelf && activeOnly) return;
+			if (go.destroyed || !go.activeSelf) return;
 			foreach (Component c in go.components)
 				if (!c.destroyed && c is T) found.Add(c as T);
-			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, found, activeOnly);
+			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, found);
 		}
 
 		static void FlushDestroy()

@@ -185,7 +185,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			List<T> found = new List<T>();
-			Host.Collect(this, found, true);
+			Host.Collect(this, found);
 			return found.Count > 0 ? found[0] : null;
 		}
 
@@ -204,7 +204,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			Host.Collect(this, all, true);
+			Host.Collect(this, all);
 			foreach (MonoBehaviour m in all) received |= Host.Call(m, methodName, null, true);
 			if (!received) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
@@ -235,10 +235,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 
+		// Inactive children left out, as the engine's default.
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			List<T> found = new List<T>();
-			Host.Collect(owner, found, false);
+			Host.Collect(owner, found);
 			return found.ToArray();
 		}
 
