@@ -244,6 +244,9 @@ namespace UnityEngine
 			return null;
 		}
 
+		// A fresh start reads the folders again.
+		internal static void Unload() { loaded.Clear(); }
+
 		static Object Read(string file)
 		{
 			switch (Path.GetExtension(file).ToLowerInvariant())

@@ -99,6 +99,9 @@ namespace UnityEngine
 			pendingAwake.Clear();
 			pendingLevel = null;
 			pendingOperation = null;
+			Resources.Unload();
+			AudioListener.volume = 1f;
+			GUI.skin = null;
 			guiText.Clear();
 			exceptions.Clear();
 			quitRequested = false;
