@@ -41,7 +41,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> toTap = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> toHold = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
-		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> heldOn = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();
@@ -82,7 +81,6 @@ namespace UnityEngine
 			toTap.Clear();
 			toHold.Clear();
 			released.Clear();
-			axes.Clear();
 			held.Clear();
 			down.Clear();
 			up.Clear();
@@ -103,11 +101,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		public static float GetAxis(string axisName)
-		{
-			float value;
-			return axes.TryGetValue(axisName, out value) ? value : 0f;
-		}
+		// No stick is moved: every axis rests at 0.
+		public static float GetAxis(string axisName) { return 0f; }
 
 		// The engine's key names: "a", "space", "left shift", "joystick button 0", ...
 		static KeyCode KeyFromName(string name)

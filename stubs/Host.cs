@@ -26,7 +26,7 @@ namespace UnityEngine
 		// Exceptions that scripts threw; the engine logs them and runs on.
 		public static readonly List<Exception> exceptions = new List<Exception>();
 		public static bool quitRequested;
-		public static int frameCount;
+		internal static int frameCount;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
@@ -77,8 +77,6 @@ namespace UnityEngine
 			if (down) Input.toHold.Add(key);
 			else Input.released.Add(key);
 		}
-
-		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
 		/// <summary>A clip for an Animation, as the scene's assets would give it.</summary>
 		public static AnimationClip Clip(float length, bool loop) { return new AnimationClip(length, loop); }

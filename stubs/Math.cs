@@ -73,10 +73,10 @@ namespace UnityEngine
 
 	public struct Vector4
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		internal float x;
+		internal float y;
+		internal float z;
+		internal float w;
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
@@ -85,12 +85,12 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		internal float x;
+		internal float y;
+		internal float z;
+		internal float w;
 
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
