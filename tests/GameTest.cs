@@ -7,7 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh engine for each test, with its saves in a folder of its own.
+/// A fresh engine for each test, with its saves in a folder of its own, and a new game in slot 1
+/// (the game keeps its progress in statics).
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -19,6 +20,8 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		AudioWrapper.ResetOnLoad();
 		Scenes.Install();
+		SaveManager.saveSlot = 1;
+		SaveManager.ClearCurrentSaveSlot();
 	}
 
 	/// <summary>

@@ -15,7 +15,6 @@ public class InterfaceTests : GameTest
 	static void LoadLevel()
 	{
 		Strings.SetLanguageToEnglish();
-		SaveManager.ClearCurrentSaveSlot();
 		Host.LoadLevel("Level1");
 		Host.Frame();
 		Inputs.ConfigureForKeyboardMouse();

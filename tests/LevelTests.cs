@@ -42,7 +42,6 @@ public class LevelTests : GameTest, System.IDisposable
 	static Samus StartLevel(string level = "Level2")
 	{
 		Strings.SetLanguageToEnglish();
-		SaveManager.ClearCurrentSaveSlot();
 		Host.LoadLevel(level);
 		Host.Frame();
 		Inputs.ConfigureForKeyboardMouse();

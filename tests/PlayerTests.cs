@@ -9,12 +9,6 @@ using Xunit;
 /// </summary>
 public class PlayerTests : GameTest
 {
-	public PlayerTests()
-	{
-		// A game without progress: no blaster, no cloak.
-		UserData.Clear();
-	}
-
 	/// <summary>
 	/// Loads a level with the player in it; a tap of Q hands the controls to the keyboard, as the
 	/// game does with the device last used.
