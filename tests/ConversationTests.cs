@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// Conversations, computer screens and test stations (jobs 17 to 19 of jobs.md): a conversation
 /// built by name and shown by the dialogue system, a terminal's screens, and a test station passed
-/// for a merit point. English lines go on by themselves once typed; the last line of a
+/// for a merit point; and the merit points' achievements (job 11). English lines go on by themselves once typed; the last line of a
 /// conversation waits for the dialogue key.
 /// </summary>
 public class ConversationTests : GameTest
@@ -154,54 +154,60 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 19: a test station passed after its scan; the fourth merit point is an achievement.
+	// Job 19: a test station passed after its scan gives a merit point.
 	[Fact]
-	public void PassingATestStationGivesAMeritPointAndTheFourthAnAchievement()
+	public void PassingATestStationGivesAMeritPoint()
 	{
 		StartLevel();
-		Steamworks.SteamInterface = new Steamworks.Interface();
-		try
+		UserData.level2MeritPoints = 3;
+		UserData.hasSeenCrucifictions = false;
+		FlowerVase.hasFlowers = true;
+		DomesticMantinenceComputer.season = Strings.lvl2DomesticTerminalSeasonWinter;
+		DiningRoomTestSpeaker speaker = null;
+		Host.Build(() =>
 		{
-			UserData.level2MeritPoints = 3;
-			UserData.hasSeenCrucifictions = false;
-			FlowerVase.hasFlowers = true;
-			DomesticMantinenceComputer.season = Strings.lvl2DomesticTerminalSeasonWinter;
-			DiningRoomTestSpeaker speaker = null;
-			Host.Build(() =>
-			{
-				GameObject go = new GameObject("DiningRoomTestSpeaker");
-				go.transform.position = new Vector3(1f, 0f, 0f);
-				speaker = go.AddComponent<DiningRoomTestSpeaker>();
-				speaker.conversationName = "Dining Room 1_1";
-				speaker.conversationEndName = "Dining Room 1_2";
-				speaker.myRenderer = go.AddComponent<MeshRenderer>();
-				speaker.ray = new GameObject("Ray");
-				speaker.ray.SetActive(false);
-			});
-			Host.Frame();
+			GameObject go = new GameObject("DiningRoomTestSpeaker");
+			go.transform.position = new Vector3(1f, 0f, 0f);
+			speaker = go.AddComponent<DiningRoomTestSpeaker>();
+			speaker.conversationName = "Dining Room 1_1";
+			speaker.conversationEndName = "Dining Room 1_2";
+			speaker.myRenderer = go.AddComponent<MeshRenderer>();
+			speaker.ray = new GameObject("Ray");
+			speaker.ray.SetActive(false);
+		});
+		Host.Frame();
 
-			speaker.SendMessage("Talk");
-			Assert.True(RunUntil(() => Shows(">Ask for a scan"), 10f));
-			// The option about the crosses stays hidden until the crosses have been seen.
-			Assert.True(Shows(">Complain about the task"));
-			Assert.False(Shows(">Ask about the crosses"));
-			Pick("Ask for a scan");
-			Close("The flowers are in place.");
-			Assert.True(RunUntil(() => speaker.ray.activeInHierarchy, 1f));
-			// Flowers with the season set to winter take the third branch of the scan's gate.
-			Close("The flowers match the season. Test passed.");
+		speaker.SendMessage("Talk");
+		Assert.True(RunUntil(() => Shows(">Ask for a scan"), 10f));
+		// The option about the crosses stays hidden until the crosses have been seen.
+		Assert.True(Shows(">Complain about the task"));
+		Assert.False(Shows(">Ask about the crosses"));
+		Pick("Ask for a scan");
+		Close("The flowers are in place.");
+		Assert.True(RunUntil(() => speaker.ray.activeInHierarchy, 1f));
+		// Flowers with the season set to winter take the third branch of the scan's gate.
+		Close("The flowers match the season. Test passed.");
 
-			Assert.Equal(4, UserData.level2MeritPoints);
-			Assert.Equal(4, SaveManager.GetInt("level2MeritPoints", 0));
-			Assert.Equal(new[] { "Domesticated" }, Steamworks.SteamInterface.Stats.achieved);
-			Assert.False(speaker.ray.activeInHierarchy);
-			Assert.NotEqual(Samus.State.NIS, Samus.state);
-			Assert.Empty(Host.exceptions);
-		}
-		finally
-		{
-			Steamworks.SteamInterface = null;
-		}
+		Assert.Equal(4, UserData.level2MeritPoints);
+		Assert.Equal(4, SaveManager.GetInt("level2MeritPoints", 0));
+		Assert.False(speaker.ray.activeInHierarchy);
+		Assert.NotEqual(Samus.State.NIS, Samus.state);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Job 11: the merit points that are achievements are granted through Steam while it runs: the
+	// fourth, reached without Steam, grants nothing then or later; the eighth does, and is stored.
+	[Fact]
+	public void MeritPointAchievementsAreGrantedOnlyThroughSteam()
+	{
+		UserData.level2MeritPoints = 3;
+		UserData.AddMeritPoint();
+		Steamworks.StatsInterface stats = (Steamworks.SteamInterface = new Steamworks.Interface()).Stats;
+		for (int i = 0; i < 4; i++) UserData.AddMeritPoint();
+
+		Assert.Equal(8, UserData.level2MeritPoints);
+		Assert.Equal(new[] { "Validated" }, stats.achieved);
+		Assert.Equal(1, stats.stores);
 	}
 
 	[Fact]

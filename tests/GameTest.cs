@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
 		Scenes.Install();
 		SaveManager.saveSlot = 1;
 		SaveManager.ClearCurrentSaveSlot();
+		// Steam is not running unless the test's own call sets it.
+		Steamworks.SteamInterface = null;
 	}
 
 	/// <summary>
