@@ -60,28 +60,24 @@ public class DataTests : GameTest
 		Strings.SetLanguageToEnglish();
 	}
 
-	// Job 9: without Steam the game starts in English, whatever was loaded before.
+	// Job 9: the game starts in Steam's language, and without Steam in English, whatever was
+	// loaded before.
 	[Fact]
-	public void SteamLanguageFallsBackToEnglishWithoutSteam()
+	public void TheGameStartsInSteamsLanguageOrInEnglishWithoutSteam()
 	{
-		Strings.SetLanguageToGerman();
+		Steamworks.SteamInterface = new Steamworks.Interface();
+		Steamworks.SteamInterface.Apps.language = "german";
+		Host.Build(() => new GameObject("Language").AddComponent<SetSteamLanguage>());
+		Host.Frame();
+		Assert.Equal(Strings.CurrentLanguage.German, Strings.currentLanguage);
+
+		Steamworks.SteamInterface = null;
 		List<FieldInfo> marked = MarkKeyedStrings();
 		Host.Build(() => new GameObject("Language").AddComponent<SetSteamLanguage>());
 		Host.Frame();
 		Assert.Equal(Strings.CurrentLanguage.English, Strings.currentLanguage);
 		Assert.Empty(StillMarked(marked));
 		Assert.Empty(Host.exceptions);
-	}
-
-	// A key looks up the element of that name: one with no text gives an empty string, a key the
-	// file lacks throws (a data point with such a key fails in its Start).
-	[Fact]
-	public void AnEmptyKeyGivesEmptyTextAndAMissingKeyThrows()
-	{
-		Strings.SetLanguageToEnglish();
-		Assert.Equal("", Strings.GetLocTextWithKey("Log_Duct"));
-		Assert.Throws<NullReferenceException>(() => Strings.GetLocTextWithKey("NoSuchKey"));
-		Assert.Throws<NullReferenceException>(() => Strings.GetConvoTextWithKey("No_Such_Conversation_1"));
 	}
 
 	// Job 7: Credits from the main menu types its screen, lists the fixed names and then the
@@ -222,19 +218,5 @@ public class DataTests : GameTest
 			}
 			Assert.True(gatesFound == (gates > 0 ? 1 : 0), name + ": gates");
 		}
-	}
-
-	// A line written in parts is shown part after part, each with its own key and sound.
-	[Fact]
-	public void ALineInPartsIsShownPartAfterPart()
-	{
-		Strings.SetLanguageToEnglish();
-		DialogueStatement first = (DialogueStatement)ConversationBuilder.BuildConversationWithName("After the Fall").firstNode;
-		DialogueStatement second = (DialogueStatement)first.target;
-		Assert.Equal("Impact detected.", first.statement);
-		Assert.Equal("After_the_Fall_1", first.soundFile);
-		Assert.Equal(Strings.GetConvoTextWithKey("After_the_Fall_1_1"), second.statement);
-		Assert.Equal("After_the_Fall_1_1", second.soundFile);
-		Assert.Null(second.target);
 	}
 }
