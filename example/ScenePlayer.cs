@@ -63,8 +63,8 @@ public static partial class Scenes
 
 		Transform spine = Part("Spine", model.transform, 0f, 0.3f).transform;
 		samus.spine = spine;
-		samus.neck = Part("Neck", spine, 0f, 0.6f).transform;
-		Part("Head", samus.neck).tag = "PlayerHead";
+		Transform neck = Part("Neck", spine, 0f, 0.6f).transform;
+		Part("Head", neck).tag = "PlayerHead";
 		Part("Chest", spine, 0f, 0.3f).tag = "PlayerChest";
 		samus.rArm = Part("RArm", spine, 0.3f, 0.4f).transform;
 		samus.lArm = Part("LArm", spine, -0.3f, 0.4f).transform;
@@ -76,9 +76,6 @@ public static partial class Scenes
 		samus.blasterRen = weapon.AddComponent<MeshRenderer>();
 		samus.gunBarrel = Part("GunBarrel", weapon.transform).transform;
 		samus.flashPoint = Part("FlashPoint", samus.gunBarrel).transform;
-		samus.gunLightSlot = Part("GunLightSlot", samus.gunBarrel).transform;
-		samus.spotPointR = Part("SpotPointR", samus.gunBarrel).transform;
-		samus.spotPointL = Part("SpotPointL", samus.gunBarrel).transform;
 		samus.barrelLight = Lamp("BarrelLight", samus.gunBarrel, false);
 		samus.barrelLightEnv = Lamp("BarrelLightEnv", samus.gunBarrel, false);
 		samus.gunLightCone = Inactive(Part("GunLightCone", samus.gunBarrel));
@@ -91,7 +88,7 @@ public static partial class Scenes
 		samus.laser = Part("Laser", t).AddComponent<LineRenderer>();
 		samus.laser.enabled = false;
 
-		samus.headLight = Lamp("HeadLight", samus.neck, true);
+		samus.headLight = Lamp("HeadLight", neck, true);
 		samus.gunSpotlight = Lamp("GunSpotlight", samus.gunBarrel, false);
 		samus.gunSpotlightL = Lamp("GunSpotlightL", samus.gunBarrel, false);
 		samus.gunSpotlightR = Lamp("GunSpotlightR", samus.gunBarrel, false);
@@ -119,7 +116,7 @@ public static partial class Scenes
 		samus.coverColliderRight = Probe("CoverColliderRight", t, 0.6f, -0.5f);
 		samus.hangColliderLeft = Probe("HangColliderLeft", t, -0.5f, 1.3f);
 		samus.hangColliderRight = Probe("HangColliderRight", t, 0.5f, 1.3f);
-		samus.hitColliderHead = HitBox("HitColliderHead", samus.neck, samus, HitCollider.HitBoxType.head);
+		samus.hitColliderHead = HitBox("HitColliderHead", neck, samus, HitCollider.HitBoxType.head);
 		samus.hitColliderBody = HitBox("HitColliderBody", spine, samus, HitCollider.HitBoxType.body);
 
 		samus.gunAudioSource = Part("GunAudioSource", samus.gunBarrel);
@@ -135,7 +132,6 @@ public static partial class Scenes
 		samus.shieldShatter = Effect("ShieldShatter", effects);
 		samus.gunImpactEffect_Rock = Effect("GunImpactRock", effects);
 		samus.gunImpactEffect_Sparks = Effect("GunImpactSparks", effects);
-		samus.gunImpactEffect_Shield = Effect("GunImpactShield", effects);
 		samus.acidImpactEffect = Effect("AcidImpact", effects);
 		samus.headExplodeEffect = Effect("HeadExplode", effects);
 

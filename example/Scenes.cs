@@ -98,13 +98,10 @@ public static partial class Scenes
 	static void BuildIntro()
 	{
 		IntroScene();
-		GameObject music = new GameObject("Music");
-		music.AddComponent<Intro_Start>();
+		new GameObject("Music").AddComponent<Intro_Start>();
 		Intro intro = new GameObject("Intro").AddComponent<Intro>();
-		intro.anim = intro.gameObject.AddComponent<Animation>();
 		intro.mat = new Material((Shader)null);
 		intro.text = new GameObject("Text").AddComponent<TextMesh>();
-		intro.music = music;
 	}
 
 	/// <summary>
@@ -114,9 +111,7 @@ public static partial class Scenes
 	static void BuildIntroTitle()
 	{
 		IntroScene();
-		GameObject writer = new GameObject("BlurryTextWriter");
-		writer.AddComponent<AudioSource>();
-		writer.AddComponent<BlurryTextWriter>();
+		new GameObject("BlurryTextWriter").AddComponent<BlurryTextWriter>();
 		new GameObject("Music").AddComponent<Intro_1>();
 		AscentionTitle title = new GameObject("AscentionTitle").AddComponent<AscentionTitle>();
 		title.text = new GameObject("Text").AddComponent<TextMesh>();
