@@ -16,7 +16,6 @@ public class DataTests : GameTest
 	/// </summary>
 	static List<FieldInfo> MarkKeyedStrings()
 	{
-		if (Strings.currentLanguageDoc == null) Strings.SetLanguageToEnglish();
 		List<FieldInfo> marked = new List<FieldInfo>();
 		foreach (FieldInfo f in typeof(Strings).GetFields(BindingFlags.Public | BindingFlags.Static))
 		{
@@ -57,7 +56,6 @@ public class DataTests : GameTest
 		Assert.Equal(Strings.CurrentLanguage.Italian, Strings.currentLanguage);
 		Strings.SetLanguage("Klingon");
 		Assert.Equal(Strings.CurrentLanguage.Italian, Strings.currentLanguage);
-		Strings.SetLanguageToEnglish();
 	}
 
 	// Job 9: the game starts in Steam's language, and without Steam in English, whatever was
@@ -176,7 +174,6 @@ public class DataTests : GameTest
 	[Fact]
 	public void EveryConversationIsFoundAndEveryLinkLeadsToAnEntry()
 	{
-		Strings.SetLanguageToEnglish();
 		foreach (object[] c in conversations)
 		{
 			string name = (string)c[0];

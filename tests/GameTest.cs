@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh engine for each test, with its saves in a folder of its own, and a new game in slot 1
-/// (the game keeps its progress in statics).
+/// A fresh engine for each test, with its saves in a folder of its own, and a new game in slot 1,
+/// in English (the game keeps its progress and language in statics).
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		AudioWrapper.ResetOnLoad();
 		Scenes.Install();
+		Strings.SetLanguageToEnglish();
 		SaveManager.saveSlot = 1;
 		SaveManager.ClearCurrentSaveSlot();
 		// Steam is not running unless the test's own call sets it.
@@ -44,7 +45,6 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static void NewGame(int slot)
 	{
-		Strings.SetLanguageToEnglish();
 		SaveManager.saveSlot = slot;
 		SaveManager.ClearCurrentSaveSlot();
 		Host.LoadLevel("Level1");

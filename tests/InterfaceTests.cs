@@ -14,7 +14,6 @@ public class InterfaceTests : GameTest
 	/// </summary>
 	static void LoadLevel()
 	{
-		Strings.SetLanguageToEnglish();
 		Host.LoadLevel("Level1");
 		Host.Frame();
 		Inputs.ConfigureForKeyboardMouse();

@@ -41,7 +41,6 @@ public class LevelTests : GameTest, System.IDisposable
 	/// </summary>
 	static Samus StartLevel(string level = "Level2")
 	{
-		Strings.SetLanguageToEnglish();
 		Host.LoadLevel(level);
 		Host.Frame();
 		Inputs.ConfigureForKeyboardMouse();
