@@ -26,7 +26,7 @@ namespace UnityEngine
 		// Exceptions that scripts threw; the engine logs them and runs on.
 		public static readonly List<Exception> exceptions = new List<Exception>();
 		public static bool quitRequested;
-		public static int frameCount;
+		internal static int frameCount;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
@@ -78,8 +78,6 @@ namespace UnityEngine
 			else Input.released.Add(key);
 		}
 
-		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
-
 		/// <summary>A clip for an Animation, as the scene's assets would give it.</summary>
 		public static AnimationClip Clip(float length, bool loop) { return new AnimationClip(length, loop); }
 
@@ -99,6 +97,9 @@ namespace UnityEngine
 			pendingAwake.Clear();
 			pendingLevel = null;
 			pendingOperation = null;
+			Resources.Unload();
+			AudioListener.volume = 1f;
+			GUI.skin = null;
 			guiText.Clear();
 			exceptions.Clear();
 			quitRequested = false;
@@ -128,19 +129,19 @@ namespace UnityEngine
 			while (fixedTimeLeft >= frameTime)
 			{
 				fixedTimeLeft -= frameTime;
-				foreach (MonoBehaviour m in Behaviours()) Call(m, "FixedUpdate", null, false);
+				SendToStarted("FixedUpdate");
 			}
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "Update", null, false);
+			SendToStarted("Update");
 			StepCoroutines();
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.EngineUpdate(Time.deltaTime);
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "LateUpdate", null, false);
+			SendToStarted("LateUpdate");
 			FlushDestroy();
 			guiText.Clear();
 			Event.current = new Event();
-			foreach (MonoBehaviour m in Behaviours()) Call(m, "OnGUI", null, false);
+			SendToStarted("OnGUI");
 			Event.current = null;
 			FlushDestroy();
 			if (pendingOperation != null && pendingOperation.allowActivation)
@@ -172,6 +173,13 @@ namespace UnityEngine
 			return list;
 		}
 
+		// The messages of a frame reach a behaviour only once its Start has run, as in the engine.
+		static void SendToStarted(string methodName)
+		{
+			foreach (MonoBehaviour m in Behaviours())
+				if (m.started) Call(m, methodName, null, false);
+		}
+
 		internal static void ComponentAdded(Component c)
 		{
 			MonoBehaviour m = c as MonoBehaviour;
@@ -196,7 +204,7 @@ namespace UnityEngine
 		internal static void AwakeHierarchy(GameObject go)
 		{
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			Collect(go, all, true);
+			Collect(go, all);
 			pendingAwake.AddRange(all);
 			if (building == 0) FlushAwake();
 		}
@@ -204,7 +212,7 @@ namespace UnityEngine
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			Collect(go, all, true);
+			Collect(go, all);
 			if (nowActive)
 			{
 				foreach (MonoBehaviour m in all)
@@ -218,7 +226,7 @@ namespace UnityEngine
 			{
 				List<MonoBehaviour> before = new List<MonoBehaviour>();
 				go.activeSelf = true;
-				Collect(go, before, true);
+				Collect(go, before);
 				go.activeSelf = false;
 				foreach (MonoBehaviour m in before)
 				{
@@ -228,13 +236,13 @@ namespace UnityEngine
 			}
 		}
 
-		// Components of type T on go and its children; only active ones unless all is set.
-		internal static void Collect<T>(GameObject go, List<T> found, bool activeOnly) where T : class
+		// Components of type T on go and its active children.
+		internal static void Collect<T>(GameObject go, List<T> found) where T : class
 		{
-			if (go.destroyed || !go.activeSelf && activeOnly) return;
+			if (go.destroyed || !go.activeSelf) return;
 			foreach (Component c in go.components)
 				if (!c.destroyed && c is T) found.Add(c as T);
-			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, found, activeOnly);
+			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, found);
 		}
 
 		static void FlushDestroy()
@@ -316,12 +324,24 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					object value = f.GetValue(source);
-					Object o = value as Object;
-					if (!ReferenceEquals(o, null) && map.ContainsKey(o)) value = map[o];
-					f.SetValue(copy, value);
+					f.SetValue(copy, Remap(f.GetValue(source), map));
 				}
 			}
+			// The copy's animation states are its own.
+			Animation anim = copy as Animation;
+			if (anim != null) anim.CopyStates((Animation)source);
+		}
+
+		// An array is copied, element by element, as the engine copies a serialized one.
+		static object Remap(object value, Dictionary<Object, Object> map)
+		{
+			Object o = value as Object;
+			if (!ReferenceEquals(o, null)) return map.ContainsKey(o) ? map[o] : o;
+			Array array = value as Array;
+			if (array == null) return value;
+			array = (Array)array.Clone();
+			for (int i = 0; i < array.Length; i++) array.SetValue(Remap(array.GetValue(i), map), i);
+			return array;
 		}
 
 		internal static Type FindComponentType(string name)

@@ -14,8 +14,6 @@ public class InterfaceTests : GameTest
 	/// </summary>
 	static void LoadLevel()
 	{
-		Strings.SetLanguageToEnglish();
-		SaveManager.ClearCurrentSaveSlot();
 		Host.LoadLevel("Level1");
 		Host.Frame();
 		Inputs.ConfigureForKeyboardMouse();
