@@ -407,6 +407,11 @@ namespace UnityEngine
 			{
 				Report(e.InnerException);
 			}
+			catch (ArgumentException e)
+			{
+				// A value of the wrong type for the message's parameter.
+				Report(e);
+			}
 			return true;
 		}
 
