@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Robots;
 
 /// <summary>
 /// The player in a level (jobs 20 to 24 of jobs.md): moving and jumping, the weapon, cover, damage
@@ -40,16 +41,6 @@ public class PlayerTests : GameTest
 		return box.gameObject.AddComponent<CoverSlotHolder>();
 	}
 
-	// The clips a soldier robot plays.
-	static readonly string[] robotClips =
-	{
-		"Idle", "Walk", "Run", "CrouchWalkFast", "Cover", "CoverAim", "CoverPopUp", "CoverPopDown", "CoverVault",
-		"CoverDie", "CoverDieHeadShot", "DieFallBackward", "DieFallForward", "DieHeadShotFallBackward",
-		"DieHeadShotFallForward", "HitBody1", "HitBody2", "HitHead1", "HitHead2", "TakenDownBack", "TakenDownBehind",
-		"VerticalCoverEnter", "VerticalCoverEnterLeft", "VerticalCoverPopUp", "VerticalCoverPopUpLeft",
-		"WeaponAim", "WeaponDraw", "WeaponHide", "WeaponHideL", "WeaponShoot", "LookForLostTarget",
-	};
-
 	/// <summary>
 	/// A soldier robot standing idle at x, facing left, as a level holds it.
 	/// </summary>
@@ -58,65 +49,10 @@ public class PlayerTests : GameTest
 		EnemyBipedAI robot = null;
 		Host.Build(() =>
 		{
-			GameObject root = new GameObject("Robot");
-			root.transform.position = new Vector3(x, y, 0f);
-			robot = root.AddComponent<EnemyBipedAI>();
-			robot.controller = root.AddComponent<CharacterController>();
-			robot.controller.isGrounded = true;
+			robot = Robots.Robot<EnemyBipedAI>("SoldierRobot", null, x, y);
 			robot.state = EnemyBipedAI.EnemyBipedAIState.Idle;
-			robot.myTransform = root.transform;
-			robot.waypoints = new Transform[0];
-			robot.friends = new GameObject[0];
-			robot.musicFriends = new GameObject[0];
-			robot.myRend = new Renderer[0];
-
-			GameObject model = Child("Model", root.transform);
-			model.transform.localEulerAngles = new Vector3(0f, 270f, 0f);
-			robot.anim = model.AddComponent<Animation>();
-			foreach (string clip in robotClips)
-				robot.anim.AddClip(Host.Clip(1f, clip == "Idle" || clip == "Walk" || clip == "Run"), clip);
-			robot.charTransform = model.transform;
-			robot.checkVisibilityRenderer = model.AddComponent<MeshRenderer>();
-			robot.spine = Child("Spine", model.transform).transform;
-			robot.lArm = Child("LArm", robot.spine).transform;
-			robot.rArm = Child("RArm", robot.spine).transform;
-			robot.myChest = robot.spine;
-			robot.myHead = Child("Head", robot.spine).transform;
-			robot.raycastOrigin = robot.myHead;
-			robot.handSlot = Child("HandSlot", robot.rArm).transform;
-			robot.theighSlot = Child("ThighSlot", model.transform).transform;
-			robot.weapon = Child("Weapon", robot.handSlot).transform;
-			robot.gunBarrel = Child("GunBarrel", robot.weapon).transform;
-			robot.flashPoint = Child("FlashPoint", robot.gunBarrel).transform;
-			robot.rotatedGunBarrel = Child("RotatedGunBarrel", root.transform).transform;
-			robot.barrelLight = Child("BarrelLight", robot.gunBarrel).AddComponent<Light>();
-			robot.barrelLightEnv = Child("BarrelLightEnv", robot.gunBarrel).AddComponent<Light>();
-			robot.hitColliderHead = HitBox("HitColliderHead", robot.myHead, robot, HitCollider.HitBoxType.head);
-			robot.hitColliderBody = HitBox("HitColliderBody", robot.spine, robot, HitCollider.HitBoxType.body);
-			robot.coverColliderLeft = Child("CoverColliderLeft", root.transform).AddComponent<BoxCollider>();
-			robot.coverColliderLeft.gameObject.AddComponent<PlayerCollider>();
-			robot.coverColliderRight = Child("CoverColliderRight", root.transform).AddComponent<BoxCollider>();
-			robot.coverColliderRight.gameObject.AddComponent<PlayerCollider>();
 		});
 		return robot;
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = Vector3.zero;
-		return go;
-	}
-
-	static Collider HitBox(string name, Transform parent, MonoBehaviour owner, HitCollider.HitBoxType type)
-	{
-		GameObject go = Child(name, parent);
-		go.tag = "Enemy";
-		HitCollider hit = go.AddComponent<HitCollider>();
-		hit.parentScript = owner;
-		hit.hitBoxType = type;
-		return go.AddComponent<BoxCollider>();
 	}
 
 	[Fact]
@@ -360,14 +296,14 @@ public class PlayerTests : GameTest
 
 	static ColliderWithDelegates Zone(string name, Transform parent)
 	{
-		GameObject go = Child(name, parent);
+		GameObject go = Obj(name, parent);
 		go.AddComponent<BoxCollider>();
 		return go.AddComponent<ColliderWithDelegates>();
 	}
 
 	static Transform Point(string name, Transform parent, float x, float y, float z)
 	{
-		Transform t = Child(name, parent).transform;
+		Transform t = Obj(name, parent).transform;
 		t.position = new Vector3(x, y, z);
 		return t;
 	}
