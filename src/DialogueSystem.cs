@@ -406,6 +406,7 @@ public class DialogueSystem : MonoBehaviour
         else
         {
             currentNode = currentConversation.GetFirstNode();
+            skippedStatement = false;
         }
         // Every node reached is marked fired, which greys out choices already taken when the menu
         // is shown again.

@@ -154,6 +154,37 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
+	// Job 18: the mainframe terminal used: its screen glitches out, the droid grabs the player, and
+	// the droid's conversation waits for the player.
+	[Fact]
+	public void TheMainframeTerminalsAmbushWaitsForThePlayer()
+	{
+		StartLevel();
+		MainframeTerminal terminal = null;
+		Host.Build(() =>
+		{
+			terminal = Robots.Obj("MainframeTerminal", null, 1.5f).AddComponent<MainframeTerminal>();
+			terminal.walkToPoint = Robots.Obj("WalkToPoint", null, 1.5f).transform;
+			terminal.stage1Screen = Robots.Obj("MainframeScreen");
+			terminal.stage1Screen.AddComponent<MainframeScreen>();
+			terminal.grabAnimationClip = Host.Clip(4f, false);
+			terminal.grabbyDroid = Robots.Hidden("GrabbyDroid");
+			Robots.Anim(terminal.grabbyDroid, "Grab");
+			terminal.ripParticles = Robots.Hidden("RipParticles");
+		});
+		Host.Frame();
+
+		terminal.SendMessage("Used");
+		// The player walks up, the screen opens and glitches out, and the droid grabs the player.
+		Assert.True(RunUntil(() => Shows("Your life support is mine now."), 20f));
+		Assert.True(terminal.grabbyDroid.activeInHierarchy);
+		// The droid's line waits for the dialogue key.
+		Host.Run(3f);
+		Assert.True(DialogueSystem.main.enabled);
+		Assert.True(Shows("Your life support is mine now."));
+		Assert.Empty(Host.exceptions);
+	}
+
 	// Job 19: a test station passed after its scan gives a merit point.
 	[Fact]
 	public void PassingATestStationGivesAMeritPoint()
