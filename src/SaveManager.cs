@@ -5,8 +5,8 @@ using System.Collections.Generic;
 /// Three save slots kept in PlayerPrefs, each key prefixed with its slot. Values set between saves
 /// are held back and reach the slot only when Save runs, so a load always returns to the state of
 /// the last save. Objects registered with AddGameObjectToSaveList are found again by their path in
-/// the scene, and after a load each gets its SaveManager_Load hook. The instance only carries a
-/// load across the level change.
+/// the scene, or by their name where no object has that path, and after a load each gets its
+/// SaveManager_Load hook. The instance only carries a load across the level change.
 /// </summary>
 public class SaveManager : MonoBehaviour {
 
@@ -231,14 +231,13 @@ public class SaveManager : MonoBehaviour {
 
     /// <summary>
     /// Goes back to the last save: what was set since is dropped, the saved level is loaded, and once
-    /// it runs the music, the player and every saved object are restored.
+    /// it runs UserData, the music, the player and every saved object are restored.
     /// </summary>
     public static void Load()
     {
         pending.Clear();
         AudioWrapper.ResetOnLoad();
         ClearInventory();
-        UserData.Load();
 
         string level = GetString("Level", "Level1");
         savedLevel = level;
@@ -272,10 +271,12 @@ public class SaveManager : MonoBehaviour {
             return;
         }
         restore = false;
+        UserData.Load();
         AudioWrapper.Load();
         Samus.instance.SaveManager_Load();
 
         Dictionary<string, GameObject> scene = new Dictionary<string, GameObject>();
+        Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
         foreach (Transform t in FindObjectsOfType<Transform>())
         {
             string path = PathOf(t);
@@ -283,11 +284,16 @@ public class SaveManager : MonoBehaviour {
             {
                 scene.Add(path, t.gameObject);
             }
+            if (!named.ContainsKey(t.gameObject.name))
+            {
+                named.Add(t.gameObject.name, t.gameObject);
+            }
         }
         for (int i = 0; i < savedPaths.Count; i++)
         {
             GameObject go;
-            if (!scene.TryGetValue(savedPaths[i], out go))
+            // An object that left its parent before it registered is saved under its name alone.
+            if (!scene.TryGetValue(savedPaths[i], out go) && !named.TryGetValue(savedPaths[i].Substring(savedPaths[i].LastIndexOf('/') + 1), out go))
             {
                 continue;
             }

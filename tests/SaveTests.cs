@@ -1,5 +1,7 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Robots;
 
 /// <summary>
 /// Saving progress into a slot and continuing it: what a save records, what a load brings back,
@@ -23,12 +25,12 @@ public class SaveTests : GameTest
 	}
 
 	/// <summary>
-	/// Plays on to the save point in slot 2 with a flag, a music state and the player's place.
+	/// Plays on to the save point in slot 2 with the weapon, a music state and the player's place.
 	/// </summary>
 	static void SaveAtTheSavePoint()
 	{
 		NewGame(2);
-		UserData.canCloak = true;
+		UserData.canShoot = true;
 		AudioWrapper.SetMusicState("Area1_Music", "Curious");
 		Samus.instance.transform.position = new Vector3(12f, 3f, 0f);
 		Samus.instance.SetOrientationToLeft();
@@ -52,17 +54,22 @@ public class SaveTests : GameTest
 	}
 
 	// Job 3: after a fresh start, Continue on the slot in the main menu goes back into the saved
-	// level with its flags, music state, the player's place and facing, and the save point's
-	// hook removing what it names.
+	// level with its flags (the weapon turns the level's HUD on), music state, the player's place
+	// and facing, and the save point's hook removing what it names.
 	[Fact]
 	public void ContinueInTheMainMenuGoesBackIntoTheSavedGame()
 	{
 		LevelWithASavePoint();
 		SaveAtTheSavePoint();
+		// A fresh start of the program: no object of the last level is left, nor a static holding
+		// one, nor its progress.
 		Host.Reset();
+		foreach (System.Type type in typeof(SaveManager).Assembly.GetTypes())
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (typeof(Object).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !type.ContainsGenericParameters) field.SetValue(null, null);
 		AudioWrapper.ResetOnLoad();
 		AudioWrapper.currentMusicState = null;
-		UserData.canCloak = false;
+		UserData.canShoot = false;
 
 		Host.LoadLevel(Scenes.levels[0]);
 		Host.Run(10f);
@@ -75,7 +82,8 @@ public class SaveTests : GameTest
 			Host.Frame();
 
 		Assert.Equal("Level1", Application.loadedLevelName);
-		Assert.True(UserData.canCloak);
+		Assert.True(UserData.canShoot);
+		Assert.True(InGameHUD.instance.enabled);
 		Assert.Equal("Curious", AudioWrapper.currentMusicState);
 		// Put back a unit above the saved place, clear of the floor.
 		Assert.Equal(12f, Samus.instance.transform.position.x);
@@ -83,6 +91,40 @@ public class SaveTests : GameTest
 		Assert.True(Samus.facingLeft);
 		Assert.Empty(Object.FindObjectsOfType<SaveTrigger>());
 		Assert.True(gate == null);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// Job 4: the weapon leaves its parent when the rat is killed and then saves (its tutorial's
+	// end); a load finds it again by its name: the weapon stays and the rat does not come back.
+	[Fact]
+	public void TheWeaponSavedOffTheKilledRatStaysAndTheRatDoesNotComeBack()
+	{
+		InLevel(level =>
+		{
+			GameObject corner = Obj("RatCorner");
+			Rat rat = Obj("Rat", corner.transform).AddComponent<Rat>();
+			rat.anim = Anim(rat.gameObject, "Die");
+			BlasterPickup blaster = Obj("Blaster", corner.transform).AddComponent<BlasterPickup>();
+			blaster.rat = rat;
+			blaster.ratRenderer = rat.gameObject.AddComponent<SkinnedMeshRenderer>();
+			blaster.gunRenderer = blaster.gameObject.AddComponent<MeshRenderer>();
+			blaster.myLight = blaster.gameObject.AddComponent<Light>();
+			blaster.dataPoint = blaster.gameObject.AddComponent<DataPoint>();
+			blaster.dataPoint.text = "A weapon stuck on a rat.";
+			blaster.particle = blaster.blood = blaster.bloodMist = Hidden("Blood", blaster.transform);
+			blaster.particlePos = blaster.bloodPos = blaster.bloodMistPos = blaster.transform;
+			blaster.hiddenPan = Hidden("Pan");
+			blaster.ratsNest = Obj("RatsNest");
+		});
+		NewGame(1);
+		BlasterPickup pickup = Object.FindObjectsOfType<BlasterPickup>()[0];
+		pickup.SendMessage("WiFi");
+		Host.Run(2.5f);
+		pickup.SendMessage("FullScreenTutorialCallBack");
+
+		LoadSave();
+		Assert.True(UserData.canShoot);
+		Assert.Empty(Object.FindObjectsOfType<Rat>());
 		Assert.Empty(Host.exceptions);
 	}
 
