@@ -1,6 +1,6 @@
 public class E2_2_BabyCries_Asset
 {
-	public static bool loop;
+	public static bool loop = true;
 
 	public static string clipName = "E2_2_BabyCries";
 

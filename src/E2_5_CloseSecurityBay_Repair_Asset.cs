@@ -1,6 +1,6 @@
 public class E2_5_CloseSecurityBay_Repair_Asset
 {
-	public static bool loop;
+	public static bool loop = true;
 
 	public static string clipName = "E2_5_CloseSecurityBay_Repair";
 

@@ -1,6 +1,6 @@
 public class E2_5_TriggerAlarm_Asset
 {
-	public static bool loop;
+	public static bool loop = true;
 
 	public static string clipName = "E2_5_TriggerAlarm";
 

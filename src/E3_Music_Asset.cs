@@ -1,14 +1,28 @@
 public class E3_Music_Asset
 {
-	public static bool loop = true;
-
-	public static string clipName = "E3_Music";
-
 	public static float volume = 1f;
 
 	public static WwiseClipInfo ReturnClip()
 	{
-		return new WwiseClipInfo(clipName, volume, 1f, loop);
+		WwiseClipInfo wwiseClipInfo;
+		switch (AudioWrapper.E3_Music)
+		{
+		case "Opening":
+			wwiseClipInfo = E3_Music_Opening_Asset.ReturnClip();
+			wwiseClipInfo.initialStateName = "Opening";
+			wwiseClipInfo.volume *= volume;
+			return wwiseClipInfo;
+		case "InDecon":
+			wwiseClipInfo = E3_Music_InDecon_Asset.ReturnClip();
+			wwiseClipInfo.initialStateName = "InDecon";
+			wwiseClipInfo.volume *= volume;
+			return wwiseClipInfo;
+		default:
+			wwiseClipInfo = E3_Music_Opening_Asset.ReturnClip();
+			wwiseClipInfo.clipName = "NULL";
+			wwiseClipInfo.volume *= volume;
+			return wwiseClipInfo;
+		}
 	}
 
 	public static string ReturnStateGroupName()

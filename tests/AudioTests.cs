@@ -155,6 +155,22 @@ public class AudioTests : GameTest, IDisposable
 		Host.Run(2.1f);
 		Assert.Equal("Area1_Music_Curious", music.clip.name);
 		Assert.True(music.isPlaying);
+
+		// In Level2 too; once the fight is over, the slug queen's NULL silences the music.
+		Host.LoadLevel("Level2");
+		Host.Run(0.1f);
+		holder = UnityEngine.Object.FindObjectsOfType<Level2AmbienceAndMusic>()[0].gameObject;
+		AudioWrapper.SetMusicState("E2_Music", "Mainframe");
+		AudioWrapper.EnemySpottedPlayer(new GameObject("Enemy3"));
+		Host.Run(2.1f);
+		music = Source(holder, "Combat_Music");
+		Assert.True(music.isPlaying);
+		AudioWrapper.AngryEnemyDied();
+		Host.Run(2.1f);
+		AudioWrapper.SetMusicState("E2_Music", "NULL");
+		Host.Run(2.1f);
+		Assert.Equal(0f, music.volume);
+		Assert.Null(Source(holder, "Combat_Music"));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -250,6 +266,7 @@ public class AudioTests : GameTest, IDisposable
 		GameObject go = BuildBusesAnd("Menu");
 		AudioWrapper.PostEvent("MainMenu_Start", go);
 		AudioSource[] sources = go.transform.GetComponentsInChildren<AudioSource>();
+		Assert.NotEmpty(sources);
 		Assert.All(sources, s => Assert.True(s.isPlaying));
 
 		AudioWrapper.PostEvent("MainMenu_Stop", go);
