@@ -2,8 +2,8 @@
 // scenes are built by Scenes, time runs on the stand-in's clock, each line of standard input names
 // a key (a KeyCode name) pressed for one frame, after which time runs on, and the text that the GUI
 // drew in the last frame is printed. A name after "+" holds the key down until the same name after
-// "-" releases it; an empty line only lets time run. It ends on Application.Quit or at the end of
-// input.
+// "-" releases it; "Mouse X Y" moves the mouse to that point of the screen, in pixels; an empty line
+// only lets time run. It ends on Application.Quit or at the end of input.
 using System;
 using UnityEngine;
 
@@ -23,8 +23,12 @@ public static class Program
 		{
 			line = line.Trim();
 			string name = line.TrimStart('+', '-');
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			KeyCode key;
-			if (line.Length > 0 && Enum.TryParse(name, true, out key))
+			int x, y;
+			if (words.Length == 3 && words[0] == "Mouse" && int.TryParse(words[1], out x) && int.TryParse(words[2], out y))
+				Host.MoveMouse(x, y);
+			else if (line.Length > 0 && Enum.TryParse(name, true, out key))
 			{
 				if (line[0] == '+') Host.Hold(key, true);
 				else if (line[0] == '-') Host.Hold(key, false);

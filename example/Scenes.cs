@@ -151,13 +151,17 @@ public static partial class Scenes
 
 	/// <summary>
 	/// What every level holds to run: the buses, the level's bank loader and music, the interface
-	/// singletons and the player; no level content beyond that.
+	/// singletons and the player, whose main camera holds the screen effect that draws cyberspace
+	/// (off until a hack); no level content beyond that.
 	/// </summary>
 	public static void BuildLevel(string name)
 	{
 		BuildAudio(name);
 		BuildInterface();
 		BuildPlayer();
+		Ascii ascii = Camera.main.gameObject.AddComponent<Ascii>();
+		ascii.laserSignMat = new Material((Shader)null);
+		ascii.enabled = false;
 	}
 
 	static partial void BuildAudio(string level);

@@ -101,8 +101,20 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		// No stick is moved: every axis rests at 0.
-		public static float GetAxis(string axisName) { return 0f; }
+		// The engine's default axes move with the keys: Horizontal on the left and right arrows and A/D,
+		// Vertical on the down and up arrows and S/W, -1, 0 or 1 while a key is held. No stick is moved:
+		// every other axis rests at 0.
+		public static float GetAxis(string axisName)
+		{
+			if (axisName == "Horizontal") return Axis(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D);
+			if (axisName == "Vertical") return Axis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
+			return 0f;
+		}
+
+		static float Axis(KeyCode negative, KeyCode altNegative, KeyCode positive, KeyCode altPositive)
+		{
+			return (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
+		}
 
 		// The engine's key names: "a", "space", "left shift", "joystick button 0", ...
 		static KeyCode KeyFromName(string name)

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (4.x API): the engine's loop, and the one entry by which the host (the
-// example, a test) builds a scene, presses keys, steps frames and reads what the GUI drew. Scenes are
-// built by the host's own code (the engine would read them from scene files); a level change asked for
-// by a script goes to that builder at the end of the frame.
+// example, a test) builds a scene, presses keys, moves the mouse, steps frames and reads what the GUI
+// drew. Scenes are built by the host's own code (the engine would read them from scene files); a level
+// change asked for by a script goes to that builder at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +77,9 @@ namespace UnityEngine
 			if (down) Input.toHold.Add(key);
 			else Input.released.Add(key);
 		}
+
+		/// <summary>Moves the mouse to a point on the screen, in pixels from the bottom left.</summary>
+		public static void MoveMouse(float x, float y) { Input.mousePosition = new Vector3(x, y, 0f); }
 
 		/// <summary>A clip for an Animation, as the scene's assets would give it.</summary>
 		public static AnimationClip Clip(float length, bool loop) { return new AnimationClip(length, loop); }
