@@ -396,7 +396,7 @@ namespace UnityEngine
 		None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
 		A = 97, D = 100, E = 101, F = 102, Q = 113, R = 114, S = 115, W = 119,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		LeftShift = 304, LeftControl = 306, Mouse0 = 323,
+		LeftShift = 304, LeftControl = 306, Mouse0 = 323, Mouse1 = 324,
 		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
 		JoystickButton10, JoystickButton11, JoystickButton12
