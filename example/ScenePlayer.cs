@@ -82,7 +82,10 @@ public static partial class Scenes
 		samus.flashlightColllider = Inactive(Part("FlashlightCollider", samus.gunBarrel));
 		samus.flashlightColllider.tag = "Flashlight";
 		samus.flashlightColllider.AddComponent<BoxCollider>();
+		// Its up axis runs along the beam, where it looks for data points.
 		samus.flashlightLineCaster = Inactive(Part("FlashlightLineCaster", samus.gunBarrel));
+		samus.flashlightLineCaster.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+		samus.flashlightLineCaster.AddComponent<FlashLightRaycast>();
 		samus.rotatedGunBarrel = Part("RotatedGunBarrel", t).transform;
 		samus.laserPoint = Part("LaserPoint", t).transform;
 		samus.laser = Part("Laser", t).AddComponent<LineRenderer>();
@@ -184,6 +187,8 @@ public static partial class Scenes
 	static Collider Probe(string name, Transform parent, float x, float y)
 	{
 		GameObject go = Part(name, parent, x, y);
+		// On the engine's Ignore Raycast layer, which the game's rays leave out.
+		go.layer = 2;
 		go.AddComponent<PlayerCollider>();
 		return go.AddComponent<BoxCollider>();
 	}

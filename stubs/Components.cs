@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (4.x API): the engine's own components and assets. Sound and
-// animation keep real timing; the rest (physics, renderers, materials, cameras, lights, particles,
-// movies, text meshes) are plain holders of the values set on them: nothing is drawn, raycasts hit
-// nothing and a character controller's Move translates. Only the members that the scripts call.
+// animation keep real timing; rays and spheres meet the colliders of the scene by their extent; the
+// rest (renderers, materials, cameras, lights, particles, movies, text meshes) are plain holders of
+// the values set on them: nothing is drawn, and a character controller's Move translates, standing
+// on the floor while it is grounded. Only the members that the scripts call.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -347,35 +348,118 @@ namespace UnityEngine
 		public string text { get; private set; }
 	}
 
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public Collider() { enabled = true; }
 
 		public bool enabled { get; set; }
 		public bool isTrigger { set { } }
+
+		// Its extent in the world: how far along a ray (of unit direction) it is met, infinity when
+		// missed or when the ray starts inside it, as in the engine; and how far a point is from it.
+		internal abstract float Cast(Vector3 origin, Vector3 direction);
+		internal abstract float DistanceFrom(Vector3 point);
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 size { set { } }
+		Vector3 extent = Vector3.one;
+
+		public Vector3 size { set { extent = value; } }
+
+		// In the box's own space, where it is centred and square to the axes.
+		internal override float Cast(Vector3 origin, Vector3 direction)
+		{
+			Vector3 o = transform.InverseTransformPoint(origin);
+			Vector3 d = transform.InverseTransformPoint(origin + direction) - o;
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			Slab(o.x, d.x, extent.x, ref near, ref far);
+			Slab(o.y, d.y, extent.y, ref near, ref far);
+			Slab(o.z, d.z, extent.z, ref near, ref far);
+			return near >= 0f && near <= far ? near : float.PositiveInfinity;
+		}
+
+		static void Slab(float o, float d, float size, ref float near, ref float far)
+		{
+			float a = (-size / 2f - o) / d, b = (size / 2f - o) / d;
+			near = Math.Max(near, Math.Min(a, b));
+			far = Math.Min(far, Math.Max(a, b));
+		}
+
+		internal override float DistanceFrom(Vector3 point)
+		{
+			Vector3 p = transform.InverseTransformPoint(point);
+			Vector3 h = extent * 0.5f;
+			Vector3 nearest = new Vector3(Mathf.Clamp(p.x, -h.x, h.x), Mathf.Clamp(p.y, -h.y, h.y), Mathf.Clamp(p.z, -h.z, h.z));
+			return Vector3.Distance(point, transform.TransformPoint(nearest));
+		}
 	}
 
 	public class CharacterController : Collider
 	{
+		// The engine's default radius; the scripts set none.
+		const float radius = 0.5f;
 		Vector3 lastMove;
+		Vector3 centre = Vector3.zero;
+		float capsuleHeight = 2f;
 
 		// What the controller stands on is set by the host; there is no physics to find it.
 		public bool isGrounded { get; set; }
 		public CollisionFlags collisionFlags { get { return CollisionFlags.None; } }
 		public Vector3 velocity { get { return Time.deltaTime > 0f ? lastMove * (1f / Time.deltaTime) : Vector3.zero; } }
-		public Vector3 center { set { } }
-		public float height { set { } }
+		public Vector3 center { set { centre = value; } }
+		public float height { set { capsuleHeight = value; } }
 
+		// A grounded controller stands on the floor: the downward part of the motion is dropped.
 		public CollisionFlags Move(Vector3 motion)
 		{
+			if (isGrounded && motion.y < 0f) motion.y = 0f;
 			lastMove = motion;
 			transform.position = transform.position + motion;
 			return CollisionFlags.None;
+		}
+
+		// The capsule in the world, scaled as the engine does: the ends of its axis and its radius.
+		void Capsule(out Vector3 a, out Vector3 b, out float r)
+		{
+			Vector3 s = transform.lossyScale;
+			r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+			Vector3 half = transform.TransformDirection(Vector3.up) * Math.Max(0f, capsuleHeight * Math.Abs(s.y) / 2f - r);
+			Vector3 c = transform.TransformPoint(centre);
+			a = c - half;
+			b = c + half;
+		}
+
+		internal override float DistanceFrom(Vector3 point)
+		{
+			Vector3 a, b;
+			float r;
+			Capsule(out a, out b, out r);
+			float ab = Vector3.Dot(b - a, b - a);
+			float t = ab > 0f ? Mathf.Clamp(Vector3.Dot(point - a, b - a) / ab, 0f, 1f) : 0f;
+			return Math.Max(0f, Vector3.Distance(point, a + (b - a) * t) - r);
+		}
+
+		// The nearest of the two end spheres and the side, where the side is met between the ends.
+		internal override float Cast(Vector3 origin, Vector3 direction)
+		{
+			Vector3 a, b;
+			float r;
+			Capsule(out a, out b, out r);
+			if (DistanceFrom(origin) == 0f) return float.PositiveInfinity;
+			float t = Math.Min(Entry(origin - a, direction, r), Entry(origin - b, direction, r));
+			Vector3 axis = Vector3.Normalize(b - a);
+			float side = Entry(origin - a - axis * Vector3.Dot(origin - a, axis), direction - axis * Vector3.Dot(direction, axis), r);
+			float along = Vector3.Dot(origin + direction * side - a, axis);
+			return along >= 0f && along <= Vector3.Distance(a, b) ? Math.Min(t, side) : t;
+		}
+
+		// How far along d a ray from o, outside the sphere of radius r about zero, meets it.
+		static float Entry(Vector3 o, Vector3 d, float r)
+		{
+			float a = Vector3.Dot(d, d), b = Vector3.Dot(o, d), disc = b * b - a * (Vector3.Dot(o, o) - r * r);
+			float t = a > 0f && disc >= 0f ? (-b - Mathf.Sqrt(disc)) / a : -1f;
+			return t >= 0f ? t : float.PositiveInfinity;
 		}
 	}
 
@@ -390,24 +474,59 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Collider collider { get { return null; } }
-		public Vector3 point { get { return Vector3.zero; } }
-		public Transform transform { get { return null; } }
+		internal Collider hitCollider;
+		internal Vector3 hitPoint;
+		internal float distance;
+
+		public Collider collider { get { return hitCollider; } }
+		public Vector3 point { get { return hitPoint; } }
+		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
 	}
 
+	// The hit that a Move onto a collider gives; the host hands it (Host.ControllerHit).
 	public class ControllerColliderHit
 	{
-		public GameObject gameObject { get { return null; } }
-		public Vector3 normal { get { return Vector3.up; } }
+		internal Collider collider;
+		internal Vector3 hitNormal;
+
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Vector3 normal { get { return hitNormal; } }
 	}
 
+	// Rays and spheres meet the enabled colliders on active objects, by their extent.
 	public static class Physics
 	{
 		public static void IgnoreCollision(Collider a, Collider b) { }
 		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		{
+			return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.enabled && c.DistanceFrom(position) <= radius);
+		}
+
+		// Without a mask, every layer but the engine's Ignore Raycast (2), with no end.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit)
+		{
+			return Raycast(origin, direction, out hit, float.PositiveInfinity, ~(1 << 2));
+		}
+
+		// The nearest collider met within the distance, on a layer in the mask.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
+		{
+			hit = new RaycastHit();
+			hit.distance = distance;
+			direction = Vector3.Normalize(direction);
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+				float d = c.Cast(origin, direction);
+				if (d >= hit.distance) continue;
+				hit.hitCollider = c;
+				hit.hitPoint = origin + direction * d;
+				hit.distance = d;
+			}
+			return hit.hitCollider != null;
+		}
 	}
 
 	public static class Graphics

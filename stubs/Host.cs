@@ -81,6 +81,12 @@ namespace UnityEngine
 		/// <summary>A clip for an Animation, as the scene's assets would give it.</summary>
 		public static AnimationClip Clip(float length, bool loop) { return new AnimationClip(length, loop); }
 
+		/// <summary>Hands a character controller the hit that a Move onto the collider gives.</summary>
+		public static void ControllerHit(CharacterController controller, Collider collider, Vector3 normal)
+		{
+			Send(controller.gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = collider, hitNormal = normal });
+		}
+
 		/// <summary>Steps frames for the given seconds of real time.</summary>
 		public static void Run(float seconds)
 		{

@@ -153,8 +153,8 @@ public class InterfaceTests : GameTest
 
 	/// <summary>
 	/// The player draws the weapon (right mouse button held), whose flashlight lights a data point
-	/// in front and holds it under the beam, as the flashlight's trigger and FlashLightRaycast
-	/// report it.
+	/// (on the scannable layer) on its beam: the flashlight's trigger touches it, and
+	/// FlashLightRaycast gives it focus.
 	/// </summary>
 	static DataPoint FocusedDataPoint(DataPoint.Type type, System.Action<GameObject> build = null)
 	{
@@ -163,8 +163,10 @@ public class InterfaceTests : GameTest
 		DataPoint dataPoint = null;
 		Host.Build(() =>
 		{
+			Transform beam = Samus.instance.flashlightLineCaster.transform;
 			GameObject go = new GameObject("BrokenPipe");
-			go.transform.position = Samus.instance.transform.position + new Vector3(2f, 1f, 0f);
+			go.transform.position = beam.position + beam.TransformDirection(Vector3.up) * 2f;
+			go.layer = 12;
 			go.AddComponent<MeshRenderer>();
 			dataPoint = go.AddComponent<DataPoint>();
 			dataPoint.text = "A broken pipe.";
@@ -173,7 +175,6 @@ public class InterfaceTests : GameTest
 		});
 		Host.Frame();
 		dataPoint.SendMessage("OnTriggerEnter", Samus.instance.flashlightColllider.GetComponent<Collider>());
-		dataPoint.SendMessage("FlashLightFocus");
 		return dataPoint;
 	}
 

@@ -370,7 +370,8 @@ public class LevelTests : GameTest, System.IDisposable
 			spawner = Obj("CombatTrigger").AddComponent<GenericSpawner>();
 			GameObject robot = Robot<EnemyBipedAI>("SoldierRobot", prefabs.transform, 0f).transform.parent.gameObject;
 			spawner.objs = new GameObject[] { robot, robot };
-			spawner.spawnPoints = new Transform[] { Obj("SpawnPoint1", null, 6f).transform, Obj("SpawnPoint2", null, 8f).transform };
+			// Facing left, their backs to the player: they see no one until shot at.
+			spawner.spawnPoints = new Transform[] { Obj("SpawnPoint1", null, -6f).transform, Obj("SpawnPoint2", null, -8f).transform };
 			spawner.spawnMessages = new string[] { "Init_IdleLeft", "Init_IdleLeft" };
 			spawner.stuffToEnable = new GameObject[0];
 			spawner.linkFriends = true;
@@ -631,10 +632,10 @@ public class LevelTests : GameTest, System.IDisposable
 
 	// ---- Job 30: the motion sensor and its turret, the virus boss ----
 
-	// The sensor sees the player by a ray cast down its beam, which meets nothing in the stand-in:
-	// what runs here is the sensor at rest and the power cell that arms its turret.
+	// The power cell arms the sensor's turret; the sensor sees the player by a ray cast down its
+	// beam, and raises its gate.
 	[Fact]
-	public void APowerCellInTheMotionSensorsBoxBringsItsTurretOnline()
+	public void APowerCellArmsTheMotionSensorWhoseGateRisesWhenThePlayerWalksUnderItsBeam()
 	{
 		Samus samus = StartLevel("Level1");
 		MotionSensor sensor = null;
@@ -651,6 +652,9 @@ public class LevelTests : GameTest, System.IDisposable
 			sensor.cone3 = Obj("Cone3", sensor.transform).AddComponent<MeshRenderer>();
 			sensor.redLight = Obj("RedLight", sensor.transform).AddComponent<Light>();
 			sensor.lightMat = new Material((Shader)null);
+			sensor.particlePoint = Obj("ParticlePoint", sensor.transform).transform;
+			sensor.particle = Hidden("Dust", sensor.transform);
+			sensor.motionSensorCover = Host.Clip(1f, false);
 			power = Obj("MotionSensorPower", null, 3f).AddComponent<MotionSensorPower>();
 			power.matchingUID = "PowerCell";
 			power.motionSensor = sensor;
@@ -670,9 +674,13 @@ public class LevelTests : GameTest, System.IDisposable
 		FinishDialogue();
 		Assert.Equal(Samus.State.Idle, Samus.state);
 		Assert.False(samus.transferToNIS);
-		// No one has crossed its beam: the gate stays down and the cones lit.
+		// No one has crossed its beam yet: the gate is down. The player walks under it and is seen.
 		Assert.Equal(0.328f, sensor.gate.localPosition.y, 3);
-		Assert.True(sensor.cone1.enabled);
+		Host.Hold(KeyCode.D, true);
+		RunUntil(() => !sensor.cone1.enabled, 5f);
+		Assert.True(samus.transform.position.x > 7f);
+		Host.Run(0.5f);
+		Assert.Equal(3.7439f, sensor.gate.localPosition.y, 3);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -801,8 +809,9 @@ public class LevelTests : GameTest, System.IDisposable
 		RunUntil(() => DialogueSystem.main.enabled, 3f);
 		Assert.Equal(Samus.State.NIS, Samus.state);
 		Assert.False(nis.enabled);
+		// Awake, the soldier sees the player.
 		FinishDialogue();
-		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.Idle, robot.state);
+		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.Attacking, robot.state);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(samus.canCover);
 

@@ -216,6 +216,21 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void TheTakeDownKeyBehindARobotThatFacesAwayTakesItDown()
+	{
+		StartLevel();
+		// The robot faces left; the player stands at its back.
+		EnemyBipedAI robot = Robot(-1f);
+
+		Host.Press(KeyCode.F);
+		Host.Frame();
+		Assert.Equal(Samus.State.SilentKilling, Samus.state);
+		Assert.Equal(0f, robot.energy);
+		Assert.True(robot.anim.IsPlaying("TakenDownBehind"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void ShotsBreakTheShieldThenKillAndTheLastSaveIsReloaded()
 	{
 		Samus samus = StartLevel();
