@@ -2464,7 +2464,7 @@ public class EnemyBipedAI : MonoBehaviour
 
     private void TakenDown()
     {
-        if (!anim.IsPlaying("TakenDownBack") && !anim.IsPlaying("TakenDownBack"))
+        if (!anim.IsPlaying("TakenDownBack") && !anim.IsPlaying("TakenDownBehind"))
         {
             anim.transform.parent = null;
             state = EnemyBipedAIState.Dead;

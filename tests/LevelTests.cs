@@ -6,9 +6,9 @@ using static Robots;
 /// <summary>
 /// Level content (jobs 26 to 30 and 34 of jobs.md): the network hack, the enemies, the slug queen,
 /// the motion sensor, and level scripts, each built as a scene holds it in a level that
-/// Scenes.BuildLevel fills with the player and the interface. There is no physics in the stand-in:
-/// a test sends the trigger messages that touching colliders would, and hands a shot to the
-/// collider its ray would meet.
+/// Scenes.BuildLevel fills with the player and the interface. The stand-in moves no bodies: a test
+/// sends the trigger messages that touching colliders would, and hands a shot to the collider its
+/// ray would meet.
 /// </summary>
 public class LevelTests : GameTest, System.IDisposable
 {
@@ -460,10 +460,6 @@ public class LevelTests : GameTest, System.IDisposable
 		EnemyBipedAI[] bots = new EnemyBipedAI[3];
 		Host.Build(() =>
 		{
-			// The screen effect that draws cyberspace sits on the main camera, off until a hack.
-			Ascii ascii = Camera.main.gameObject.AddComponent<Ascii>();
-			ascii.laserSignMat = new Material((Shader)null);
-			ascii.enabled = false;
 			mainframe = Obj("LabMainframe", null, 4f).AddComponent<LabMainframeHackable>();
 			mainframe.walkToHackPoint = Obj("HackPoint", mainframe.transform, -1f).transform;
 			mainframe.myGameObjects = Hidden("CyberSpace");

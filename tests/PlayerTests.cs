@@ -227,6 +227,11 @@ public class PlayerTests : GameTest
 		Assert.Equal(Samus.State.SilentKilling, Samus.state);
 		Assert.Equal(0f, robot.energy);
 		Assert.True(robot.anim.IsPlaying("TakenDownBehind"));
+		// It dies once that animation has played out, not before.
+		Host.Run(0.5f);
+		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.TakenDown, robot.state);
+		Host.Run(1f);
+		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.Dead, robot.state);
 		Assert.Empty(Host.exceptions);
 	}
 
