@@ -49,6 +49,8 @@ public static partial class Scenes
 		CharacterController controller = root.AddComponent<CharacterController>();
 		controller.isGrounded = true;
 		Samus samus = root.AddComponent<Samus>();
+		// Tuned above the script's 5: a wall cling needs a speed over 5.
+		samus.maxRunSpeed = 6f;
 		Transform t = root.transform;
 
 		GameObject model = Part("Model", t);

@@ -112,6 +112,56 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void ClingsToAWallAtFullRunAndJumpsAwayFromIt()
+	{
+		Samus samus = StartLevel();
+
+		Host.Hold(KeyCode.D, true);
+		Host.Run(1f);
+		Collider wall = Box("Wall", "GroundCollider", samus.transform.position.x + 1f, 1f);
+		Host.Press(KeyCode.Space);
+		Host.Frame();
+		samus.controller.isGrounded = false;
+		Touch(samus.wallColliderRight, wall);
+		Host.Run(0.1f);
+		Assert.Equal(Samus.State.WallClinging, Samus.state);
+
+		Host.Hold(KeyCode.D, false);
+		Vector3 atWall = samus.transform.position;
+		Host.Press(KeyCode.Space);
+		Host.Frame();
+		// The jump carries the probe off the wall.
+		samus.wallColliderRight.SendMessage("OnTriggerExit", wall);
+		Host.Run(0.2f);
+		Assert.Equal(Samus.State.Airborne, Samus.state);
+		Assert.True(samus.transform.position.y > atWall.y + 1f);
+		Assert.True(samus.transform.position.x < atWall.x - 0.5f);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void AJumpAtWalkingSpeedDoesNotClingToTheWall()
+	{
+		UserData.canShoot = true;
+		Samus samus = StartLevel();
+
+		// With the weapon drawn the player walks; D is let go at the jump, as held in the air it
+		// speeds the player up to run speed.
+		Host.Hold(KeyCode.Mouse0 + 1, true);
+		Host.Hold(KeyCode.D, true);
+		Host.Run(1f);
+		Collider wall = Box("Wall", "GroundCollider", samus.transform.position.x + 1f, 1f);
+		Host.Hold(KeyCode.D, false);
+		Host.Press(KeyCode.Space);
+		Host.Frame();
+		samus.controller.isGrounded = false;
+		Touch(samus.wallColliderRight, wall);
+		Host.Run(0.2f);
+		Assert.Equal(Samus.State.Airborne, Samus.state);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void DrawsAndFiresTheWeaponAtARobot()
 	{
 		// The blaster has been picked up.
