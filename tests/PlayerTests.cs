@@ -111,18 +111,28 @@ public class PlayerTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	[Fact]
-	public void ClingsToAWallAtFullRunAndJumpsAwayFromIt()
+	/// <summary>
+	/// A second's run to the right, then a jump that meets a wall ahead; D is still held if
+	/// keepRunning.
+	/// </summary>
+	static Collider JumpAtAWall(Samus samus, bool keepRunning)
 	{
-		Samus samus = StartLevel();
-
 		Host.Hold(KeyCode.D, true);
 		Host.Run(1f);
 		Collider wall = Box("Wall", "GroundCollider", samus.transform.position.x + 1f, 1f);
+		Host.Hold(KeyCode.D, keepRunning);
 		Host.Press(KeyCode.Space);
 		Host.Frame();
 		samus.controller.isGrounded = false;
 		Touch(samus.wallColliderRight, wall);
+		return wall;
+	}
+
+	[Fact]
+	public void ClingsToAWallAtFullRunAndJumpsAwayFromIt()
+	{
+		Samus samus = StartLevel();
+		Collider wall = JumpAtAWall(samus, true);
 		Host.Run(0.1f);
 		Assert.Equal(Samus.State.WallClinging, Samus.state);
 
@@ -148,14 +158,7 @@ public class PlayerTests : GameTest
 		// With the weapon drawn the player walks; D is let go at the jump, as held in the air it
 		// speeds the player up to run speed.
 		Host.Hold(KeyCode.Mouse0 + 1, true);
-		Host.Hold(KeyCode.D, true);
-		Host.Run(1f);
-		Collider wall = Box("Wall", "GroundCollider", samus.transform.position.x + 1f, 1f);
-		Host.Hold(KeyCode.D, false);
-		Host.Press(KeyCode.Space);
-		Host.Frame();
-		samus.controller.isGrounded = false;
-		Touch(samus.wallColliderRight, wall);
+		JumpAtAWall(samus, false);
 		Host.Run(0.2f);
 		Assert.Equal(Samus.State.Airborne, Samus.state);
 		Assert.Empty(Host.exceptions);
