@@ -9,7 +9,7 @@ public static partial class Scenes
 	static partial void BuildInterface()
 	{
 		new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
-		new GameObject("FadeInOut").AddComponent<FadeInOut>();
+		Fader();
 		new GameObject("BlurryTextWriter").AddComponent<BlurryTextWriter>();
 		Off(new GameObject("OnScreenMessages").AddComponent<OnScreenMessages>());
 

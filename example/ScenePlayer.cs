@@ -148,10 +148,7 @@ public static partial class Scenes
 		cameras.transform.localPosition = new Vector3(0f, 1.5f, -12f);
 		cameras.AddComponent<PlayerCameraController>();
 		samus.cameras = cameras.transform;
-		GameObject mainCamera = Part("Main Camera", cameras.transform);
-		mainCamera.tag = "MainCamera";
-		mainCamera.AddComponent<Camera>();
-		mainCamera.AddComponent<AudioListener>();
+		GameObject mainCamera = MainCamera(cameras.transform);
 		mainCamera.AddComponent<CameraShake>();
 		mainCamera.AddComponent<GlitchScreenEffect>();
 		mainCamera.AddComponent<CC_FastVignette>();

@@ -135,9 +135,9 @@ public static partial class Scenes
 		new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
 	}
 
-	static GameObject MainCamera()
+	static GameObject MainCamera(Transform parent = null)
 	{
-		GameObject camera = new GameObject("Main Camera");
+		GameObject camera = Part("Main Camera", parent);
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioListener>();
