@@ -16,7 +16,6 @@ public class AudioTests : GameTest, IDisposable
 	public AudioTests()
 	{
 		Host.resourceFolders.Add(data);
-		AudioWrapper.ResetOnLoad();
 	}
 
 	void IDisposable.Dispose()

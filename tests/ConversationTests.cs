@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,22 +19,6 @@ public class ConversationTests : GameTest
 		Host.LoadLevel("Level2");
 		Host.Press(KeyCode.Q);
 		Host.Run(0.1f);
-		// Before the mainframe is wiped and the civic talk: the stations play their own conversations.
-		MainframeTerminal.wiped = false;
-		UserData.hasHadCivicConversation = false;
-	}
-
-	/// <summary>
-	/// Steps frames of 0.02 s until the condition holds, for at most the given time.
-	/// </summary>
-	static bool RunUntil(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 50f; i++)
-		{
-			if (done()) return true;
-			Host.Frame();
-		}
-		return done();
 	}
 
 	static bool Shows(string text)

@@ -83,19 +83,7 @@ public class DataTests : GameTest
 	[Fact]
 	public void CreditsScreenListsTheFilesNames()
 	{
-		Host.Build(() =>
-		{
-			GameObject buses = new GameObject("Buses");
-			buses.AddComponent<Master_Audio_Bus_Bus>();
-			buses.AddComponent<NonEnvironmental_Bus>();
-			buses.AddComponent<UI_Bus>();
-			new GameObject("GlobalGUI").AddComponent<GlobalGUI>();
-			new GameObject("FadeInOut").AddComponent<FadeInOut>();
-			MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
-			menu.mat = new Material((Shader)null);
-			menu.mat2 = new Material((Shader)null);
-			menu.matBrightness = new Material((Shader)null);
-		});
+		Host.LoadLevel("MainMenu");
 		Host.Run(4f);
 		Host.Press(KeyCode.DownArrow);
 		Host.Frame();

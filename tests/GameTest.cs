@@ -25,6 +25,12 @@ public abstract class GameTest : IDisposable
 		SaveManager.ClearCurrentSaveSlot();
 		// Steam is not running unless the test's own call sets it.
 		Steamworks.SteamInterface = null;
+		// The game keeps this state in statics across levels, and a new game does not clear it.
+		Mainframe.hacked = false;
+		SlugQueen.foraging = false;
+		MainMenu.skipToCredits = false;
+		UserData.hasSemiAuto = false;
+		MainframeTerminal.wiped = false;
 	}
 
 	/// <summary>
@@ -38,6 +44,44 @@ public abstract class GameTest : IDisposable
 			build(name);
 			if (name.StartsWith("Level")) extra(name);
 		};
+	}
+
+	/// <summary>
+	/// A level of a new game as the game loads it, with the keyboard chosen as the main menu would
+	/// have.
+	/// </summary>
+	protected static void LoadLevel(string level = "Level1")
+	{
+		Host.LoadLevel(level);
+		Host.Frame();
+		Inputs.ConfigureForKeyboardMouse();
+	}
+
+	// The splash screen runs 5.4 seconds; the main menu then types its options in 3.
+	protected static void ToMainMenu()
+	{
+		Host.LoadLevel(Scenes.levels[0]);
+		Host.Run(10f);
+	}
+
+	// A key, then the time the next screen takes to type in.
+	protected static void Key(KeyCode key)
+	{
+		Host.Press(key);
+		Host.Run(3f);
+	}
+
+	/// <summary>
+	/// Steps frames of 0.02 s until the condition holds, for at most the given time.
+	/// </summary>
+	protected static bool RunUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 50f; i++)
+		{
+			if (done()) return true;
+			Host.Frame();
+		}
+		return done();
 	}
 
 	/// <summary>

@@ -8,17 +8,6 @@ using Xunit;
 /// </summary>
 public class InterfaceTests : GameTest
 {
-	/// <summary>
-	/// A level of a new game as the game loads it, with the keyboard chosen as the main menu would
-	/// have.
-	/// </summary>
-	static void LoadLevel()
-	{
-		Host.LoadLevel("Level1");
-		Host.Frame();
-		Inputs.ConfigureForKeyboardMouse();
-	}
-
 	static bool Shows(string text)
 	{
 		return Host.guiText.Contains(text);

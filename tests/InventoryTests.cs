@@ -19,11 +19,6 @@ public class InventoryTests : GameTest
 		return pickup;
 	}
 
-	static void RunUntil(System.Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++) Host.Frame();
-	}
-
 	// Job 25: a pick-up used goes into the inventory; chosen and used on the table that takes
 	// it, it is gone and the table answers; after a save and a load it does not come back, while
 	// an item picked up and not used does.
@@ -46,13 +41,13 @@ public class InventoryTests : GameTest
 		foreach (PickupObject pickup in Object.FindObjectsOfType<PickupObject>())
 		{
 			pickup.SendMessage("Used");
-			RunUntil(() => Samus.state == Samus.State.Idle && pickup == null);
+			RunUntil(() => Samus.state == Samus.State.Idle && pickup == null, 20f);
 		}
 		Assert.Equal(new[] { "PanWithHead", "Flowers" }, Inventory.inventory.ConvertAll(item => item.uid).ToArray());
 
 		Inventory.selectedItem = Inventory.inventory[0];
 		Object.FindObjectsOfType<TableMeatPlacement>()[0].SendMessage("AttemptUseWithObject");
-		RunUntil(() => meat.activeInHierarchy && Samus.state == Samus.State.Idle);
+		RunUntil(() => meat.activeInHierarchy && Samus.state == Samus.State.Idle, 20f);
 		Assert.Equal(new[] { "Flowers" }, Inventory.inventory.ConvertAll(item => item.uid).ToArray());
 
 		SaveManager.Save();

@@ -10,41 +10,15 @@ using static Robots;
 /// sends the trigger messages that touching colliders would, and hands a shot to the collider its
 /// ray would meet.
 /// </summary>
-public class LevelTests : GameTest, System.IDisposable
+public class LevelTests : GameTest
 {
-	public LevelTests()
-	{
-		Fresh();
-	}
-
-	void System.IDisposable.Dispose()
-	{
-		Fresh();
-		Dispose();
-	}
-
-	/// <summary>
-	/// The game keeps this state in statics across levels, and a new game does not clear it: each
-	/// test starts, and leaves, a fresh game.
-	/// </summary>
-	static void Fresh()
-	{
-		AudioWrapper.ResetOnLoad();
-		Mainframe.hacked = false;
-		SlugQueen.foraging = false;
-		MainMenu.skipToCredits = false;
-		UserData.hasSemiAuto = false;
-	}
-
 	/// <summary>
 	/// A level of a new game, with the keyboard chosen as the main menu would have, and the music
 	/// the level's opening sets before any save.
 	/// </summary>
 	static Samus StartLevel(string level = "Level2")
 	{
-		Host.LoadLevel(level);
-		Host.Frame();
-		Inputs.ConfigureForKeyboardMouse();
+		LoadLevel(level);
 		if (level == "Level2") AudioWrapper.SetMusicState("E2_Music", "Opening");
 		return Samus.instance;
 	}
@@ -69,9 +43,9 @@ public class LevelTests : GameTest, System.IDisposable
 	}
 
 	/// <summary>
-	/// Steps frames until the condition holds, for at most the given seconds.
+	/// Steps frames until the condition holds, for at most the given seconds, failing past them.
 	/// </summary>
-	static void RunUntil(System.Func<bool> condition, float seconds)
+	static new void RunUntil(System.Func<bool> condition, float seconds)
 	{
 		for (float t = 0f; !condition(); t += 0.02f)
 		{
@@ -311,8 +285,9 @@ public class LevelTests : GameTest, System.IDisposable
 		BlasterPickup blaster = null;
 		Host.Build(() =>
 		{
-			rat = Obj("Rat", null, 6f).AddComponent<Rat>();
-			rat.anim = Anim(rat.gameObject, "Die");
+			GameObject ratObject = Obj("Rat", null, 6f);
+			blaster = RatWithBlaster(ratObject, Obj("BlasterPickup", ratObject.transform));
+			rat = blaster.rat;
 			rat.anim.AddClip(Host.Clip(1f, true), "Eat");
 			GameObject pan = Hidden("Pan", Obj("HiddenPans").transform);
 			pan.transform.position = new Vector3(4f, 0f, 0f);
@@ -320,18 +295,12 @@ public class LevelTests : GameTest, System.IDisposable
 			nest = Obj("RatsNest", null, 3f).AddComponent<RatsNest>();
 			nest.pan = pan;
 			nest.rat = rat;
-			blaster = Obj("BlasterPickup", rat.transform).AddComponent<BlasterPickup>();
-			blaster.rat = rat;
-			blaster.ratRenderer = rat.gameObject.AddComponent<SkinnedMeshRenderer>();
-			blaster.gunRenderer = blaster.gameObject.AddComponent<MeshRenderer>();
-			blaster.myLight = blaster.gameObject.AddComponent<Light>();
 			blaster.dataPoint = Point("BlasterDP", blaster.transform, "A weapon stuck on a rat.");
 			blaster.dataPoint.manualOverRide = true;
 			GameObject effects = Hidden("Effects", blaster.transform);
 			blaster.particle = Obj("Particle", effects.transform);
 			blaster.blood = Obj("Blood", effects.transform);
 			blaster.bloodMist = Obj("BloodMist", effects.transform);
-			blaster.particlePos = blaster.bloodPos = blaster.bloodMistPos = blaster.transform;
 		});
 
 		Use("BloodPan", nest);
@@ -793,10 +762,7 @@ public class LevelTests : GameTest, System.IDisposable
 			nis.col = nis.gameObject.AddComponent<BoxCollider>();
 			trigger = Obj("NISTrigger", null, 1f).AddComponent<GenericTrigger>();
 			trigger.targets = new GameObject[] { nis.gameObject };
-			GameObject box = Obj("Crate", null, 3f);
-			box.tag = "Cover";
-			box.AddComponent<BoxCollider>();
-			crate = box.AddComponent<CoverSlotHolder>();
+			crate = Crate(3f);
 		});
 		Host.Frame();
 		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.Invulnerable, robot.state);

@@ -27,20 +27,6 @@ public class PlayerTests : GameTest
 		probe.SendMessage("OnTriggerEnter", other);
 	}
 
-	static Collider Box(string name, string tag, float x, float y)
-	{
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = new Vector3(x, y, 0f);
-		return go.AddComponent<BoxCollider>();
-	}
-
-	static CoverSlotHolder Crate(float x)
-	{
-		Collider box = Box("Crate", "Cover", x, 0f);
-		return box.gameObject.AddComponent<CoverSlotHolder>();
-	}
-
 	/// <summary>
 	/// A soldier robot standing idle at x, facing left, as a level holds it.
 	/// </summary>

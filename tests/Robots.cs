@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Objects built as the game's scenes and prefabs hold them, shared by the tests of the player and of
-/// the levels: plain objects, hidden ones, animations, and the soldier robot.
+/// the levels: plain objects, hidden ones, animations, boxes and the cover crate, the rat with the
+/// weapon, and the soldier robot.
 /// </summary>
 public static class Robots
 {
@@ -33,6 +34,37 @@ public static class Robots
 		foreach (string clip in clips)
 			anim.AddClip(Host.Clip(1f, false), clip);
 		return anim;
+	}
+
+	public static Collider Box(string name, string tag, float x, float y)
+	{
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		go.transform.position = new Vector3(x, y, 0f);
+		return go.AddComponent<BoxCollider>();
+	}
+
+	public static CoverSlotHolder Crate(float x)
+	{
+		Collider box = Box("Crate", "Cover", x, 0f);
+		return box.gameObject.AddComponent<CoverSlotHolder>();
+	}
+
+	/// <summary>
+	/// The rat with the weapon stuck on it: the weapon knows the rat and its renderer, and plays
+	/// its effects where it sits.
+	/// </summary>
+	public static BlasterPickup RatWithBlaster(GameObject ratObject, GameObject blasterObject)
+	{
+		Rat rat = ratObject.AddComponent<Rat>();
+		rat.anim = Anim(ratObject, "Die");
+		BlasterPickup blaster = blasterObject.AddComponent<BlasterPickup>();
+		blaster.rat = rat;
+		blaster.ratRenderer = ratObject.AddComponent<SkinnedMeshRenderer>();
+		blaster.gunRenderer = blasterObject.AddComponent<MeshRenderer>();
+		blaster.myLight = blasterObject.AddComponent<Light>();
+		blaster.particlePos = blaster.bloodPos = blaster.bloodMistPos = blaster.transform;
+		return blaster;
 	}
 
 	// The clips a soldier robot plays.

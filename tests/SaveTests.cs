@@ -71,13 +71,8 @@ public class SaveTests : GameTest
 		AudioWrapper.currentMusicState = null;
 		UserData.canShoot = false;
 
-		Host.LoadLevel(Scenes.levels[0]);
-		Host.Run(10f);
-		foreach (KeyCode key in new[] { KeyCode.Return, KeyCode.DownArrow, KeyCode.Return })
-		{
-			Host.Press(key);
-			Host.Run(3f);
-		}
+		ToMainMenu();
+		foreach (KeyCode key in new[] { KeyCode.Return, KeyCode.DownArrow, KeyCode.Return }) Key(key);
 		for (int i = 0; i < 1000 && (Application.loadedLevelName != "Level1" || Object.FindObjectsOfType<SaveManager>().Length > 0); i++)
 			Host.Frame();
 
@@ -102,17 +97,10 @@ public class SaveTests : GameTest
 		InLevel(level =>
 		{
 			GameObject corner = Obj("RatCorner");
-			Rat rat = Obj("Rat", corner.transform).AddComponent<Rat>();
-			rat.anim = Anim(rat.gameObject, "Die");
-			BlasterPickup blaster = Obj("Blaster", corner.transform).AddComponent<BlasterPickup>();
-			blaster.rat = rat;
-			blaster.ratRenderer = rat.gameObject.AddComponent<SkinnedMeshRenderer>();
-			blaster.gunRenderer = blaster.gameObject.AddComponent<MeshRenderer>();
-			blaster.myLight = blaster.gameObject.AddComponent<Light>();
+			BlasterPickup blaster = RatWithBlaster(Obj("Rat", corner.transform), Obj("Blaster", corner.transform));
 			blaster.dataPoint = blaster.gameObject.AddComponent<DataPoint>();
 			blaster.dataPoint.text = "A weapon stuck on a rat.";
 			blaster.particle = blaster.blood = blaster.bloodMist = Hidden("Blood", blaster.transform);
-			blaster.particlePos = blaster.bloodPos = blaster.bloodMistPos = blaster.transform;
 			blaster.hiddenPan = Hidden("Pan");
 			blaster.ratsNest = Obj("RatsNest");
 		});

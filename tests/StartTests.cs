@@ -7,20 +7,6 @@ using Xunit;
 /// </summary>
 public class StartTests : GameTest
 {
-	// The splash screen runs 5.4 seconds; the main menu then types its options in 3.
-	static void ToMainMenu()
-	{
-		Host.LoadLevel(Scenes.levels[0]);
-		Host.Run(10f);
-	}
-
-	// A key, then the time the next screen takes to type in.
-	static void Key(KeyCode key)
-	{
-		Host.Press(key);
-		Host.Run(3f);
-	}
-
 	static void RunUntilLevel(string level, float seconds)
 	{
 		for (int i = 0; i < seconds / Host.frameTime && Application.loadedLevelName != level; i++) Host.Frame();
