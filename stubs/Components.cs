@@ -200,7 +200,7 @@ namespace UnityEngine
 
 		internal override void EngineUpdate(float deltaTime)
 		{
-			foreach (AnimationState s in states.ToArray())
+			foreach (AnimationState s in states)
 				if (s.enabled) s.Advance(deltaTime);
 		}
 	}
@@ -435,6 +435,12 @@ namespace UnityEngine
 			Vector3 a, b;
 			float r;
 			Capsule(out a, out b, out r);
+			return DistanceFrom(point, a, b, r);
+		}
+
+		// From a point to the capsule about the axis from a to b, of radius r.
+		static float DistanceFrom(Vector3 point, Vector3 a, Vector3 b, float r)
+		{
 			float ab = Vector3.Dot(b - a, b - a);
 			float t = ab > 0f ? Mathf.Clamp(Vector3.Dot(point - a, b - a) / ab, 0f, 1f) : 0f;
 			return Math.Max(0f, Vector3.Distance(point, a + (b - a) * t) - r);
@@ -446,7 +452,7 @@ namespace UnityEngine
 			Vector3 a, b;
 			float r;
 			Capsule(out a, out b, out r);
-			if (DistanceFrom(origin) == 0f) return float.PositiveInfinity;
+			if (DistanceFrom(origin, a, b, r) == 0f) return float.PositiveInfinity;
 			float t = Math.Min(Entry(origin - a, direction, r), Entry(origin - b, direction, r));
 			Vector3 axis = Vector3.Normalize(b - a);
 			float side = Entry(origin - a - axis * Vector3.Dot(origin - a, axis), direction - axis * Vector3.Dot(direction, axis), r);

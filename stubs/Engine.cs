@@ -116,24 +116,11 @@ namespace UnityEngine
 			return (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
 		}
 
-		// The engine's key names: "a", "space", "left shift", "joystick button 0", ...
+		// The engine's key names that the scripts use: a letter ("a", "d") and "space".
 		static KeyCode KeyFromName(string name)
 		{
-			if (name.StartsWith("joystick button ")) return KeyCode.JoystickButton0 + int.Parse(name.Substring(16));
 			if (name.Length == 1 && name[0] >= 'a' && name[0] <= 'z') return (KeyCode)name[0];
-			switch (name)
-			{
-				case "space": return KeyCode.Space;
-				case "return": return KeyCode.Return;
-				case "escape": return KeyCode.Escape;
-				case "backspace": return KeyCode.Backspace;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-				case "left shift": return KeyCode.LeftShift;
-				case "left ctrl": return KeyCode.LeftControl;
-			}
+			if (name == "space") return KeyCode.Space;
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 	}
@@ -248,6 +235,7 @@ namespace UnityEngine
 					return found;
 				}
 			}
+			loaded[path] = null;
 			return null;
 		}
 

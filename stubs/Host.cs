@@ -132,7 +132,7 @@ namespace UnityEngine
 				if (!m.started && m.awoken)
 				{
 					m.started = true;
-					Call(m, "Start", null, false);
+					Call(m, "Start", null);
 				}
 			fixedTimeLeft += Time.deltaTime;
 			while (fixedTimeLeft >= frameTime)
@@ -142,10 +142,8 @@ namespace UnityEngine
 			}
 			SendToStarted("Update");
 			StepCoroutines();
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) c.EngineUpdate(Time.deltaTime);
+			foreach (Component c in Object.FindObjectsOfType<Component>())
+				if (!(c is Behaviour) || ((Behaviour)c).enabled) c.EngineUpdate(Time.deltaTime);
 			SendToStarted("LateUpdate");
 			FlushDestroy();
 			guiText.Clear();
@@ -167,26 +165,16 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		static MonoBehaviour[] Behaviours()
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour m = c as MonoBehaviour;
-					if (m != null && !m.destroyed && m.enabled) list.Add(m);
-				}
-			}
-			return list;
+			return Array.FindAll(Object.FindObjectsOfType<MonoBehaviour>(), m => m.enabled);
 		}
 
 		// The messages of a frame reach a behaviour only once its Start has run, as in the engine.
 		static void SendToStarted(string methodName)
 		{
 			foreach (MonoBehaviour m in Behaviours())
-				if (m.started) Call(m, methodName, null, false);
+				if (m.started) Call(m, methodName, null);
 		}
 
 		internal static void ComponentAdded(Component c)
@@ -205,8 +193,8 @@ namespace UnityEngine
 				pendingAwake.RemoveAt(0);
 				if (m.destroyed || m.awoken || !m.owner.activeInHierarchy) continue;
 				m.awoken = true;
-				Call(m, "Awake", null, false);
-				if (m.enabled && !m.destroyed && m.owner.activeInHierarchy) Call(m, "OnEnable", null, false);
+				Call(m, "Awake", null);
+				if (m.enabled && !m.destroyed && m.owner.activeInHierarchy) Call(m, "OnEnable", null);
 			}
 		}
 
@@ -220,26 +208,25 @@ namespace UnityEngine
 
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
+			// Switched off, the object's behaviours are found as they were.
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
+			go.activeSelf = true;
 			Collect(go, all);
+			go.activeSelf = nowActive;
 			if (nowActive)
 			{
 				foreach (MonoBehaviour m in all)
 				{
 					if (!m.awoken) pendingAwake.Add(m);
-					else if (m.enabled) Call(m, "OnEnable", null, false);
+					else if (m.enabled) Call(m, "OnEnable", null);
 				}
 				if (building == 0) FlushAwake();
 			}
 			else
 			{
-				List<MonoBehaviour> before = new List<MonoBehaviour>();
-				go.activeSelf = true;
-				Collect(go, before);
-				go.activeSelf = false;
-				foreach (MonoBehaviour m in before)
+				foreach (MonoBehaviour m in all)
 				{
-					if (m.awoken && m.enabled) Call(m, "OnDisable", null, false);
+					if (m.awoken && m.enabled) Call(m, "OnDisable", null);
 					foreach (Coroutine c in coroutines) if (c.owner == m) c.done = true;
 				}
 			}
@@ -278,7 +265,13 @@ namespace UnityEngine
 				objects.Remove(go);
 				return;
 			}
-			Component comp = (Component)obj;
+			// An asset (a material, a texture) is only marked.
+			Component comp = obj as Component;
+			if (ReferenceEquals(comp, null))
+			{
+				obj.destroyed = true;
+				return;
+			}
 			if (comp is Transform) return;
 			Dispose(comp, comp.owner.activeInHierarchy);
 			comp.owner.components.Remove(comp);
@@ -289,8 +282,8 @@ namespace UnityEngine
 			MonoBehaviour m = c as MonoBehaviour;
 			if (m != null && m.awoken && active)
 			{
-				if (m.enabled) Call(m, "OnDisable", null, false);
-				Call(m, "OnDestroy", null, false);
+				if (m.enabled) Call(m, "OnDisable", null);
+				Call(m, "OnDestroy", null);
 			}
 			c.destroyed = true;
 			foreach (Coroutine co in coroutines) if (co.owner == c) co.done = true;
@@ -355,17 +348,18 @@ namespace UnityEngine
 
 		internal static Type FindComponentType(string name)
 		{
+			// Built once, by the first call: the engine's and the game's assemblies are loaded by then.
+			if (componentTypes.Count == 0)
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type[] types;
+					try { types = a.GetTypes(); }
+					catch (ReflectionTypeLoadException e) { types = e.Types; }
+					foreach (Type t in types)
+						if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) componentTypes[t.Name] = t;
+				}
 			Type type;
-			if (componentTypes.TryGetValue(name, out type)) return type;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = a.GetTypes(); }
-				catch (ReflectionTypeLoadException e) { types = e.Types; }
-				foreach (Type t in types)
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) type = t;
-			}
-			if (type != null) componentTypes[name] = type;
+			componentTypes.TryGetValue(name, out type);
 			return type;
 		}
 
@@ -391,21 +385,20 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour m = c as MonoBehaviour;
-				if (m != null && !m.destroyed) received |= Call(m, methodName, value, true);
+				if (m != null && !m.destroyed) received |= Call(m, methodName, value);
 			}
 			return received;
 		}
 
 		// Calls a message; one that returns IEnumerator runs as a coroutine. An exception is logged and
 		// the frame runs on, as in the engine.
-		internal static bool Call(MonoBehaviour m, string methodName, object value, bool passValue)
+		internal static bool Call(MonoBehaviour m, string methodName, object value)
 		{
 			MethodInfo method = FindMethod(m.GetType(), methodName);
 			if (method == null) return false;
 			object[] args = new object[method.GetParameters().Length];
-			if (args.Length == 1 && passValue) args[0] = value;
-			else if (args.Length == 1 && method.GetParameters()[0].ParameterType.IsValueType)
-				args[0] = Activator.CreateInstance(method.GetParameters()[0].ParameterType);
+			// A null reaches a value-type parameter as its zero.
+			if (args.Length == 1) args[0] = value;
 			try
 			{
 				object result = method.Invoke(m, args);

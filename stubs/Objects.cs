@@ -77,7 +77,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+			return (T[])FindObjectsOfType(typeof(T));
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -205,7 +205,7 @@ namespace UnityEngine
 			bool received = false;
 			List<MonoBehaviour> all = new List<MonoBehaviour>();
 			Host.Collect(this, all);
-			foreach (MonoBehaviour m in all) received |= Host.Call(m, methodName, null, true);
+			foreach (MonoBehaviour m in all) received |= Host.Call(m, methodName, null);
 			if (!received) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
@@ -265,7 +265,7 @@ namespace UnityEngine
 				isEnabled = value;
 				MonoBehaviour m = this as MonoBehaviour;
 				if (m != null && m.awoken && !destroyed && owner.activeInHierarchy)
-					Host.Call(m, value ? "OnEnable" : "OnDisable", null, false);
+					Host.Call(m, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}
