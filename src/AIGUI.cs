@@ -58,9 +58,9 @@ public class AIGUI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Runs only after something has read overlayMaterial, since only that getter creates the
-		// material.
-		if(o_Material != null){
+		// Reading overlayMaterial here creates the material on first use, since only that getter
+		// creates it.
+		if(overlayMaterial != null){
 			overlayMaterial.SetFloat("_Intensity", 20f);
 			overlayMaterial.SetTexture("_Overlay", overlayTexture);
 			Graphics.Blit(blurTex, blurTex, overlayMaterial, 2);
