@@ -51,6 +51,16 @@ public class Area1_Ambience : AudioEvent
 		// init is set first, since PlayEvent does nothing until it is true.
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = Area1_Ambience_Asset.ReturnBusInstance();
+		if (bus != null)
+		{
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)
