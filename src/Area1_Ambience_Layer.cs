@@ -64,6 +64,14 @@ public class Area1_Ambience_Layer : AudioEvent
     this.PlayEvent();
   }
 
+  private void OnDestroy()
+  {
+    AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(this.StateUpdated);
+    AudioBus audioBus = Area1_Ambience_Layer_Asset.ReturnBusInstance();
+    audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(this.AdjustVolumeFromBus);
+    audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(this.AdjustPitchFromBus);
+  }
+
   public override void PlayEvent()
   {
     if (!this.init)
