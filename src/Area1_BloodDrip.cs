@@ -16,6 +16,7 @@ public class Area1_BloodDrip : AudioEvent {
 	private float busVolume= 1.0f;
 	private float pitch = 1.0f;
 	private float busPitch = 1.0f;
+	private AudioBus subscribedBus;
 	
 	
 	public void Awake() {
@@ -39,6 +40,7 @@ public class Area1_BloodDrip : AudioEvent {
 		//Add those functions as listeners for this bus
 		bus.OnVolumeAdjustment += this.AdjustVolumeFromBus;
 		bus.OnPitchAdjustment += this.AdjustPitchFromBus;
+		subscribedBus = bus;
 
 		//If we need to listen for state changes
 		stateGroupName = Area1_BloodDrip_Asset.ReturnStateGroupName()	;
@@ -58,6 +60,15 @@ public class Area1_BloodDrip : AudioEvent {
 		PlayEvent();	
 	}
 	
+	
+	//Remove the listeners added in Awake
+	public void OnDestroy() {
+		if (subscribedBus != null) {
+			subscribedBus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+			subscribedBus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	//When this game event is called, play is called on the underlying audio source
 	//If the object is a loop, loop is set to true to help combat against repeating code.
