@@ -17,6 +17,7 @@ public class Area1_BloodDripCollecting : AudioEvent {
 	private float busVolume= 1.0f;
 	private float pitch = 1.0f;
 	private float busPitch = 1.0f;
+	private AudioBus bus;
 	
 	
 	public void Awake() {
@@ -36,7 +37,7 @@ public class Area1_BloodDripCollecting : AudioEvent {
 		
 		
 		//Add a bus instance to this object, that is the same as the original one
-		AudioBus bus  = Area1_BloodDripCollecting_Asset.ReturnBusInstance ();		
+		bus  = Area1_BloodDripCollecting_Asset.ReturnBusInstance ();		
 		//Add those functions as listeners for this bus
 		bus.OnVolumeAdjustment += this.AdjustVolumeFromBus;
 		bus.OnPitchAdjustment += this.AdjustPitchFromBus;
@@ -94,6 +95,14 @@ public class Area1_BloodDripCollecting : AudioEvent {
 		
 							
 		}	
+	}
+	
+	public void OnDestroy() {
+		if (bus != null) {
+			bus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	
 	//Functions meant to stop this audio event in some manner 
