@@ -69,6 +69,17 @@ public class Area2_AmbushMusic : AudioEvent
 	}
 	
 	
+	void OnDestroy()
+	{
+		AudioBus tempChannelMaster = Area2_AmbushMusic_Asset.ReturnBusInstance ();
+		if (tempChannelMaster != null)
+		{
+			tempChannelMaster.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			tempChannelMaster.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+	
 	public override void PlayEvent()
 	{
 
