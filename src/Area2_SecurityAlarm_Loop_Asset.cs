@@ -1,6 +1,6 @@
 public class Area2_SecurityAlarm_Loop_Asset {
 	public static string clipName = "Area2_SecurityAlarm_Loop";
-	public static bool loop = false;
+	public static bool loop = true;
 	public static float volume = 1;
 
 	/// <summary>
