@@ -46,6 +46,13 @@ public class ArmyRobot_DeathSound : AudioEvent {
 		PlayEvent();
 	} //End Awake.
 	
+	void OnDestroy() {
+		AudioBus bus = ArmyRobot_DeathSound_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+	
 	public override void PlayEvent() {
 		if(init) {
 			WwiseClipInfo clipInfo = ArmyRobot_DeathSound_Asset.ReturnClip();
