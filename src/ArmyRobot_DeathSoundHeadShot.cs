@@ -55,6 +55,15 @@ public class ArmyRobot_DeathSoundHeadShot : AudioEvent {
 		PlayEvent();
 	}
 
+	private void OnDestroy(){
+		AudioBus busToCheck = ArmyRobot_DeathSoundHeadShot_Asset.ReturnBusInstance();
+		if(busToCheck != null){
+			busToCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			busToCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent(){//the main event, plays all audio sources linked to this gameObject
 		if(init){		
 			WwiseClipInfo info = ArmyRobot_DeathSoundHeadShot_Asset.ReturnClip();
