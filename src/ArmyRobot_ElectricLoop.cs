@@ -52,6 +52,13 @@ public class ArmyRobot_ElectricLoop : AudioEvent {
 		PlayEvent();
 	}
 
+	private void OnDestroy(){
+		AudioBus busToCheck = ArmyRobot_ElectricLoop_Asset.ReturnBusInstance();
+		busToCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busToCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent(){//the main event, plays all audio sources linked to this gameObject
 		if(init){		
 			WwiseClipInfo info = ArmyRobot_ElectricLoop_Asset.ReturnClip();
