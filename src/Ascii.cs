@@ -40,6 +40,7 @@ public class Ascii : PostEffectsBase
     private bool recordedFacing;
 
     private HackableObject callBackScript;
+    private bool jackingOut = false;
 
     public void Enable(HackableObject cb, GameObject obj)
     {
@@ -62,6 +63,7 @@ public class Ascii : PostEffectsBase
             waterCam.gameObject.SetActive(true);
         }
         enabled = true;
+        jackingOut = false;
         transitionSpeed = speed;
 
         //Laser site
@@ -237,8 +239,8 @@ public class Ascii : PostEffectsBase
 
     void Update()
     {
-        // Starts a new JackOut coroutine on every frame the key reads as held.
-        if (Inputs.GetKey(Inputs.keyJackOut))
+        // Starts a JackOut coroutine when the key reads as held and none is already running.
+        if (Inputs.GetKey(Inputs.keyJackOut) && !jackingOut)
         {
             StartCoroutine(JackOut());
         }
@@ -265,11 +267,15 @@ public class Ascii : PostEffectsBase
 
     public void JackOutFromScript()
     {
-        StartCoroutine(JackOut());
+        if (!jackingOut)
+        {
+            StartCoroutine(JackOut());
+        }
     }
 
     IEnumerator JackOut()
     {
+        jackingOut = true;
         Samus.state = Samus.State.NIS;
         if (cyberSpaceObjects != null)
         {
@@ -309,6 +315,7 @@ public class Ascii : PostEffectsBase
             // The hackable object is told only after the animation stops playing.
             callBackScript.OnPlayerExitHack();
         }
+        jackingOut = false;
 
     }
 
