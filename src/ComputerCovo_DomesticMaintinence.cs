@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ComputerCovo_DomesticMaintinence : Conversation{
 	private DialogueChoice firstChoice;
+	private DialogueStatement choice4Statement;
 	public DialogueStatement choice4_1;
 	public DialogueStatement response1_4;
 	public DialogueStatement choiceBack;
@@ -25,7 +26,7 @@ public class ComputerCovo_DomesticMaintinence : Conversation{
 		DialogueStatement choice3 = new DialogueStatement(Strings.lvl2DomesticTerminalQ3,string.Empty);
 		DialogueStatement response1_3 = new DialogueStatement(Strings.Status + "  " + Strings.AllSystemsNominal + "\n\n" + Strings.MaintenenceInstructions + "\n" + Strings.lvl2DomesticTerminalR3_M + "\n\n" + Strings.Description + "\n" + Strings.lvl2DomesticTerminalR3_D);
 		
-		DialogueStatement choice4Statement = new DialogueStatement(Strings.lvl2DomesticTerminalQ4,string.Empty, CanSetDate);
+		choice4Statement = new DialogueStatement(Strings.lvl2DomesticTerminalQ4,string.Empty, CanSetDate);
 		// The season text is baked in when built; RebuildNode must run to show a changed season.
 		response1_4 = new DialogueStatement(Strings.Status + "  " + Strings.lvl2DomesticTerminalR4_DMG_S + "\n\n" + Strings.MaintenenceInstructions + "\n" + Strings.lvl2DomesticTerminalR4_M + "\n\n" + Strings.Description + "\n" + Strings.lvl2DomesticTerminalR4_D + "\n\n" + Strings.CurrentSetting + "\n" + DomesticMantinenceComputer.season);
 		choice4_1 = new DialogueStatement(Strings.lvl2DomesticTerminalManuallySetDate,string.Empty,"AttemptingToSetDate");
@@ -75,6 +76,7 @@ public class ComputerCovo_DomesticMaintinence : Conversation{
 		choice4 = new DialogueChoice(new DialogueStatement[]{choice4_1,choiceBack,choiceQuit});
 		response1_4.target = choice4;
 		choice4_1.target = response1_4;
+		choice4Statement.gateTargets[1] = response1_4;
 		DialogueSystem.main.currentNode = choice4_1;
 	}
 }
