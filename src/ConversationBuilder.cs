@@ -284,7 +284,7 @@ public class ConversationBuilder{
 						// comes from intDel.
 						statement.gateTargets = new DialogueNode[statement.desiredTargetNumbers.Length];
 						for(int i = 0; i < kvp.Value.desiredTargetNumbers.Length; i++){
-							statement.gateTargets[i] = dialogueNodes[statement.desiredTargetNumbers[i]] as DialogueStatement;
+							statement.gateTargets[i] = dialogueNodes[statement.desiredTargetNumbers[i]];
 						}
 						statement.gateCheck = intDel;
 					}
