@@ -291,6 +291,7 @@ public class CrucifiedBob : SavableObject
 	public override void SaveManager_Load(string arg)
 	{
 		hasTalkedTo = true;
+		camoAmount = 0.0f;
 		myMat.SetFloat("_FaceGlowIntensity",1);
 		myMat.SetFloat("_Camo",0);
 
