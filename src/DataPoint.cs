@@ -607,10 +607,11 @@ public class DataPoint : MonoBehaviour
 
 	void FlashLightUnFocus()
 	{
-		// Losing focus closes the menu. timeScale is left unchanged here.
+		// Losing focus closes the menu and sets timeScale back to 1.
 		if(selectionMode)
 		{
 			selectionMode = false;
+			Time.timeScale = 1.0f;
 			alpha = 0.0f;
 		}
 		h = false;
