@@ -508,12 +508,12 @@ public class DialogueSystem : MonoBehaviour
             // Moves currentNode on to this statement's target, so the checks below look at what
             // comes after the line now typing. A null target ends the conversation.
             GetCurrentNodeFromTarget();
-        }
-        // Reads currentStatement, which for a DialogueChoice node is the statement shown before,
-        // so its callback can fire a second time.
-        if (currentStatement.callBackMethod != null)
-        {
-            callback.SendMessage(currentStatement.callBackMethod);
+            // Only a statement node sends its own callback here; a reply's callback is sent by
+            // PickChoice.
+            if (currentStatement.callBackMethod != null)
+            {
+                callback.SendMessage(currentStatement.callBackMethod);
+            }
         }
         if (currentNode != null)
         {
@@ -627,6 +627,11 @@ public class DialogueSystem : MonoBehaviour
                 callback.SendMessage(currentStatement.callBackMethod);
             }
 
+            if (currentChoice.selectableChoices[c].target == null)
+            {
+                StartCoroutine(Exit());
+                return;
+            }
             currentNode = currentChoice.selectableChoices[c].GetTarget();
             DisplayStatement();
         }
@@ -645,6 +650,11 @@ public class DialogueSystem : MonoBehaviour
             {
                 break;
             }
+        }
+        if (currentNode == null)
+        {
+            StartCoroutine(Exit());
+            yield break;
         }
         skippedStatement = false;
         // The check stops a second DisplayChoice when the menu is already up, e.g. from both delay
@@ -667,6 +677,11 @@ public class DialogueSystem : MonoBehaviour
                 break;
             }
         }
+        if (currentNode == null)
+        {
+            StartCoroutine(Exit());
+            yield break;
+        }
         skippedStatement = false;
         if (!choice)
         {
@@ -686,6 +701,11 @@ public class DialogueSystem : MonoBehaviour
             (Strings.currentLanguage != Strings.CurrentLanguage.English || typedString != currentStatement.statement)))
         {
             yield return null;
+        }
+        if (currentNode == null)
+        {
+            StartCoroutine(Exit());
+            yield break;
         }
         skippedStatement = false;
         DisplayStatement();
@@ -729,17 +749,21 @@ public class DialogueSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears state and sets skippedStatement so any waiting QueueNextStatement or Exit coroutine
-    /// leaves its loop on the next frame. Callers are still notified through the normal Exit path.
+    /// Clears state, stops the typing and sets skippedStatement so any waiting coroutine leaves its
+    /// loop on the next frame; with the menu up nothing waits, so Exit starts here. Callers are
+    /// still notified through the normal Exit path.
     /// </summary>
     public void ExitImmediately()
     {
+        bool choiceShown = choice;
         quickExit = true;
         choice = false;
         currentNode = null;
         currentChoice = null;
         currentStatement = null;
         skippedStatement = true;
+        StopCoroutine("Type");
+        if (choiceShown) StartCoroutine(Exit());
     }
 
     public void RemoteType()

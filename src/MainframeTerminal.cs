@@ -89,8 +89,7 @@ public class MainframeTerminal : SavableObject
 		AudioWrapper.PostEvent("Generic_PushButtonOnDelay", gameObject);
 		yield return new WaitForSeconds(0.5f);
 		AudioWrapper.PostEvent("E2_ActivateComputerLog", gameObject);
-		// The computer dialogue is closed by ExitImmediately below, so its callback is never
-		// expected to run.
+		// The computer dialogue is closed by ExitImmediately below; its callback has nothing to do.
 		DialogueSystem.main.EnableForComputerInterface(new ComputerCovo_Mainframe(), this, ThisShouldNevenHappenDialogueCallBack, computerBG);
 		yield return new WaitForSeconds(4.0f);
 		AudioWrapper.PostEvent("E2_5_MainframeGlitch", gameObject);
