@@ -61,6 +61,15 @@ public class E2_2_BreakerBoxWire : AudioEvent {
 		
 	}
 
+	void OnDestroy () {
+
+		AudioBus bus_ = E2_2_BreakerBoxWire_Asset.ReturnBusInstance();
+		bus_.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate (AdjustVolumeFromBus);
+		bus_.OnPitchAdjustment -= new Delegates.VoidFloatDelegate (AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+
+	}
+
 	public override void PlayEvent(){
 		
 		if (init == true) {
