@@ -50,6 +50,13 @@ public class E2_2_GlassWindowShot : AudioEvent {
 		PlayEvent();
 	}
 	
+	private void OnDestroy(){
+		AudioBus BUS = E2_2_GlassWindowShot_Asset.ReturnBusInstance();
+		BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+	
 	public override void PlayEvent(){
 		if(init){
 			WwiseClipInfo INFO = E2_2_GlassWindowShot_Asset.ReturnClip();
