@@ -19,6 +19,8 @@ public class E2_2_GroceryCelingBreaks : AudioEvent {
 	private float pitch = 1.0f;
 	private float busPitch = 1.0f;
 	
+	private AudioBus subscribedBus;
+	
 	public void Awake(){
 		// The static instance always points at the most recently awakened copy.
 		instance = this;
@@ -34,6 +36,7 @@ public class E2_2_GroceryCelingBreaks : AudioEvent {
 			// methods.
 			BUS.OnVolumeAdjustment += AdjustVolumeFromBus;
 			BUS.OnPitchAdjustment += AdjustPitchFromBus;
+			subscribedBus = BUS;
 			
 			stateGroupName = E2_2_GroceryCelingBreaks_Asset.ReturnStateGroupName();
 			// Any non-empty group name from the asset is replaced by this class name, and
@@ -48,6 +51,14 @@ public class E2_2_GroceryCelingBreaks : AudioEvent {
 		init = true;
 		
 		PlayEvent();
+	}
+	
+	private void OnDestroy(){
+		if(subscribedBus != null){
+			subscribedBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			subscribedBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	
 	public override void PlayEvent(){
