@@ -43,6 +43,16 @@ public class E2_3_Security_DroidAppear : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+	void OnDestroy()
+	{
+		AudioBus bus = E2_3_Security_DroidAppear_Asset.ReturnBusInstance();
+		if (bus != null)
+		{
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)
