@@ -15,6 +15,7 @@ public class E2_3_Security_DroidExit : AudioEvent
 	float busVolume = 1;
 	float pitch = 1;
 	float busPitch = 1;
+	AudioBus bus;
 	public void Awake()
 	{
 		instance = this;
@@ -24,7 +25,7 @@ public class E2_3_Security_DroidExit : AudioEvent
 		audioE2_3_Security_DroidExit_Asset.spread = 20.0f;
 		// Playback is started by the explicit PlayEvent call in Awake, not by the source itself.
 		audioE2_3_Security_DroidExit_Asset.playOnAwake = false;
-		AudioBus bus = E2_3_Security_DroidExit_Asset.ReturnBusInstance();
+		bus = E2_3_Security_DroidExit_Asset.ReturnBusInstance();
 		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		stateGroupName = E2_3_Security_DroidExit_Asset.ReturnStateGroupName();
@@ -38,6 +39,12 @@ public class E2_3_Security_DroidExit : AudioEvent
 		}
 		init = true;
 		PlayEvent();
+	}
+	void OnDestroy()
+	{
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	public override void PlayEvent()
 	{
