@@ -16,6 +16,7 @@ public class E2_3_TourBegins : AudioEvent {
 		public string lastSavedState = string.Empty;
 		
 		float volume = 1.0f;
+		float assetVolume = 1.0f;
 		float busVolume = 1.0f;
 		float pitch = 1.0f;
 		float busPitch = 1.0f;
@@ -71,15 +72,14 @@ public class E2_3_TourBegins : AudioEvent {
 					audioE2_3_TourBegins_Button_Asset.loop = newClip.loop;
 					audioE2_3_TourBegins_Button_Asset.Play();
 				}
-				// The second clip overwrites lastSavedState, volume and pitch after the first, so
-				// state checks and bus scaling for both sources use the tour clip's values.
+				// The second clip overwrites pitch after the first, so bus pitch scaling for both
+				// sources uses the tour clip's value.
 				WwiseClipInfo newAssetClip = E2_3_TourBegins_Asset.ReturnClip();
 				if(newAssetClip.clipName != "NULL"){
 					
-					lastSavedState = newAssetClip.initialStateName;
 					audioE2_3_TourBegins_Asset.clip = Resources.Load("SFX/" + newAssetClip.clipName) as AudioClip;
 					audioE2_3_TourBegins_Asset.volume = newAssetClip.volume * busVolume;
-					volume = newAssetClip.volume;
+					assetVolume = newAssetClip.volume;
 					
 					audioE2_3_TourBegins_Asset.pitch = newAssetClip.pitch * busPitch;
 					pitch = newAssetClip.pitch;
@@ -149,12 +149,12 @@ public class E2_3_TourBegins : AudioEvent {
 		
 		public void AdjustVolumeFromBus(float newVolume){
 			if(audioE2_3_TourBegins_Button_Asset != null){
-				// Both sources get bus volume times the single stored base volume. With bus 0.5
-				// and base 0.6, each source plays at 0.3.
+				// Each source gets bus volume times its own stored base volume. With bus 0.5
+				// and base 0.6, that source plays at 0.3.
 				audioE2_3_TourBegins_Button_Asset.volume = newVolume * volume;
 			}
 			if(audioE2_3_TourBegins_Asset != null){
-				audioE2_3_TourBegins_Asset.volume = newVolume * volume;
+				audioE2_3_TourBegins_Asset.volume = newVolume * assetVolume;
 			}
 		
 			busVolume = newVolume;
@@ -237,8 +237,7 @@ public class E2_3_TourBegins : AudioEvent {
 		   	} else {
 		   		//Empty state, so just set the volume to 0 and record it.
 		   		audioE2_3_TourBegins_Button_Asset.volume = 0.00f;
-		   		// A zero base volume keeps both sources silent on later bus changes, since they
-		   		// share this value.
+		   		// A zero base volume keeps the button source silent on later bus changes.
 		   		volume = 0f;	
 		   	}
 	  	}
