@@ -49,6 +49,16 @@ public class E2_3_TruckRev : AudioEvent {
 		PlayEvent();
 	}
 
+	//Removes the bus and state listeners when the object is destroyed
+	void OnDestroy () {
+		AudioBus bus =  E2_3_TruckRev_Asset.ReturnBusInstance();
+		if(bus != null){
+			bus.OnVolumeAdjustment -=  AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -=  AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Each instance object base class has an overwritten PlayEvent function, that can be called from other classes.
 	public override void PlayEvent () {
 		if(init){
