@@ -55,6 +55,16 @@ public class E2_3_WireSpoolCollapse : AudioEvent {
 		PlayEvent();
 	}
 
+	//OnDestroy() removes the bus and state listeners added in Awake so no callbacks reach this object once it is gone
+	void OnDestroy () {
+		AudioBus bus = E2_3_WireSpoolCollapse_Asset.ReturnBusInstance();
+		if(bus != null){
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Each instance object base class has an overwritten PlayEvent function, that can be called from other classes.
 	public override void PlayEvent () {
 		if(init){
