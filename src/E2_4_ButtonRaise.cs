@@ -55,6 +55,14 @@ public class E2_4_ButtonRaise : AudioEvent {
 		PlayEvent();
 	}
 
+	//Stops listening for bus and state changes once this object is destroyed
+	void OnDestroy () {
+		AudioBus bus =  E2_4_ButtonRaise_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -=  AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -=  AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Each instance object base class has an overwritten PlayEvent function, that can be called from other classes.
 	public override void PlayEvent () {
 		if(init){
