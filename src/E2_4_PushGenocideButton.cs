@@ -11,7 +11,7 @@ public class E2_4_PushGenocideButton : AudioEvent {
 	public bool init = false;
 	private AudioSource audioE2_4_PushGenocideButton_Asset;
 	/// <summary>
-	/// The alarm shares the bus callbacks and the single volume field with the main source, but
+	/// The alarm shares the bus callbacks with the main source and keeps its own volume field, but
 	/// takes no part in the crossfade.
 	/// </summary>
 	private AudioSource audioE2_4_PushGenocideButton_Alarm_Asset;
@@ -19,6 +19,7 @@ public class E2_4_PushGenocideButton : AudioEvent {
 	public string stateGroupName = string.Empty; //sets the state group string for this group to change states at some time
 	public string lastSavedState = string.Empty; //keeps track of the current state of the group
 	float volume = 1f; //stores the last set volume, prior to multiplication with the bus volume
+	float alarmVolume = 1f; //stores the last set alarm volume, prior to multiplication with the bus volume
 	float busVolume = 1f; //the volume of the bus
 	float pitch = 1f; //the pitch of the bus, prior to multiplication with the bus pitch
 	float busPitch = 1f; //the pitch of the bus
@@ -74,9 +75,9 @@ public class E2_4_PushGenocideButton : AudioEvent {
 				
 				audioE2_4_PushGenocideButton_Alarm_Asset.clip = Resources.Load ("SFX/" + clipInfoE2_4_PushGenocideButton_Alarm.clipName) as AudioClip; //Loads in the music from the resource folder. You will need to use this to read the clip
 				audioE2_4_PushGenocideButton_Alarm_Asset.volume = clipInfoE2_4_PushGenocideButton_Alarm.volume * busVolume; //Set the volume of the audio asset multiplied with the volume of the bus it is plugged into.
-				// The shared volume field now holds the alarm volume, so later bus volume changes
-				// scale both sources by the alarm's value.
-				volume = clipInfoE2_4_PushGenocideButton_Alarm.volume;
+				// The alarm volume is stored apart, so later bus volume changes scale each
+				// source by its own value.
+				alarmVolume = clipInfoE2_4_PushGenocideButton_Alarm.volume;
 				audioE2_4_PushGenocideButton_Alarm_Asset.pitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch * busPitch; //Set the pitch of the audio asset multiplied with the pitch of the bus it is plugged into.
 				pitch = clipInfoE2_4_PushGenocideButton_Alarm.pitch;
 				audioE2_4_PushGenocideButton_Alarm_Asset.loop = clipInfoE2_4_PushGenocideButton_Alarm.loop; //Loop the clip from the wwise side
@@ -141,9 +142,9 @@ public class E2_4_PushGenocideButton : AudioEvent {
 			audioE2_4_PushGenocideButton_Asset.volume = newVolume * volume;
 		}
 		if (audioE2_4_PushGenocideButton_Alarm_Asset != null) {
-			// Both sources are set to the same level, bus volume times the last stored clip
+			// Each source is set to the bus volume times its own last stored clip
 			// volume.
-			audioE2_4_PushGenocideButton_Alarm_Asset.volume = newVolume * volume;
+			audioE2_4_PushGenocideButton_Alarm_Asset.volume = newVolume * alarmVolume;
 		}
 		busVolume = newVolume;
 	}
