@@ -43,8 +43,7 @@ public class E2_4_WaterDrain : AudioEvent
 		
 		AudioBus bus;
 		bus = E2_4_WaterDrain_Str_Asset.ReturnBusInstance();
-		// Bus handlers are added in Awake and never removed, so the bus keeps calling this object
-		// until it is destroyed.
+		// Bus handlers are added in Awake and removed in OnDestroy.
 		bus.OnVolumeAdjustment += new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
 		bus.OnPitchAdjustment += new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
 
@@ -63,6 +62,14 @@ public class E2_4_WaterDrain : AudioEvent
 		// PlayEvent does nothing until this flag is set, so calls made before Awake are dropped.
 		init = true;
 		PlayEvent();
+	}
+
+	private void OnDestroy()
+	{
+		AudioBus bus = E2_4_WaterDrain_Str_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
 	}
 
 
