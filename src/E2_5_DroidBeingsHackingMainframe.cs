@@ -23,6 +23,7 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 	AudioSource audioE2_5_DroidBeingsHackingMainframe_Asset;
 	AudioSource audioE2_5_DroidBeingsHackingMainframe_loop_Asset;
 	private float volume = 1f;
+	private float loopVolume = 1f;
 	private float busVolume = 1f;
 	private float pitch = 1f;
 	private float busPitch = 1f;
@@ -61,6 +62,16 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 		PlayEvent ();
 	}
 
+	void OnDestroy()
+	{
+		AudioBus audioBus = E2_5_DroidBeingsHackingMainframe_Asset.ReturnBusInstance ();
+		if (audioBus != null) {
+			audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init) {
@@ -82,12 +93,12 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 			}
 			WwiseClipInfo clipInfo_loop = E2_5_DroidBeingsHackingMainframe_loop_Asset.ReturnClip ();
 			if (clipInfo_loop.clipName != "NULL") {
-				// The loop layer overwrites the state and volume saved from the main clip, so the
-				// later bus changes use the loop clip's volume for both sources.
+				// The loop layer overwrites the state saved from the main clip, and keeps its own
+				// volume for later bus changes.
 				lastSavedState = clipInfo_loop.initialStateName;
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.clip = ((AudioClip)(Resources.Load (("SFX/" + clipInfo_loop.clipName))));
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.volume = clipInfo_loop.volume * busVolume;
-				volume = clipInfo_loop.volume;
+				loopVolume = clipInfo_loop.volume;
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.pitch = clipInfo_loop.pitch * busPitch;
 				pitch = clipInfo_loop.pitch;
 				audioE2_5_DroidBeingsHackingMainframe_loop_Asset.loop = clipInfo_loop.loop;
@@ -167,7 +178,7 @@ public class E2_5_DroidBeingsHackingMainframe : AudioEvent
 			audioE2_5_DroidBeingsHackingMainframe_Asset.volume = newVolume * volume;
 		}
 		if (audioE2_5_DroidBeingsHackingMainframe_loop_Asset != null) {
-			audioE2_5_DroidBeingsHackingMainframe_loop_Asset.volume = newVolume * volume;
+			audioE2_5_DroidBeingsHackingMainframe_loop_Asset.volume = newVolume * loopVolume;
 		}
 		busVolume = newVolume;
 	}
