@@ -26,8 +26,8 @@ public class E2_5_OpenSecurityBayRepairsDone : AudioEvent
 		audioE2_5_OpenSecurityBay_Asset.spread = 20f;
 		audioE2_5_OpenSecurityBay_Asset.playOnAwake = false;
 		AudioBus currentAudioBus = E2_5_OpenSecurityBay_Asset.ReturnBusInstance();
-		// Subscribed once here and never removed, so bus changes keep reaching this component for
-		// as long as the bus raises them.
+		// Subscribed once here and removed in OnDestroy, so bus changes reach this component for
+		// as long as it exists.
 		currentAudioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		currentAudioBus.OnPitchAdjustment += AdjustPitchFromBus;
 		stateGroupName = E2_5_OpenSecurityBay_Asset.ReturnStateGroupName();
@@ -42,6 +42,14 @@ public class E2_5_OpenSecurityBayRepairsDone : AudioEvent
 		// Must be set before PlayEvent, which does nothing while init is false.
 		init = true;
 		PlayEvent();
+	}
+	
+	private void OnDestroy()
+	{
+		AudioBus currentAudioBus = E2_5_OpenSecurityBay_Asset.ReturnBusInstance();
+		currentAudioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		currentAudioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	public override void PlayEvent()
