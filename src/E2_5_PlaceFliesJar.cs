@@ -25,7 +25,7 @@ public class E2_5_PlaceFliesJar : AudioEvent
 		audioE2_5_PlaceFliesJar_Asset.spread = 20f;
 		audioE2_5_PlaceFliesJar_Asset.playOnAwake = false;
 		AudioBus currentAudioBus = E2_5_PlaceFliesJar_Asset.ReturnBusInstance();
-		// Handlers stay attached for the component's lifetime. No unsubscribe is shown.
+		// Handlers stay attached for the component's lifetime; OnDestroy removes them.
 		currentAudioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		currentAudioBus.OnPitchAdjustment += AdjustPitchFromBus;
 		stateGroupName = E2_5_PlaceFliesJar_Asset.ReturnStateGroupName();
@@ -40,6 +40,14 @@ public class E2_5_PlaceFliesJar : AudioEvent
 		// PlayEvent returns early unless init is true, so this has to come first.
 		init = true;
 		PlayEvent();
+	}
+	
+	public void OnDestroy()
+	{
+		AudioBus currentAudioBus = E2_5_PlaceFliesJar_Asset.ReturnBusInstance();
+		currentAudioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		currentAudioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	public override void PlayEvent()
