@@ -25,7 +25,7 @@ public class E2_5_PourChemicalInPipe : AudioEvent
 		audioE2_5_PourChemicalInPipe_Asset.spread = 20f;
 		audioE2_5_PourChemicalInPipe_Asset.playOnAwake = false;
 		AudioBus currentAudioBus = E2_5_PourChemicalInPipe_Asset.ReturnBusInstance();
-		// The handlers stay registered from Awake onward. No code shown removes them.
+		// The handlers stay registered from Awake until OnDestroy removes them.
 		currentAudioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		currentAudioBus.OnPitchAdjustment += AdjustPitchFromBus;
 		stateGroupName = E2_5_PourChemicalInPipe_Asset.ReturnStateGroupName();
@@ -40,6 +40,14 @@ public class E2_5_PourChemicalInPipe : AudioEvent
 		// Set before PlayEvent, because PlayEvent is a no-op while init is false.
 		init = true;
 		PlayEvent();
+	}
+	
+	private void OnDestroy()
+	{
+		AudioBus currentAudioBus = E2_5_PourChemicalInPipe_Asset.ReturnBusInstance();
+		currentAudioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		currentAudioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	public override void PlayEvent()
