@@ -64,6 +64,14 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 		PlayEvent();
 	}
 	
+	public void OnDestroy()
+	{
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+		AudioBus bus = E2_5_SlugQueenColorChange_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+	}
+	
 	public override void PlayEvent()
 	{
 		if(init)
