@@ -52,6 +52,14 @@ public class E2_5_SlugQueenDrips : AudioEvent
 		PlayEvent();
 	}
 	
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_5_SlugQueenDrips_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
+	
 	public override void PlayEvent()
 	{
 		if(init)
