@@ -59,6 +59,14 @@ public class E2_5_TimeReturnsToNormal : AudioEvent {
 
         }
 
+		private void OnDestroy()
+		{
+			AudioBus bus = ReturnTimeToNormal_Asset.ReturnBusInstance();
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+			AudioWrapper.OnStateChange -= StateUpdated;
+		}
+
 
 
 		override public void PlayEvent()
