@@ -44,6 +44,17 @@ public class E2_5_UseKnifeOnFish : AudioEvent
 		PlayEvent();
 	}
 
+	private void OnDestroy()
+	{
+		AudioBus _BUS = E2_5_UseKnifeOnFish_Asset.ReturnBusInstance();
+		if (_BUS != null)
+		{
+			_BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			_BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)
