@@ -50,6 +50,14 @@ public class E2_LowerGlassDoor : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	void OnDestroy()
+	{
+		AudioBus ab = E2_LowerGlassDoor_Asset.ReturnBusInstance();
+		ab.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ab.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {
