@@ -31,7 +31,7 @@ public class E3_EndMusicStop : AudioEvent
             // The fade runs only if an E3_EndMusic sits on this same GameObject; otherwise
             // DontRequireReceiver makes the call do nothing. The argument 1 is the fade speed, so
             // full volume fades out in about 1 second.
-            gameObject.SendMessage("_audioE3_EndMusic_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("_audioE3_EndMusic_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
         }
     }
 
