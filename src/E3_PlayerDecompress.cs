@@ -11,6 +11,7 @@ public class E3_PlayerDecompress : AudioEvent {
 	private float busVolume = 1.0f;
   private float pitch = 1.0f;
   private float busPitch = 1.0f;
+  private AudioBus bus;
 
   /// <summary>
   /// Runs once per component. The last instance to wake owns the static instance, then it plays
@@ -27,7 +28,7 @@ public class E3_PlayerDecompress : AudioEvent {
       audioE3_PlayerDecompress_Asset.playOnAwake = false;
 
     //if there is a state change section
-    AudioBus bus = E3_PlayerDecompress_Asset.ReturnBusInstance();
+    bus = E3_PlayerDecompress_Asset.ReturnBusInstance();
     // Subscribed for the component's whole life. The final source volume is the clip volume times
     // the bus volume.
     bus.OnVolumeAdjustment += AdjustVolumeFromBus;
@@ -45,6 +46,11 @@ public class E3_PlayerDecompress : AudioEvent {
     }
     init = true;
     PlayEvent();
+  }
+  private void OnDestroy(){
+    bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+    bus.OnPitchAdjustment -= AdjustPitchFromBus;
+    AudioWrapper.OnStateChange -= StateUpdated;
   }
 	/// <summary>
 	/// Does nothing before Awake sets init. The clip name "NULL" means no clip, so nothing plays
