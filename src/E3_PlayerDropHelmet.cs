@@ -28,8 +28,8 @@ public class E3_PlayerDropHelmet : AudioEvent {
 
     //if there is a state change section
     AudioBus bus = E3_PlayerDropHelmet_Asset.ReturnBusInstance();
-    // These handlers stay attached. The final source volume is the clip volume multiplied by the
-    // bus volume.
+    // These handlers stay attached until the component is destroyed. The final source volume is the
+    // clip volume multiplied by the bus volume.
     bus.OnVolumeAdjustment += AdjustVolumeFromBus;
     bus.OnPitchAdjustment += AdjustPitchFromBus;
     //make sure it's not set to "None"
@@ -45,6 +45,14 @@ public class E3_PlayerDropHelmet : AudioEvent {
     }
     init = true;
     PlayEvent();
+  }
+  private void OnDestroy(){
+    AudioBus bus = E3_PlayerDropHelmet_Asset.ReturnBusInstance();
+    if(bus != null){
+      bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+      bus.OnPitchAdjustment -= AdjustPitchFromBus;
+    }
+    AudioWrapper.OnStateChange -= StateUpdated;
   }
 	/// <summary>
 	/// Ignored until Awake sets init. A "NULL" clip name means nothing plays, and lastSavedState is
