@@ -421,6 +421,7 @@ public class ElectricalBox : InteractiveObject
             lightCollider.SetActive(true);
             lightAnim.Play("Damage");
             dp.ChangeText(Strings.itsWorkingFine);
+            open = true;
         }
         else if(arg == "EventOver")
         {
