@@ -1812,7 +1812,7 @@ public class EnemyBipedAI : MonoBehaviour
         hideDurration = UnityEngine.Random.Range(1, 3);
         anim.CrossFade("Cover", 0.2f);
         float xPos = myTransform.position.x;
-        while (Mathf.Approximately(xPos, coverColliderRightScript.otherCollider.transform.position.x + coverRightOffset.x))
+        while (!Mathf.Approximately(xPos, coverColliderRightScript.otherCollider.transform.position.x - coverRightOffset.x))
         {
             Debug.Log("Sliding into cover position");
             xPos = Mathf.MoveTowards(myTransform.position.x, coverColliderRightScript.otherCollider.transform.position.x - coverRightOffset.x, 0.1f);
@@ -2322,7 +2322,7 @@ public class EnemyBipedAI : MonoBehaviour
         float[] myArray = new float[2] { fire, charge};
         int possibilityChoice = 0;
         float highestPossibility = 0f;
-        for (int i = 0; i < myArray.Length - 1; i++)
+        for (int i = 0; i < myArray.Length; i++)
         {
             if (myArray[i] > highestPossibility)
             {
