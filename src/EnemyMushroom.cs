@@ -114,6 +114,15 @@ public class EnemyMushroom : SavableObject {
         StartCoroutine(Kill());
     }
 
+    private void OnDestroy()
+    {
+        // The flag is static, so the controller clears it when its scene is torn down.
+        if (iAmTheController)
+        {
+            poisonous = false;
+        }
+    }
+
     private IEnumerator Kill()
     {
         // Hides the data point while dead so it doesn't show during regrowth.
@@ -190,9 +199,15 @@ public class EnemyMushroom : SavableObject {
         anim.Play("Puff");
 
         // The cloud spawns at 60 percent of the Puff animation.
-        while(anim["Puff"].normalizedTime < 0.6f)
+        while(anim.IsPlaying("Puff") && anim["Puff"].normalizedTime < 0.6f)
         {
             yield return null;
+        }
+
+        if (!anim.IsPlaying("Puff"))
+        {
+            canAttack = true;
+            yield break;
         }
 
         AudioWrapper.PostEvent("Mushroom_Puff", gameObject);
