@@ -24,16 +24,19 @@ public class FadeInOut : MonoBehaviour {
 	/// </summary>
 	public void FadeIn (float speed) {
 		fadingBlack = true;
+		StopAllCoroutines();
 		StartCoroutine(FadeInCoroutine(speed));
 	}
 
 	public void FadeOut (float speed) {
 		fadingBlack = true;
+		StopAllCoroutines();
 		StartCoroutine(FadeOutCoroutine(speed));
 	}
 
 	public void PopToBlack () {
 		fadingBlack = true;
+		enabled = true;
 		col.a = 1;
 	}
 

@@ -307,6 +307,12 @@ namespace UnityEngine
 			foreach (Coroutine c in Host.coroutines)
 				if (c.owner == this && c.methodName == methodName) c.done = true;
 		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Host.coroutines)
+				if (c.owner == this) c.done = true;
+		}
 	}
 
 	public class Transform : Component
