@@ -62,8 +62,9 @@ public class FullScreenTutorials : MonoBehaviour {
 				title = null;
 				body = null;
 				if (del != null) {
-					del();
+					Delegates.VoidDelegate d = del;
 					del = null;
+					d();
 				}
 			} else { 
 				title = title2;
