@@ -101,7 +101,7 @@ public class GraduationElevator : MonoBehaviour
 			
 			// Meshes are hidden once, more than 2 seconds into the ride, and only when
 			// shouldDisableMesh is set.
-			if (meshTimer > 2 && meshes.activeInHierarchy && shouldDisableMesh)
+			if (meshTimer > 2 && shouldDisableMesh && meshes.activeInHierarchy)
 			{
 				meshes.SetActive(false);
 			}
