@@ -562,8 +562,8 @@ public class Inputs
 			keyStairsUpString = Strings.leftStick;
 			keyStairsDownString = Strings.leftStick;
 			keyMoveString = Strings.leftStick;
-			keyRechargeIcon = Resources.Load("ControllerButtons/XBox/xboxControllerButtonB") as Texture2D;
-			// The recharge binding is Y while the icon loaded is button B, and the cover aim
+			keyRechargeIcon = Resources.Load("ControllerButtons/XBox/xboxControllerButtonY") as Texture2D;
+			// The recharge binding and its icon are both button Y, while the cover aim
 			// string says right stick while its icon is the right trigger. The strings and icons
 			// are set independently.
 			keyRechargeString = "Y";
