@@ -172,6 +172,7 @@ public class KitchenTestSpeaker : DomesticTestSpeaker
 			seenIntro = true;
 			groceryStoreOpen = true;
 			if (fuseDP) fuseDP.SetActive(true);
+			if (door) door.Play();
 			if (doorTrigger) doorTrigger.SetActive(true);
 			if (camTrigger)	Destroy(camTrigger);
 			
