@@ -68,8 +68,7 @@ public class MainMenu_Start : AudioEvent {
 			//For switch groups the SwitchEvent will always control the loop Booleans, we will override them right here, and only if the
 			//event is a switch group
 			audioMainMenu_Start_Asset.loop = true;
-			// This subscription and the bus ones are never removed, so a destroyed instance stays
-			// on the delegates; the null checks in the bus handlers rely on that.
+			// This subscription and the bus ones are removed in OnDestroy.
 			AudioWrapper.OnStateChange += StateUpdated;//subscribing to the event
 		}
 		
@@ -79,6 +78,15 @@ public class MainMenu_Start : AudioEvent {
 		PlayEvent();
 		
 		//End of Awake()
+	}
+	
+	public void OnDestroy() {
+		AudioBus busBusInstance = MainMenu_Start_Asset.ReturnBusInstance();
+		if(busBusInstance != null) {
+			busBusInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			busBusInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	//----------------------------------------------------------------------------------
