@@ -164,6 +164,7 @@ public class MerryGoRoundIO : InteractiveObject
 		} else 
 		{
 			SaveManager.AddGameObjectToSaveList(gameObject, "Second");
+			rightPiece.SetActive(true);
 			Destroy(pileSmall);
 			Destroy(wirePileDP);
 		}
