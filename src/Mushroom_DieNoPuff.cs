@@ -85,8 +85,8 @@ public class Mushroom_DieNoPuff : AudioEvent {
 				volume = myClipInfoForaudioMushroom_DieNoPuff_Asset.volume;
 				audioMushroom_DieNoPuff_Asset.pitch = (myClipInfoForaudioMushroom_DieNoPuff_Asset.pitch * busPitch);
 				pitch = myClipInfoForaudioMushroom_DieNoPuff_Asset.pitch;
-				// The clip's loop flag overrides the loop forced on in Awake for switch groups.
-				audioMushroom_DieNoPuff_Asset.loop = myClipInfoForaudioMushroom_DieNoPuff_Asset.loop;
+				// The clip's loop flag applies, except that switch groups always loop as set in Awake.
+				audioMushroom_DieNoPuff_Asset.loop = myClipInfoForaudioMushroom_DieNoPuff_Asset.loop || stateGroupName != string.Empty;
 				audioMushroom_DieNoPuff_Asset.Play();
 			}
 			//-------	
