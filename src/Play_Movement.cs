@@ -24,6 +24,7 @@ public class Play_Movement : AudioEvent  {
 	float busVolume = 1.0f;
 	float pitch = 1.0f;
 	float busPitch = 1.0f;
+	AudioBus bus;
 
 	public void Awake() {
 		instance = this;
@@ -38,7 +39,7 @@ public class Play_Movement : AudioEvent  {
 		audioMovement_Asset.playOnAwake = false;
 		
 								
-		AudioBus bus = Movement_Asset.ReturnBusInstance();
+		bus = Movement_Asset.ReturnBusInstance();
 		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
@@ -57,6 +58,14 @@ public class Play_Movement : AudioEvent  {
 		init = true;
 		
 		PlayEvent();
+	}
+
+	void OnDestroy() {
+		if(bus != null) {
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 
 	public override void PlayEvent() {
