@@ -51,6 +51,14 @@ public class Play_sfx_ui_menu_back : AudioEvent
 		PlayEvent();
 	}
 	
+	private void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_menu_back_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
+	
 	public override void PlayEvent()
 	{
 		if (init) 
