@@ -18,6 +18,7 @@ public class Player_PullUp : AudioEvent {
 	public string lastSavedState = string.Empty;
 
 	private float volume = 1.0f;
+	private float movementVolume = 1.0f;
 	private float busVolume = 1.0f;
 	
 	private float pitch = 1.0f;
@@ -90,19 +91,17 @@ public class Player_PullUp : AudioEvent {
 				audioPlayer_PullUp_Asset.Play();
 			}
 			
-			// The movement clip runs second, so its initial state, volume and pitch overwrite the
-			// values the pull-up clip just stored. Later bus changes and state checks use the
-			// movement values.
+			// The movement clip runs second, so its pitch overwrites the value the pull-up clip
+			// just stored. Its volume is kept apart, and state checks use the pull-up state.
 			WwiseClipInfo movementClip = Movement_Asset.ReturnClip();
 			
 			if(movementClip.clipName != "NULL")
 			{
-				lastSavedState = movementClip.initialStateName;
 				audioMovement_Asset.clip = Resources.Load( "SFX/" + movementClip.clipName ) as AudioClip;
 				// Movement volume uses the same bus value: movement clip 0.6 on bus 0.5 plays at
 				// 0.3.
 				audioMovement_Asset.volume = movementClip.volume * busVolume;
-				volume = movementClip.volume;
+				movementVolume = movementClip.volume;
 				audioMovement_Asset.pitch = movementClip.pitch * busPitch;
 				pitch = movementClip.pitch;
 				audioMovement_Asset.loop = movementClip.loop;
@@ -183,11 +182,11 @@ public IEnumerator _audioMovement_Asset_Stop( float speed )
 		{
 			audioPlayer_PullUp_Asset.volume = (newVolume * volume);
 		}
-		// Both sources are set from the one shared base volume, so after a bus change they play
-		// equally loud even if their clips had different volumes.
+		// Each source is set from its own clip's base volume, so after a bus change they keep
+		// their own levels.
 		if(audioMovement_Asset != null)
 		{
-			audioMovement_Asset.volume = (newVolume * volume);
+			audioMovement_Asset.volume = (newVolume * movementVolume);
 		}
 		busVolume = newVolume;
 	}
@@ -235,8 +234,7 @@ public IEnumerator _audioMovement_Asset_Stop( float speed )
 		WwiseClipInfo info = Player_PullUp_Asset.ReturnClip();
 		if(info.clipName != "NULL")
 		{
-			// This overwrites the shared base volume, so the movement source follows the new
-			// pull-up clip's volume on the next bus change.
+			// This overwrites the pull-up base volume; the movement source keeps its own.
 			volume = info.volume;
 			float fadeTime = Player_PullUp_Asset.ReturnFadeInTime();
 			float targetVolume = volume * busVolume;
@@ -255,8 +253,8 @@ public IEnumerator _audioMovement_Asset_Stop( float speed )
 		}
 		else
 		{
-			// With no clip, the pull-up source is muted and the shared base volume becomes 0,
-			// which also silences the movement source on the next bus change.
+			// With no clip, the pull-up source is muted and its base volume becomes 0; the
+			// movement source keeps its own.
 			audioPlayer_PullUp_Asset.volume = 0.0f;
 			volume = 0.0f;
 		}
