@@ -57,6 +57,14 @@ public class Player_ReadDataPoint : AudioEvent
 		// Playback starts here on Awake, since playOnAwake is turned off on the created source.
 		PlayEvent();
 	}
+
+	private void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_info_appear_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{	
