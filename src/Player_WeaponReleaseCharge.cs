@@ -51,7 +51,7 @@ public class Player_WeaponReleaseCharge : AudioEvent {
 
 	// *-- Bind the volume and pitch adjustment functions to the audio bus calling it
 		audioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
-		// Bus handlers are added once per Awake and never removed.
+		// Bus handlers are added once per Awake and removed in OnDestroy.
 		audioBus.OnPitchAdjustment += AdjustPitchFromBus;
 
 	// *-- If the asset file has a value for state group name, setup a state change
@@ -72,6 +72,14 @@ public class Player_WeaponReleaseCharge : AudioEvent {
 
 	// *-- Play the event immediately
 		PlayEvent ();
+	}
+
+	// *-- Unbind from the audio bus and the static AudioWrapper.OnStateChange event
+	void OnDestroy () {
+		AudioBus audioBus = Player_WeaponFire_ChargeDown_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 
 	/// <summary>
