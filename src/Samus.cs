@@ -3287,9 +3287,10 @@ public class Samus : MonoBehaviour
             CastLaserSight();
             coverAimAnim.enabled = true;
             coverAimAnim.weight = 1f;
+            // The cover clip runs from level (0) to up (1), so aim below level holds level.
             if (Inputs.controlType != Inputs.ControlType.WindowsKeyboard)
             {
-                coverAimAnim.normalizedTime = 1f - (Inputs.GetRightAxisVertical() + 1f);
+                coverAimAnim.normalizedTime = Mathf.Clamp(1f - (Inputs.GetRightAxisVertical() + 1f), 0f, 1f);
             }
             else
             {
@@ -3298,7 +3299,7 @@ public class Samus : MonoBehaviour
                 var xDis = Mathf.Abs(PCMouseCursor.instance.p.x - myTransform.position.x);
                 var yDis = PCMouseCursor.instance.p.y - zDest;
                 var angle = Mathf.Atan(yDis / xDis);
-                coverAimAnim.normalizedTime = angle;
+                coverAimAnim.normalizedTime = Mathf.Clamp(angle, 0f, 1f);
             }
 
             CheckForWeaponInputs();
