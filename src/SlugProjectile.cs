@@ -30,7 +30,13 @@ public class SlugProjectile : MonoBehaviour {
 		}
 		
 		else{
+			Destroy(collider);
+			
 			ren.enabled = false;
+			
+			foreach(ParticleSystem sys in systems){
+				sys.emissionRate = 0;
+			}
 			
 			if(other.gameObject.name == "SplashTrigger"){
 				AudioWrapper.PostEvent("SlugProjectile_HitWater", gameObject );
