@@ -66,6 +66,16 @@ public class SlugProjectile_HitPlayer : AudioEvent {
 		PlayEvent ();
 	}
 
+	// *-- Unbind from the audio bus and state change event when this object is destroyed
+	void OnDestroy () {
+		AudioBus audioBus = SlugProjectile_HitPlayer_Asset.ReturnBusInstance();
+		if (audioBus != null) {
+			audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		}
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() {
 
 		// *-- playOnAwake is false so only play upon this.PlayEvent being explicitly called
