@@ -1240,6 +1240,18 @@ public class Strings
 		
 		SlugLog3 = GetLocTextWithKey("SlugLog3");
 		
+		mainframeTerminal = GetLocTextWithKey("mainframeTerminal");
+		mainframeTerminal2 = GetLocTextWithKey("mainframeTerminal2");
+		mainframeTerminal3 = GetLocTextWithKey("mainframeTerminal3");
+		mainframeTerminal_Sub_1 = GetLocTextWithKey("mainframeTerminal_Sub_1");
+		mainframeTerminal_Sub_2 = GetLocTextWithKey("mainframeTerminal_Sub_2");
+		mainframeTerminal_Sub_3 = GetLocTextWithKey("mainframeTerminal_Sub_3");
+		mainframeTerminal_Sub_4 = GetLocTextWithKey("mainframeTerminal_Sub_4");
+		
+		accessingSubsystem = GetLocTextWithKey("accessingSubsystem");
+		loggingOut = GetLocTextWithKey("loggingOut");
+		cancelLoadingAndReturn = GetLocTextWithKey("cancelLoadingAndReturn");
+		
 		
 		
 		 RunOSKernal = GetLocTextWithKey("RunOSKernal");
