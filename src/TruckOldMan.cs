@@ -97,6 +97,7 @@ public class TruckOldMan : SavableObject {
 			AudioWrapper.PostEvent("E2_TestComplete", gameObject);
 			UserData.AddMeritPoint();
 			merritPoint2 = true;
+			SaveManager.Save();
 		}
 		if (merritPoint1 && merritPoint2) {
 			StartCoroutine(WaitAndDestroyMeAndTheBoy());
@@ -132,7 +133,9 @@ public class TruckOldMan : SavableObject {
 	
 	IEnumerator PlaySimpleGreenLit (bool fromMGR) {
 		// Registered before the test plays, so a save made partway through still loads as passed.
-		SaveManager.AddGameObjectToSaveList(gameObject, "Simple");
+		if (!merritPoint2) {
+			SaveManager.AddGameObjectToSaveList(gameObject, "Simple");
+		}
 		Samus.instance.CameraTriggerEntered(cameraPointTruck.position, true, false, false);
 		yield return new WaitForSeconds(1f);
 		// When it comes from the combined run, the truck rev and the 2-second wait are skipped
