@@ -95,9 +95,9 @@ public class TruckTire : InteractiveObject {
 			yield return new WaitForSeconds(0.5f);
 			AudioWrapper.PostEvent("E2_3_AttachWireToTruck", Samus.instance.gameObject);
 			yield return new WaitForSeconds(0.5f);
-			// wireL is active only before the centre wire goes on. Here it marks the second
+			// wireR is active only after the first strand goes on. Here it marks the second
 			// strand, which wires the truck and ends the loose-wire pickup.
-			if (wireL.activeInHierarchy) {
+			if (wireR.activeInHierarchy) {
 				SaveManager.AddGameObjectToSaveList(gameObject, "Second");
 				wireL.SetActive(false);
 				wireC.SetActive(true);
