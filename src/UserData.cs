@@ -176,6 +176,7 @@ public class UserData : MonoBehaviour {
         canWiFi = false;
         canCloak = false;
         canShoot = false;
+        hasSemiAuto = false;
         dataPointsFound = 0;
         level2MeritPoints = 0;
         hasSeenStatusTutorial = false;
@@ -334,6 +335,7 @@ public class UserData : MonoBehaviour {
         UserData.canWiFi = false;
         UserData.canCloak = false;
         UserData.canShoot = false;
+        UserData.hasSemiAuto = false;
         UserData.dataPointsFound = 0;
         UserData.level2MeritPoints = 0;
         UserData.hasSeenStatusTutorial = false;

@@ -29,7 +29,6 @@ public abstract class GameTest : IDisposable
 		Mainframe.hacked = false;
 		SlugQueen.foraging = false;
 		MainMenu.skipToCredits = false;
-		UserData.hasSemiAuto = false;
 		MainframeTerminal.wiped = false;
 	}
 
