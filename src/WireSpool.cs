@@ -88,6 +88,12 @@ public class WireSpool : SavableObject {
 		animation.Play("Fall");
 		// Puts the Fall animation at its last frame, so a load shows the spool already fallen.
 		animation["Fall"].normalizedTime = 1f;
+		foreach (GameObject go in stuffToEnableAfterCollapse) {
+			go.SetActive(true);
+		}
+		foreach (GameObject go in stuffToDisableAfterCollapse) {
+			go.SetActive(false);
+		}
 		Destroy(fallColliders);
 		Destroy(collider);
 		Destroy(groundCollider);
