@@ -62,6 +62,14 @@ public class Area1_BGCrossIdle : AudioEvent
     this.PlayEvent();
   }
 
+  public void OnDestroy()
+  {
+    AudioBus audioBus = Area1_CloakedARIDloop_Asset.ReturnBusInstance();
+    audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(this.AdjustVolumeFromBus);
+    audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(this.AdjustPitchFromBus);
+    AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(this.StateUpdated);
+  }
+
   public override void PlayEvent()
   {
     if (!this.init)

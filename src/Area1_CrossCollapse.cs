@@ -38,6 +38,14 @@ public class Area1_CrossCollapse : AudioEvent
 				PlayEvent();			  
 			}
 
+			public void OnDestroy()
+			{
+				AudioBus _bus = Area1_CrossCollapse_Asset.ReturnBusInstance();
+				_bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+				_bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+				AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+			}
+
 	/// <summary>
 	/// Does nothing before Awake sets init, or when the clip name is the literal "NULL".
 	/// </summary>

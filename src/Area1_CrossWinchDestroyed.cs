@@ -46,6 +46,14 @@ public class Area1_CrossWinchDestroyed : AudioEvent
 				PlayEvent();			  
 			}
 
+			public void OnDestroy()
+			{
+				AudioBus _bus = Area1_CrossWinchDestroyed_Asset.ReturnBusInstance();
+				_bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+				_bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+				AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+			}
+
 	public override void PlayEvent(){
 		if(init == true) {
 	        WwiseClipInfo clip = Area1_CrossWinchDestroyed_Asset.ReturnClip();

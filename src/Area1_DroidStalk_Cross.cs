@@ -40,6 +40,14 @@ public class Area1_DroidStalk_Cross : AudioEvent
 				PlayEvent();			  
 			}
 
+			public void OnDestroy()
+			{
+				AudioBus _bus = Area1_DroidStalk_Cross_Asset.ReturnBusInstance();
+				_bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+				_bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+				AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+			}
+
 	public override void PlayEvent(){
 		if(init == true) {
 	        WwiseClipInfo clip = Area1_DroidStalk_Cross_Asset.ReturnClip();

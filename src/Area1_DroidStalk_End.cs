@@ -44,6 +44,14 @@ public class Area1_DroidStalk_End : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus bus = Area1_DroidStalk_End_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
     public override void PlayEvent()
     {
         if (init)

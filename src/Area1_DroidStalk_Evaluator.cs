@@ -41,6 +41,14 @@ public class Area1_DroidStalk_Evaluator : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus bus = Area1_DroidStalk_Evaluator_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
     /// <summary>
     /// Loads the clip and sets volume, pitch and loop at once, but Play runs one second later
     /// through PlaySourceOnDelay.

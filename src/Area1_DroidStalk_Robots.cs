@@ -42,6 +42,14 @@ public class Area1_DroidStalk_Robots : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus bus = Area1_DroidStalk_Robots_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
     public override void PlayEvent()
     {
         if (init)

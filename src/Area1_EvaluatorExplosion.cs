@@ -60,6 +60,14 @@ public class Area1_EvaluatorExplosion : AudioEvent
         PlayEvent(); //Play our initial state
     }
 
+    public void OnDestroy()
+    {
+        AudioBus SoundBusCheck = Area1_EvaluatorExplosion_Asset.ReturnBusInstance();
+        SoundBusCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        SoundBusCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
 
     public override void PlayEvent()
     {

@@ -61,6 +61,14 @@ public class Area1_EvaluatorFixScreenReturnTimeToNormal : AudioEvent
         PlayEvent(); //Play our initial state
     }
 
+    public void OnDestroy()
+    {
+        AudioBus SoundBusCheck = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnBusInstance();
+        SoundBusCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        SoundBusCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
 
     public override void PlayEvent()
     {

@@ -44,6 +44,13 @@ public class Area1_EvaluatorHopsDownToConsole : AudioEvent {
 		// Runs after init is set, since PlayEvent does nothing while init is false.
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = Area1_EvaluatorHopsDownToConsole_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if(init){

@@ -44,6 +44,13 @@ public class Area1_EvaluatorScrewUpScreen : AudioEvent {
 		// Must follow init = true, as PlayEvent does nothing before that.
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = Area1_EvaluatorScrewUpScreen_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if(init){

@@ -45,6 +45,13 @@ public class Area1_EvaluatorShutDoorLockingPlayerIn : AudioEvent {
 		// After init = true, because PlayEvent checks it.
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = Area1_EvaluatorShutDoorLockingPlayerIn_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if(init){

@@ -50,6 +50,13 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_HeartBeatLoop_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if(init){

@@ -32,8 +32,7 @@ public class Area1_EvaluatorSwitchOn : AudioEvent {
 		audioArea1_EvaluatorSwitchOn_Asset.playOnAwake = false;
 		AudioBus bus;
 		bus = Area1_EvaluatorSwitchOn_Asset.ReturnBusInstance();
-		// Bus handlers are subscribed here and never removed, so the bus keeps calling them for as
-		// long as it holds the delegates.
+		// Bus handlers are subscribed here and removed in OnDestroy.
 		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		bus.OnPitchAdjustment += AdjustPitchFromBus;
         //Set initial state group name
@@ -49,6 +48,13 @@ public class Area1_EvaluatorSwitchOn : AudioEvent {
         // Playback starts from Awake, so the clip plays as soon as the object is created, even
         // though playOnAwake is false.
         PlayEvent();
+    }
+
+    public void OnDestroy(){
+        AudioBus bus = Area1_EvaluatorSwitchOn_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
     }
 	
 	// Event player

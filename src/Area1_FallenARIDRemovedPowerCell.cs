@@ -46,6 +46,13 @@ public class Area1_FallenARIDRemovedPowerCell : AudioEvent {
         // Because PlayEvent is called from Awake, the sound starts the moment the component wakes.
         PlayEvent();
     }
+
+    public void OnDestroy(){
+        AudioBus bus = Area1_FallenARIDRemovedPowerCell_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
 	
 	// Event player
 	public override void PlayEvent(){

@@ -52,6 +52,13 @@ public class Area1_FreightElevatorStart : AudioEvent {
         init = true;
         PlayEvent();
     }
+
+    public void OnDestroy(){
+		AudioBus bus = Area1_FreightElevatorStart_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+    }
 	
 	// Event player
 	public override void PlayEvent(){

@@ -47,6 +47,13 @@ public class Area1_FreightElevatorStop : AudioEvent {
         // fade-out message.
         PlayEvent();
     }
+
+    public void OnDestroy(){
+        AudioBus bus = Area1_FreightElevatorStop_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
 	
 	// Event player
 	public override void PlayEvent(){

@@ -40,6 +40,13 @@ public class Area1_MotionSensorFireMachinegun : AudioEvent
 		// gun sound.
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus audioBus = gun_rifle_big_blast_50_cal_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)

@@ -37,6 +37,13 @@ public class Area1_MotionSensorNISReturnTimeToNormal : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus audioBus = ReturnTimeToNormal_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)

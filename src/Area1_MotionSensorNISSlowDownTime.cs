@@ -35,6 +35,13 @@ public class Area1_MotionSensorNISSlowDownTime : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus audioBus = SlowDownTime_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)

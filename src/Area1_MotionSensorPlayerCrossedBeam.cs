@@ -38,6 +38,13 @@ public class Area1_MotionSensorPlayerCrossedBeam : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus audioBus = Area1_MotionSensorPlayerCrossedBeam_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)

@@ -56,6 +56,14 @@ public class Area1_MotionSensorPlayerHidWhileGunFiring : AudioEvent
 		PlayEvent ();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = Area1_MotionSensorPlayerHidWhileGunFiring_Asset.ReturnBusInstance ();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

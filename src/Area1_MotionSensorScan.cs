@@ -50,6 +50,14 @@ public class Area1_MotionSensorScan : AudioEvent
 		PlayEvent ();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = Area1_MotionSensorScan_Asset.ReturnBusInstance ();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

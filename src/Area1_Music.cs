@@ -50,6 +50,14 @@ public class Area1_Music : AudioEvent
 		PlayEvent ();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = Area1_Music_Asset.ReturnBusInstance ();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

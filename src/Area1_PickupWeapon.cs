@@ -50,6 +50,14 @@ public class Area1_PickupWeapon : AudioEvent
 		PlayEvent ();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = Pickup_Weapon_Asset.ReturnBusInstance ();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

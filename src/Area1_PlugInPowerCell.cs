@@ -60,6 +60,13 @@ public class Area1_PlugInPowerCell : AudioEvent {
         init = true;
         PlayEvent();
     }
+
+    public void OnDestroy() {
+        AudioBus busInstance = Area1_InsertPowerCell_Asset.ReturnBusInstance();
+        busInstance.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        busInstance.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
     
     public override void PlayEvent() {
         if (init) {

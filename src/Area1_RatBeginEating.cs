@@ -56,6 +56,13 @@ public class Area1_RatBeginEating : AudioEvent {
         init = true;
         PlayEvent();
     }
+
+    public void OnDestroy() {
+        AudioBus busInstance = Area1_RatBeginEating_Asset.ReturnBusInstance();
+        busInstance.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        busInstance.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
     
     public override void PlayEvent() {
         if (init) {

@@ -56,6 +56,13 @@ public class Area1_RatScaredOnElevator : AudioEvent {
         init = true;
         PlayEvent();
     }
+
+    public void OnDestroy() {
+        AudioBus busInstance = Area1_RatScaredOnElevator_Asset.ReturnBusInstance();
+        busInstance.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        busInstance.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
     
     public override void PlayEvent() {
         if (init) {

@@ -50,6 +50,14 @@ init = true;
 PlayEvent();
 }
 
+public void OnDestroy()
+{
+	AudioBus bus = Area1_RatScaredToHole_Asset.ReturnBusInstance();
+	bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+	bus.OnPitchAdjustment -= AdjustPitchFromBus;
+	AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 public override void PlayEvent()
 {
 	if(init)

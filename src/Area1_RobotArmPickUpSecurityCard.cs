@@ -51,6 +51,14 @@ init = true;
 PlayEvent();
 }
 
+public void OnDestroy()
+{
+	AudioBus bus = Area1_RobotArmPickUpSecurityCard_Asset.ReturnBusInstance();
+	bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+	bus.OnPitchAdjustment -= AdjustPitchFromBus;
+	AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 public override void PlayEvent()
 {
 	if(init)

@@ -49,6 +49,14 @@ init = true;
 PlayEvent();
 }
 
+public void OnDestroy()
+{
+	AudioBus bus = sfx_area1_robot_arm_yank_Asset.ReturnBusInstance();
+	bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+	bus.OnPitchAdjustment -= AdjustPitchFromBus;
+	AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 public override void PlayEvent()
 {
 	if(init)

@@ -67,6 +67,14 @@ public class Area2_ArriveInDomesticMusic : AudioEvent
 		PlayEvent();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus tempChannelMaster = Area2_ArriveInDomesticMusic_Asset.ReturnBusInstance ();
+		tempChannelMaster.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		tempChannelMaster.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

@@ -65,6 +65,14 @@ public class Area2_BossMusic : AudioEvent
 		PlayEvent();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus tempChannelMaster = Area2_BossMusic_Asset.ReturnBusInstance ();
+		tempChannelMaster.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		tempChannelMaster.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

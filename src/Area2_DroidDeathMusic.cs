@@ -65,6 +65,14 @@ public class Area2_DroidDeathMusic : AudioEvent
 		PlayEvent();
 
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus tempChannelMaster = Area2_DroidDeathMusic_Asset.ReturnBusInstance ();
+		tempChannelMaster.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		tempChannelMaster.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

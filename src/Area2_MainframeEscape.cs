@@ -48,6 +48,13 @@ public class Area2_MainframeEscape : AudioEvent {
 		init = true;
 		PlayEvent();
 	} //End Awake.
+
+	public void OnDestroy () {
+		AudioBus bus = Area2_MainframeEscape_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if(init) {

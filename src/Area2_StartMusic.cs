@@ -45,6 +45,13 @@ public class Area2_StartMusic : AudioEvent {
 		init = true;
 		PlayEvent();
 	} //End Awake.
+
+	public void OnDestroy () {
+		AudioBus bus = Area2_StartMusic_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if(init) {

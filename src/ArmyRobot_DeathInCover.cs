@@ -45,6 +45,13 @@ public class ArmyRobot_DeathInCover : AudioEvent {
 		init = true;
 		PlayEvent();
 	} //End Awake.
+
+	public void OnDestroy () {
+		AudioBus bus = ArmyRobot_DeathInCover_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if(init) {

@@ -53,6 +53,13 @@ public class ArmyRobot_FireGun : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy(){
+		AudioBus busToCheck = ArmyRobot_FireGun_Asset.ReturnBusInstance();
+		busToCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busToCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent(){//the main event, plays all audio sources linked to this gameObject
 		if(init){		
 			WwiseClipInfo info = ArmyRobot_FireGun_Asset.ReturnClip();

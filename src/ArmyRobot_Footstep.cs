@@ -46,6 +46,14 @@ public class ArmyRobot_Footstep : AudioEvent
 		// would do nothing.
 		PlayEvent ();	
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus bus = ArmyRobot_Footstep_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment   -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment    -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent ()
 	{

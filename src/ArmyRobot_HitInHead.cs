@@ -57,6 +57,14 @@ public class ArmyRobot_HitInHead : AudioEvent
 		// Playback starts as soon as the component wakes, so init must be set first.
 		PlayEvent ();	
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus bus = ArmyRobot_HitInBody_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment   -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment    -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent ()
 	{

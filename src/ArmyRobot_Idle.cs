@@ -45,6 +45,14 @@ public class ArmyRobot_Idle : AudioEvent
 		// Idle sound starts as soon as the component wakes, so init must be set first.
 		PlayEvent ();	
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus bus = ArmyRobot_Idle_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment   -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment    -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent ()
 	{

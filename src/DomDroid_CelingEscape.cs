@@ -41,6 +41,14 @@ public class DomDroid_CelingEscape : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus bus = DomDroid_CelingEscape_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public static DomDroid_CelingEscape instance;
 
 	public override void PlayEvent()

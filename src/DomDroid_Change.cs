@@ -39,6 +39,14 @@ public class DomDroid_Change : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus bus = DomDroid_Change_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public static DomDroid_Change instance;
 
 	public override void PlayEvent()

@@ -40,6 +40,14 @@ public class DomDroid_Hit : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus bus = ArmyRobot_HitInBody_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public static DomDroid_Hit instance;
 
 	public override void PlayEvent()

@@ -39,6 +39,14 @@ public class DomDroid_Impact : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus bus = DomDroid_Impact_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public static DomDroid_Impact instance;
 
 	public override void PlayEvent()

@@ -43,6 +43,14 @@ public void Awake ()
 	PlayEvent ();
 }
 
+public void OnDestroy ()
+{
+	AudioBus bus = DomDroid_LandOnGround_Asset.ReturnBusInstance();
+	bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+	bus.OnPitchAdjustment -= AdjustPitchFromBus;
+	AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 
 public override void PlayEvent ()
 {

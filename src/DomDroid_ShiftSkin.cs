@@ -45,6 +45,14 @@ public class DomDroid_ShiftSkin : AudioEvent
 		// Runs last so that init is already true; otherwise PlayEvent would do nothing.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus ourBus = DomDroid_ShiftSkin_Asset.ReturnBusInstance();
+		ourBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ourBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

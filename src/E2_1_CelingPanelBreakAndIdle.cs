@@ -51,6 +51,14 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 		// Runs last so that init is already true; otherwise PlayEvent would do nothing.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus ourBus = E2_1_CelingPanelBreakAndIdle_Asset.ReturnBusInstance();
+		ourBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ourBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

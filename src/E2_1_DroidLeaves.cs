@@ -49,6 +49,14 @@ public class E2_1_DroidLeaves : AudioEvent
 		// while it is false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_1_DroidLeaves_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

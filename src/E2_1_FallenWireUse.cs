@@ -46,6 +46,14 @@ public class E2_1_FallenWireUse : AudioEvent
 		// Awake sets init before calling PlayEvent, since PlayEvent is ignored until init is true.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_1_FallenWireUse_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -45,6 +45,14 @@ public class E2_1_PlayerSpottedCrucifiedCorpse : AudioEvent
 		// init must be true before this call, or PlayEvent returns without playing.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_1_PlayerSpottedCrucifiedCorpse_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -50,6 +50,14 @@ public class E2_1_ResumeTime : AudioEvent
 		// PlayEvent only acts once init is true, so init is set just before it.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = ReturnTimeToNormal_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -49,6 +49,13 @@ public class E2_1_ScreenSwitchesOff : AudioEvent {
         // PlayEvent does nothing until init is set, so the flag must come before this call.
         this.PlayEvent();
     }
+
+    public void OnDestroy(){
+        AudioBus bus = Generic_ScreenSwitchesOff_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
     
     public override void PlayEvent()
     {

@@ -46,6 +46,13 @@ public class E2_1_ScreenSwitchesOn : AudioEvent {
         // PlayEvent does nothing until init is set, so the flag must come before this call.
         this.PlayEvent();
     }
+
+    public void OnDestroy(){
+        AudioBus bus = Generic_ScreenSwitchesOn_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
     
     public override void PlayEvent()
     {

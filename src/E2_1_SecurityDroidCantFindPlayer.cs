@@ -46,6 +46,13 @@ public class E2_1_SecurityDroidCantFindPlayer : AudioEvent {
         // PlayEvent does nothing until init is set, so the flag must come before this call.
         this.PlayEvent();
     }
+
+    public void OnDestroy(){
+        AudioBus bus = E2_1_SecurityDroidCantFindPlayer_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
     
     public override void PlayEvent()
     {

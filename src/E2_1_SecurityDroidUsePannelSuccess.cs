@@ -67,6 +67,14 @@ public class E2_1_SecurityDroidUsePannelSuccess : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus b = E2_1_SecurityDroidUsePannel_Power_Asset.ReturnBusInstance();
+		b.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		b.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		// Play the sound.

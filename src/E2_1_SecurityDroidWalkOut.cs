@@ -65,6 +65,14 @@ public class E2_1_SecurityDroidWalkOut : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus b = E2_1_SecurityDroidAlarm_Asset.ReturnBusInstance();
+		b.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		b.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		// Play the sound.

@@ -62,6 +62,14 @@ public class E2_1_TestComplete : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus b = E2_TestComplete_Asset.ReturnBusInstance();
+		b.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		b.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		// Play the sound.

@@ -54,6 +54,14 @@ public class E2_2_BabyDeath : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus ab = E2_2_BabyDeath_Asset.ReturnBusInstance();
+        ab.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        ab.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
     public override void PlayEvent()
     {
         if (init)

@@ -55,6 +55,14 @@ public class E2_2_BreakerBoxOpen : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus ab = E2_2_BreakerBoxOpen_Asset.ReturnBusInstance();
+        ab.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        ab.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
     public override void PlayEvent()
     {
         if (init)

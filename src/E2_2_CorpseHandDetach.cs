@@ -61,6 +61,13 @@ public class E2_2_CorpseHandDetach : AudioEvent {
 		
 	}
 
+	public void OnDestroy () {
+		AudioBus bus_ = E2_2_CorpseHandDetach_Asset.ReturnBusInstance();
+		bus_.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate (AdjustVolumeFromBus);
+		bus_.OnPitchAdjustment -= new Delegates.VoidFloatDelegate (AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
+
 	public override void PlayEvent(){
 		
 		if (init == true) {

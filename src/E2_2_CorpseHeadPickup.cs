@@ -69,6 +69,13 @@ public class E2_2_CorpseHeadPickup : AudioEvent {
 		init = true;
 		PlayEvent ();
 	}
+
+	public void OnDestroy() {
+		AudioBus audioE2_2_CorpseHeadPickup_Asset_Bus = E2_2_CorpseHeadPickup_Asset.ReturnBusInstance ();
+		audioE2_2_CorpseHeadPickup_Asset_Bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioE2_2_CorpseHeadPickup_Asset_Bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 
 	

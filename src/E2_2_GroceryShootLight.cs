@@ -49,6 +49,13 @@ public class E2_2_GroceryShootLight : AudioEvent {
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy(){
+		AudioBus BUS = E2_2_GroceryShootLight_Asset.ReturnBusInstance();
+		BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 		if(init){

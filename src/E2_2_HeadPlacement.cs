@@ -51,6 +51,14 @@ public class E2_2_HeadPlacement : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_2_HeadPlacement_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)

@@ -51,6 +51,14 @@ public class E2_2_KillTubeCollapse : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_2_KillTubeCollapse_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)

@@ -53,6 +53,14 @@ public class E2_2_VacumRemoveCover : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus a_temp = E2_2_VacumRemoveCover_Asset.ReturnBusInstance();
+        a_temp.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        a_temp.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
 	public override void PlayEvent()
     {
         if (init)

@@ -50,6 +50,13 @@ public class E2_3_AttachWireToTruck : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus audioBusE2_3_AttachWireToTruck_Asset = E2_3_AttachWireToTruck_Asset.ReturnBusInstance();
+		audioBusE2_3_AttachWireToTruck_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBusE2_3_AttachWireToTruck_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if(init) {

@@ -49,6 +49,13 @@ public class E2_3_CarsStop : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus audioBusE2_3_CarsStop_Asset = E2_3_CarsStop_Asset.ReturnBusInstance();
+		audioBusE2_3_CarsStop_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBusE2_3_CarsStop_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if(init) {

@@ -52,6 +52,14 @@ private float busPitch = 1;
 		
     }
 
+    public  void OnDestroy()
+    {
+		AudioBus assetBus = E2_3_DroidCrossEnd_Asset.ReturnBusInstance();
+		assetBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		assetBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
+
     public override void PlayEvent()
     {
         if(init)

@@ -52,6 +52,13 @@ public class E2_3_LadyPickup : AudioEvent {
 		// init must be true before this call, because PlayEvent does nothing while it is false.
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus newBus = E2_3_LadyPickup_Asset.ReturnBusInstance();
+		newBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		newBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 	

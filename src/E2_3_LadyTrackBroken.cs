@@ -45,6 +45,13 @@ public class E2_3_LadyTrackBroken : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus newBus = E2_3_LadyTrackBroken_Asset.ReturnBusInstance();
+		newBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		newBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 	

@@ -47,6 +47,13 @@ public class E2_3_MGRFinish : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus newBus = E2_3_MGRFinish_Asset.ReturnBusInstance();
+		newBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		newBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 	

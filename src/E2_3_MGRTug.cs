@@ -49,6 +49,14 @@ public class E2_3_MGRTug : AudioEvent
 		}
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus eventBus = E2_3_MGRTug_Asset.ReturnBusInstance();
+		eventBus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		eventBus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{ 
 		if (init) {

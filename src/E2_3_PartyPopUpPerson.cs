@@ -52,6 +52,14 @@ public class E2_3_PartyPopUpPerson : AudioEvent
 		}
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus eventBus = E2_3_PartyPopUpPerson_Asset.ReturnBusInstance();
+		eventBus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		eventBus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{ 
 		if (init) {

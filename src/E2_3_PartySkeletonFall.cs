@@ -53,6 +53,14 @@ public class E2_3_PartySkeletonFall : AudioEvent
 		}
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus eventBus = E2_3_PartySkeletonFall_Asset.ReturnBusInstance();
+		eventBus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		eventBus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{ 
 		if (init) {

@@ -46,6 +46,14 @@ public class E2_3_PowerUpUltra : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus ABus = E2_3_PowerUpUltra_Asset.ReturnBusInstance();
+		ABus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ABus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(init)

@@ -47,6 +47,14 @@ public class E2_3_RemoveWireFromSpool : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus ABus = E2_3_RemoveWireFromSpool_Asset.ReturnBusInstance();
+		ABus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ABus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(init)

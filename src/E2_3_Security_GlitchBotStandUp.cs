@@ -39,6 +39,13 @@ public class E2_3_Security_GlitchBotStandUp : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_3_Security_GlitchBotStandUp_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent()
 	{
 		if (init)

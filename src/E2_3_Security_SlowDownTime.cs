@@ -52,6 +52,13 @@ public class E2_3_Security_SlowDownTime : AudioEvent {
 			init = true;
 			PlayEvent();
 		}
+
+		public void OnDestroy(){
+			AudioBus audioBus = SlowDownTime_Asset.ReturnBusInstance();
+			audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+			audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+			AudioWrapper.OnStateChange -= StateUpdated;
+		}
 		
 		public override void PlayEvent(){		
 		

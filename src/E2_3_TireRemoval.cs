@@ -51,6 +51,13 @@ public class E2_3_TireRemoval : AudioEvent {
 			init = true;
 			PlayEvent();
 		}
+
+		public void OnDestroy(){
+			AudioBus audioBus = E2_3_TireRemoval_Asset.ReturnBusInstance();
+			audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+			audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+			AudioWrapper.OnStateChange -= StateUpdated;
+		}
 		
 		public override void PlayEvent(){		
 		

@@ -48,6 +48,13 @@ public class E2_3_TruckFix : AudioEvent {
 			init = true;
 			PlayEvent();
 		}
+
+		public void OnDestroy(){
+			AudioBus audioBus = E2_3_TruckFix_Asset.ReturnBusInstance();
+			audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+			audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+			AudioWrapper.OnStateChange -= StateUpdated;
+		}
 		
 		public override void PlayEvent(){		
 		

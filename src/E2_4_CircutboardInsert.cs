@@ -53,6 +53,13 @@ public class E2_4_CircutboardInsert : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy () {
+		AudioBus bus =  E2_4_CircutboardInsert_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -=  AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -=  AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Each instance object base class has an overwritten PlayEvent function, that can be called from other classes.
 	public override void PlayEvent () {
 		if(init){

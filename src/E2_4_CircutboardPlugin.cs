@@ -54,6 +54,13 @@ init = true;
 PlayEvent();
 }
 
+public void OnDestroy() {
+AudioBus bus = E2_4_CircutboardPlugin_Asset.ReturnBusInstance();
+bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+bus.OnPitchAdjustment -= AdjustPitchFromBus;
+AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 /// <summary>
 /// A clip name of "NULL" means nothing is loaded or played. The source keeps its previous clip and
 /// settings.

@@ -56,6 +56,13 @@ init = true;
 PlayEvent();
 }
 
+public void OnDestroy() {
+AudioBus bus = E2_4_GeneratorsPower_Asset.ReturnBusInstance();
+bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+bus.OnPitchAdjustment -= AdjustPitchFromBus;
+AudioWrapper.OnStateChange -= StateUpdated;
+}
+
 public override void PlayEvent() {
 if (init) {
 WwiseClipInfo info = E2_4_GeneratorsPower_Asset.ReturnClip();

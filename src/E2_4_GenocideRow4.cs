@@ -48,6 +48,14 @@ public class E2_4_GenocideRow4 : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus E2_4_GenocideRow1_Asset_bus = E2_4_GenocideRow1_Asset.ReturnBusInstance();
+		E2_4_GenocideRow1_Asset_bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		E2_4_GenocideRow1_Asset_bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)

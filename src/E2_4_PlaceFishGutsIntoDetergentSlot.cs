@@ -37,8 +37,7 @@ public class E2_4_PlaceFishGutsIntoDetergentSlot : AudioEvent {
 		audioE2_4_PlaceFishGutsIntoDetergentSlot_Asset.playOnAwake = false; //Sets the audio file to not play upon being instantiated
 		
 		AudioBus bus = E2_4_PlaceFishGutsIntoDetergentSlot_Asset.ReturnBusInstance(); //Grabs the reference to the bus
-		// These handlers are never removed in this class, so the bus keeps a reference to this
-		// component after it is destroyed.
+		// These handlers are removed in OnDestroy.
 		bus.OnVolumeAdjustment += AdjustVolumeFromBus; //Assigns the bus volume to whenever the bus makes its volume delegate call
 		bus.OnPitchAdjustment += AdjustPitchFromBus; //Assigns the bus volume to whenever the bus make its pitch delegate call
 		
@@ -55,6 +54,12 @@ public class E2_4_PlaceFishGutsIntoDetergentSlot : AudioEvent {
 		// false.
 		init = true; //Once done, subscribe to init and be ready to begin
 		PlayEvent();
+	}
+	public void OnDestroy () {
+		AudioBus bus = E2_4_PlaceFishGutsIntoDetergentSlot_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	public override void PlayEvent () { //This plays the event upon being called in an external script
 		if (init) { //Plays the event once it has been initialized

@@ -29,8 +29,7 @@ public class E2_4_PourSuperconductiveFluid : AudioEvent {
 		audioE2_4_PourSuperconductiveFluid_Asset.playOnAwake = false; //Sets the audio file to not play upon being instantiated
 		
 		AudioBus bus = E2_4_PourSuperconductiveFluid_Asset.ReturnBusInstance(); //Grabs the reference to the bus
-		// The handlers stay subscribed on the bus for the life of the bus, because nothing here
-		// removes them.
+		// The handlers stay subscribed on the bus until OnDestroy removes them.
 		bus.OnVolumeAdjustment += AdjustVolumeFromBus; //Assigns the bus volume to whenever the bus makes its volume delegate call
 		bus.OnPitchAdjustment += AdjustPitchFromBus; //Assigns the bus volume to whenever the bus make its pitch delegate call
 		
@@ -44,6 +43,12 @@ public class E2_4_PourSuperconductiveFluid : AudioEvent {
 		}
 		init = true; //Once done, subscribe to init and be ready to begin
 		PlayEvent();
+	}
+	public void OnDestroy () {
+		AudioBus bus = E2_4_PourSuperconductiveFluid_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	public override void PlayEvent () { //This plays the event upon being called in an external script
 		if (init) { //Plays the event once it has been initialized

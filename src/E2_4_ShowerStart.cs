@@ -43,6 +43,12 @@ public class E2_4_ShowerStart : AudioEvent {
 		init = true; //Once done, subscribe to init and be ready to begin
 		PlayEvent();
 	}
+	public void OnDestroy () {
+		AudioBus bus = E2_4_ShowerStart_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent () { //This plays the event upon being called in an external script
 		if (init) { //Plays the event once it has been initialized
 			WwiseClipInfo clipInfoE2_4_ShowerStart = E2_4_ShowerStart_Asset.ReturnClip (); //Reference to the data of the music sound that will be played and was chosen in the editor

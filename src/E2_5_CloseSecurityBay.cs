@@ -43,8 +43,8 @@ public class E2_5_CloseSecurityBay : AudioEvent
 		
 		AudioBus bus;
 		bus = E2_5_CloseSecurityBay_Asset.ReturnBusInstance();
-		// These subscriptions are made once and never removed, so bus changes reach this object
-		// for as long as it exists.
+		// These subscriptions are made once and removed in OnDestroy, so bus changes reach this
+		// object for as long as it exists.
 		bus.OnVolumeAdjustment += new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
 		bus.OnPitchAdjustment += new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
 
@@ -61,6 +61,14 @@ public class E2_5_CloseSecurityBay : AudioEvent
 
 		init = true;
 		PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_5_CloseSecurityBay_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
 	}
 
 

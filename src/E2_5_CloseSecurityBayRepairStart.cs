@@ -76,6 +76,14 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_5_CloseSecurityBay_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
+
 
 	public override void PlayEvent()
 	{

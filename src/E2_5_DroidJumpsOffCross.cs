@@ -50,6 +50,14 @@ public class E2_5_DroidJumpsOffCross : AudioEvent
 		PlayEvent ();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus = E2_5_DroidJumpsOffCross_Asset.ReturnBusInstance ();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init) {

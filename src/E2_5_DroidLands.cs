@@ -49,6 +49,14 @@ public class E2_5_DroidLands : AudioEvent
 		PlayEvent ();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus = E2_5_DroidLands_Asset.ReturnBusInstance ();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init) {

@@ -60,6 +60,14 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy ()
+	{
+		AudioBus bus = SlowDownTime_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		// Both sources share one volume and lastSavedState, so the second clip's values overwrite

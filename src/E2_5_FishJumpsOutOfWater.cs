@@ -68,6 +68,14 @@ public class E2_5_FishJumpsOutOfWater : AudioEvent {
 			#endregion
 	}
 
+		public void OnDestroy()
+		{
+		AudioBus asset_Bus = E2_5_FishJumpsOutOfWater_Asset.ReturnBusInstance();
+		asset_Bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		asset_Bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
+
 		public override void PlayEvent() 
 	{ 
 			if (init) {

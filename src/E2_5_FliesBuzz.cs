@@ -54,6 +54,14 @@ public class E2_5_FliesBuzz : AudioEvent
 		// init is set first because PlayEvent does nothing until it is true.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Area2_FliesLow_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

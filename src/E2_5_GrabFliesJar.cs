@@ -54,6 +54,14 @@ public class E2_5_GrabFliesJar : AudioEvent
 		// init is set first because PlayEvent does nothing until it is true.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_5_GrabFliesJar_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

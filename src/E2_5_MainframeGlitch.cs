@@ -57,6 +57,13 @@ public class E2_5_MainframeGlitch : AudioEvent {
      	
 		PlayEvent();				
 	}
+
+	public void OnDestroy() {
+		AudioBus tempBus = E2_5_MainframeGlitch_Asset.ReturnBusInstance();
+		tempBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		tempBus.OnPitchAdjustment  -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent () {	
 		if(init) {

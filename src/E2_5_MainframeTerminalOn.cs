@@ -60,6 +60,13 @@ public class E2_5_MainframeTerminalOn : AudioEvent {
      	
 		PlayEvent();				
 	}
+
+	public void OnDestroy() {
+		AudioBus tempBus = E5_5_MainframeTerminalOn_Asset.ReturnBusInstance();
+		tempBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		tempBus.OnPitchAdjustment  -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent () {	
 		if(init) {

@@ -59,6 +59,13 @@ public class E2_5_OpenSecurityBay : AudioEvent {
      	
 		PlayEvent();				
 	}
+
+	public void OnDestroy() {
+		AudioBus tempBus = E2_5_OpenSecurityBay_Asset.ReturnBusInstance();
+		tempBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		tempBus.OnPitchAdjustment  -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent () {	
 		if(init) {

@@ -58,6 +58,13 @@ public class E2_5_PipeMushroomChangeColor : AudioEvent {
 		init = true;
 		PlayEvent();	
 	}
+
+	public void OnDestroy() {
+		AudioBus bus  = E2_5_PipeMushroomChangeColor_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	//When this game event is called, play is called on the underlying audio source

@@ -25,7 +25,7 @@ public class E2_5_PourChemicalOnMushrooms : AudioEvent
 		audioE2_5_PourChemicalOnMushrooms_Asset.spread = 20f;
 		audioE2_5_PourChemicalOnMushrooms_Asset.playOnAwake = false;
 		AudioBus currentAudioBus = E2_5_PourChemicalOnMushrooms_Asset.ReturnBusInstance();
-		// Registered once in Awake and not removed anywhere shown.
+		// Registered once in Awake and removed in OnDestroy.
 		currentAudioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		currentAudioBus.OnPitchAdjustment += AdjustPitchFromBus;
 		stateGroupName = E2_5_PourChemicalOnMushrooms_Asset.ReturnStateGroupName();
@@ -40,6 +40,14 @@ public class E2_5_PourChemicalOnMushrooms : AudioEvent
 		// PlayEvent checks this flag, so it is set first.
 		init = true;
 		PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus currentAudioBus = E2_5_PourChemicalOnMushrooms_Asset.ReturnBusInstance();
+		currentAudioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		currentAudioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	public override void PlayEvent()

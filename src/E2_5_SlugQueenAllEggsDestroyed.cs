@@ -29,7 +29,7 @@ public class E2_5_SlugQueenAllEggsDestroyed : AudioEvent
 	private float busPitch = 1f;
 
 	/// <summary>
-	/// The bus handlers and the state handler are subscribed here and never removed.
+	/// The bus handlers and the state handler are subscribed here and removed in OnDestroy.
 	/// </summary>
 	public void Awake()
 	{
@@ -59,6 +59,14 @@ public class E2_5_SlugQueenAllEggsDestroyed : AudioEvent
 		init = true;
 		// Playback starts at once on Awake, because playOnAwake is off on the added source.
 		PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_5_SlugQueenAllEggsDestroyed_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
 	}
 	
 	public override void PlayEvent()

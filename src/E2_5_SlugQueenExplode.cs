@@ -42,8 +42,7 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 		audioE2_5_SlugQueenGroan_Asset = gameObject.AddComponent<AudioSource>();audioE2_5_SlugQueenGroan_Asset.maxDistance = E2_5_SlugQueenGroan_Asset.ReturnAttenuation();audioE2_5_SlugQueenGroan_Asset.rolloffMode = AudioRolloffMode.Custom;audioE2_5_SlugQueenGroan_Asset.spread = 20f;audioE2_5_SlugQueenGroan_Asset.playOnAwake = false;
 
 
-            // The bus handlers are subscribed here and never removed, so the bus keeps a reference
-            // to this component after it is destroyed.
+            // The bus handlers are subscribed here and removed in OnDestroy.
             AudioBus bus = E2_5_SlugQueenExplode_Asset.ReturnBusInstance();
             bus.OnVolumeAdjustment += AdjustVolumeFromBus;
             bus.OnPitchAdjustment += AdjustPitchFromBus;
@@ -62,6 +61,14 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 			init = true;
 			PlayEvent();
 
+        }
+
+        public void OnDestroy()
+        {
+			AudioBus bus = E2_5_SlugQueenExplode_Asset.ReturnBusInstance();
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+			AudioWrapper.OnStateChange -= StateUpdated;
         }
 
 

@@ -59,6 +59,14 @@ public class E2_5_SlugQueenFeed : AudioEvent {
 
         }
 
+        public void OnDestroy()
+        {
+			AudioBus bus = E2_5_SlugQueenFeed_Asset.ReturnBusInstance();
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+			AudioWrapper.OnStateChange -= StateUpdated;
+        }
+
 
 
 		override public void PlayEvent()

@@ -60,6 +60,14 @@ public class E2_5_SlugQueenIdle : AudioEvent {
 
         }
 
+        public void OnDestroy()
+        {
+			AudioBus bus = E2_5_SlugQueenIdle_Asset.ReturnBusInstance();
+			bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+			bus.OnPitchAdjustment -= AdjustPitchFromBus;
+			AudioWrapper.OnStateChange -= StateUpdated;
+        }
+
 
 
 		override public void PlayEvent()

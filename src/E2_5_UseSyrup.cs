@@ -43,6 +43,14 @@ public class E2_5_UseSyrup : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus _BUS = Area2_FliesHigh_Asset.ReturnBusInstance();
+		_BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)

@@ -42,6 +42,14 @@ public class E2_Ambience : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus _BUS = Area2_Ambience_Asset.ReturnBusInstance();
+		_BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)

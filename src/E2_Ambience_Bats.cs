@@ -59,6 +59,14 @@ public class E2_Ambience_Bats : AudioEvent
 		PlayEvent();
 		
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus p_Asset = E2_Ambience_Bats_Asset.ReturnBusInstance();
+		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

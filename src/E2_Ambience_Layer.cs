@@ -56,6 +56,14 @@ public class E2_Ambience_Layer : AudioEvent
 		PlayEvent();
 		
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus p_Asset = Area2_Ambience_Layer_Asset.ReturnBusInstance();
+		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

@@ -55,6 +55,14 @@ public class E2_Boss_Die : AudioEvent
 		PlayEvent();
 		
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus p_Asset = E2_Boss_Die_Asset.ReturnBusInstance();
+		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

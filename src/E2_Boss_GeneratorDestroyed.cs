@@ -54,6 +54,14 @@ public class E2_Boss_GeneratorDestroyed : AudioEvent
 		PlayEvent();
 		
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus p_Asset = E2_Boss_GeneratorDestroyed_Asset.ReturnBusInstance();
+		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent()

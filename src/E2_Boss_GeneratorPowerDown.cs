@@ -45,6 +45,13 @@ public class E2_Boss_GeneratorPowerDown :AudioEvent {
 		// init must already be true by then.
 		PlayEvent();
 	}
+
+	public void OnDestroy(){
+		AudioBus bus = E2_Boss_GeneratorPowerDown_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 		if(init){

@@ -45,6 +45,13 @@ public class E2_Boss_GeneratorRecharge :AudioEvent {
 		// sound later stops it.
 		PlayEvent();
 	}
+
+	public void OnDestroy(){
+		AudioBus bus = E2_Boss_GeneratorRecharge_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 		if(init){

@@ -45,6 +45,13 @@ public class E2_Boss_GeneratorWarmUp :AudioEvent {
 		// clip already includes the bus factors.
 		PlayEvent();
 	}
+
+	public void OnDestroy(){
+		AudioBus bus = E2_Boss_GeneratorWarmUp_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 		if(init){

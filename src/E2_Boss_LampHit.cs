@@ -44,6 +44,13 @@ public class E2_Boss_LampHit :AudioEvent {
 		// A lamp hit plays once per component, in Awake, unless PlayEvent is called again.
 		PlayEvent();
 	}
+
+	public void OnDestroy(){
+		AudioBus bus = E2_Boss_LampHit_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent(){
 		if(init){

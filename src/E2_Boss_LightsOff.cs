@@ -49,6 +49,13 @@ public class E2_Boss_LightsOff : AudioEvent {
 		this.init = true;
 		this.PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus abus = E2_Boss_LightsOff_Asset.ReturnBusInstance();
+		abus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		abus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (this.init) {

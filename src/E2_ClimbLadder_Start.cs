@@ -50,6 +50,13 @@ public class E2_ClimbLadder_Start : AudioEvent {
 		this.init = true;
 		this.PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus abus = E2_ClimbLadder_Start_Asset.ReturnBusInstance();
+		abus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		abus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (this.init) {

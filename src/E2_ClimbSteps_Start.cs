@@ -48,6 +48,13 @@ public class E2_ClimbSteps_Start : AudioEvent {
 		this.init = true;
 		this.PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus abus = E2_ClimbSteps_Start_Asset.ReturnBusInstance();
+		abus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		abus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (this.init) {

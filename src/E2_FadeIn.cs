@@ -36,14 +36,20 @@ public class E2_FadeIn : AudioEvent
 		{
 		    this.stateGroupName = "E2_FadeIn";
 		    this.audioE2_FadeIn_Asset.loop = true;
-		    // The handler is added here but never removed in the shown code, so the static event
-		    // keeps a reference to this component.
+		    // The handler is added here and removed in OnDestroy.
 		    AudioWrapper.OnStateChange += this.StateUpdated;
 		}
 		this.init = true;
 		// Playback starts from Awake, so the flag set just above must come first or PlayEvent does
 		// nothing.
 		this.PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_FadeIn_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 
 	public override void PlayEvent()

@@ -58,6 +58,13 @@ public class E2_FadeOut : AudioEvent {
 		init = true;
 		PlayEvent();	
 	}
+
+	public void OnDestroy() {
+		AudioBus bus  = E2_FadeOut_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	//When this game event is called, play is called on the underlying audio source

@@ -36,13 +36,19 @@ public class E2_HeavyElevatorDoorsClose : AudioEvent
 		{
 		    this.stateGroupName = "E2_HeavyElevatorDoorsClose";
 		    this.audioE2_HeavyElevatorDoorsClose_Asset.loop = true;
-		    // Subscribed to a static event with no matching unsubscribe in the shown code, so the
-		    // handler outlives a destroyed component.
+		    // Subscribed to a static event; OnDestroy removes it.
 		    AudioWrapper.OnStateChange += this.StateUpdated;
 		}
 		this.init = true;
 		// Must come after init is set, because PlayEvent does nothing while init is false.
 		this.PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_HeavyElevatorDoorsClose_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 
 	public override void PlayEvent()

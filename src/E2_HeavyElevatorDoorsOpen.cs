@@ -36,13 +36,19 @@ public class E2_HeavyElevatorDoorsOpen : AudioEvent
 		{
 		    this.stateGroupName = "E2_HeavyElevatorDoorsOpen";
 		    this.audioE2_HeavyElevatorDoorsOpen_Asset.loop = true;
-		    // The static subscription is never removed in the shown code, so notifications still
-		    // reach this handler after the component is destroyed.
+		    // The static subscription is removed in OnDestroy.
 		    AudioWrapper.OnStateChange += this.StateUpdated;
 		}
 		this.init = true;
 		// Called after init is set, so the clip starts as soon as the component wakes.
 		this.PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_HeavyElevatorDoorsOpen_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 
 	public override void PlayEvent()

@@ -50,6 +50,13 @@ public class E2_HeavyElevatorStart : AudioEvent
 		this.PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_HeavyElevatorStart_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(this.init)

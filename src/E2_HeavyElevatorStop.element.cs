@@ -52,6 +52,14 @@ public class E2_HeavyElevatorStop : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus ab = E2_HeavyElevatorStop_Asset.ReturnBusInstance();
+		ab.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ab.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	/// <summary>
 	/// A clip name of "NULL" means nothing to play, so the source keeps its previous clip and

@@ -50,6 +50,14 @@ public class E2_LadderRaise : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus ab = E2_LadderDrop_Asset.ReturnBusInstance();
+		ab.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		ab.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {

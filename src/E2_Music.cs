@@ -28,7 +28,7 @@ public class E2_Music : AudioEvent {
 		audioArea2_Music_Asset.playOnAwake = false;
 
 		AudioBus _bus = Area2_Music_Asset.ReturnBusInstance();
-		// Bus handlers are subscribed here and never removed in this class.
+		// Bus handlers are subscribed here and removed in OnDestroy.
 		_bus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		_bus.OnPitchAdjustment += AdjustPitchFromBus;
 
@@ -45,6 +45,13 @@ public class E2_Music : AudioEvent {
 		// PlayEvent runs only after init is set, so this call always starts playback when a clip
 		// is configured.
 		PlayEvent();
+	}
+
+	public void OnDestroy () {
+		AudioBus _bus = Area2_Music_Asset.ReturnBusInstance();
+		_bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
 	public override void PlayEvent () {

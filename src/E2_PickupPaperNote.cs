@@ -42,6 +42,13 @@ public class E2_PickupPaperNote : AudioEvent {
 		// PlayEvent needs init to be true, so it must be set before this call.
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus _bus = E2_PickupPaperNote_Asset.ReturnBusInstance();
+		_bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent () {
 		if(init){

@@ -44,6 +44,13 @@ public class E2_PushElevatorButton : AudioEvent {
 		// Playback starts right away in Awake when a clip is configured, since playOnAwake is off.
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus _bus = E2_PushElevatorButton_Asset.ReturnBusInstance();
+		_bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent () {
 		if(init){

@@ -42,6 +42,13 @@ public class E2_RaiseGlassDoor : AudioEvent {
 		// init must be true first, or PlayEvent does nothing.
 		PlayEvent();
 	}
+
+	public void OnDestroy () {
+		AudioBus _bus = E2_RaiseGlassDoor_Asset.ReturnBusInstance();
+		_bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent () {
 		if(init){

@@ -58,6 +58,14 @@ public class E2_RotatingFanLight : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_Amb_Vent_Fan_Loop_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 		public override void PlayEvent()
 		{
 			if(init)

@@ -75,6 +75,14 @@ public class E2_ScannerActivate : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_ScannerActivate_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 		public override void PlayEvent()
 		{
 			if(init)

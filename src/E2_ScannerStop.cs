@@ -53,6 +53,14 @@ public class E2_ScannerStop : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_ScannerStop_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 		public override void PlayEvent()
 		{
 			if(init)

@@ -55,6 +55,14 @@ public class E2_TestComplete : AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus bus = E2_TestComplete_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 		public override void PlayEvent()
 		{
 			if(init)

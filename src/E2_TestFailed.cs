@@ -46,6 +46,14 @@ public class E2_TestFailed : AudioEvent
             // does nothing while it is false.
             PlayEvent();
         }
+
+        public void OnDestroy()
+        {
+            AudioBus bus = E2_TestFailed_Asset.ReturnBusInstance();
+            bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+            bus.OnPitchAdjustment -= AdjustPitchFromBus;
+            AudioWrapper.OnStateChange -= StateUpdated;
+        }
         
         public override void PlayEvent()
         {

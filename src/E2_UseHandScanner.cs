@@ -52,6 +52,14 @@ public class E2_UseHandScanner : AudioEvent
             init = true;
             PlayEvent();
         }
+
+        public void OnDestroy()
+        {
+            AudioBus bus = E2_UseHandScanner_Asset.ReturnBusInstance();
+            bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+            bus.OnPitchAdjustment -= AdjustPitchFromBus;
+            AudioWrapper.OnStateChange -= StateUpdated;
+        }
         
         public override void PlayEvent()
         {

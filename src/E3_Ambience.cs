@@ -46,6 +46,14 @@ public class E3_Ambience : AudioEvent
             init = true;
             PlayEvent();
         }
+
+        public void OnDestroy()
+        {
+            AudioBus bus = Area3_Ambience_Asset.ReturnBusInstance();
+            bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+            bus.OnPitchAdjustment -= AdjustPitchFromBus;
+            AudioWrapper.OnStateChange -= StateUpdated;
+        }
         
         public override void PlayEvent()
         {

@@ -46,6 +46,14 @@ public class E3_DeconDoorOpen : AudioEvent
             // the source.
             PlayEvent();
         }
+
+        public void OnDestroy()
+        {
+            AudioBus bus = E3_DeconDoorOpen_Asset.ReturnBusInstance();
+            bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+            bus.OnPitchAdjustment -= AdjustPitchFromBus;
+            AudioWrapper.OnStateChange -= StateUpdated;
+        }
         
         public override void PlayEvent()
         {

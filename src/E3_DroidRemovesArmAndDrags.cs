@@ -56,6 +56,14 @@ public class E3_DroidRemovesArmAndDrags : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus bus = E3_DroidRemovesArmAndDrags_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
+
     public override void PlayEvent()
     {
         if (init)

@@ -54,6 +54,14 @@ public class E3_ElevatorDoorsClose : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus bus = E3_ElevatorDoorsClose_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
+
     public override void PlayEvent()
     {
         if (init)

@@ -63,6 +63,14 @@ public class E3_ElevatorFadeIn : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus clipBus = E3_ElevatorFadeIn_Asset.ReturnBusInstance();
+        clipBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        clipBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
+
     public override void PlayEvent()
     {
         if (init)

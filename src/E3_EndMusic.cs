@@ -61,6 +61,14 @@ public class E3_EndMusic : AudioEvent
         PlayEvent();
     }
 
+    public void OnDestroy()
+    {
+        AudioBus clipBus = E3_EndMusic_Asset.ReturnBusInstance();
+        clipBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        clipBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
+
     public override void PlayEvent()
     {
         if (init)

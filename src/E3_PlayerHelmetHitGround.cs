@@ -28,8 +28,8 @@ public class E3_PlayerHelmetHitGround : AudioEvent {
 
     //if there is a state change section
     AudioBus bus = E3_PlayerHelmetHitGround_Asset.ReturnBusInstance();
-    // Bus handlers are never removed. The source volume is always derived as clip volume times bus
-    // volume.
+    // Bus handlers are removed in OnDestroy. The source volume is always derived as clip volume
+    // times bus volume.
     bus.OnVolumeAdjustment += AdjustVolumeFromBus;
     bus.OnPitchAdjustment += AdjustPitchFromBus;
     //make sure it's not set to "None"
@@ -45,6 +45,12 @@ public class E3_PlayerHelmetHitGround : AudioEvent {
     }
     init = true;
     PlayEvent();
+  }
+  public void OnDestroy(){
+    AudioBus bus = E3_PlayerHelmetHitGround_Asset.ReturnBusInstance();
+    bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+    bus.OnPitchAdjustment -= AdjustPitchFromBus;
+    AudioWrapper.OnStateChange -= StateUpdated;
   }
 	/// <summary>
 	/// Has no effect before Awake sets init. When the clip name is "NULL", nothing is loaded or

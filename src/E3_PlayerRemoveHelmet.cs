@@ -28,7 +28,7 @@ public class E3_PlayerRemoveHelmet : AudioEvent {
 
     //if there is a state change section
     AudioBus bus = E3_PlayerRemoveHelmet_Asset.ReturnBusInstance();
-    // Attached permanently. The source volume is always the clip volume multiplied by the bus
+    // Attached until OnDestroy. The source volume is always the clip volume multiplied by the bus
     // volume.
     bus.OnVolumeAdjustment += AdjustVolumeFromBus;
     bus.OnPitchAdjustment += AdjustPitchFromBus;
@@ -45,6 +45,12 @@ public class E3_PlayerRemoveHelmet : AudioEvent {
     }
     init = true;
     PlayEvent();
+  }
+  public void OnDestroy(){
+    AudioBus bus = E3_PlayerRemoveHelmet_Asset.ReturnBusInstance();
+    bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+    bus.OnPitchAdjustment -= AdjustPitchFromBus;
+    AudioWrapper.OnStateChange -= StateUpdated;
   }
 	/// <summary>
 	/// Does nothing until init is set. A "NULL" clip name skips playback and leaves lastSavedState

@@ -45,6 +45,14 @@ public class E3_ScanPlayer : AudioEvent
 		// false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = E3_ScanPlayer_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

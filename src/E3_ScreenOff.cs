@@ -45,6 +45,14 @@ public class E3_ScreenOff : AudioEvent
 		// false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Generic_ScreenSwitchesOff_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

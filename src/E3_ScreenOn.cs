@@ -45,6 +45,14 @@ public class E3_ScreenOn : AudioEvent
 		// false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Generic_ScreenSwitchesOn_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

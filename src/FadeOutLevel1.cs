@@ -58,6 +58,13 @@ public class FadeOutLevel1 : AudioEvent {
 		init = true;
 		PlayEvent();	
 	}
+
+	public void OnDestroy() {
+		AudioBus bus  = FadeOutLevel1_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	//When this game event is called, play is called on the underlying audio source

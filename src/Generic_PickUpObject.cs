@@ -45,6 +45,14 @@ public class Generic_PickUpObject : AudioEvent
 		// false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Generic_PickUpObject_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -48,6 +48,13 @@ public class Generic_PushButton: AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Generic_PushButton_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() { 
 		if(init) { 
 			WwiseClipInfo clip = Generic_PushButton_Asset.ReturnClip();

@@ -46,6 +46,13 @@ public class Generic_PushButtonOnDelay: AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Generic_PushButtonOnDelay_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() { 
 		if(init) { 
 			WwiseClipInfo clip = Generic_PushButtonOnDelay_Asset.ReturnClip();

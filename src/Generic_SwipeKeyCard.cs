@@ -47,6 +47,13 @@ public class Generic_SwipeKeyCard: AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Generic_SwipeKeyCard_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() { 
 		if(init) { 
 			WwiseClipInfo clip = Generic_SwipeKeyCard_Asset.ReturnClip();

@@ -47,6 +47,13 @@ public class Generic_WeaponHitDirt: AudioEvent {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Generic_WeaponHitDirt_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() { 
 		if(init) { 
 			WwiseClipInfo clip = Generic_WeaponHitDirt_Asset.ReturnClip();

@@ -62,6 +62,14 @@ public class Generic_WeaponHitMetal : AudioEvent
 				
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus audioGeneric_WeaponHitMetal_AssetAudioBus = Generic_WeaponHitMetal_Asset.ReturnBusInstance();
+		audioGeneric_WeaponHitMetal_AssetAudioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioGeneric_WeaponHitMetal_AssetAudioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	
 	

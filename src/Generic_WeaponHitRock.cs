@@ -63,6 +63,14 @@ public class Generic_WeaponHitRock : AudioEvent
 				
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus audioGeneric_WeaponHitCement_AssetAudioBus = Generic_WeaponHitCement_Asset.ReturnBusInstance();
+		audioGeneric_WeaponHitCement_AssetAudioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioGeneric_WeaponHitCement_AssetAudioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	
 	

@@ -60,6 +60,14 @@ public class Intro_1 : AudioEvent
 				
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus audioIntro_1_AssetAudioBus = Intro_1_Asset.ReturnBusInstance();
+		audioIntro_1_AssetAudioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioIntro_1_AssetAudioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	
 	

@@ -61,6 +61,14 @@ public class Intro_3 : AudioEvent
 				
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus audioIntro_3_AssetAudioBus = Intro_3_Asset.ReturnBusInstance();
+		audioIntro_3_AssetAudioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioIntro_3_AssetAudioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	
 	

@@ -62,6 +62,14 @@ public class Intro_ARIDActivated : AudioEvent
 				
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus audioIntro_ARIDActivated_AssetAudioBus = Intro_ARIDActivated_Asset.ReturnBusInstance();
+		audioIntro_ARIDActivated_AssetAudioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioIntro_ARIDActivated_AssetAudioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	
 	

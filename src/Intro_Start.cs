@@ -41,8 +41,7 @@ public class Intro_Start : AudioEvent
 		audioIntro_Start_Asset.spread		= 20.0f;
 		audioIntro_Start_Asset.playOnAwake	= false;
 		
-		// Bus handlers are attached in Awake and detached nowhere shown, so the bus keeps a
-		// reference to this component.
+		// Bus handlers are attached in Awake and detached in OnDestroy.
 		AudioBus eventBus = Intro_Start_Asset.ReturnBusInstance();
 		eventBus.OnVolumeAdjustment += AdjustVolumeFromBus;
 		eventBus.OnPitchAdjustment 	+= AdjustPitchFromBus;
@@ -66,6 +65,14 @@ public class Intro_Start : AudioEvent
 		init = true;
 		// init is set first because PlayEvent does nothing while init is false.
 		PlayEvent();
+	}
+
+	public void OnDestroy()
+	{
+		AudioBus eventBus = Intro_Start_Asset.ReturnBusInstance();
+		eventBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		eventBus.OnPitchAdjustment 	-= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 
 

@@ -74,6 +74,14 @@ public class MBot_StartScan : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus eventBus = MBot_StartScan_Asset.ReturnBusInstance();
+		eventBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		eventBus.OnPitchAdjustment 	-= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 
 	#region Triggers
 

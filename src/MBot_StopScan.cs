@@ -51,6 +51,14 @@ public class MBot_StopScan : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus audioBus = MBot_StopScan_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

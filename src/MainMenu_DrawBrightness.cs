@@ -48,6 +48,14 @@ public class MainMenu_DrawBrightness : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus audioBus = MainMenu_DrawBrightness_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -48,6 +48,14 @@ public class MainMenu_DrawConfirmStartNew : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus audioBus = MainMenu_DrawConfirmStartNew_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

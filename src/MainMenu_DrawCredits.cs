@@ -47,6 +47,14 @@ public class MainMenu_DrawCredits : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy ()
+	{
+		AudioBus audioBus = MainMenu_DrawCredits_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -49,6 +49,14 @@ public class MainMenu_DrawLoadGame : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = MainMenu_DrawLoadGame_Asset.ReturnBusInstance();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 			
 	public override void PlayEvent()
 	{

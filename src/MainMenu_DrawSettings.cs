@@ -58,6 +58,13 @@ public class MainMenu_DrawSettings : AudioEvent {
 		init = true;
 		PlayEvent();	
 	}
+
+	public void OnDestroy() {
+		AudioBus bus  = MainMenu_DrawSettings_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= this.AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= this.AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	
 	//When this game event is called, play is called on the underlying audio source

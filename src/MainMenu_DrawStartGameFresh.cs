@@ -46,6 +46,14 @@ public class MainMenu_DrawStartGameFresh : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = MainMenu_DrawStartGameFresh_Asset.ReturnBusInstance();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 			
 	public override void PlayEvent()
 	{

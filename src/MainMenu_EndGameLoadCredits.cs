@@ -53,6 +53,14 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 		
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus busInstance = MainMenu_Start_Asset.ReturnBusInstance();
+		busInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 			
 	public override void PlayEvent()
 	{

@@ -68,6 +68,13 @@ public class Mbot_Explode : AudioEvent {
 		
 		//End of Awake()
 	}
+
+	public void OnDestroy() {
+		AudioBus busBusInstance = Mbot_Explode_Asset.ReturnBusInstance();
+		busBusInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busBusInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	//----------------------------------------------------------------------------------
 	public override void PlayEvent() {

@@ -63,6 +63,13 @@ public class Mushroom_Agrivate : AudioEvent {
 		
 		//End of Awake()
 	}
+
+	public void OnDestroy() {
+		AudioBus busBusInstance = Mushroom_Agrivate_Asset.ReturnBusInstance();
+		busBusInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busBusInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	//----------------------------------------------------------------------------------
 	public override void PlayEvent() {

@@ -75,6 +75,13 @@ public class Mushroom_DiePuff : AudioEvent  {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Mushroom_DieNoPuff_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() {
 		if(init == true) {
 			WwiseClipInfo currentClip;

@@ -60,6 +60,13 @@ public class Mushroom_Puff : AudioEvent  {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Mushroom_Puff_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() {
 		if(init == true) {
 			WwiseClipInfo currentClip;

@@ -60,6 +60,13 @@ public class Mushroom_PuffAnticipation : AudioEvent  {
 		PlayEvent();
 	}
 
+	public void OnDestroy() {
+		AudioBus bus = Mushroom_PuffAnticipation_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent() {
 		if(init == true) {
 			WwiseClipInfo currentClip;

@@ -50,6 +50,14 @@ public class Play_sfx_ui_menu_move_left_right : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_menu_move_left_right_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent()
 	{

@@ -63,6 +63,14 @@ public class Player_Cloak : AudioEvent
 		//start playback
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_Cloak_Asset.ReturnBusInstance () ;
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus ;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus ;
+		AudioWrapper.OnStateChange -= StateUpdated ;
+	}
 	
 	/// <summary>
 	/// Starts both clips at once; a clip named "NULL" leaves its source untouched and silent.

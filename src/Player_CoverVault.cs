@@ -56,6 +56,14 @@ public class Player_CoverVault : AudioEvent
 		//start playback
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_CoverVault_Asset.ReturnBusInstance () ;
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus ;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus ;
+		AudioWrapper.OnStateChange -= StateUpdated ;
+	}
 	
 	public override void PlayEvent()
 	{

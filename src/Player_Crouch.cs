@@ -52,6 +52,14 @@ public class Player_Crouch : AudioEvent
 		//start playback
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Crouch_Asset.ReturnBusInstance () ;
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus ;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus ;
+		AudioWrapper.OnStateChange -= StateUpdated ;
+	}
 	
 	public override void PlayEvent()
 	{

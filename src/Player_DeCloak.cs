@@ -55,6 +55,14 @@ public class Player_DeCloak : AudioEvent
 		//start playback
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_DeCloak_Asset.ReturnBusInstance () ;
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus ;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus ;
+		AudioWrapper.OnStateChange -= StateUpdated ;
+	}
 	
 	public override void PlayEvent()
 	{

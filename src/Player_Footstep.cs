@@ -60,6 +60,14 @@ public class Player_Footstep : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_Footstep_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent()
 	{

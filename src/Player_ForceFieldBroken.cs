@@ -51,6 +51,14 @@ public class Player_ForceFieldBroken : AudioEvent
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_ForceFieldBroken_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent()
 	{

@@ -59,6 +59,14 @@ public class Player_GlitchScreenEffect : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus_Player_GlitchScreenEffect_Asset = Player_GlitchScreenEffect_Asset.ReturnBusInstance();
+		audioBus_Player_GlitchScreenEffect_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus_Player_GlitchScreenEffect_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		//Play on awake

@@ -58,6 +58,14 @@ public class Player_HitInBody : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus_Player_ForceField_Damaged_Asset = Player_ForceField_Damaged_Asset.ReturnBusInstance();
+		audioBus_Player_ForceField_Damaged_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus_Player_ForceField_Damaged_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		//Play on awake

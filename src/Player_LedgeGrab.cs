@@ -56,6 +56,14 @@ public class Player_LedgeGrab : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus_Player_LedgeGrab_Asset = Player_LedgeGrab_Asset.ReturnBusInstance();
+		audioBus_Player_LedgeGrab_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus_Player_LedgeGrab_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		//Play on awake

@@ -56,6 +56,14 @@ public class Player_MoveIntoCover : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus audioBus_Player_MoveIntoCover_Asset = Player_MoveIntoCover_Asset.ReturnBusInstance();
+		audioBus_Player_MoveIntoCover_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus_Player_MoveIntoCover_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		//Play on awake

@@ -66,6 +66,14 @@ public class Player_MoveOutOfCover : AudioEvent {
 
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Player_MoveOutOfCover_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate( AdjustVolumeFromBus );
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate( AdjustPitchFromBus );
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate( StateUpdated );
+	}
 	
 	public override void PlayEvent()
 	{

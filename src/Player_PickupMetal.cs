@@ -61,6 +61,14 @@ public class Player_PickupMetal : AudioEvent {
 
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = Pickup_Metal_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate( AdjustVolumeFromBus );
+		bus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate( AdjustPitchFromBus );
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate( StateUpdated );
+	}
 	
 	public override void PlayEvent()
 	{

@@ -50,6 +50,13 @@ public class Player_WeaponDraw : AudioEvent{
 		// Awake plays the event at once, so the draw sound starts as soon as the component wakes.
 		PlayEvent ();
 	}
+
+	public void OnDestroy(){
+		AudioBus source = Gun_Draw_Out_Asset.ReturnBusInstance();
+		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {

@@ -47,6 +47,13 @@ public class Player_WeaponFire : AudioEvent{
 		init = true;
 		PlayEvent ();
 	}
+
+	public void OnDestroy(){
+		AudioBus source = Player_WeaponFire_Slow_Asset.ReturnBusInstance();
+		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {

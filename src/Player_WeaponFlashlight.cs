@@ -47,6 +47,13 @@ public class Player_WeaponFlashlight : AudioEvent{
 		init = true;
 		PlayEvent ();
 	}
+
+	public void OnDestroy(){
+		AudioBus source = Player_WeaponActivateFlashlight_Asset.ReturnBusInstance();
+		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {

@@ -47,6 +47,13 @@ public class Player_WeaponHolster : AudioEvent{
 		init = true;
 		PlayEvent ();
 	}
+
+	public void OnDestroy(){
+		AudioBus source = Gun_Draw_In_Asset.ReturnBusInstance();
+		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= this.StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		if (init) {

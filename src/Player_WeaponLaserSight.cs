@@ -54,8 +54,7 @@ public class Player_WeaponLaserSight : AudioEvent {
 
 	// *-- Bind the volume and pitch adjustment functions to the audio bus calling it
 		audioBus.OnVolumeAdjustment += AdjustVolumeFromBus;
-		// Handlers are added on every Awake and never removed, so the bus keeps a reference to
-		// this component after it is destroyed.
+		// Handlers are added on every Awake and removed in OnDestroy.
 		audioBus.OnPitchAdjustment += AdjustPitchFromBus;
 
 	// *-- If the asset file has a value for state group name, setup a state change
@@ -76,6 +75,13 @@ public class Player_WeaponLaserSight : AudioEvent {
 
 	// *-- Play the event immediately
 		PlayEvent ();
+	}
+
+	public void OnDestroy () {
+		AudioBus audioBus = Player_WeaponActivateLaserSight_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 
 	/// <summary>

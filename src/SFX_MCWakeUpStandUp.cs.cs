@@ -47,6 +47,14 @@ public class Player_WakeUpStandUp : AudioEvent
 		
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus wwiseBusRef = sfx_mc_wakeup_standup_Asset.ReturnBusInstance();
+		wwiseBusRef.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		wwiseBusRef.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(init)

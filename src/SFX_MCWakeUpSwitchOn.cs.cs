@@ -47,6 +47,14 @@ public class Player_WakeUpSwitchOn : AudioEvent
 		
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus wwiseBusRef = sfx_mc_powerup_switchon_Asset.ReturnBusInstance();
+		wwiseBusRef.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		wwiseBusRef.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(init)

@@ -47,6 +47,14 @@ public class Player_WeaponBroken : AudioEvent
 		
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus wwiseBusRef = Player_WeaponBroken_Asset.ReturnBusInstance();
+		wwiseBusRef.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		wwiseBusRef.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if(init)

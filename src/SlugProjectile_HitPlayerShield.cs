@@ -62,6 +62,13 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 		// sound.
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus bus = SlugProjectile_HitPlayer_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		

@@ -46,6 +46,13 @@ public class SlugProjectile_HitSurface : AudioEvent {
 		// The sound fires as soon as the component is added and awakes.
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus bus = SlugProjectile_HitPlayer_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		

@@ -46,6 +46,13 @@ public class Slug_Crawl : AudioEvent {
 		// Starts the crawl immediately on Awake.
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus bus = Slug_Crawl_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		

@@ -45,6 +45,13 @@ public class Slug_Explode : AudioEvent {
 		// The explosion plays as soon as the component awakes.
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus bus = Slug_Explode_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent() {
 		

@@ -49,6 +49,14 @@ public class Slug_FlashlightOn : AudioEvent {
 		// Runs after init is set, so the sound starts as soon as the component wakes.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		var bus = Slug_FlashlightOn_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent () {

@@ -38,6 +38,14 @@ public class Slug_Spit : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		var bus = Slug_Spit_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent () {

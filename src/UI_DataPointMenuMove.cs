@@ -40,6 +40,14 @@ public class UI_DataPointMenuMove : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		var bus = UI_DataPointMenuMove_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	
 	public override void PlayEvent () {

@@ -50,6 +50,14 @@ public class UI_DialogueSystemActivate : AudioEvent
 		// Plays at once on Awake; init is set just before so PlayEvent does not skip.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_dialogue_system_open_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment  -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -48,6 +48,14 @@ public class UI_DialogueSystemConfirm : AudioEvent
 		// init must be true before this call or PlayEvent does nothing.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = UI_DialogueSystemConfirm_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment  -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

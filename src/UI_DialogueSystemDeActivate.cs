@@ -47,6 +47,14 @@ public class UI_DialogueSystemDeActivate : AudioEvent
 		// Plays immediately on Awake once init is true.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_dialogue_system_close_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment  -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -48,6 +48,14 @@ public class UI_DialogueSystemLoopStart : AudioEvent
 		// Starts the loop at once on Awake.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = sfx_ui_dialogue_system_loop_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment  -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

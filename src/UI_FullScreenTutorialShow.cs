@@ -41,6 +41,13 @@ public class UI_FullScreenTutorialShow : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus audioBus = UI_FullScreenTutorialShow_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent() {
 		if (init) {	

@@ -43,6 +43,13 @@ public class UI_LogFilePickedUpOrComputerViewed : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus audioBus = UI_LogFilePickedUpOrComputerViewed_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent() {
 		if (init) {	

@@ -44,6 +44,13 @@ public class UI_OSBigEndScramble1 : AudioEvent {
 		init = true;
 		PlayEvent();
 	}
+
+	public void OnDestroy() {
+		AudioBus audioBus = UI_OSBigEndScramble1_Asset.ReturnBusInstance();
+		audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+	}
 	
 	public override void PlayEvent() {
 		if (init) {	

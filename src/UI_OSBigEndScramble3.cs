@@ -55,6 +55,14 @@ public class UI_OSBigEndScramble3 : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus assetBus = UI_OSBigEndScramble3_Asset.ReturnBusInstance();
+		assetBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		assetBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Implemented from AudioEvent.cs
 	public override void PlayEvent()
 	{

@@ -55,6 +55,14 @@ public class UI_OSFBootSequence1 : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus assetBus = UI_OSFBootSequence1_Asset.ReturnBusInstance();
+		assetBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		assetBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Implemented from AudioEvent.cs
 	public override void PlayEvent()
 	{

@@ -55,6 +55,14 @@ public class UI_OSFBootSequence2 : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus assetBus = UI_OSFBootSequence2_Asset.ReturnBusInstance();
+		assetBus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		assetBus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	//Implemented from AudioEvent.cs
 	public override void PlayEvent()
 	{

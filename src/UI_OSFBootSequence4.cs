@@ -67,6 +67,14 @@ public class UI_OSFBootSequence4 : AudioEvent
         init = true;
         PlayEvent();
     }
+
+    public void OnDestroy()
+    {
+        AudioBus myBus = UI_OSFBootSequence4_Asset.ReturnBusInstance();
+        myBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+        myBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+        AudioWrapper.OnStateChange -= new Delegates.VoidDoubleStringDelegate(StateUpdated);
+    }
     
     public override void PlayEvent()
     {

@@ -54,6 +54,14 @@ public class UI_OSFastBoot1 : AudioEvent
 		// This runs after init is set, because PlayEvent does nothing while init is false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = UI_OSFastBoot1_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

@@ -55,6 +55,14 @@ public class UI_OSScrambleRuleLoop : AudioEvent
 		// This runs after init is set, because PlayEvent does nothing while init is false.
 		PlayEvent();
 	}
+
+	public void OnDestroy()
+	{
+		AudioBus bus = UI_OSScrambleRuleLoop_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	
 	public override void PlayEvent()
 	{

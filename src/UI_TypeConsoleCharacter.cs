@@ -33,6 +33,12 @@ public class UI_TypeConsoleCharacter : AudioEvent {
         init = true;
         PlayEvent();
     }
+    public void OnDestroy() {
+        AudioBus b = UI_TypeConsoleCharacter_Asset.ReturnBusInstance();
+        b.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        b.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
     //this event handles swapping clips on an AudioSource, this is most likely used for Dialogue or Dynamic music
     public override void PlayEvent() {
         if (init) {

@@ -38,8 +38,7 @@ public class E2_3_EscapeDroidClimbLadder : AudioEvent
 		audioE2_3_EscapeDroidClimbLadder_Asset.playOnAwake = false;
 		
 		var temp = E2_3_EscapeDroidClimbLadder_Asset.ReturnBusInstance();
-		// Subscribed once per Awake and never removed in the code shown, so the bus keeps calling
-		// these handlers for as long as it holds them.
+		// Subscribed once per Awake and removed in OnDestroy.
 		temp.OnVolumeAdjustment += new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
 		temp.OnPitchAdjustment += new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
 
@@ -58,6 +57,14 @@ public class E2_3_EscapeDroidClimbLadder : AudioEvent
 		// Playback starts right away in Awake, after init is set, because PlayEvent does nothing
 		// while init is false.
 		PlayEvent ();
+	}
+
+	public void OnDestroy()
+	{
+		var temp = E2_3_EscapeDroidClimbLadder_Asset.ReturnBusInstance();
+		temp.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+		temp.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+		AudioWrapper.OnStateChange -=new Delegates.VoidDoubleStringDelegate(StateUpdated);
 	}
 		
 	override public void PlayEvent()
