@@ -271,4 +271,33 @@ public class AudioTests : GameTest, IDisposable
 		AudioWrapper.PostEvent("MainMenu_Stop", go);
 		Assert.All(sources, s => Assert.False(s.isPlaying));
 	}
+
+	// Level1 loaded again, as after a death, and a sound whose object goes: no listener of the
+	// state event or of a bus is left on a destroyed component.
+	[Fact]
+	public void DestroyedSoundsLeaveNoListenersBehind()
+	{
+		Action<Delegate> alive = listeners =>
+		{
+			if (listeners != null)
+				Assert.All(listeners.GetInvocationList(), d => Assert.True((UnityEngine.Object)d.Target != null));
+		};
+		LoadLevel();
+		Host.Run(0.1f);
+		Assert.NotNull(AudioWrapper.OnStateChange);
+		GameObject drip = new GameObject("Drip");
+		AudioWrapper.PostEvent("Area1_BloodDrip", drip);
+		UnityEngine.Object.Destroy(drip);
+		Host.Frame();
+		foreach (AudioBus bus in UnityEngine.Object.FindObjectsOfType<AudioBus>())
+		{
+			alive(bus.OnVolumeAdjustment);
+			alive(bus.OnPitchAdjustment);
+		}
+
+		LoadLevel();
+		Host.Run(0.1f);
+		alive(AudioWrapper.OnStateChange);
+		Assert.Empty(Host.exceptions);
+	}
 }
