@@ -36,7 +36,7 @@ public class Area2_AmbushMusicStop : AudioEvent
 			
 			// Calls the fade coroutine by name with speed 2, so it takes 2 seconds from full
 			// volume; it is ignored if no receiver exists.
-			gameObject.SendMessage("_audioArea2_AmbushMusic_Asset_Stop", 2, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioArea2_AmbushMusic_Asset_Stop", 2f, SendMessageOptions.DontRequireReceiver);
 			
 			
 		}

@@ -26,7 +26,7 @@ public class Area2_MainframeEscapeStop : AudioEvent {
 		if(init) {
 			// The 2 is the fade speed, about 2 seconds from full volume. DontRequireReceiver
 			// avoids an error when no component here has that method.
-			gameObject.SendMessage("_audioArea2_MainframeEscape_Asset_Stop", 2, SendMessageOptions.DontRequireReceiver);		
+			gameObject.SendMessage("_audioArea2_MainframeEscape_Asset_Stop", 2f, SendMessageOptions.DontRequireReceiver);		
 		
 		}
 	} //End PlayEvent.

@@ -40,7 +40,7 @@ public class E2_1_WireStopSparking : AudioEvent
 			// The method is found by name on this GameObject's components, so renaming it there
 			// breaks the link without an error; DontRequireReceiver makes this a no-op when no
 			// component has it, and 1 is passed as the fade speed.
-			gameObject.SendMessage("_audioE2_1_WireSpark_loop_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioE2_1_WireSpark_loop_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

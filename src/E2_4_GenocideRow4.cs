@@ -79,7 +79,7 @@ public class E2_4_GenocideRow4 : AudioEvent
 			}
 			// Sent by name with argument 1, so it reaches any component on this object with that
 			// method; with DontRequireReceiver, no error is raised if none has it.
-			gameObject.SendMessage("_audioE2_4_PushGenocideButton_Alarm_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioE2_4_PushGenocideButton_Alarm_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

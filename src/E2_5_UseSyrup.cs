@@ -76,7 +76,7 @@ public class E2_5_UseSyrup : AudioEvent
 			#region Switch/State Content Stop Code (Do not remove this comment)
 			// Sent to every component on this GameObject with a speed of 1. DontRequireReceiver
 			// avoids an error when none has that method.
-			SendMessage("_audioArea2_FliesLow_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+			SendMessage("_audioArea2_FliesLow_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
 			#endregion
 		}
 	}

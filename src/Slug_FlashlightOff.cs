@@ -31,7 +31,7 @@ public class Slug_FlashlightOff : AudioEvent {
 		if(init) {
 			
 			// Stop all Slug_FlashlightOn
-			gameObject.SendMessage("_audioSlug_FlashlightOn_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("_audioSlug_FlashlightOn_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
 			
 		}
 	}
