@@ -401,6 +401,9 @@ namespace UnityEngine
 			if (args.Length == 1) args[0] = value;
 			try
 			{
+				// The engine passes the value as it is: an int does not widen to a float parameter.
+				if (value != null && args.Length == 1 && !method.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+					throw new ArgumentException(value.GetType() + " for " + methodName + "(" + method.GetParameters()[0].ParameterType + ")");
 				object result = method.Invoke(m, args);
 				IEnumerator routine = result as IEnumerator;
 				if (routine != null) StartCoroutine(m, routine, null);
