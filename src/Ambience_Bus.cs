@@ -9,6 +9,7 @@ public class Ambience_Bus : AudioBus {
 
 	public float volume = 1f;
 	private float _volume = 1f;
+	private int volumeFade;
 	public float parentVolume = 1f;
 
 	public float pitch = 1f;
@@ -60,6 +61,8 @@ public class Ambience_Bus : AudioBus {
 	}
 
 	public void SetVolume(float delay, float time, float newVolume) {
+		// A newer change ends any fade still running.
+		volumeFade++;
 		if (delay == 0 && time == 0) {
 			_volume = newVolume;
 			volume = parentVolume * newVolume;
@@ -67,7 +70,7 @@ public class Ambience_Bus : AudioBus {
 				OnVolumeAdjustment(volume);
 			}
 		} else {
-			StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume));
+			StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume, volumeFade));
 		}
 	}
 
@@ -94,11 +97,14 @@ public class Ambience_Bus : AudioBus {
 		}
 	}
 
-	private IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume) {
+	private IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume, int fade) {
 		yield return new WaitForSeconds(delay);
 		float startTime = Time.realtimeSinceStartup;
 		float oldVolume = _volume;
 		while ((Time.realtimeSinceStartup - startTime) < time) {
+			if (fade != volumeFade) {
+				yield break;
+			}
 			float t = (Time.realtimeSinceStartup - startTime) / time;
 			_volume = Mathf.Lerp(oldVolume, newVolume, t);
 			volume = parentVolume * _volume;
@@ -106,6 +112,9 @@ public class Ambience_Bus : AudioBus {
 				OnVolumeAdjustment(volume);
 			}
 			yield return null;
+		}
+		if (fade != volumeFade) {
+			yield break;
 		}
 		// The last frame's t stays below 1, so the exact target is set here.
 		_volume = newVolume;

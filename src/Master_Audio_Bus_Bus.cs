@@ -9,6 +9,7 @@ public class Master_Audio_Bus_Bus : AudioBus
 {
     public static Master_Audio_Bus_Bus instance;
     private float _volume = 1f;
+    private int volumeFade;
     public float volume = 1f;
     public float parentVolume = 1f;
     public float _pitch = 1f;
@@ -61,6 +62,8 @@ public class Master_Audio_Bus_Bus : AudioBus
 
     public void SetVolume(float delay, float time, float newVolume)
     {
+        // A newer change ends any fade still running.
+        volumeFade++;
         if (delay == 0 && time == 0)
         {
             _volume = newVolume;
@@ -72,7 +75,7 @@ public class Master_Audio_Bus_Bus : AudioBus
             }
             return;
         }
-        StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume));
+        StartCoroutine(AdjustVolumeWithDelays(delay, time, newVolume, volumeFade));
     }
     IEnumerator AdjustPitchWithDelays(float delay, float time, float newPitch)
     {
@@ -99,13 +102,17 @@ public class Master_Audio_Bus_Bus : AudioBus
             OnPitchAdjustment(pitch);
         }
     }
-    IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume)
+    IEnumerator AdjustVolumeWithDelays(float delay, float time, float newVolume, int fade)
     {
         yield return new WaitForSeconds(delay);
         float startTime = Time.realtimeSinceStartup;
         float oldVolume = _volume;
         while (Time.realtimeSinceStartup - startTime < time)
         {
+            if (fade != volumeFade)
+            {
+                yield break;
+            }
             float t = (Time.realtimeSinceStartup - startTime) / time;
             _volume = Mathf.Lerp(oldVolume, newVolume, t);
             volume = parentVolume * _volume;
@@ -114,6 +121,10 @@ public class Master_Audio_Bus_Bus : AudioBus
                 OnVolumeAdjustment(volume);
             }
             yield return null;
+        }
+        if (fade != volumeFade)
+        {
+            yield break;
         }
         _volume = newVolume;
         volume = parentVolume * _volume;
