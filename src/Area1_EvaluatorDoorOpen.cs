@@ -60,6 +60,14 @@ public class Area1_EvaluatorDoorOpen : AudioEvent
         PlayEvent(); //Play our initial state
     }
 
+    public void OnDestroy()
+    {
+        AudioBus SoundBusCheck = Area1_EvalutatorDoorOpen_Asset.ReturnBusInstance();
+        SoundBusCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        SoundBusCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioWrapper.OnStateChange -= StateUpdated;
+    }
+
 
     public override void PlayEvent()
     {

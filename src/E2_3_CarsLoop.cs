@@ -55,6 +55,13 @@ public class E2_3_CarsLoop : AudioEvent {
 		PlayEvent();
 	}
 	
+	public void OnDestroy() {
+		AudioBus audioBusE2_3_CarsLoop_Asset = E2_3_CarsLoop_Asset.ReturnBusInstance();
+		audioBusE2_3_CarsLoop_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		audioBusE2_3_CarsLoop_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+	
 	public override void PlayEvent() {
 		if(init) {
 					WwiseClipInfo a = E2_3_CarsLoop_Asset.ReturnClip();

@@ -55,6 +55,13 @@ public class E2_3_TourBegins : AudioEvent {
 			PlayEvent();
 		}
 		
+		public void OnDestroy(){
+			AudioBus audioBus = E2_3_TourBegins_Button_Asset.ReturnBusInstance();
+			audioBus.OnVolumeAdjustment -= new Delegates.VoidFloatDelegate(AdjustVolumeFromBus);
+			audioBus.OnPitchAdjustment -= new Delegates.VoidFloatDelegate(AdjustPitchFromBus);
+			AudioWrapper.OnStateChange -= StateUpdated;
+		}
+		
 		public override void PlayEvent(){		
 		
 			if(init){

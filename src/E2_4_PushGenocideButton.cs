@@ -52,6 +52,12 @@ public class E2_4_PushGenocideButton : AudioEvent {
 		init = true; //Once done, subscribe to init and be ready to begin
 		PlayEvent();
 	}
+	public void OnDestroy () { //Releases the bus and state delegates this instance subscribed to in Awake
+		AudioBus bus = E2_4_PushGenocideButton_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
 	public override void PlayEvent () { //This plays the event upon being called in an external script
 		if (init) { //Plays the event once it has been initialized
 			WwiseClipInfo clipInfoE2_4_PushGenocideButton = E2_4_PushGenocideButton_Asset.ReturnClip (); //Reference to the data of the music sound that will be played and was chosen in the editor

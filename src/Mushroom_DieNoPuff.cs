@@ -64,6 +64,13 @@ public class Mushroom_DieNoPuff : AudioEvent {
 		//End of Awake()
 	}
 	
+	public void OnDestroy() {
+		AudioBus busBusInstance = Mushroom_DieNoPuff_Asset.ReturnBusInstance();
+		busBusInstance.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		busBusInstance.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+	
 	//----------------------------------------------------------------------------------
 	public override void PlayEvent() {
 		if(init) {
