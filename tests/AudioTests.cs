@@ -300,4 +300,40 @@ public class AudioTests : GameTest, IDisposable
 		alive(AudioWrapper.OnStateChange);
 		Assert.Empty(Host.exceptions);
 	}
+
+	// The stop cue sent after the droid's death fades its music out and stops it.
+	[Fact]
+	public void StopCueFadesOutTheMusicItsStartCuePlays()
+	{
+		GameObject go = BuildBusesAnd("Music");
+		AudioWrapper.PostEvent("Area2_DroidDeathMusic", go);
+		AudioSource music = go.GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+
+		AudioWrapper.PostEvent("Area2_DroidDeathMusicStop", go);
+		Host.Run(0.5f);
+		Assert.True(music.isPlaying);
+		Assert.InRange(music.volume, 0.1f, 0.4f);
+		Host.Run(0.6f);
+		Assert.False(music.isPlaying);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// A conversation that opens while the music comes back up after the pause menu keeps
+	// it ducked; the longer fade that was running does not take it back up.
+	[Fact]
+	public void ConversationDucksTheMusicAsThePauseMenuFadesItBack()
+	{
+		LoadLevel();
+		Host.Press(KeyCode.Escape);
+		Host.Run(0.8f);
+		Host.Press(KeyCode.Return);
+		Host.Run(0.1f);
+		Assert.False(InGameMenu.instance.enabled);
+		DialogueSystem.main.Enable(ConversationBuilder.BuildConversationWithName("After the Fall"), Samus.instance, () => { });
+		Host.Run(2f);
+		Assert.True(DialogueSystem.main.enabled);
+		Assert.Equal(0.6f, Music_Bus.instance.volume, 3);
+		Assert.Empty(Host.exceptions);
+	}
 }
