@@ -14,6 +14,7 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 	public string stateGroupName = string.Empty; //used to find the state groupname when one of the states is called
 	public string lastSavedState = string.Empty; //used to store the last state so the audio may change when there are consequtive calls to the same state
 	float volume = 1.0f;
+	float slowDownTimeVolume = 1.0f;
 	float busVolume = 1.0f;
 	float pitch = 1.0f;
 	float busPitch = 1.0f;
@@ -74,12 +75,12 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 			}
 			WwiseClipInfo nextClip2 = SlowDownTime_Asset.ReturnClip();
 			if(nextClip2.clipName != "NULL"){
-				// Written after the heartbeat values, so lastSavedState and volume end up from the
-				// slow-down clip when both clips exist.
+				// Written after the heartbeat values, so lastSavedState ends up from the slow-down
+				// clip when both clips exist.
 				lastSavedState = nextClip2.initialStateName; //store the current state of the audio.
 				audioSlowDownTime_Asset.clip = Resources.Load("SFX/"+nextClip2.clipName) as AudioClip;
 				audioSlowDownTime_Asset.volume = nextClip2.volume*busVolume;
-				volume = nextClip2.volume;
+				slowDownTimeVolume = nextClip2.volume;
 				audioSlowDownTime_Asset.pitch = nextClip2.pitch*busPitch;
 				pitch = nextClip2.pitch;
 				audioSlowDownTime_Asset.loop = nextClip2.loop;
@@ -138,9 +139,7 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 			audioPlayer_HeartBeatLoop_Asset.volume = newVolume*volume;
 		}
 		if(audioSlowDownTime_Asset != null){	
-			// Both sources get the same stored clip volume, the last one written by PlayEvent or a
-			// state change.
-			audioSlowDownTime_Asset.volume = newVolume*volume;
+			audioSlowDownTime_Asset.volume = newVolume*slowDownTimeVolume;
 		}
 		busVolume = newVolume;
 	}
@@ -191,8 +190,7 @@ public class Area1_EvaluatorSlowDownTime : AudioEvent {
 			}
 			audioPlayer_HeartBeatLoop_Asset.volume = targetVolume; //match the value with the busvolume so our target volume's odd tails do not mess with our sound.
 		}else{
-			// No clip for this state: the heartbeat is muted and the shared clip volume becomes 0,
-			// which also silences the slow-down source on the next bus change.
+			// No clip for this state: the heartbeat is muted and its clip volume becomes 0.
 			audioPlayer_HeartBeatLoop_Asset.volume = 0.0f;
 			volume = 0.0f;
 		}

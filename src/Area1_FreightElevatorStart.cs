@@ -15,6 +15,7 @@ public class Area1_FreightElevatorStart : AudioEvent {
     public string stateGroupName = string.Empty;
     public string lastSavedState = string.Empty;
 	private float volume = 1;
+	private float loopVolume = 1;
 	private float busVolume = 1;
 	private float pitch = 1;
 	private float busPitch = 1;
@@ -74,14 +75,14 @@ public class Area1_FreightElevatorStart : AudioEvent {
 			audioArea1_FreightElevatorStart_Asset.loop = _clip.loop;
 			audioArea1_FreightElevatorStart_Asset.Play();
 		}
-		// The loop clip is read second, so lastSavedState, volume and pitch end up holding the
-		// loop clip's values when it is not "NULL".
+		// The loop clip is read second, so lastSavedState and pitch end up holding the loop
+		// clip's values when it is not "NULL"; its volume is kept apart.
 		_clip = Area1_FreightElevatorLoop_Asset.ReturnClip();
 		if(_clip.clipName != "NULL"){
 			lastSavedState = _clip.initialStateName;
 			audioArea1_FreightElevatorLoop_Asset.clip = Resources.Load("SFX/"+_clip.clipName) as AudioClip;
 			audioArea1_FreightElevatorLoop_Asset.volume = _clip.volume * busVolume;
-			volume = _clip.volume;
+			loopVolume = _clip.volume;
 			audioArea1_FreightElevatorLoop_Asset.pitch = _clip.pitch * busPitch;
 			pitch = _clip.pitch;
 			audioArea1_FreightElevatorLoop_Asset.loop = _clip.loop;
@@ -138,8 +139,8 @@ public class Area1_FreightElevatorStart : AudioEvent {
     }
     public void AdjustVolumeFromBus (float newVolume) {
         if (audioArea1_FreightElevatorStart_Asset != null) audioArea1_FreightElevatorStart_Asset.volume = newVolume * volume;
-        // Both sources take the same stored volume, which holds the last clip loaded by PlayEvent.
-        if (audioArea1_FreightElevatorLoop_Asset != null) audioArea1_FreightElevatorLoop_Asset.volume = newVolume * volume;
+        // Each source takes its own clip's stored volume.
+        if (audioArea1_FreightElevatorLoop_Asset != null) audioArea1_FreightElevatorLoop_Asset.volume = newVolume * loopVolume;
 		busVolume = newVolume;
     }
     //State change updates

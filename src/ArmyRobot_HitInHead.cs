@@ -16,6 +16,7 @@ public class ArmyRobot_HitInHead : AudioEvent
     public string stateGroupName = string.Empty;
     public string lastSavedState = string.Empty;
     float         volume         = 1f;
+    float         metalVolume    = 1f;
     float         busVolume      = 1f;
     float         pitch          = 1f;
     float         busPitch       = 1f;
@@ -36,7 +37,7 @@ public class ArmyRobot_HitInHead : AudioEvent
 		audioGeneric_WeaponHitMetal_Asset.spread = 20f;
 		audioGeneric_WeaponHitMetal_Asset.playOnAwake = false;
 		
-		// A single bus drives both sources, so they share one volume and one pitch scale.
+		// A single bus drives both sources, so they share one bus volume and one pitch scale.
 		AudioBus bus = ArmyRobot_HitInBody_Asset.ReturnBusInstance ();
 		bus.OnVolumeAdjustment   += AdjustVolumeFromBus;
 		bus.OnPitchAdjustment    += AdjustPitchFromBus;
@@ -86,13 +87,13 @@ public class ArmyRobot_HitInHead : AudioEvent
 			WwiseClipInfo clips1 = Generic_WeaponHitMetal_Asset.ReturnClip ();
 			if (clips1.clipName != "NULL") 
 			{
-                // When the metal clip exists, its state name and volume replace the values stored
-                // from the body clip, because both sources share these fields.
+                // When the metal clip exists, its state name replaces the one stored from the body
+                // clip, because both sources share that field.
                 lastSavedState = clips1.initialStateName;
 				audioGeneric_WeaponHitMetal_Asset.clip = Resources.Load ("SFX/"+clips1.clipName) as AudioClip;
 				// For example, a clip volume of 0.5 on a bus at 0.8 gives 0.4.
 				audioGeneric_WeaponHitMetal_Asset.volume = clips1.volume * busVolume;
-				volume = clips1.volume;
+				metalVolume = clips1.volume;
 				audioGeneric_WeaponHitMetal_Asset.pitch = clips1.pitch * busPitch;
 				pitch = clips1.pitch;
 				audioGeneric_WeaponHitMetal_Asset.loop = clips1.loop;
@@ -179,9 +180,7 @@ public class ArmyRobot_HitInHead : AudioEvent
         }
         if (audioGeneric_WeaponHitMetal_Asset != null)
         {
-            // Both sources get the same stored clip volume, so after PlayEvent they sit at equal
-            // levels.
-            audioGeneric_WeaponHitMetal_Asset.volume = newVolume * volume;
+            audioGeneric_WeaponHitMetal_Asset.volume = newVolume * metalVolume;
         }
         busVolume = newVolume;
     }
@@ -233,8 +232,7 @@ public class ArmyRobot_HitInHead : AudioEvent
         {
             volume = info.volume;
             float fadeTime = ArmyRobot_HitInBody_Asset.ReturnFadeInTime();
-            // This target uses the new body clip's volume, which also replaces the shared volume
-            // used by bus changes on the metal source.
+            // This target uses the new body clip's volume.
             float targetVolume = volume * busVolume;
             audioArmyRobot_HitInBody_Asset.volume = 0;
             audioArmyRobot_HitInBody_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
@@ -253,8 +251,7 @@ public class ArmyRobot_HitInHead : AudioEvent
         else
         {
             audioArmyRobot_HitInBody_Asset.volume = 0;
-            // With no clip for the new state, the body source is muted. The shared volume of 0
-            // also silences the metal source on the next bus change.
+            // With no clip for the new state, the body source is muted and stays so on bus changes.
             volume = 0f;
         }
         yield break;

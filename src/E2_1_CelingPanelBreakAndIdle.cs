@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drives two sources on one game object. Both share one bus subscription and one volume and pitch
-/// factor, while only the first source takes part in state crossfades.
+/// Drives two sources on one game object. Both share one bus subscription and one pitch factor,
+/// each keeps its own volume, and only the first source takes part in state crossfades.
 /// </summary>
 public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 {
@@ -18,6 +18,7 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 	public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	float volume = 1;
+	float wireSparkVolume = 1;
 	float busVolume = 1;
 	float pitch = 1;
 	float busPitch = 1;
@@ -76,15 +77,15 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 				audioE2_1_CelingPanelBreakAndIdle_Asset.loop = t1.loop;
 				audioE2_1_CelingPanelBreakAndIdle_Asset.Play();
 			}
-			// The second clip runs after the first, so its state name and volume overwrite the
-			// ones stored for the first.
+			// The second clip runs after the first, so its state name overwrites the one stored
+			// for the first.
 			WwiseClipInfo t2 = E2_1_WireSpark_loop_Asset.ReturnClip();
 			if (t2.clipName != "NULL")
 			{
 				lastSavedState = t2.initialStateName;
 				audioE2_1_WireSpark_loop_Asset.clip = Resources.Load("SFX/" + t2.clipName) as AudioClip;
 				audioE2_1_WireSpark_loop_Asset.volume = t2.volume * busVolume;
-				volume = t2.volume;
+				wireSparkVolume = t2.volume;
 				audioE2_1_WireSpark_loop_Asset.pitch = t2.pitch * busPitch;
 				pitch = t2.pitch;
 				audioE2_1_WireSpark_loop_Asset.loop = t2.loop;
@@ -156,15 +157,13 @@ public class E2_1_CelingPanelBreakAndIdle : AudioEvent
 	// Setting the volume of Audio Source from the volume set from the bus instance
 	public void AdjustVolumeFromBus(float newVolume)
 	{
-		// Both sources are scaled by the single stored volume, which holds the clip volume last
-		// loaded.
 		if (audioE2_1_CelingPanelBreakAndIdle_Asset != null)
 		{
 			audioE2_1_CelingPanelBreakAndIdle_Asset.volume = newVolume * volume;
 		}
 		if (audioE2_1_WireSpark_loop_Asset != null)
 		{
-			audioE2_1_WireSpark_loop_Asset.volume = newVolume * volume;
+			audioE2_1_WireSpark_loop_Asset.volume = newVolume * wireSparkVolume;
 		}
 		busVolume = newVolume;
 	}

@@ -23,6 +23,7 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 	public string lastSavedState = string.Empty;
 	
 	private float volume = 1f;
+	private float groanVolume = 1f;
 	private float busVolume = 1f;
 	
 	private float pitch = 1f;
@@ -90,8 +91,8 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 				this.audioE2_5_SlugQueenColorChange_Asset.Play();
 			}
 			
-			// The groan is read second, so when it has a clip its state name and volume overwrite
-			// those from the colour change.
+			// The groan is read second, so when it has a clip its state name overwrites the one
+			// from the colour change.
 			info = E2_5_SlugQueenGroan_Asset.ReturnClip();
 			
 			if (info.clipName != "NULL")
@@ -99,9 +100,7 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 				this.lastSavedState = info.initialStateName;
 				this.audioE2_5_SlugQueenGroan_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 				this.audioE2_5_SlugQueenGroan_Asset.volume = info.volume * busVolume;
-				// Only one volume field exists, so after this both sources use the groan's clip
-				// volume on the next bus change.
-				this.volume = info.volume;
+				this.groanVolume = info.volume;
 				this.audioE2_5_SlugQueenGroan_Asset.pitch = info.pitch * busPitch;
 				this.pitch = info.pitch;
 				this.audioE2_5_SlugQueenGroan_Asset.loop = info.loop;
@@ -181,13 +180,11 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 	{
 		if(this.audioE2_5_SlugQueenColorChange_Asset != null)
 		{
-			// Both sources get the same shared volume field, so their own clip volumes are lost
-			// after the first bus change.
 			this.audioE2_5_SlugQueenColorChange_Asset.volume = newVolume * volume;
 		}
 		if(this.audioE2_5_SlugQueenGroan_Asset != null)
 		{
-			this.audioE2_5_SlugQueenGroan_Asset.volume = newVolume * volume;
+			this.audioE2_5_SlugQueenGroan_Asset.volume = newVolume * groanVolume;
 		}
 		this.busVolume = newVolume;
 	}
@@ -233,8 +230,6 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 		WwiseClipInfo info = E2_5_SlugQueenColorChange_Asset.ReturnClip();
 		if (info.clipName != "NULL")
 		{
-			// This sets the shared volume field, which from now on also scales the groan on bus
-			// changes.
 			this.volume = info.volume;
 			float fadeTime = E2_5_SlugQueenColorChange_Asset.ReturnFadeInTime();
 			float targetVolume = this.volume * busVolume;
@@ -253,8 +248,7 @@ public class E2_5_SlugQueenColorChange : AudioEvent
 		}
 		else
 		{
-			// With no clip the source is muted, and the shared field of 0 mutes the groan on the
-			// next bus change too.
+			// With no clip the source is muted, and stays so on bus changes.
 			this.audioE2_5_SlugQueenColorChange_Asset.volume = 0;
 			this.volume = 0;
 		}

@@ -21,6 +21,8 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 
 		private float volume = 1f;
 
+		private float groanVolume = 1f;
+
 		private float busVolume = 1f;
 
 		private float pitch = 1f;
@@ -78,9 +80,8 @@ public class E2_5_SlugQueenExplode : AudioEvent {
             if (init)
             {
 
-			// Both clips write to the same volume, pitch and lastSavedState fields, so after
-			// this method the groan's values win and later bus volume changes scale both sources
-			// by the groan's clip volume.
+			// Both clips write to the same pitch and lastSavedState fields, so after this method
+			// the groan's values win; each source keeps its own clip volume for bus changes.
 			WwiseClipInfo e2_5_SlugQueenExplode_Asset_Clip = E2_5_SlugQueenExplode_Asset.ReturnClip();
 			// A clip name of "NULL" leaves that source silent and its fields unchanged.
 			if(e2_5_SlugQueenExplode_Asset_Clip.clipName != "NULL"){
@@ -98,7 +99,7 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 				lastSavedState = e2_5_SlugQueenGroan_Asset_Clip.initialStateName;
 				audioE2_5_SlugQueenGroan_Asset.clip = Resources.Load("SFX/"+e2_5_SlugQueenGroan_Asset_Clip.clipName) as AudioClip;
 				audioE2_5_SlugQueenGroan_Asset.volume = e2_5_SlugQueenGroan_Asset_Clip.volume * busVolume;
-				volume = e2_5_SlugQueenGroan_Asset_Clip.volume;
+				groanVolume = e2_5_SlugQueenGroan_Asset_Clip.volume;
 				audioE2_5_SlugQueenGroan_Asset.pitch = e2_5_SlugQueenGroan_Asset_Clip.pitch * busPitch;
 				pitch = e2_5_SlugQueenGroan_Asset_Clip.pitch;
 				audioE2_5_SlugQueenGroan_Asset.loop = e2_5_SlugQueenGroan_Asset_Clip.loop;
@@ -172,7 +173,7 @@ public class E2_5_SlugQueenExplode : AudioEvent {
 				audioE2_5_SlugQueenExplode_Asset.volume = newVolume * volume;
 			}
 			if (audioE2_5_SlugQueenGroan_Asset != null) {
-				audioE2_5_SlugQueenGroan_Asset.volume = newVolume * volume;
+				audioE2_5_SlugQueenGroan_Asset.volume = newVolume * groanVolume;
 			}
 			busVolume = newVolume;
 		}

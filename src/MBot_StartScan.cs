@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Event with two sources, a main one and a loop one. Both share one bus and one volume and pitch
-/// pair, but only the main source takes part in state crossfades.
+/// Event with two sources, a main one and a loop one. Both share one bus and one pitch, each keeps
+/// its own volume, and only the main source takes part in state crossfades.
 /// </summary>
 public class MBot_StartScan : AudioEvent 
 {
@@ -22,6 +22,7 @@ public class MBot_StartScan : AudioEvent
 
 	// bus variables
 	float 									volume		= 1.0f;				// bus volume (if local, just multiplies, if global, uses same local init)
+	float 									loopVolume	= 1.0f;				// the loop source's own clip volume
 	float 									busVolume	= 1.0f;				// instantaneous volume of the event bus
 	float 									pitch		= 1.0f;
 	float 									busPitch	= 1.0f;
@@ -116,8 +117,8 @@ public class MBot_StartScan : AudioEvent
 				audioMBot_StartScan_Asset.Play();
 			}
 
-			// The loop clip is handled second, so when it is present its initial state, volume and
-			// pitch overwrite the main clip's values here.
+			// The loop clip is handled second, so when it is present its initial state and pitch
+			// overwrite the main clip's values here.
 			WwiseClipInfo clipInfo_MBot_StartScan_loop_Asset = MBot_StartScan_loop_Asset.ReturnClip();
 			 if(clipInfo_MBot_StartScan_loop_Asset.clipName != "NULL")
 			{
@@ -128,9 +129,9 @@ public class MBot_StartScan : AudioEvent
 
 				// set volume
 				audioMBot_StartScan_loop_Asset.volume = clipInfo_MBot_StartScan_loop_Asset.volume * busVolume;
-				// With both clips present, bus changes scale both sources by this loop clip's
-				// volume, e.g. loop 0.6 with bus 0.5 gives 0.3 on each.
-				volume = clipInfo_MBot_StartScan_loop_Asset.volume;
+				// Bus changes scale the loop source by this clip's volume, e.g. loop 0.6 with bus
+				// 0.5 gives 0.3.
+				loopVolume = clipInfo_MBot_StartScan_loop_Asset.volume;
 
 				// set pitch
 				audioMBot_StartScan_loop_Asset.pitch = clipInfo_MBot_StartScan_loop_Asset.pitch * busPitch;
@@ -229,7 +230,7 @@ public class MBot_StartScan : AudioEvent
 		   }
 		if(audioMBot_StartScan_loop_Asset != null)
 		   {
-		   		audioMBot_StartScan_loop_Asset.volume = newVolume * volume;
+		   		audioMBot_StartScan_loop_Asset.volume = newVolume * loopVolume;
 		   }
 		busVolume = newVolume;
 	}
@@ -314,7 +315,6 @@ public class MBot_StartScan : AudioEvent
 		{	
 			// set it to silent as intent is to play nothing
 			audioMBot_StartScan_Asset.volume = 0.0f;
-			// Zeroing the shared volume also silences the loop source on the next bus adjustment.
 			volume = 0.0f;
 		}	
 

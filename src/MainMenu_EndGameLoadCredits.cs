@@ -15,6 +15,7 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 	public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	float volume = 1;
+	float ambientLoopVolume = 1;
 	float busVolume = 1;
 	float pitch = 1;
 	float busPitch = 1;
@@ -78,8 +79,8 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 				audioMainMenu_Start_Asset.loop = Clip.loop;
 				audioMainMenu_Start_Asset.Play();
 			}
-			// The ambient clip runs after the start clip and overwrites lastSavedState, volume and
-			// pitch whenever its own clip is present.
+			// The ambient clip runs after the start clip and overwrites lastSavedState and pitch
+			// whenever its own clip is present.
 			WwiseClipInfo Clip1 = MainMenu_AmbientLoop_Asset.ReturnClip();
 			if(Clip1.clipName != "NULL")
 			{
@@ -87,7 +88,7 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 				audioMainMenu_AmbientLoop_Asset.clip = (Resources.Load("SFX/" + Clip1.clipName)) as AudioClip;
 				// A clip at 0.6 on a bus at 0.5 plays at 0.3.
 				audioMainMenu_AmbientLoop_Asset.volume = Clip1.volume * busVolume;
-				volume = Clip1.volume;
+				ambientLoopVolume = Clip1.volume;
 				audioMainMenu_AmbientLoop_Asset.pitch = Clip1.pitch * busPitch;
 				pitch = Clip1.pitch;
 				audioMainMenu_AmbientLoop_Asset.loop = Clip1.loop;
@@ -162,13 +163,11 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 	{
 		if(audioMainMenu_Start_Asset != null)
 		{
-			// Both sources get the same product, built from one shared volume field, so their
-			// separate clip levels are not kept apart.
 			audioMainMenu_Start_Asset.volume = newVolume * volume;
 		}
 		if(audioMainMenu_AmbientLoop_Asset != null)
 		{
-			audioMainMenu_AmbientLoop_Asset.volume = newVolume * volume;
+			audioMainMenu_AmbientLoop_Asset.volume = newVolume * ambientLoopVolume;
 		}
 		busVolume = newVolume;	
 	}
@@ -221,8 +220,6 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 			volume = info.volume;
        		float fadeTime = MainMenu_Start_Asset.ReturnFadeInTime();
 			
-			// This resets the shared volume, which the ambient source also uses on its next bus
-			// update.
 			float targetVolume = volume * busVolume;
 			
 	        //Change the clip and fade in source1
@@ -242,8 +239,6 @@ public class MainMenu_EndGameLoadCredits : AudioEvent
 		}
 		else
 		{
-			// Setting the shared volume to 0 also silences the ambient source on the next bus
-			// update.
 			audioMainMenu_Start_Asset.volume = 0;
 			volume = 0;
 		}

@@ -20,6 +20,7 @@ public class MainMenu_Start : AudioEvent {
 	public string lastSavedState = string.Empty;
 	
 	float volume = 1f;
+	float ambientLoopVolume = 1f;
 	float busVolume = 1f;//for busses, setting intial values to 1 as this is mutliplicative
 	float pitch = 1f;
 	float busPitch = 1f;//for busses, setting intial values to 1 as this is mutliplicative
@@ -129,9 +130,9 @@ public class MainMenu_Start : AudioEvent {
 			
 				audioMainMenu_AmbientLoop_Asset.clip = Resources.Load("SFX/" + myClipInfoForaudioMainMenu_AmbientLoop_Asset.clipName) as AudioClip;
 				audioMainMenu_AmbientLoop_Asset.volume = (myClipInfoForaudioMainMenu_AmbientLoop_Asset.volume * busVolume);
-				// The shared volume and pitch fields are overwritten by the second clip, so later
-				// bus changes scale both sources by the ambient loop's values.
-				volume = myClipInfoForaudioMainMenu_AmbientLoop_Asset.volume;
+				// The shared pitch field is overwritten by the second clip, so later bus changes
+				// scale both sources by the ambient loop's pitch; its volume is kept apart.
+				ambientLoopVolume = myClipInfoForaudioMainMenu_AmbientLoop_Asset.volume;
 				audioMainMenu_AmbientLoop_Asset.pitch = (myClipInfoForaudioMainMenu_AmbientLoop_Asset.pitch * busPitch);
 				pitch = myClipInfoForaudioMainMenu_AmbientLoop_Asset.pitch;
 				audioMainMenu_AmbientLoop_Asset.loop = myClipInfoForaudioMainMenu_AmbientLoop_Asset.loop;
@@ -224,7 +225,7 @@ public class MainMenu_Start : AudioEvent {
 			audioMainMenu_Start_Asset.volume = (newVolume * volume);
 		}
 		if(audioMainMenu_AmbientLoop_Asset != null) {//just in case the bus was modified after the sources were killed already
-			audioMainMenu_AmbientLoop_Asset.volume = (newVolume * volume);
+			audioMainMenu_AmbientLoop_Asset.volume = (newVolume * ambientLoopVolume);
 		}
 		busVolume = newVolume;
 	}

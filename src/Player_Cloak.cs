@@ -19,6 +19,7 @@ public class Player_Cloak : AudioEvent
 	public string lastSavedState = string.Empty ;
 	
 	private float volume = 1.0f;
+	private float loopVolume = 1.0f;
 	private float busVolume = 1.0f;
 	private float pitch = 1.0f;
 	private float busPitch = 1.0f;
@@ -84,8 +85,8 @@ public class Player_Cloak : AudioEvent
 		WwiseClipInfo info = Player_Cloak_Asset.ReturnClip() ; 
 		if(info.clipName != "NULL")
 		{	
-			// When both clips load, the loop clip's values win for lastSavedState, volume and
-			// pitch, because its block runs second.
+			// When both clips load, the loop clip's values win for lastSavedState and pitch,
+			// because its block runs second.
 			lastSavedState = info.initialStateName ; 
 			audioPlayer_Cloak_Asset.clip = Resources.Load("SFX/" + info.clipName) as AudioClip;
 			audioPlayer_Cloak_Asset.volume = info.volume * busVolume ;
@@ -107,7 +108,7 @@ public class Player_Cloak : AudioEvent
 			lastSavedState = info1.initialStateName ; 
 			audioPlayer_CloakLoop_Asset.clip = Resources.Load("SFX/" + info1.clipName) as AudioClip;
 			audioPlayer_CloakLoop_Asset.volume = info1.volume * busVolume ;
-			volume = info1.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
+			loopVolume = info1.volume ; //for state changes keep unaffected by bus so when re-adjusted things make sense
 			audioPlayer_CloakLoop_Asset.pitch = info1.pitch * busPitch;
 			pitch = info1.pitch;
 			audioPlayer_CloakLoop_Asset.loop = info1.loop;
@@ -190,7 +191,7 @@ public class Player_Cloak : AudioEvent
 	} 
 	
 	/// <summary>
-	/// Both sources share one stored clip volume, the one last written by PlayEvent or the
+	/// Each source keeps its own stored clip volume; the cloak clip's is also written by the
 	/// crossfade.
 	/// </summary>
 	public void AdjustVolumeFromBus(float newVolume)
@@ -198,7 +199,7 @@ public class Player_Cloak : AudioEvent
 		if(audioPlayer_Cloak_Asset != null)
 			audioPlayer_Cloak_Asset.volume = newVolume * volume ; 
 		if(audioPlayer_CloakLoop_Asset != null)
-			audioPlayer_CloakLoop_Asset.volume = newVolume * volume ;
+			audioPlayer_CloakLoop_Asset.volume = newVolume * loopVolume ;
 		
 		busVolume = newVolume;
 	} 

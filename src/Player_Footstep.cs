@@ -19,6 +19,7 @@ public class Player_Footstep : AudioEvent
 	public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	private float volume = 1;
+	private float movementVolume = 1;
 	private float busVolume = 1;
 	private float pitch = 1;
 	private float busPitch = 1;
@@ -82,9 +83,8 @@ public class Player_Footstep : AudioEvent
 				audioPlayer_Footstep_Asset.volume = clip.volume * busVolume;
 				volume = clip.volume;
 				audioPlayer_Footstep_Asset.pitch = clip.pitch * busPitch;
-				// The movement block below overwrites lastSavedState, volume and pitch, so when
-				// both clips exist the later bus volume changes use the movement clip's volume for
-				// both sources.
+				// The movement block below overwrites lastSavedState and pitch; its volume is kept
+				// apart, so later bus volume changes scale each source by its own clip's volume.
 				pitch = clip.pitch;
 				audioPlayer_Footstep_Asset.loop = clip.loop;
 				audioPlayer_Footstep_Asset.Play();
@@ -95,7 +95,7 @@ public class Player_Footstep : AudioEvent
 				lastSavedState = altClip.initialStateName;
 				audioMovement_Asset.clip = Resources.Load("SFX/" + altClip.clipName) as AudioClip;
 				audioMovement_Asset.volume = altClip.volume * busVolume;
-				volume = altClip.volume;
+				movementVolume = altClip.volume;
 				audioMovement_Asset.pitch = altClip.pitch * busPitch;
 				pitch = altClip.pitch;
 				audioMovement_Asset.loop = altClip.loop;
@@ -161,7 +161,7 @@ public class Player_Footstep : AudioEvent
 			audioPlayer_Footstep_Asset.volume = newVolume * volume;
 		}
 		if (audioMovement_Asset != null) {
-			audioMovement_Asset.volume = newVolume * volume;
+			audioMovement_Asset.volume = newVolume * movementVolume;
 		}
 		busVolume = newVolume;
 	}

@@ -18,6 +18,7 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 	public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	float volume = 1;
+	float forceFieldVolume = 1;
 	float busVolume = 1;
 	float pitch = 1;
 	float busPitch = 1;
@@ -103,12 +104,12 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 			// Switch Groups
 			WwiseClipInfo clipInfo = Player_ForceField_Damaged_Asset.ReturnClip();
 			if(clipInfo.clipName != "NULL") {
-				// Both blocks write the shared lastSavedState, volume and pitch, so the force
-				// field values win when both clips exist.
+				// Both blocks write the shared lastSavedState and pitch, so the force field values
+				// win when both clips exist.
 				lastSavedState = clipInfo.initialStateName;
 				audioPlayer_ForceField_Damaged_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				audioPlayer_ForceField_Damaged_Asset.volume = clipInfo.volume * busVolume;			
-				volume = clipInfo.volume;
+				forceFieldVolume = clipInfo.volume;
 				audioPlayer_ForceField_Damaged_Asset.pitch = clipInfo.pitch * busPitch;
 				pitch = clipInfo.pitch;
 				audioPlayer_ForceField_Damaged_Asset.loop = clipInfo.loop;
@@ -184,14 +185,14 @@ public class SlugProjectile_HitPlayerShield : AudioEvent {
 	}
 	
 	/// <summary>
-	/// Both sources share one stored clip volume, so a bus change gives them the same level.
+	/// Each source keeps its own stored clip volume, so a bus change keeps their levels apart.
 	/// </summary>
 	public void AdjustVolumeFromBus(float newVolume) {
 		if(audioSlugProjectile_HitPlayer_Asset != null) {
 			audioSlugProjectile_HitPlayer_Asset.volume = newVolume * volume;
 		}
 		if(audioPlayer_ForceField_Damaged_Asset != null) {
-			audioPlayer_ForceField_Damaged_Asset.volume = newVolume * volume;
+			audioPlayer_ForceField_Damaged_Asset.volume = newVolume * forceFieldVolume;
 		}
 		busVolume = newVolume;
 	}		

@@ -13,6 +13,7 @@ public class Slug_FlashlightOn : AudioEvent {
 	public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	float volume = 1f;
+	float screechVolume = 1f;
 	float busVolume = 1f;
 	float pitch = 1f;
 	float busPitch = 1f;
@@ -75,15 +76,15 @@ public class Slug_FlashlightOn : AudioEvent {
 				audioSlug_FlashlightOn_Asset.loop = info.loop;
 				audioSlug_FlashlightOn_Asset.Play();
 			}
-			// The second clip runs after the first and overwrites volume, pitch and
-			// lastSavedState, so bus volume changes scale both sources by the second clip's
+			// The second clip runs after the first and overwrites pitch and lastSavedState; its
+			// volume is kept apart, so bus volume changes scale each source by its own clip's
 			// volume.
 			var info1 = Slug_Screech_Asset.ReturnClip();
 			if(info1.clipName != "NULL"){ 
 				lastSavedState = info1.initialStateName;
 				audioSlug_Screech_Asset.clip = Resources.Load("SFX/"+info1.clipName) as AudioClip;
 				audioSlug_Screech_Asset.volume = info1.volume * busVolume;
-				volume = info1.volume;
+				screechVolume = info1.volume;
 				audioSlug_Screech_Asset.pitch = info1.pitch * busPitch;
 				pitch = info1.pitch;
 				audioSlug_Screech_Asset.loop = info1.loop;
@@ -160,7 +161,7 @@ public class Slug_FlashlightOn : AudioEvent {
 		
 		}
 		if(audioSlug_Screech_Asset != null) {
-		audioSlug_Screech_Asset.volume = newVolume*volume;
+		audioSlug_Screech_Asset.volume = newVolume*screechVolume;
 		
 		}
 		busVolume = newVolume;
