@@ -819,6 +819,7 @@ public class Strings
 		
 		ScreenResolution = GetLocTextWithKey("ScreenResolution");
 		Apply = GetLocTextWithKey("Apply");
+		Language = GetLocTextWithKey("Language");
 		Windowed = GetLocTextWithKey("Windowed");
 		
 
