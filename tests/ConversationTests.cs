@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -273,6 +274,30 @@ public class ConversationTests : GameTest
 		Assert.False(ended);
 		Close("The pilot does not answer.");
 		Assert.True(ended);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// A scene that ends a conversation at once closes it and calls back once, wherever it stands:
+	// a line with its next part queued, a line typed with its menu still to come, and the menu.
+	[Fact]
+	public void ExitImmediatelyClosesTheConversationWhereverItStands()
+	{
+		StartLevel();
+		Dictionary<string, Delegates.BoolDelegate> conditions = new Dictionary<string, Delegates.BoolDelegate>();
+		conditions["CanLie"] = () => false;
+		string[][] stands = { new[] { "After the Fall", "Impact detected" }, new[] { "Leave Civic", "Where are you going, unit?" }, new[] { "Leave Civic", ">Tell the truth" } };
+		foreach (string[] stand in stands)
+		{
+			int ended = 0;
+			DialogueSystem.main.Enable(ConversationBuilder.BuildConversationWithName(stand[0], conditions), Samus.instance, () => ended++);
+			Assert.True(RunUntil(() => Host.guiText.Contains(stand[1]), 5f), stand[1]);
+			DialogueSystem.main.ExitImmediately();
+			Host.Run(0.5f);
+
+			Assert.False(DialogueSystem.main.enabled, stand[1]);
+			Assert.False(Samus.instance.transferToNIS);
+			Assert.Equal(1, ended);
+		}
 		Assert.Empty(Host.exceptions);
 	}
 
