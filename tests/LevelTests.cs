@@ -911,6 +911,142 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
+	/// <summary>
+	/// The old man by the truck with the merry-go-round and the mushroom it kills, and the boy.
+	/// </summary>
+	static TruckOldMan OldMan()
+	{
+		TruckOldMan man = Obj("TruckOldMan", null, 3f).AddComponent<TruckOldMan>();
+		man.cameraPointMRG = Obj("CameraPointMRG", man.transform).transform;
+		man.cameraPointTruck = Obj("CameraPointTruck", man.transform).transform;
+		man.largeMushroomDeathParticle = Hidden("MushroomDeathParticle", man.transform);
+		man.wireAnim = Anim(Obj("MGRWire", man.transform), "Take 001");
+		man.merryGoRoundAnim = Anim(Obj("MerryGoRound", man.transform), "Take 001");
+		man.mushroomAnim = Anim(Obj("LargeMushroom", man.transform), "Take 001");
+		man.truckTestSpeakerRen = Obj("TruckTestSpeaker").AddComponent<MeshRenderer>();
+		man.MgrTestSpeakerRen = Obj("MGRTestSpeaker").AddComponent<MeshRenderer>();
+		man.boyDP = Obj("BoyDP");
+		return man;
+	}
+
+	// The truck test and the merry-go-round test, in one talk with the ride already wired or in two
+	// with the wiring between them, each give a point; both stay passed after a load.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void BothTestsOfTheOldManStayPassedAfterALoad(bool wiredFirst)
+	{
+		StartLevel();
+		TruckOldMan man = null;
+		Host.Build(() => man = OldMan());
+		Host.Frame();
+		man.wired = wiredFirst;
+		for (int talk = wiredFirst ? 1 : 0; talk < 2; talk++)
+		{
+			man.SendMessage("Talk");
+			// Each test plays on a while between its lines, until it gives control back.
+			for (float t = 0f; man != null && (t == 0f || Samus.state != Samus.State.Idle); t += 0.02f)
+			{
+				Assert.True(t < 30f, "timed out");
+				if (DialogueSystem.main.enabled) FinishDialogue();
+				Host.Frame();
+			}
+			if (man != null) man.wired = true;
+		}
+		Host.Run(2f);
+		Assert.True(man == null);
+		Assert.Equal(2, UserData.level2MeritPoints);
+		Assert.Equal(Samus.State.Idle, Samus.state);
+
+		InLevel(level => OldMan());
+		LoadSave();
+		Assert.Empty(Object.FindObjectsOfType<TruckOldMan>());
+		Assert.Equal(2, UserData.level2MeritPoints);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// The wire from the spool goes onto the truck one strand at a time, and only the second strand
+	// wires it for the old man's test and ends the pickup at the pile.
+	[Fact]
+	public void TheTruckIsWiredOnlyByTheSecondStrand()
+	{
+		StartLevel();
+		TruckOldMan man = null;
+		GameObject wireL = null, wireR = null, wireC = null, pileTrigger = null;
+		TruckTire[] strands = new TruckTire[2];
+		Host.Build(() =>
+		{
+			man = OldMan();
+			wireL = Obj("WireL");
+			wireR = Hidden("WireR");
+			wireC = Hidden("WireC");
+			pileTrigger = Obj("LocalPileTrigger");
+			pileTrigger.AddComponent<SpoolInventoryTrigger>();
+			GameObject pileLarge = Obj("PileLarge"), pileSmall = Hidden("PileSmall"), pileDP = Obj("WirePileDP");
+			for (int i = 0; i < 2; i++)
+			{
+				TruckTire strand = Obj("TruckTire" + i, null, 5f).AddComponent<TruckTire>();
+				strand.gameObject.AddComponent<BoxCollider>();
+				strand.tireOff = true;
+				strand.matchingUID = "LooseSpoolWire";
+				strand.destroy = true;
+				strand.walkToPoint = Obj("WalkToPoint", strand.transform, -0.5f).transform;
+				strand.spoolCamPoint = Obj("SpoolCamPoint", strand.transform).transform;
+				strand.wireL = wireL;
+				strand.wireR = wireR;
+				strand.wireC = wireC;
+				strand.pileLarge = pileLarge;
+				strand.pileSmall = pileSmall;
+				strand.wirePileDP = pileDP;
+				strand.localPileTrigger = pileTrigger;
+				strand.oldMan = man;
+				strands[i] = strand;
+			}
+		});
+		Host.Frame();
+
+		Use("LooseSpoolWire", strands[0]);
+		RunUntil(() => strands[0] == null, 10f);
+		Assert.True(wireR.activeInHierarchy && wireL.activeInHierarchy && !wireC.activeInHierarchy);
+		Assert.False(man.wired);
+		Assert.True(pileTrigger != null);
+		Assert.Equal(Samus.State.Idle, Samus.state);
+
+		Use("LooseSpoolWire", strands[1]);
+		RunUntil(() => strands[1] == null, 10f);
+		Assert.True(wireC.activeInHierarchy && !wireL.activeInHierarchy);
+		Assert.True(man.wired);
+		Assert.True(pileTrigger == null);
+		Assert.Empty(Host.exceptions);
+	}
+
+	// A graduation elevator whose car has no meshes to hide carries the player up and gives control
+	// back once the player has stepped out.
+	[Fact]
+	public void TheGraduationElevatorCarriesThePlayerUpAndGivesControlBack()
+	{
+		Samus samus = StartLevel();
+		GraduationElevator lift = null;
+		Host.Build(() =>
+		{
+			lift = Obj("GraduationElevator", null, 2f).AddComponent<GraduationElevator3>();
+			lift.elevator = Obj("Car", null, 2f).transform;
+			lift.startPosition = Obj("CarStart", null, 2f).transform;
+			lift.endPosition = Obj("CarEnd", null, 2f, 12f).transform;
+			lift.standPosition = Obj("StandPosition", lift.elevator).transform;
+			lift.standPosition.localPosition = new Vector3(0f, 0f, 1f);
+			lift.playerMeshs = new GameObject[0];
+		});
+
+		lift.SendMessage("Used");
+		RunUntil(() => samus.transform.parent == lift.elevator, 10f);
+		RunUntil(() => Samus.state == Samus.State.Idle, 15f);
+		Assert.Null(samus.transform.parent);
+		Assert.Equal(12f, lift.elevator.position.y);
+		Assert.False(samus.transferToNIS);
+		Assert.Empty(Host.exceptions);
+	}
+
 	// The speaker of the graduation test stays dead until the loose wire is plugged in.
 	[Fact]
 	public void TheGraduationSpeakerTalksOnlyOnceTheLooseWireIsPluggedIn()

@@ -158,6 +158,26 @@ public class SaveTests : GameTest
 		Assert.True(UserData.canShoot);
 	}
 
+	// Semi-automatic fire is progress like the rest: loading a save made without it takes it away,
+	// and a new game in the slot starts without it and does not save it back.
+	[Fact]
+	public void SemiAutoIsGoneAfterLoadingASaveWithoutItAndAfterANewGame()
+	{
+		NewGame(1);
+		SaveManager.Save();
+		UserData.hasSemiAuto = true;
+		LoadSave();
+		Assert.False(UserData.hasSemiAuto);
+
+		UserData.hasSemiAuto = true;
+		SaveManager.Save();
+		NewGame(1);
+		Assert.False(UserData.hasSemiAuto);
+		SaveManager.Save();
+		LoadSave();
+		Assert.False(UserData.hasSemiAuto);
+	}
+
 	// An object registered twice keeps one entry, with the later argument: the lab's PDA counts as
 	// read on a load only when its read tag came last.
 	[Fact]
