@@ -139,6 +139,7 @@ public class NurseryTestSpeaker : DomesticTestSpeaker
 			UserData.AddMeritPoint();
 			pointsAwarded = true;
 			SaveManager.AddGameObjectToSaveList(gameObject);
+			SaveManager.Save();
 		}
 		myRenderer.material.SetColor("_EMIColor", new Color(0,0.6f,0,1));
 		Samus.instance.CameraTriggerExited();
