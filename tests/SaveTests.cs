@@ -178,6 +178,53 @@ public class SaveTests : GameTest
 		Assert.False(UserData.hasSemiAuto);
 	}
 
+	/// <summary>
+	/// The grocery store's breaker box with the hanging light that its power brings down.
+	/// </summary>
+	static void BreakerBox()
+	{
+		ElectricalBox box = Obj("ElectricalBox", null, 4f).AddComponent<ElectricalBox>();
+		box.gameObject.AddComponent<MeshRenderer>();
+		box.gameObject.AddComponent<DataPoint>().text = "A breaker box.";
+		box.anim = Anim(Obj("BoxDoor", box.transform), "Open", "Close");
+		box.lightAnim = Anim(Obj("HangingLight"), "Damage");
+		box.lightCollider = Hidden("LightCollider", box.lightAnim.transform);
+		box.sparks = Hidden("Sparks", box.lightAnim.transform);
+		GameObject lightDP = Obj("LightDP", box.lightAnim.transform);
+		lightDP.AddComponent<MeshRenderer>();
+		box.lightDP = lightDP.AddComponent<DataPoint>();
+		box.lightDP.text = "A light.";
+		box.lightMat = new Material((Shader)null);
+		box.lights = new Light[] { Obj("Light1").AddComponent<Light>(), Obj("Light2").AddComponent<Light>(), Obj("Light3").AddComponent<Light>() };
+		box.lightCamPoint = box.camPoint = box.lightAnim.transform;
+		box.celingPanelDP = Hidden("CelingPanelDP");
+		box.lightSoundPoint = box.lightAnim.gameObject;
+	}
+
+	// The breaker box loaded with its power on is open already: using it again does not open it
+	// anew, and its power is still on after the next save and load.
+	[Fact]
+	public void TheBreakerBoxLoadedWithItsPowerOnKeepsItWhenUsedAgain()
+	{
+		InLevel(level => BreakerBox());
+		NewGame(1);
+		SaveManager.AddGameObjectToSaveList(Object.FindObjectsOfType<ElectricalBox>()[0].gameObject, "LightsOn");
+		SaveManager.Save();
+		LoadSave();
+		Host.Run(0.5f);
+
+		Object.FindObjectsOfType<ElectricalBox>()[0].SendMessage("Used");
+		Host.Run(0.5f);
+		Assert.Contains(Strings.itsAlreadyOpen, Host.guiText);
+		Host.Run(5f);
+		Assert.Equal(Samus.State.Idle, Samus.state);
+		SaveManager.Save();
+		LoadSave();
+		Host.Run(0.5f);
+		Assert.True(Object.FindObjectsOfType<ElectricalBox>()[0].celingPanelDP.activeInHierarchy);
+		Assert.Empty(Host.exceptions);
+	}
+
 	// An object registered twice keeps one entry, with the later argument: the lab's PDA counts as
 	// read on a load only when its read tag came last.
 	[Fact]
