@@ -934,7 +934,7 @@ public class EnemyBipedAI : MonoBehaviour
                 float highestPossibility = 0f;
                 // Only a strictly larger value replaces the current pick. Ties go to the earlier
                 // entry, and when every entry is 0 the pick stays at index 0 (fire).
-                for (int i = 0; i < myArray.Length - 1; i++)
+                for (int i = 0; i < myArray.Length; i++)
                 {
                     if (myArray[i] > highestPossibility)
                     {
@@ -2231,7 +2231,7 @@ public class EnemyBipedAI : MonoBehaviour
         float[] myArray = new float[4] { fire, charge, retreat, changeCovers };
         int possibilityChoice = 0;
         float highestPossibility = 0f;
-        for (int i = 0; i < myArray.Length - 1; i++)
+        for (int i = 0; i < myArray.Length; i++)
         {
             if (myArray[i] > highestPossibility)
             {
