@@ -118,6 +118,8 @@ public class EnemyDomesticDroid : EnemyBipedAI
 	
 	private void Init_StalkFall_NIS_KillRoomBoss()
 	{
+		// The flag is static, so a fight begun again after a load or a new game starts it afresh.
+		leftAlive = true;
 		Init_StalkFall();
 		switchToNISAfterDrop = true;
 		canEscape = true;
