@@ -1087,4 +1087,91 @@ public class LevelTests : GameTest
 		Assert.Equal(Samus.State.Idle, Samus.state);
 		Assert.Empty(Host.exceptions);
 	}
+
+	// ---- Jobs 27 and 29: soldier robots and mushrooms ----
+
+	[Fact]
+	public void AShotSoldierRunsForTheCoverBetweenItAndThePlayerAndSlidesBehindIt()
+	{
+		Samus samus = StartLevel();
+		float x = samus.transform.position.x;
+		EnemyBipedAI robot = null;
+		CoverSlotHolder crate = null;
+		Host.Build(() =>
+		{
+			robot = Robot<EnemyBipedAI>("SoldierRobot", null, x - 8f);
+			robot.state = EnemyBipedAI.EnemyBipedAIState.Idle;
+			crate = Crate(x - 4f);
+		});
+		Host.Frame();
+
+		Shoot(robot.hitColliderBody, 0.2f);
+		Assert.Equal(EnemyBipedAI.EnemyBipedAIState.RunningForCover, robot.state);
+		Assert.Equal(robot, crate.leftSideOccupant);
+		// Its probe meets the crate's near edge short of the place behind it.
+		RunUntil(() => robot.transform.position.x >= x - 5.6f, 2f);
+		robot.coverColliderRight.SendMessage("OnTriggerEnter", crate.collider);
+		RunUntil(() => robot.state == EnemyBipedAI.EnemyBipedAIState.CoverHiding, 1f);
+		Assert.Equal(x - 5f, robot.transform.position.x, 3);
+		Assert.Empty(Host.exceptions);
+	}
+
+	/// <summary>
+	/// The mushroom that controls the others, with the trigger around it that the player walks into.
+	/// </summary>
+	static EnemyMushroom Mushroom(out GenericTrigger trigger)
+	{
+		EnemyMushroom mushroom = null;
+		GenericTrigger around = null;
+		Host.Build(() =>
+		{
+			GameObject root = Obj("EnemyMushroom", null, 3f);
+			root.AddComponent<BoxCollider>();
+			mushroom = root.AddComponent<EnemyMushroom>();
+			mushroom.iAmTheController = true;
+			mushroom.anim = Anim(root, "Puff", "Die", "Grow");
+			mushroom.ren = root.AddComponent<MeshRenderer>();
+			mushroom.mat1 = new Material((Shader)null);
+			mushroom.mat2 = new Material((Shader)null);
+			mushroom.baseBone = root.transform;
+			mushroom.dataPoint = Obj("MushroomDP", root.transform);
+			mushroom.deathParticle = Hidden("MushroomDeath");
+			mushroom.deathPoisonParticle = Hidden("MushroomDeathPoison");
+			mushroom.attackParticle = Hidden("AcidCloud");
+			around = Obj("MushroomTrigger", null, 3f).AddComponent<GenericTrigger>();
+			around.targets = new GameObject[] { root };
+		});
+		trigger = around;
+		return mushroom;
+	}
+
+	[Fact]
+	public void APoisonedMushroomShotMidPuffPuffsAgainOnceRegrownAndALoadFromBeforeMakesItHarmless()
+	{
+		Samus samus = StartLevel();
+		GenericTrigger trigger;
+		EnemyMushroom mushroom = Mushroom(out trigger);
+		Host.Frame();
+		SaveManager.Save();
+
+		EnemyMushroom.SetAllMushroomsToPoisonous();
+		Host.Run(3f);
+		trigger.SendMessage("OnTriggerEnter", samus.controller);
+		Host.Run(0.2f);
+		Assert.True(mushroom.anim.IsPlaying("Puff"));
+		Shoot(mushroom);
+		Assert.False(mushroom.alive);
+		RunUntil(() => mushroom.alive, 12f);
+		trigger.SendMessage("OnTriggerEnter", samus.controller);
+		Host.Frame();
+		Assert.True(mushroom.anim.IsPlaying("Puff"));
+
+		InLevel(name => Mushroom(out trigger));
+		LoadSave();
+		Host.Frame();
+		trigger.SendMessage("OnTriggerEnter", Samus.instance.controller);
+		Host.Frame();
+		Assert.False(EnemyMushroom.avatar.anim.IsPlaying("Puff"));
+		Assert.Empty(Host.exceptions);
+	}
 }
