@@ -43,6 +43,14 @@ public class E2_5_UseSyrup : AudioEvent
 		PlayEvent();
 	}
 
+	public void OnDestroy()
+	{
+		AudioBus _BUS = Area2_FliesHigh_Asset.ReturnBusInstance();
+		_BUS.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		_BUS.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioWrapper.OnStateChange -= StateUpdated;
+	}
+
 	public override void PlayEvent()
 	{
 		if (init)
@@ -68,7 +76,7 @@ public class E2_5_UseSyrup : AudioEvent
 			#region Switch/State Content Stop Code (Do not remove this comment)
 			// Sent to every component on this GameObject with a speed of 1. DontRequireReceiver
 			// avoids an error when none has that method.
-			SendMessage("_audioArea2_FliesLow_Asset_Stop", 1, SendMessageOptions.DontRequireReceiver);
+			SendMessage("_audioArea2_FliesLow_Asset_Stop", 1f, SendMessageOptions.DontRequireReceiver);
 			#endregion
 		}
 	}
