@@ -48,7 +48,6 @@ public class AudioTests : GameTest, IDisposable
 		return null;
 	}
 
-	// Job 31.
 	[Fact]
 	public void PostedEventPlaysItsClipReplaysAndStops()
 	{
@@ -81,7 +80,6 @@ public class AudioTests : GameTest, IDisposable
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 32.
 	[Fact]
 	public void BusVolumeAndPitchReachTheSoundsUnderIt()
 	{
@@ -110,7 +108,6 @@ public class AudioTests : GameTest, IDisposable
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 33.
 	[Fact]
 	public void AmbienceCrossfadesAndCombatMusicComesAndGoes()
 	{
@@ -173,7 +170,7 @@ public class AudioTests : GameTest, IDisposable
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 33: the music state across a save and a load.
+	// The music state across a save and a load.
 	[Fact]
 	public void MusicAndAmbienceStatesAreSavedWithoutCombatAndRestoredOnLoad()
 	{

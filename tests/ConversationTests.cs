@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Conversations, computer screens and test stations (jobs 17 to 19 of jobs.md): a conversation
+/// Conversations, computer screens and test stations: a conversation
 /// built by name and shown by the dialogue system, a terminal's screens, and a test station passed
-/// for a merit point; and the merit points' achievements (job 11). English lines go on by themselves once typed; the last line of a
+/// for a merit point; and the merit points' achievements. English lines go on by themselves once typed; the last line of a
 /// conversation waits for the dialogue key.
 /// </summary>
 public class ConversationTests : GameTest
@@ -67,7 +67,7 @@ public class ConversationTests : GameTest
 		return point;
 	}
 
-	// Job 17: a speaker's conversation, from Talk to DialogueEnd, through a gate and a menu.
+	// A speaker's conversation, from Talk to DialogueEnd, through a gate and a menu.
 	[Fact]
 	public void TalkingToASpeakerRunsItsConversationToDialogueEnd()
 	{
@@ -108,7 +108,7 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 18: a computer screen opened, its season set through its menus, and left.
+	// A computer screen opened, its season set through its menus, and left.
 	[Fact]
 	public void MaintenanceTerminalSetsTheSeasonAndIsLeft()
 	{
@@ -138,7 +138,7 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 18: the mainframe terminal used: its screen glitches out, the droid grabs the player, and
+	// The mainframe terminal used: its screen glitches out, the droid grabs the player, and
 	// the droid's conversation waits for the player.
 	[Fact]
 	public void TheMainframeTerminalsAmbushWaitsForThePlayer()
@@ -169,7 +169,7 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 19: a test station passed after its scan gives a merit point.
+	// A test station passed after its scan gives a merit point.
 	[Fact]
 	public void PassingATestStationGivesAMeritPoint()
 	{
@@ -210,7 +210,7 @@ public class ConversationTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 11: the merit points that are achievements are granted through Steam while it runs: the
+	// The merit points that are achievements are granted through Steam while it runs: the
 	// fourth, reached without Steam, grants nothing then or later; the eighth does, and is stored.
 	[Fact]
 	public void MeritPointAchievementsAreGrantedOnlyThroughSteam()

@@ -34,7 +34,7 @@ public class DataTests : GameTest
 		return marked.FindAll(f => (string)f.GetValue(null) == "#unset").ConvertAll(f => f.Name);
 	}
 
-	// Job 9: each language loads its own files and rebuilds every string, the tutorial prompts
+	// Each language loads its own files and rebuilds every string, the tutorial prompts
 	// with the current keys; the settings name a language by its spelling in the loaded file.
 	[Fact]
 	public void SwitchingLanguageRebuildsEveryStringFromThatLanguagesFiles()
@@ -58,7 +58,7 @@ public class DataTests : GameTest
 		Assert.Equal(Strings.CurrentLanguage.Italian, Strings.currentLanguage);
 	}
 
-	// Job 9: the game starts in Steam's language, and without Steam in English, whatever was
+	// The game starts in Steam's language, and without Steam in English, whatever was
 	// loaded before.
 	[Fact]
 	public void TheGameStartsInSteamsLanguageOrInEnglishWithoutSteam()
@@ -78,7 +78,7 @@ public class DataTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 7: Credits from the main menu types its screen, lists the fixed names and then the
+	// Credits from the main menu types its screen, lists the fixed names and then the
 	// file's, each tier under its heading, as the list scrolls down; Escape goes back.
 	[Fact]
 	public void CreditsScreenListsTheFilesNames()

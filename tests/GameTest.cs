@@ -75,7 +75,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static bool RunUntil(Func<bool> done, float seconds)
 	{
-		for (int i = 0; i < seconds * 50f; i++)
+		for (int i = 0; i < seconds / Host.frameTime; i++)
 		{
 			if (done()) return true;
 			Host.Frame();

@@ -22,7 +22,7 @@ public class InterfaceTests : GameTest
 		Host.Run(seconds);
 	}
 
-	// Job 12: the status key opens the pause menu after the console has typed its line; Continue
+	// The status key opens the pause menu after the console has typed its line; Continue
 	// gives the game back; Exit asks first, "No" returns to the list, "Yes" loads the main menu.
 	[Fact]
 	public void StatusKeyOpensThePauseMenuWhichContinuesOrExitsToTheMainMenuAfterConfirming()
@@ -65,7 +65,7 @@ public class InterfaceTests : GameTest
 		return i < 0 ? null : Host.guiText[i + 1];
 	}
 
-	// Job 13: an unlock opens the status screen, which boots, marks the subsystem for attention,
+	// An unlock opens the status screen, which boots, marks the subsystem for attention,
 	// and enables it when the player selects and confirms it; leaving hands back to the caller.
 	[Fact]
 	public void StatusScreenBootsAndUnlocksTheSubsystemAScriptAsksFor()
@@ -98,7 +98,7 @@ public class InterfaceTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 14: using a log walks the player to it and opens it, freezing the game; it is added to
+	// Using a log walks the player to it and opens it, freezing the game; it is added to
 	// the logs once, the first close explains the logs, and the menu's Logs list opens it again.
 	[Fact]
 	public void ALogReadInTheLevelIsKeptAndReReadFromTheMenu()
@@ -147,7 +147,7 @@ public class InterfaceTests : GameTest
 	/// </summary>
 	static DataPoint FocusedDataPoint(DataPoint.Type type, System.Action<GameObject> build = null)
 	{
-		Host.Hold(KeyCode.Mouse0 + 1, true);
+		Host.Hold(KeyCode.Mouse1, true);
 		Host.Run(2f);
 		DataPoint dataPoint = null;
 		Host.Build(() =>
@@ -167,7 +167,7 @@ public class InterfaceTests : GameTest
 		return dataPoint;
 	}
 
-	// Job 15: the focused data point shows its text and counts as found; its radial menu, held
+	// The focused data point shows its text and counts as found; its radial menu, held
 	// open on the menu key, slows time, steps to Use and down to the items, and on release uses
 	// the chosen item on the object, which answers with its own line.
 	[Fact]
@@ -202,7 +202,7 @@ public class InterfaceTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 16: the console types a line a character at a time over the game, and a line written
+	// The console types a line a character at a time over the game, and a line written
 	// to fade leaves by itself: here the network command of a data point while the network
 	// interface is still disabled.
 	[Fact]

@@ -19,7 +19,7 @@ public class InventoryTests : GameTest
 		return pickup;
 	}
 
-	// Job 25: a pick-up used goes into the inventory; chosen and used on the table that takes
+	// A pick-up used goes into the inventory; chosen and used on the table that takes
 	// it, it is gone and the table answers; after a save and a load it does not come back, while
 	// an item picked up and not used does.
 	[Fact]

@@ -4,7 +4,7 @@ using Xunit;
 using static Robots;
 
 /// <summary>
-/// Level content (jobs 26 to 30 and 34 of jobs.md): the network hack, the enemies, the slug queen,
+/// Level content: the network hack, the enemies, the slug queen,
 /// the motion sensor, and level scripts, each built as a scene holds it in a level that
 /// Scenes.BuildLevel fills with the player and the interface. The stand-in moves no bodies: a test
 /// sends the trigger messages that touching colliders would, and hands a shot to the collider its
@@ -47,7 +47,7 @@ public class LevelTests : GameTest
 	/// </summary>
 	static new void RunUntil(System.Func<bool> condition, float seconds)
 	{
-		for (float t = 0f; !condition(); t += 0.02f)
+		for (float t = 0f; !condition(); t += Host.frameTime)
 		{
 			Assert.True(t < seconds, "timed out");
 			Host.Frame();
@@ -103,7 +103,7 @@ public class LevelTests : GameTest
 		target.SendMessage("AttemptUseWithObject");
 	}
 
-	// ---- Job 29: the slug queen ----
+	// ---- The slug queen ----
 
 	static readonly Color purple = new Color(0.2588f, 0.0705f, 0.4274f);
 
@@ -326,7 +326,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Job 27: soldier robots and spawners ----
+	// ---- Soldier robots and spawners ----
 
 	[Fact]
 	public void ASpawnedSoldierShotAtAlertsItsSquadAndTheyFireBack()
@@ -419,7 +419,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Job 26: network hacking ----
+	// ---- Network hacking ----
 
 	[Fact]
 	public void HackingTheLabMainframeMeansKillingItsCyberBotsThenJackingOut()
@@ -471,7 +471,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Job 28: the domestic droid and the kill-room boss ----
+	// ---- The domestic droid and the kill-room boss ----
 
 	static readonly string[] droidClips =
 	{
@@ -595,7 +595,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Job 30: the motion sensor and its turret, the virus boss ----
+	// ---- The motion sensor and its turret, the virus boss ----
 
 	// The power cell arms the sensor's turret; the sensor sees the player by a ray cast down its
 	// beam, and raises its gate.
@@ -680,7 +680,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Job 34: level scripts ----
+	// ---- Level scripts ----
 
 	[Fact]
 	public void TheEndingPlaysItsScenesThenHandsOverToTheCredits()
@@ -945,7 +945,7 @@ public class LevelTests : GameTest
 		{
 			man.SendMessage("Talk");
 			// Each test plays on a while between its lines, until it gives control back.
-			for (float t = 0f; man != null && (t == 0f || Samus.state != Samus.State.Idle); t += 0.02f)
+			for (float t = 0f; man != null && (t == 0f || Samus.state != Samus.State.Idle); t += Host.frameTime)
 			{
 				Assert.True(t < 30f, "timed out");
 				if (DialogueSystem.main.enabled) FinishDialogue();
@@ -1088,7 +1088,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- Jobs 27 and 29: soldier robots and mushrooms ----
+	// ---- Soldier robots and mushrooms ----
 
 	[Fact]
 	public void AShotSoldierRunsForTheCoverBetweenItAndThePlayerAndSlidesBehindIt()

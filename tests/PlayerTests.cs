@@ -3,7 +3,7 @@ using Xunit;
 using static Robots;
 
 /// <summary>
-/// The player in a level (jobs 20 to 24 of jobs.md): moving and jumping, the weapon, cover, damage
+/// The player in a level: moving and jumping, the weapon, cover, damage
 /// and death, ladders; and the camera that follows it. There is no physics in the stand-in, so a
 /// test sends the trigger messages that touching colliders would, and hands a shot's ray to the
 /// collider it would meet.
@@ -143,7 +143,7 @@ public class PlayerTests : GameTest
 
 		// With the weapon drawn the player walks; D is let go at the jump, as held in the air it
 		// speeds the player up to run speed.
-		Host.Hold(KeyCode.Mouse0 + 1, true);
+		Host.Hold(KeyCode.Mouse1, true);
 		JumpAtAWall(samus, false);
 		Host.Run(0.2f);
 		Assert.Equal(Samus.State.Airborne, Samus.state);
@@ -159,7 +159,7 @@ public class PlayerTests : GameTest
 		EnemyBipedAI robot = Robot(6f);
 
 		// The right mouse button aims.
-		Host.Hold(KeyCode.Mouse0 + 1, true);
+		Host.Hold(KeyCode.Mouse1, true);
 		Host.Run(0.5f);
 		Assert.Equal(Samus.State.IdleWithWeapon, Samus.state);
 		Assert.Equal(samus.handSlot, samus.weapon.parent);

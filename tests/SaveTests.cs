@@ -38,7 +38,7 @@ public class SaveTests : GameTest
 		Host.Frame();
 	}
 
-	// Job 4: a save point entered saves the game into the chosen slot, and only that slot then
+	// A save point entered saves the game into the chosen slot, and only that slot then
 	// shows a save; the save point is gone, its gate not yet.
 	[Fact]
 	public void ASavePointSavesTheGameIntoTheChosenSlot()
@@ -53,7 +53,7 @@ public class SaveTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 3: after a fresh start, Continue on the slot in the main menu goes back into the saved
+	// After a fresh start, Continue on the slot in the main menu goes back into the saved
 	// level with its flags (the weapon turns the level's HUD on), music state, the player's place
 	// and facing, and the save point's hook removing what it names.
 	[Fact]
@@ -89,7 +89,7 @@ public class SaveTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 4: the weapon leaves its parent when the rat is killed and then saves (its tutorial's
+	// The weapon leaves its parent when the rat is killed and then saves (its tutorial's
 	// end); a load finds it again by its name: the weapon stays and the rat does not come back.
 	[Fact]
 	public void TheWeaponSavedOffTheKilledRatStaysAndTheRatDoesNotComeBack()

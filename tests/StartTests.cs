@@ -13,7 +13,6 @@ public class StartTests : GameTest
 		Assert.Equal(level, Application.loadedLevelName);
 	}
 
-	// Job 1.
 	[Fact]
 	public void SplashScreenLeadsToTheMainMenu()
 	{
@@ -29,7 +28,7 @@ public class StartTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 2: Start New on a slot that holds a save clears that slot, not the one chosen before.
+	// Start New on a slot that holds a save clears that slot, not the one chosen before.
 	[Fact]
 	public void NewGameOverASaveGoesThroughTheIntroToLevel1WithItsSlotCleared()
 	{
@@ -68,7 +67,6 @@ public class StartTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 5.
 	[Fact]
 	public void SettingsChangedAndAppliedTakeEffectAndAreKept()
 	{
@@ -95,7 +93,6 @@ public class StartTests : GameTest
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Job 6.
 	[Fact]
 	public void BrightnessRaisedOnTheCalibrationScreenReachesUserData()
 	{
@@ -113,7 +110,6 @@ public class StartTests : GameTest
 		Assert.Contains(">" + Strings.StartingNewGame, Host.guiText);
 	}
 
-	// Job 8.
 	[Fact]
 	public void ExitQuits()
 	{
@@ -125,7 +121,6 @@ public class StartTests : GameTest
 		Assert.True(Host.quitRequested);
 	}
 
-	// Job 10.
 	[Fact]
 	public void KeyboardDrivesTheMenuAndAGamepadButtonSwitchesTheKeyNames()
 	{
