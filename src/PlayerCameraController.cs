@@ -53,8 +53,7 @@ public class PlayerCameraController : MonoBehaviour
 
     void LateUpdate()
     {
-        float s = manualSpeed ? speed : followSpeed;
-        transform.position = Vector3.Lerp(transform.position, TargetPosition(), Time.deltaTime * s);
+        transform.position = Vector3.Lerp(transform.position, TargetPosition(), Time.deltaTime * (manualSpeed ? speed : followSpeed));
     }
 
     /// <summary>

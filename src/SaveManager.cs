@@ -72,8 +72,7 @@ public class SaveManager : MonoBehaviour {
 
     public static string GetString(string key, string defaultValue)
     {
-        string value = Get(key);
-        return value ?? defaultValue;
+        return Get(key) ?? defaultValue;
     }
 
     /// <summary>
