@@ -29,9 +29,9 @@ public class Player_WeaponDraw : AudioEvent{
 		audioGun_Draw_Out_Asset.spread = 20;
 		audioGun_Draw_Out_Asset.playOnAwake = false;
 
-		AudioBus source = Gun_Draw_Out_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment += AdjustVolumeFromBus;
-		source.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Gun_Draw_Out_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //add state listening to this
         stateGroupName = Gun_Draw_Out_Asset.ReturnStateGroupName();
@@ -52,9 +52,9 @@ public class Player_WeaponDraw : AudioEvent{
 	}
 
 	public void OnDestroy(){
-		AudioBus source = Gun_Draw_Out_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Gun_Draw_Out_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	

@@ -28,9 +28,9 @@ public class Player_WeaponFire : AudioEvent{
 		audioPlayer_WeaponFire_Slow_Asset.spread = 20;
 		audioPlayer_WeaponFire_Slow_Asset.playOnAwake = false;
 
-		AudioBus source = Player_WeaponFire_Slow_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment += AdjustVolumeFromBus;
-		source.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Player_WeaponFire_Slow_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //add state listening to this
         stateGroupName = Player_WeaponFire_Slow_Asset.ReturnStateGroupName();
@@ -49,9 +49,9 @@ public class Player_WeaponFire : AudioEvent{
 	}
 
 	public void OnDestroy(){
-		AudioBus source = Player_WeaponFire_Slow_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Player_WeaponFire_Slow_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	

@@ -28,9 +28,9 @@ public class Player_WeaponFlashlight : AudioEvent{
 		audioPlayer_WeaponFlashlight_Asset.spread = 20;
 		audioPlayer_WeaponFlashlight_Asset.playOnAwake = false;
 
-		AudioBus source = Player_WeaponActivateFlashlight_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment += AdjustVolumeFromBus;
-		source.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Player_WeaponActivateFlashlight_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //add state listening to this
         stateGroupName = Player_WeaponActivateFlashlight_Asset.ReturnStateGroupName();
@@ -49,9 +49,9 @@ public class Player_WeaponFlashlight : AudioEvent{
 	}
 
 	public void OnDestroy(){
-		AudioBus source = Player_WeaponActivateFlashlight_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Player_WeaponActivateFlashlight_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	

@@ -28,9 +28,9 @@ public class Player_WeaponHolster : AudioEvent{
 		audioGun_Draw_In_Asset.spread = 20;
 		audioGun_Draw_In_Asset.playOnAwake = false;
 
-		AudioBus source = Gun_Draw_In_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment += AdjustVolumeFromBus;
-		source.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Gun_Draw_In_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //add state listening to this
         stateGroupName = Gun_Draw_In_Asset.ReturnStateGroupName();
@@ -49,9 +49,9 @@ public class Player_WeaponHolster : AudioEvent{
 	}
 
 	public void OnDestroy(){
-		AudioBus source = Gun_Draw_In_Asset.ReturnBusInstance();
-		source.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		source.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Gun_Draw_In_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	
