@@ -39,10 +39,10 @@ public class Area1_EvaluatorDoorReOpen : AudioEvent
         audioArea1_EvalutatorDoorOpen_Asset.playOnAwake = false;
 
         //Sound Bus check
-        AudioBus SoundBusCheck = Area1_EvalutatorDoorOpen_Asset.ReturnBusInstance();
+        AudioBus bus = Area1_EvalutatorDoorOpen_Asset.ReturnBusInstance();
         //Add our adjuster functions to the bus adjuster delegates
-        SoundBusCheck.OnVolumeAdjustment += AdjustVolumeFromBus;
-        SoundBusCheck.OnPitchAdjustment += AdjustPitchFromBus;
+        bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+        bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //State Information Check
         stateGroupName = Area1_EvalutatorDoorOpen_Asset.ReturnStateGroupName();
@@ -62,9 +62,9 @@ public class Area1_EvaluatorDoorReOpen : AudioEvent
 
     public void OnDestroy()
     {
-        AudioBus SoundBusCheck = Area1_EvalutatorDoorOpen_Asset.ReturnBusInstance();
-        SoundBusCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
-        SoundBusCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioBus bus = Area1_EvalutatorDoorOpen_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
         AudioWrapper.OnStateChange -= StateUpdated;
     }
 
@@ -73,25 +73,25 @@ public class Area1_EvaluatorDoorReOpen : AudioEvent
     {
         if (init)
         {
-            WwiseClipInfo StateName = Area1_EvalutatorDoorOpen_Asset.ReturnClip();
+            WwiseClipInfo clipInfo = Area1_EvalutatorDoorOpen_Asset.ReturnClip();
             // A clip name of "NULL" means nothing is played and the previous clip and state are
             // left as they were.
-            if (StateName.clipName != "NULL")
+            if (clipInfo.clipName != "NULL")
             {
                 //Set initial state of audio object
-                lastSavedState = StateName.initialStateName;
+                lastSavedState = clipInfo.initialStateName;
                 //Set clip details
-                audioArea1_EvalutatorDoorOpen_Asset.clip = Resources.Load("SFX/" + StateName.clipName) as AudioClip; ;
+                audioArea1_EvalutatorDoorOpen_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip; ;
                 //Set the volume from Wwise
-                audioArea1_EvalutatorDoorOpen_Asset.volume = StateName.volume * busVolume;
+                audioArea1_EvalutatorDoorOpen_Asset.volume = clipInfo.volume * busVolume;
                 // The effective volume is this asset volume times the bus volume, so both are kept
                 // for the bus callbacks to recombine.
-                volume = StateName.volume;
+                volume = clipInfo.volume;
                 //Set the pitch from Wwise
-                audioArea1_EvalutatorDoorOpen_Asset.pitch = StateName.pitch * busPitch;
-                pitch = StateName.pitch;
+                audioArea1_EvalutatorDoorOpen_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 //Play the sound
-                audioArea1_EvalutatorDoorOpen_Asset.loop = StateName.loop;
+                audioArea1_EvalutatorDoorOpen_Asset.loop = clipInfo.loop;
                 audioArea1_EvalutatorDoorOpen_Asset.Play();
             }
         }

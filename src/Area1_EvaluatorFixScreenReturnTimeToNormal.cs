@@ -39,10 +39,10 @@ public class Area1_EvaluatorFixScreenReturnTimeToNormal : AudioEvent
         audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.playOnAwake = false;
 
         //Sound Bus check
-        AudioBus SoundBusCheck = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnBusInstance();
+        AudioBus bus = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnBusInstance();
         //Add our adjuster functions to the bus adjuster delegates
-        SoundBusCheck.OnVolumeAdjustment += AdjustVolumeFromBus;
-        SoundBusCheck.OnPitchAdjustment += AdjustPitchFromBus;
+        bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+        bus.OnPitchAdjustment += AdjustPitchFromBus;
 
         //State Information Check
         stateGroupName = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnStateGroupName();
@@ -63,9 +63,9 @@ public class Area1_EvaluatorFixScreenReturnTimeToNormal : AudioEvent
 
     public void OnDestroy()
     {
-        AudioBus SoundBusCheck = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnBusInstance();
-        SoundBusCheck.OnVolumeAdjustment -= AdjustVolumeFromBus;
-        SoundBusCheck.OnPitchAdjustment -= AdjustPitchFromBus;
+        AudioBus bus = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnBusInstance();
+        bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+        bus.OnPitchAdjustment -= AdjustPitchFromBus;
         AudioWrapper.OnStateChange -= StateUpdated;
     }
 
@@ -74,25 +74,25 @@ public class Area1_EvaluatorFixScreenReturnTimeToNormal : AudioEvent
     {
         if (init)
         {
-            WwiseClipInfo StateName = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnClip();
+            WwiseClipInfo clipInfo = Area1_EvaluatorFixScreenReturnTimeToNormal_Asset.ReturnClip();
             // A clip name of "NULL" skips only playback; the heartbeat stop and pitch reset below
             // still run.
-            if (StateName.clipName != "NULL")
+            if (clipInfo.clipName != "NULL")
             {
                 //Set initial state of audio object
-                lastSavedState = StateName.initialStateName;
+                lastSavedState = clipInfo.initialStateName;
                 //Set clip details
-                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.clip = Resources.Load("SFX/" + StateName.clipName) as AudioClip; ;
+                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip; ;
                 //Set the volume from Wwise
-                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.volume = StateName.volume * busVolume;
+                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.volume = clipInfo.volume * busVolume;
                 // The effective volume is this asset volume times the bus volume, so both are kept
                 // for the bus callbacks to recombine.
-                volume = StateName.volume;
+                volume = clipInfo.volume;
                 //Set the pitch from Wwise
-                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.pitch = StateName.pitch * busPitch;
-                pitch = StateName.pitch;
+                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
                 //Play the sound
-                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.loop = StateName.loop;
+                audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.loop = clipInfo.loop;
                 audioArea1_EvaluatorFixScreenReturnTimeToNormal_Asset.Play();
             }
             // Sent by name to every component on this object; DontRequireReceiver keeps it from
