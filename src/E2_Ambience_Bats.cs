@@ -36,9 +36,9 @@ public class E2_Ambience_Bats : AudioEvent
 		audioE2_Ambience_Bats_Asset.spread = (float)20;
 		audioE2_Ambience_Bats_Asset.playOnAwake = false;
 		
-		AudioBus p_Asset = E2_Ambience_Bats_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment += AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = E2_Ambience_Bats_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
 			//NEW STATE GROUP INITIALIZATION
 		stateGroupName = E2_Ambience_Bats_Asset.ReturnStateGroupName();
@@ -62,9 +62,9 @@ public class E2_Ambience_Bats : AudioEvent
 
 	public void OnDestroy()
 	{
-		AudioBus p_Asset = E2_Ambience_Bats_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = E2_Ambience_Bats_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	

@@ -34,9 +34,9 @@ public class E2_Ambience_Layer : AudioEvent
 		audioArea2_Ambience_Layer_Asset.spread = (float)20;
 		audioArea2_Ambience_Layer_Asset.playOnAwake = false;
 		
-		AudioBus p_Asset = Area2_Ambience_Layer_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment += AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Area2_Ambience_Layer_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
 			//NEW STATE GROUP INITIALIZATION
 		stateGroupName = Area2_Ambience_Layer_Asset.ReturnStateGroupName();
@@ -59,9 +59,9 @@ public class E2_Ambience_Layer : AudioEvent
 
 	public void OnDestroy()
 	{
-		AudioBus p_Asset = Area2_Ambience_Layer_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Area2_Ambience_Layer_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	

@@ -33,9 +33,9 @@ public class E2_Boss_Die : AudioEvent
 		audioE2_Boss_Die_Asset.spread = (float)20;
 		audioE2_Boss_Die_Asset.playOnAwake = false;
 		
-		AudioBus p_Asset = E2_Boss_Die_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment += AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = E2_Boss_Die_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
 			//NEW STATE GROUP INITIALIZATION
 		stateGroupName = E2_Boss_Die_Asset.ReturnStateGroupName();
@@ -58,9 +58,9 @@ public class E2_Boss_Die : AudioEvent
 
 	public void OnDestroy()
 	{
-		AudioBus p_Asset = E2_Boss_Die_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = E2_Boss_Die_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	

@@ -34,9 +34,9 @@ public class E2_Boss_GeneratorDestroyed : AudioEvent
 		audioE2_Boss_GeneratorDestroyed_Asset.spread = (float)20;
 		audioE2_Boss_GeneratorDestroyed_Asset.playOnAwake = false;
 		
-		AudioBus p_Asset = E2_Boss_GeneratorDestroyed_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment += AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = E2_Boss_GeneratorDestroyed_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
 			//NEW STATE GROUP INITIALIZATION
 		stateGroupName = E2_Boss_GeneratorDestroyed_Asset.ReturnStateGroupName();
@@ -57,9 +57,9 @@ public class E2_Boss_GeneratorDestroyed : AudioEvent
 
 	public void OnDestroy()
 	{
-		AudioBus p_Asset = E2_Boss_GeneratorDestroyed_Asset.ReturnBusInstance();
-		p_Asset.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		p_Asset.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = E2_Boss_GeneratorDestroyed_Asset.ReturnBusInstance();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= StateUpdated;
 	}
 	
