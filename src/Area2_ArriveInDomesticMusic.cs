@@ -34,9 +34,9 @@ public class Area2_ArriveInDomesticMusic : AudioEvent
 		audioArea2_ArriveInDomesticMusic_Asset.spread = 20;
 		audioArea2_ArriveInDomesticMusic_Asset.playOnAwake = false;
 
-		AudioBus tempChannelMaster = Area2_ArriveInDomesticMusic_Asset.ReturnBusInstance ();
-		tempChannelMaster.OnVolumeAdjustment += AdjustVolumeFromBus;
-		tempChannelMaster.OnPitchAdjustment += AdjustPitchFromBus;
+		AudioBus bus = Area2_ArriveInDomesticMusic_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment += AdjustVolumeFromBus;
+		bus.OnPitchAdjustment += AdjustPitchFromBus;
 		
 		
 		// States data
@@ -70,9 +70,9 @@ public class Area2_ArriveInDomesticMusic : AudioEvent
 
 	public void OnDestroy()
 	{
-		AudioBus tempChannelMaster = Area2_ArriveInDomesticMusic_Asset.ReturnBusInstance ();
-		tempChannelMaster.OnVolumeAdjustment -= AdjustVolumeFromBus;
-		tempChannelMaster.OnPitchAdjustment -= AdjustPitchFromBus;
+		AudioBus bus = Area2_ArriveInDomesticMusic_Asset.ReturnBusInstance ();
+		bus.OnVolumeAdjustment -= AdjustVolumeFromBus;
+		bus.OnPitchAdjustment -= AdjustPitchFromBus;
 		AudioWrapper.OnStateChange -= this.StateUpdated;
 	}
 	
@@ -83,24 +83,24 @@ public class Area2_ArriveInDomesticMusic : AudioEvent
 		if(init)
 		{
 			
-			WwiseClipInfo tempAudioClip = Area2_ArriveInDomesticMusic_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = Area2_ArriveInDomesticMusic_Asset.ReturnClip();
 
 			// The literal "NULL" clip name means no clip, and then nothing plays and
 			// lastSavedState stays unchanged.
-			if(tempAudioClip.clipName != "NULL")
+			if(clipInfo.clipName != "NULL")
 			{
 				
-				lastSavedState = tempAudioClip.initialStateName;
+				lastSavedState = clipInfo.initialStateName;
 				
-                audioArea2_ArriveInDomesticMusic_Asset.clip = Resources.Load("SFX/" + tempAudioClip.clipName) as AudioClip;
+                audioArea2_ArriveInDomesticMusic_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4; volume
 				// keeps the clip part so a later bus change can rescale it.
-				audioArea2_ArriveInDomesticMusic_Asset.volume = tempAudioClip.volume*busVolume;
-				volume = tempAudioClip.volume;
-			    audioArea2_ArriveInDomesticMusic_Asset.pitch = tempAudioClip.pitch*busPitch;
-				pitch = tempAudioClip.pitch;
+				audioArea2_ArriveInDomesticMusic_Asset.volume = clipInfo.volume*busVolume;
+				volume = clipInfo.volume;
+			    audioArea2_ArriveInDomesticMusic_Asset.pitch = clipInfo.pitch*busPitch;
+				pitch = clipInfo.pitch;
 				
-				audioArea2_ArriveInDomesticMusic_Asset.loop = tempAudioClip.loop;
+				audioArea2_ArriveInDomesticMusic_Asset.loop = clipInfo.loop;
 
 
 				
