@@ -56,18 +56,18 @@ public class E2_Music : AudioEvent {
 	
 	public override void PlayEvent () {
 		if(init){
-			WwiseClipInfo sounds = Area2_Music_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = Area2_Music_Asset.ReturnClip();
 			// The text "NULL" as clip name means no clip; nothing plays and lastSavedState keeps
 			// its value.
-			if(sounds.clipName != "NULL"){
-				lastSavedState = sounds.initialStateName;
-				audioArea2_Music_Asset.clip = Resources.Load("SFX/" + sounds.clipName) as AudioClip;
+			if(clipInfo.clipName != "NULL"){
+				lastSavedState = clipInfo.initialStateName;
+				audioArea2_Music_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				// Effective volume is clip volume times bus volume, e.g. 0.8 * 0.5 = 0.4.
-				audioArea2_Music_Asset.volume = sounds.volume*busVolume;
-				volume = sounds.volume;
-				audioArea2_Music_Asset.pitch = sounds.pitch*busPitch;
-				pitch = sounds.pitch;
-				audioArea2_Music_Asset.loop = sounds.loop;
+				audioArea2_Music_Asset.volume = clipInfo.volume*busVolume;
+				volume = clipInfo.volume;
+				audioArea2_Music_Asset.pitch = clipInfo.pitch*busPitch;
+				pitch = clipInfo.pitch;
+				audioArea2_Music_Asset.loop = clipInfo.loop;
 				audioArea2_Music_Asset.Play();
 			}
 		}

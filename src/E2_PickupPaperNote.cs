@@ -52,18 +52,18 @@ public class E2_PickupPaperNote : AudioEvent {
 	
 	public override void PlayEvent () {
 		if(init){
-			WwiseClipInfo sounds = E2_PickupPaperNote_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = E2_PickupPaperNote_Asset.ReturnClip();
 			// The text "NULL" as clip name means no clip; nothing plays and lastSavedState keeps
 			// its value.
-			if(sounds.clipName != "NULL"){
-				lastSavedState = sounds.initialStateName;
-				audioE2_PickupPaperNote_Asset.clip = Resources.Load("SFX/" + sounds.clipName) as AudioClip;
+			if(clipInfo.clipName != "NULL"){
+				lastSavedState = clipInfo.initialStateName;
+				audioE2_PickupPaperNote_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				// Effective volume is clip volume times bus volume, e.g. 1.0 * 0.25 = 0.25.
-				audioE2_PickupPaperNote_Asset.volume = sounds.volume*busVolume;
-				volume = sounds.volume;
-				audioE2_PickupPaperNote_Asset.pitch = sounds.pitch*busPitch;
-				pitch = sounds.pitch;
-				audioE2_PickupPaperNote_Asset.loop = sounds.loop;
+				audioE2_PickupPaperNote_Asset.volume = clipInfo.volume*busVolume;
+				volume = clipInfo.volume;
+				audioE2_PickupPaperNote_Asset.pitch = clipInfo.pitch*busPitch;
+				pitch = clipInfo.pitch;
+				audioE2_PickupPaperNote_Asset.loop = clipInfo.loop;
 				audioE2_PickupPaperNote_Asset.Play();
 			}
 		}

@@ -54,19 +54,19 @@ public class E2_PushElevatorButton : AudioEvent {
 	
 	public override void PlayEvent () {
 		if(init){
-			WwiseClipInfo sounds = E2_PushElevatorButton_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = E2_PushElevatorButton_Asset.ReturnClip();
 			// The text "NULL" as clip name means no clip; nothing plays and lastSavedState keeps
 			// its value.
-			if(sounds.clipName != "NULL"){
-				lastSavedState = sounds.initialStateName;
-				audioE2_PushElevatorButton_Asset.clip = Resources.Load("SFX/" + sounds.clipName) as AudioClip;
+			if(clipInfo.clipName != "NULL"){
+				lastSavedState = clipInfo.initialStateName;
+				audioE2_PushElevatorButton_Asset.clip = Resources.Load("SFX/" + clipInfo.clipName) as AudioClip;
 				// Effective volume is clip volume times the current bus volume, e.g. 0.6 * 0.5 =
 				// 0.3.
-				audioE2_PushElevatorButton_Asset.volume = sounds.volume*busVolume;
-				volume = sounds.volume;
-				audioE2_PushElevatorButton_Asset.pitch = sounds.pitch*busPitch;
-				pitch = sounds.pitch;
-				audioE2_PushElevatorButton_Asset.loop = sounds.loop;
+				audioE2_PushElevatorButton_Asset.volume = clipInfo.volume*busVolume;
+				volume = clipInfo.volume;
+				audioE2_PushElevatorButton_Asset.pitch = clipInfo.pitch*busPitch;
+				pitch = clipInfo.pitch;
+				audioE2_PushElevatorButton_Asset.loop = clipInfo.loop;
 				audioE2_PushElevatorButton_Asset.Play();
 			}
 		}
