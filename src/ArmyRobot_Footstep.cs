@@ -59,20 +59,20 @@ public class ArmyRobot_Footstep : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo clips = ArmyRobot_Footstep_Asset.ReturnClip ();
+			WwiseClipInfo clipInfo = ArmyRobot_Footstep_Asset.ReturnClip ();
 			// The clip name "NULL" marks that there is no clip, so the source keeps its previous
 			// clip and stays silent.
-			if (clips.clipName != "NULL") 
+			if (clipInfo.clipName != "NULL") 
 			{
-                lastSavedState = clips.initialStateName;
-				audioArmyRobot_Footstep_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
+                lastSavedState = clipInfo.initialStateName;
+				audioArmyRobot_Footstep_Asset.clip = Resources.Load ("SFX/"+clipInfo.clipName) as AudioClip;
 				// The final volume is the clip volume times the current bus volume, for example
 				// 0.8 * 0.5 = 0.4. The clip volume is stored so later bus changes can rescale it.
-				audioArmyRobot_Footstep_Asset.volume = clips.volume * busVolume;
-				volume = clips.volume;
-				audioArmyRobot_Footstep_Asset.pitch = clips.pitch * busPitch;
-				pitch = clips.pitch;
-				audioArmyRobot_Footstep_Asset.loop = clips.loop;
+				audioArmyRobot_Footstep_Asset.volume = clipInfo.volume * busVolume;
+				volume = clipInfo.volume;
+				audioArmyRobot_Footstep_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
+				audioArmyRobot_Footstep_Asset.loop = clipInfo.loop;
 				audioArmyRobot_Footstep_Asset.Play ();
 			}
 		}

@@ -59,19 +59,19 @@ public class ArmyRobot_HitInBody : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo clips = ArmyRobot_HitInBody_Asset.ReturnClip ();
+			WwiseClipInfo clipInfo = ArmyRobot_HitInBody_Asset.ReturnClip ();
 			// The clip name "NULL" marks that there is no clip, so nothing is loaded or played.
-			if (clips.clipName != "NULL") 
+			if (clipInfo.clipName != "NULL") 
 			{
-                lastSavedState = clips.initialStateName;
-				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
+                lastSavedState = clipInfo.initialStateName;
+				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clipInfo.clipName) as AudioClip;
 				// The final volume is the clip volume times the bus volume, for example 1.0 * 0.7
 				// = 0.7. The clip volume is kept so bus changes can rescale it.
-				audioArmyRobot_HitInBody_Asset.volume = clips.volume * busVolume;
-				volume = clips.volume;
-				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * busPitch;
-				pitch = clips.pitch;
-				audioArmyRobot_HitInBody_Asset.loop = clips.loop;
+				audioArmyRobot_HitInBody_Asset.volume = clipInfo.volume * busVolume;
+				volume = clipInfo.volume;
+				audioArmyRobot_HitInBody_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
+				audioArmyRobot_HitInBody_Asset.loop = clipInfo.loop;
 				audioArmyRobot_HitInBody_Asset.Play ();
 			}
 		}

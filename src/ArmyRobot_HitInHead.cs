@@ -71,32 +71,32 @@ public class ArmyRobot_HitInHead : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo clips = ArmyRobot_HitInBody_Asset.ReturnClip ();
+			WwiseClipInfo clipInfo = ArmyRobot_HitInBody_Asset.ReturnClip ();
 			// A clip name of "NULL" skips that source only; the other source can still play.
-			if (clips.clipName != "NULL") 
+			if (clipInfo.clipName != "NULL") 
 			{
-                lastSavedState = clips.initialStateName;
-				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
-				audioArmyRobot_HitInBody_Asset.volume = clips.volume * busVolume;
-				volume = clips.volume;
-				audioArmyRobot_HitInBody_Asset.pitch = clips.pitch * busPitch;
-				pitch = clips.pitch;
-				audioArmyRobot_HitInBody_Asset.loop = clips.loop;
+                lastSavedState = clipInfo.initialStateName;
+				audioArmyRobot_HitInBody_Asset.clip = Resources.Load ("SFX/"+clipInfo.clipName) as AudioClip;
+				audioArmyRobot_HitInBody_Asset.volume = clipInfo.volume * busVolume;
+				volume = clipInfo.volume;
+				audioArmyRobot_HitInBody_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
+				audioArmyRobot_HitInBody_Asset.loop = clipInfo.loop;
 				audioArmyRobot_HitInBody_Asset.Play ();
 			}
-			WwiseClipInfo clips1 = Generic_WeaponHitMetal_Asset.ReturnClip ();
-			if (clips1.clipName != "NULL") 
+			WwiseClipInfo metalHitClipInfo = Generic_WeaponHitMetal_Asset.ReturnClip ();
+			if (metalHitClipInfo.clipName != "NULL") 
 			{
                 // When the metal clip exists, its state name replaces the one stored from the body
                 // clip, because both sources share that field.
-                lastSavedState = clips1.initialStateName;
-				audioGeneric_WeaponHitMetal_Asset.clip = Resources.Load ("SFX/"+clips1.clipName) as AudioClip;
+                lastSavedState = metalHitClipInfo.initialStateName;
+				audioGeneric_WeaponHitMetal_Asset.clip = Resources.Load ("SFX/"+metalHitClipInfo.clipName) as AudioClip;
 				// For example, a clip volume of 0.5 on a bus at 0.8 gives 0.4.
-				audioGeneric_WeaponHitMetal_Asset.volume = clips1.volume * busVolume;
-				metalVolume = clips1.volume;
-				audioGeneric_WeaponHitMetal_Asset.pitch = clips1.pitch * busPitch;
-				pitch = clips1.pitch;
-				audioGeneric_WeaponHitMetal_Asset.loop = clips1.loop;
+				audioGeneric_WeaponHitMetal_Asset.volume = metalHitClipInfo.volume * busVolume;
+				metalVolume = metalHitClipInfo.volume;
+				audioGeneric_WeaponHitMetal_Asset.pitch = metalHitClipInfo.pitch * busPitch;
+				pitch = metalHitClipInfo.pitch;
+				audioGeneric_WeaponHitMetal_Asset.loop = metalHitClipInfo.loop;
 				audioGeneric_WeaponHitMetal_Asset.Play ();
 			}
 		}

@@ -58,19 +58,19 @@ public class ArmyRobot_Idle : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo clips = ArmyRobot_Idle_Asset.ReturnClip ();
+			WwiseClipInfo clipInfo = ArmyRobot_Idle_Asset.ReturnClip ();
 			// The clip name "NULL" marks that there is no clip, so nothing is loaded or played.
-			if (clips.clipName != "NULL") 
+			if (clipInfo.clipName != "NULL") 
 			{
-                lastSavedState = clips.initialStateName;
-				audioArmyRobot_Idle_Asset.clip = Resources.Load ("SFX/"+clips.clipName) as AudioClip;
+                lastSavedState = clipInfo.initialStateName;
+				audioArmyRobot_Idle_Asset.clip = Resources.Load ("SFX/"+clipInfo.clipName) as AudioClip;
 				// The final volume is the clip volume times the bus volume, for example 0.5 * 1.0
 				// = 0.5.
-				audioArmyRobot_Idle_Asset.volume = clips.volume * busVolume;
-				volume = clips.volume;
-				audioArmyRobot_Idle_Asset.pitch = clips.pitch * busPitch;
-				pitch = clips.pitch;
-				audioArmyRobot_Idle_Asset.loop = clips.loop;
+				audioArmyRobot_Idle_Asset.volume = clipInfo.volume * busVolume;
+				volume = clipInfo.volume;
+				audioArmyRobot_Idle_Asset.pitch = clipInfo.pitch * busPitch;
+				pitch = clipInfo.pitch;
+				audioArmyRobot_Idle_Asset.loop = clipInfo.loop;
 				audioArmyRobot_Idle_Asset.Play ();
 			}
 		}
