@@ -58,20 +58,20 @@ public class E3_ScanPlayer : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo g = E3_ScanPlayer_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = E3_ScanPlayer_Asset.ReturnClip();
 			// The string "NULL" marks a missing clip; in that case nothing is loaded or played.
-			if(g.clipName != "NULL")
+			if(clipInfo.clipName != "NULL")
 			{
-				lastSavedState = g.initialStateName;
-				audioE3_ScanPlayer_Asset.clip = Resources.Load ("SFX/" + g.clipName) as AudioClip;
+				lastSavedState = clipInfo.initialStateName;
+				audioE3_ScanPlayer_Asset.clip = Resources.Load ("SFX/" + clipInfo.clipName) as AudioClip;
                 // The final volume is the clip volume times the bus volume, for example 0.8 * 0.5
                 // = 0.4. The clip volume is kept in the volume field so later bus changes can
                 // scale it again.
-                audioE3_ScanPlayer_Asset.volume = g.volume * busVolume;
-                volume = g.volume;
-                audioE3_ScanPlayer_Asset.pitch = g.pitch * busPitch;
-                pitch = g.pitch;
-				audioE3_ScanPlayer_Asset.loop = g.loop;
+                audioE3_ScanPlayer_Asset.volume = clipInfo.volume * busVolume;
+                volume = clipInfo.volume;
+                audioE3_ScanPlayer_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
+				audioE3_ScanPlayer_Asset.loop = clipInfo.loop;
 				audioE3_ScanPlayer_Asset.Play();
 			}
 		}

@@ -58,20 +58,20 @@ public class E3_ScreenOff : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo g = Generic_ScreenSwitchesOff_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = Generic_ScreenSwitchesOff_Asset.ReturnClip();
 			// The string "NULL" marks a missing clip; in that case nothing is loaded or played.
-			if(g.clipName != "NULL")
+			if(clipInfo.clipName != "NULL")
 			{
-				lastSavedState = g.initialStateName;
-				audioGeneric_ScreenSwitchesOff_Asset.clip = Resources.Load ("SFX/" + g.clipName) as AudioClip;
+				lastSavedState = clipInfo.initialStateName;
+				audioGeneric_ScreenSwitchesOff_Asset.clip = Resources.Load ("SFX/" + clipInfo.clipName) as AudioClip;
                 // The final volume is the clip volume times the bus volume, for example 0.8 * 0.5
                 // = 0.4. The clip volume is kept in the volume field so later bus changes can
                 // scale it again.
-                audioGeneric_ScreenSwitchesOff_Asset.volume = g.volume * busVolume;
-                volume = g.volume;
-                audioGeneric_ScreenSwitchesOff_Asset.pitch = g.pitch * busPitch;
-                pitch = g.pitch;
-				audioGeneric_ScreenSwitchesOff_Asset.loop = g.loop;
+                audioGeneric_ScreenSwitchesOff_Asset.volume = clipInfo.volume * busVolume;
+                volume = clipInfo.volume;
+                audioGeneric_ScreenSwitchesOff_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
+				audioGeneric_ScreenSwitchesOff_Asset.loop = clipInfo.loop;
 				audioGeneric_ScreenSwitchesOff_Asset.Play();
 			}
 		}

@@ -58,20 +58,20 @@ public class E3_ScreenOn : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo g = Generic_ScreenSwitchesOn_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = Generic_ScreenSwitchesOn_Asset.ReturnClip();
 			// The string "NULL" marks a missing clip; in that case nothing is loaded or played.
-			if(g.clipName != "NULL")
+			if(clipInfo.clipName != "NULL")
 			{
-				lastSavedState = g.initialStateName;
-				audioGeneric_ScreenSwitchesOn_Asset.clip = Resources.Load ("SFX/" + g.clipName) as AudioClip;
+				lastSavedState = clipInfo.initialStateName;
+				audioGeneric_ScreenSwitchesOn_Asset.clip = Resources.Load ("SFX/" + clipInfo.clipName) as AudioClip;
                 // The final volume is the clip volume times the bus volume, for example 0.8 * 0.5
                 // = 0.4. The clip volume is kept in the volume field so later bus changes can
                 // scale it again.
-                audioGeneric_ScreenSwitchesOn_Asset.volume = g.volume * busVolume;
-                volume = g.volume;
-                audioGeneric_ScreenSwitchesOn_Asset.pitch = g.pitch * busPitch;
-                pitch = g.pitch;
-				audioGeneric_ScreenSwitchesOn_Asset.loop = g.loop;
+                audioGeneric_ScreenSwitchesOn_Asset.volume = clipInfo.volume * busVolume;
+                volume = clipInfo.volume;
+                audioGeneric_ScreenSwitchesOn_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
+				audioGeneric_ScreenSwitchesOn_Asset.loop = clipInfo.loop;
 				audioGeneric_ScreenSwitchesOn_Asset.Play();
 			}
 		}

@@ -58,20 +58,20 @@ public class Generic_PickUpObject : AudioEvent
 	{
 		if(init)
 		{
-			WwiseClipInfo g = Generic_PickUpObject_Asset.ReturnClip();
+			WwiseClipInfo clipInfo = Generic_PickUpObject_Asset.ReturnClip();
 			// The string "NULL" marks a missing clip; in that case nothing is loaded or played.
-			if(g.clipName != "NULL")
+			if(clipInfo.clipName != "NULL")
 			{
-				lastSavedState = g.initialStateName;
-				audioGeneric_PickUpObject_Asset.clip = Resources.Load ("SFX/" + g.clipName) as AudioClip;
+				lastSavedState = clipInfo.initialStateName;
+				audioGeneric_PickUpObject_Asset.clip = Resources.Load ("SFX/" + clipInfo.clipName) as AudioClip;
                 // The final volume is the clip volume times the bus volume, for example 0.8 * 0.5
                 // = 0.4. The clip volume is kept in the volume field so later bus changes can
                 // scale it again.
-                audioGeneric_PickUpObject_Asset.volume = g.volume * busVolume;
-                volume = g.volume;
-                audioGeneric_PickUpObject_Asset.pitch = g.pitch * busPitch;
-                pitch = g.pitch;
-				audioGeneric_PickUpObject_Asset.loop = g.loop;
+                audioGeneric_PickUpObject_Asset.volume = clipInfo.volume * busVolume;
+                volume = clipInfo.volume;
+                audioGeneric_PickUpObject_Asset.pitch = clipInfo.pitch * busPitch;
+                pitch = clipInfo.pitch;
+				audioGeneric_PickUpObject_Asset.loop = clipInfo.loop;
 				audioGeneric_PickUpObject_Asset.Play();
 			}
 		}
