@@ -7,8 +7,8 @@ public static float volume = 1f;
 public static WwiseClipInfo ReturnClip (){
 	WwiseClipInfo clip = new WwiseClipInfo();
 	// Range(0,5) yields 0 to 4, so each of the five carpet clips has equal odds.
-	int Play = UnityEngine.Random.Range(0,5);
-	if(Play == 0){
+	int variant = UnityEngine.Random.Range(0,5);
+	if(variant == 0){
 		clip = sfx_mc_fs_carpet_walk_01_Asset.ReturnClip();
 		clip.volume *= volume;
 		// Pitch is drawn fresh per step within about 10.4% of 1 (0.8958333 to 1.104167). Volume is
@@ -16,25 +16,25 @@ public static WwiseClipInfo ReturnClip (){
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 1){
+	else if(variant == 1){
 		clip = sfx_mc_fs_carpet_walk_02_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 2){
+	else if(variant == 2){
 		clip = sfx_mc_fs_carpet_walk_03_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 3){
+	else if(variant == 3){
 		clip = sfx_mc_fs_carpet_walk_04_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 4){
+	else if(variant == 4){
 		clip = sfx_mc_fs_carpet_walk_05_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);

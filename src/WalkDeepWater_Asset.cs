@@ -7,30 +7,30 @@ public static float volume = 1f;
 public static WwiseClipInfo ReturnClip (){
 	WwiseClipInfo clip = new WwiseClipInfo();
 	// Range(0,5) yields 0 to 4, so each of the five wade clips has equal odds.
-	int Play = UnityEngine.Random.Range(0,5);
-	if(Play == 0){
+	int variant = UnityEngine.Random.Range(0,5);
+	if(variant == 0){
 		// Unlike the other surfaces, deep water sets no pitch. Each wade clip keeps what its
 		// ReturnClip gives, and only volume is scaled by this class.
 		clip = sfx_mc_wade_01_Asset.ReturnClip();
 		clip.volume *= volume;
 		return clip;
 	}
-	else if(Play == 1){
+	else if(variant == 1){
 		clip = sfx_mc_wade_02_Asset.ReturnClip();
 		clip.volume *= volume;
 		return clip;
 	}
-	else if(Play == 2){
+	else if(variant == 2){
 		clip = sfx_mc_wade_03_Asset.ReturnClip();
 		clip.volume *= volume;
 		return clip;
 	}
-	else if(Play == 3){
+	else if(variant == 3){
 		clip = sfx_mc_wade_04_Asset.ReturnClip();
 		clip.volume *= volume;
 		return clip;
 	}
-	else if(Play == 4){
+	else if(variant == 4){
 		clip = sfx_mc_wade_05_Asset.ReturnClip();
 		clip.volume *= volume;
 		return clip;

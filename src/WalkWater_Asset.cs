@@ -6,10 +6,10 @@ public class WalkWater_Asset
 public static float volume = 1f;
 public static WwiseClipInfo ReturnClip (){
 	WwiseClipInfo clip = new WwiseClipInfo();
-	// Range(int,int) excludes its upper bound, so Play is 0 to 4 and each of the five water clips
+	// Range(int,int) excludes its upper bound, so variant is 0 to 4 and each of the five water clips
 	// has a one-in-five chance.
-	int Play = UnityEngine.Random.Range(0,5);
-	if(Play == 0){
+	int variant = UnityEngine.Random.Range(0,5);
+	if(variant == 0){
 		clip = sfx_mc_fs_water_walk_01_Asset.ReturnClip();
 		clip.volume *= volume;
 		// Float Range includes both ends, so pitch falls between 0.8958333 and 1.104167, about
@@ -17,25 +17,25 @@ public static WwiseClipInfo ReturnClip (){
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 1){
+	else if(variant == 1){
 		clip = sfx_mc_fs_water_walk_02_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 2){
+	else if(variant == 2){
 		clip = sfx_mc_fs_water_walk_03_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 3){
+	else if(variant == 3){
 		clip = sfx_mc_fs_water_walk_04_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
 		return clip;
 	}
-	else if(Play == 4){
+	else if(variant == 4){
 		clip = sfx_mc_fs_water_walk_05_Asset.ReturnClip();
 		clip.volume *= volume;
 		clip.pitch = UnityEngine.Random.Range(0.8958333f,1.104167f);
