@@ -27,9 +27,9 @@ public class ArmyRobot_DeathInCover_Asset
 		}
 		}
 		// Runs only if the random index misses every case. It exists so that every path returns.
-		WwiseClipInfo fout = ArmyRobot_DeathInCover_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_DeathInCover_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

@@ -27,9 +27,9 @@ public class ArmyRobot_DeathSoundHeadShotBackwards_Asset
 		}
 		}
 		// Runs only if the range and the cases drift apart. C# still needs a return on every path.
-		WwiseClipInfo fout = ArmyRobot_DeathSoundHeadShotBackwards_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_DeathSoundHeadShotBackwards_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

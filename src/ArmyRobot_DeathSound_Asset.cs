@@ -27,9 +27,9 @@ public class ArmyRobot_DeathSound_Asset
 		}
 		}
 		// Runs only if the random index falls outside the cases. This keeps every path returning.
-		WwiseClipInfo fout = ArmyRobot_DeathSound_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_DeathSound_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

@@ -28,9 +28,9 @@ public class ArmyRobot_FireGun_Asset
 		}
 		// Runs only if Random.Range and the cases fall out of step. This keeps every path
 		// returning.
-		WwiseClipInfo fout = ArmyRobot_FireGun_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_FireGun_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

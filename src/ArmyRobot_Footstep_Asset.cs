@@ -27,9 +27,9 @@ public class ArmyRobot_Footstep_Asset
 		}
 		// Runs only if the random index falls outside the cases. This keeps every path returning a
 		// clip.
-		WwiseClipInfo fout = ArmyRobot_Footstep_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_Footstep_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

@@ -47,9 +47,9 @@ public class ArmyRobot_Idle_Asset
 		}
 		}
 		// Runs only if the bound exceeds the cases. It keeps every path returning a clip.
-		WwiseClipInfo fout = ArmyRobot_Idle_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback = ArmyRobot_Idle_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{

@@ -20,9 +20,9 @@ public class DomDroid_Pounce_Asset
 		}
 		}
 		// Runs only if the random index misses both cases. This keeps every path returning.
-		WwiseClipInfo fout =	DomDroid_Pounce_01_Asset.ReturnClip ();
-		fout.volume *= volume;
-		return fout;
+		WwiseClipInfo fallback =	DomDroid_Pounce_01_Asset.ReturnClip ();
+		fallback.volume *= volume;
+		return fallback;
 	}
 	public static float ReturnAttenuation()
 	{
