@@ -396,14 +396,15 @@ namespace UnityEngine
 		{
 			MethodInfo method = FindMethod(m.GetType(), methodName);
 			if (method == null) return false;
-			object[] args = new object[method.GetParameters().Length];
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] args = new object[parameters.Length];
 			// A null reaches a value-type parameter as its zero.
 			if (args.Length == 1) args[0] = value;
 			try
 			{
 				// The engine passes the value as it is: an int does not widen to a float parameter.
-				if (value != null && args.Length == 1 && !method.GetParameters()[0].ParameterType.IsInstanceOfType(value))
-					throw new ArgumentException(value.GetType() + " for " + methodName + "(" + method.GetParameters()[0].ParameterType + ")");
+				if (value != null && args.Length == 1 && !parameters[0].ParameterType.IsInstanceOfType(value))
+					throw new ArgumentException(value.GetType() + " for " + methodName + "(" + parameters[0].ParameterType + ")");
 				object result = method.Invoke(m, args);
 				IEnumerator routine = result as IEnumerator;
 				if (routine != null) StartCoroutine(m, routine, null);
