@@ -266,9 +266,6 @@ public static void EnemySpottedPlayer()
         Debug.Log("Enemy spotted player combat music");
         if(!inCombat)
             {
-            // Set before SetMusicState, so here the combat state is only recorded, unlike the
-            // overload above.
-            inCombat=true;
             if(Application.loadedLevelName=="Level1")
                 {
                 SetMusicState("Area1_Music","combat");
@@ -277,6 +274,7 @@ public static void EnemySpottedPlayer()
                 {
                 SetMusicState("E2_Music","Combat");
                 }
+            inCombat=true;
             }
         }
     }

@@ -344,6 +344,7 @@ public class LevelTests : GameTest
 			spawner.spawnMessages = new string[] { "Init_IdleLeft", "Init_IdleLeft" };
 			spawner.stuffToEnable = new GameObject[0];
 			spawner.linkFriends = true;
+			spawner.addAllToAudioWrapper = true;
 			spawner.parent = spawner.gameObject;
 		});
 
@@ -358,6 +359,8 @@ public class LevelTests : GameTest
 		Shoot(robots[0].hitColliderBody, 0.2f);
 		Assert.Equal(0.8f, robots[0].energy, 3);
 		Assert.All(robots, r => Assert.True(r.aggro));
+		// Put on the music's aggro list by the spawner, they still turn the music to combat.
+		Assert.Equal("Combat", AudioWrapper.E2_Music);
 		Host.Run(1f);
 		Assert.All(robots, r => Assert.NotNull(r.gameObject.GetComponent("ArmyRobot_FireGun")));
 		Assert.All(robots, r => Assert.True(r.thisShot > 1));
