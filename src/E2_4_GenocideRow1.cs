@@ -19,6 +19,7 @@ public string stateGroupName = string.Empty;
 public string lastSavedState = string.Empty;
 
 private float volume = 1.0f;
+private float strVolume = 1.0f;
 private float busVolume = 1.0f;
 private float pitch = 1.0f;
 private float busPitch = 1.0f;
@@ -76,15 +77,14 @@ audioE2_4_GenocideRow1_Asset.loop = info.loop;
 audioE2_4_GenocideRow1_Asset.Play();
 }
 
-// When the second clip is not "NULL", its state name and volume overwrite the main clip's. Later
-// bus changes scale both sources by this volume.
+// When the second clip is not "NULL", its state name overwrites the main clip's.
 WwiseClipInfo info1 = E2_4_Genocide_Str_Asset.ReturnClip();
 if (info1.clipName != "NULL") {
 lastSavedState = info1.initialStateName;
 audioE2_4_Genocide_Str_Asset.clip = Resources.Load("SFX/" + info1.clipName) as AudioClip;
 // For example, a clip volume of 0.7 with a bus volume of 1.0 gives 0.7.
 audioE2_4_Genocide_Str_Asset.volume = info1.volume * busVolume;
-volume = info1.volume;
+strVolume = info1.volume;
 audioE2_4_Genocide_Str_Asset.pitch = info1.pitch * busPitch;
 pitch = info1.pitch;
 audioE2_4_Genocide_Str_Asset.loop = info1.loop;
@@ -167,11 +167,11 @@ busPitch = newPitch;
 
 public void AdjustVolumeFromBus(float newVolume) {
 if (audioE2_4_GenocideRow1_Asset != null) {
-// Both sources are set to the same level: stored volume times bus volume.
+// Each source is set to its own stored volume times bus volume.
 audioE2_4_GenocideRow1_Asset.volume = newVolume * volume;
 }
 if (audioE2_4_Genocide_Str_Asset != null) {
-audioE2_4_Genocide_Str_Asset.volume = newVolume * volume;
+audioE2_4_Genocide_Str_Asset.volume = newVolume * strVolume;
 }
 
 busVolume = newVolume;
@@ -217,7 +217,6 @@ WwiseClipInfo info = E2_4_GenocideRow1_Asset.ReturnClip();
 if (info.clipName != "NULL") {
 volume = info.volume;
 float fadeTime = E2_4_GenocideRow1_Asset.ReturnFadeInTime();
-// Assigning volume here also sets the level that bus updates apply to the second source.
 float targetVolume = volume * busVolume;
 
 audioE2_4_GenocideRow1_Asset.volume = 0;
@@ -234,8 +233,7 @@ yield return null;
 
 audioE2_4_GenocideRow1_Asset.volume = targetVolume;
 } else {
-// A "NULL" clip mutes the main source, and the zeroed volume also mutes the second source on the
-// next bus update.
+// A "NULL" clip mutes the main source, and the zeroed volume keeps it muted on the next bus update.
 audioE2_4_GenocideRow1_Asset.volume = 0;
 volume = 0;
 }

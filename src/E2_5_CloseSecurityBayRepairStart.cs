@@ -17,6 +17,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 	public string lastSavedState;
 
 	private float volume;
+	private float repairVolume;
+	private float offVolume;
 	private float busVolume;
 	private float pitch;
 	private float busPitch;
@@ -26,6 +28,8 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 		stateGroupName = string.Empty;
 		lastSavedState = string.Empty;
 		volume = 1;
+		repairVolume = 1;
+		offVolume = 1;
 		busVolume = 1;
 		pitch = 1;
 		busPitch = 1;
@@ -106,14 +110,12 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 						ACInfo_E2_5_CloseSecurityBay_Repair_Asset = E2_5_CloseSecurityBay_Repair_Asset.ReturnClip();
 			if (ACInfo_E2_5_CloseSecurityBay_Repair_Asset.clipName != "NULL")
 			{
-				// Each clip that loads overwrites lastSavedState, volume and pitch, so the
-				// values from the last clip that loads, usually the Off clip, are the ones kept.
+				// Each clip that loads overwrites lastSavedState and pitch, so the values from
+				// the last clip that loads, usually the Off clip, are the ones kept.
 				lastSavedState = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.initialStateName;
 				audioE2_5_CloseSecurityBay_Repair_Asset.clip = Resources.Load("SFX/" + ACInfo_E2_5_CloseSecurityBay_Repair_Asset.clipName) as AudioClip;
 				audioE2_5_CloseSecurityBay_Repair_Asset.volume = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.volume*busVolume;
-				// Because this shared volume is overwritten, AdjustVolumeFromBus later gives all
-				// three sources the volume of the last clip that loaded.
-				volume = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.volume;
+				repairVolume = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.volume;
 				audioE2_5_CloseSecurityBay_Repair_Asset.pitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch*busPitch;
 				pitch = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.pitch;
 																audioE2_5_CloseSecurityBay_Repair_Asset.loop = ACInfo_E2_5_CloseSecurityBay_Repair_Asset.loop;
@@ -128,7 +130,7 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 				lastSavedState = ACInfo_E2_5_CloseSecurityBayOff_Asset.initialStateName;
 				audioE2_5_CloseSecurityBayOff_Asset.clip = Resources.Load("SFX/" + ACInfo_E2_5_CloseSecurityBayOff_Asset.clipName) as AudioClip;
 				audioE2_5_CloseSecurityBayOff_Asset.volume = ACInfo_E2_5_CloseSecurityBayOff_Asset.volume*busVolume;
-				volume = ACInfo_E2_5_CloseSecurityBayOff_Asset.volume;
+				offVolume = ACInfo_E2_5_CloseSecurityBayOff_Asset.volume;
 				audioE2_5_CloseSecurityBayOff_Asset.pitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch*busPitch;
 				pitch = ACInfo_E2_5_CloseSecurityBayOff_Asset.pitch;
 																audioE2_5_CloseSecurityBayOff_Asset.loop = ACInfo_E2_5_CloseSecurityBayOff_Asset.loop;
@@ -236,13 +238,11 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 																}
 		if (audioE2_5_CloseSecurityBay_Repair_Asset != null)
 		{
-			// A single stored volume is applied to all three sources, so sources whose clips had
-			// different volumes end up at the same level.
-			audioE2_5_CloseSecurityBay_Repair_Asset.volume = newVolume*volume;
+			audioE2_5_CloseSecurityBay_Repair_Asset.volume = newVolume*repairVolume;
 																}
 		if (audioE2_5_CloseSecurityBayOff_Asset != null)
 		{
-			audioE2_5_CloseSecurityBayOff_Asset.volume = newVolume*volume;
+			audioE2_5_CloseSecurityBayOff_Asset.volume = newVolume*offVolume;
 																}
 		busVolume = newVolume;
 	}
@@ -291,8 +291,6 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 		WwiseClipInfo info = E2_5_CloseSecurityBay_Asset.ReturnClip();
 		if (info.clipName != "NULL")
 		{
-			// This replaces the shared volume, which the other two sources also use on the next
-			// bus change.
 			volume = info.volume;
 			float fadeTime = E2_5_CloseSecurityBay_Asset.ReturnFadeInTime();
 			float targetVolume = volume * busVolume;
@@ -313,8 +311,7 @@ public class E2_5_CloseSecurityBayRepairStart : AudioEvent
 		}
 		else
 		{
-			// With no clip for the state, the first source is muted, and setting the shared volume
-			// to 0 also silences the other two on the next bus change.
+			// With no clip for the state, the first source is muted and stays so on bus changes.
 			audioE2_5_CloseSecurityBay_Asset.volume = 0;
 			volume = 0;
 		}

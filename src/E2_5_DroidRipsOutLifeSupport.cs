@@ -18,6 +18,7 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 	public string lastSavedState= string.Empty;
 	
 	private float volume = 1f;
+	private float lifeSupportVolume = 1f;
 	private float busVolume = 1f;
 	private float pitch = 1f;
 	private float busPitch = 1f;
@@ -70,8 +71,8 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 
 	public override void PlayEvent()
 	{
-		// Both sources share one volume and lastSavedState, so the second clip's values overwrite
-		// the first's when both are present.
+		// Both sources share one lastSavedState, so the second clip's value overwrites the first's
+		// when both are present.
 		if(init==true) {
 			WwiseClipInfo clip = SlowDownTime_Asset.ReturnClip();
 			// The literal "NULL" marks an asset with no clip; the source is then left silent.
@@ -93,7 +94,7 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 				lastSavedState = clip_1.initialStateName;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.clip = Resources.Load("SFX/" + clip_1.clipName) as AudioClip;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.volume = clip_1.volume * busVolume;
-				volume = clip_1.volume;
+				lifeSupportVolume = clip_1.volume;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.pitch = clip_1.pitch * busPitch;
 				pitch = clip_1.pitch;
 				audioE2_5_DroidRipsOutLifeSupport_Asset.loop = clip_1.loop;
@@ -168,7 +169,7 @@ public class E2_5_DroidRipsOutLifeSupport : AudioEvent
 			audioSlowDownTime_Asset.volume = newVolume * volume;
 		}
 		if(audioE2_5_DroidRipsOutLifeSupport_Asset != null) {
-			audioE2_5_DroidRipsOutLifeSupport_Asset.volume = newVolume * volume;
+			audioE2_5_DroidRipsOutLifeSupport_Asset.volume = newVolume * lifeSupportVolume;
 		}
 		busVolume = newVolume;
 	}

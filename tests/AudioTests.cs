@@ -87,11 +87,19 @@ public class AudioTests : GameTest, IDisposable
 		AudioWrapper.PostEvent("E2_2_SlugBloodDrip", go);
 		AudioSource source = go.GetComponent<AudioSource>();
 		float clipPitch = source.pitch;
+		// Two sources in one event, the second clip quieter: each keeps its own level.
+		GameObject row = new GameObject("Row");
+		E2_4_Genocide_Str_Asset.volume = 0.5f;
+		try { AudioWrapper.PostEvent("E2_4_GenocideRow1", row); }
+		finally { E2_4_Genocide_Str_Asset.volume = 1f; }
+		AudioSource[] rowSources = row.transform.GetComponentsInChildren<AudioSource>();
 
 		Master_Audio_Bus_Bus.instance.SetVolume(0f, 0f, 0.5f);
 		Environmental_Bus.instance.SetPitch(0f, 0f, 0.5f);
 		Assert.Equal(0.2511886f * 0.5f, source.volume, 5);
 		Assert.Equal(clipPitch * 0.5f, source.pitch, 5);
+		Assert.Equal(0.5f, rowSources[0].volume, 5);
+		Assert.Equal(0.25f, rowSources[1].volume, 5);
 
 		// Posted again while the bus is down and slowed: the new variant plays at both.
 		Host.Run(0.6f);
