@@ -19,6 +19,7 @@ public class Area1_RatExplode : AudioEvent {
     public string stateGroupName = string.Empty;
 	public string lastSavedState = string.Empty;
 	private float volume = 1f;
+	private float scaredVolume = 1f;
 	private float busVolume = 1f;
 	private float pitch = 1f;
 	private float busPitch = 1f;
@@ -97,8 +98,8 @@ public class Area1_RatExplode : AudioEvent {
             }
             // Rat_ScaredOnElevator
             WwiseClipInfo _rat_ScaredOnElevator_SampleToPlayOnAwake = Area1_RatScaredOnElevator_Asset.ReturnClip();
-            // This block runs after the explode block, so when both clips exist its state and
-            // volume replace the values stored above.
+            // This block runs after the explode block, so when both clips exist its state
+            // replaces the one stored above.
             if (_rat_ScaredOnElevator_SampleToPlayOnAwake.clipName != "NULL") {
                 // Save off current state for future comparison
                 lastSavedState = _rat_ScaredOnElevator_SampleToPlayOnAwake.initialStateName;
@@ -106,9 +107,7 @@ public class Area1_RatExplode : AudioEvent {
                 audioArea1_RatScaredOnElevator_Asset.clip = Resources.Load("SFX/" + _rat_ScaredOnElevator_SampleToPlayOnAwake.clipName) as AudioClip;
                 // Set volume
                 audioArea1_RatScaredOnElevator_Asset.volume = _rat_ScaredOnElevator_SampleToPlayOnAwake.volume * busVolume;
-                // The shared volume field now holds this clip's value, and bus changes apply it to
-                // both sources.
-                volume = _rat_ScaredOnElevator_SampleToPlayOnAwake.volume;
+                scaredVolume = _rat_ScaredOnElevator_SampleToPlayOnAwake.volume;
                 // Set pitch
                 audioArea1_RatScaredOnElevator_Asset.pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch * busPitch;
                 pitch = _rat_ScaredOnElevator_SampleToPlayOnAwake.pitch;
@@ -179,9 +178,9 @@ public class Area1_RatExplode : AudioEvent {
 	}
 	
     public void AdjustVolumeFromBus(float newVolume) {
-		// Both sources get the same product, e.g. bus 0.5 * volume 0.6 = 0.3.
+		// Each source gets its own clip volume times the bus, e.g. bus 0.5 * volume 0.6 = 0.3.
 		if (audioArea1_RatExplode_Asset != null) {audioArea1_RatExplode_Asset.volume = (newVolume * volume);}
-		if (audioArea1_RatScaredOnElevator_Asset != null) {audioArea1_RatScaredOnElevator_Asset.volume = (newVolume * volume);}
+		if (audioArea1_RatScaredOnElevator_Asset != null) {audioArea1_RatScaredOnElevator_Asset.volume = (newVolume * scaredVolume);}
 		busVolume = newVolume;
     }
     

@@ -17,6 +17,7 @@ public class E2_3_CarsLoop : AudioEvent {
 	public string lastSavedState=string.Empty;
 	
 	private float volume = 1;
+	private float carsStartVolume = 1;
 	private float busVolume = 1;
 	
 	private float pitch = 1;
@@ -75,8 +76,8 @@ public class E2_3_CarsLoop : AudioEvent {
 		audioE2_3_CarsLoop_Asset.loop = a.loop;
 			audioE2_3_CarsLoop_Asset.Play();
 		}
-				// Runs after the loop clip, so when both clips are set, the start clip's volume
-				// and initial state overwrite the loop's stored values.
+				// Runs after the loop clip, so when both clips are set, the start clip's initial
+				// state overwrites the loop's stored one.
 				WwiseClipInfo b = E2_3_CarsStart_Asset.ReturnClip();
 		if(b.clipName != "NULL") {
 		// When both clips play, the later one's initial state is the one kept for state
@@ -84,8 +85,7 @@ public class E2_3_CarsLoop : AudioEvent {
 		lastSavedState = b.initialStateName;
 		audioE2_3_CarsStart_Asset.clip = Resources.Load("SFX/" + b.clipName) as AudioClip;
 		audioE2_3_CarsStart_Asset.volume = b.volume * busVolume;
-		// From here on, bus volume changes rescale both sources by this start-clip volume.
-		volume = b.volume;
+		carsStartVolume = b.volume;
 		audioE2_3_CarsStart_Asset.pitch = b.pitch * busPitch;
 		pitch = b.pitch;
 		audioE2_3_CarsStart_Asset.loop = b.loop;
@@ -153,15 +153,14 @@ public class E2_3_CarsLoop : AudioEvent {
     }
 
     /// <summary>
-    /// Both sources are set to the same product of bus volume and the single stored volume, even if
-    /// their clip volumes differed.
+    /// Each source is set to the product of bus volume and its own stored clip volume.
     /// </summary>
     public void AdjustVolumeFromBus(float newVolume) {
 		if (audioE2_3_CarsLoop_Asset != null) {
         audioE2_3_CarsLoop_Asset.volume = newVolume * volume;
 		}
 				if (audioE2_3_CarsStart_Asset != null) {
-        audioE2_3_CarsStart_Asset.volume = newVolume * volume;
+        audioE2_3_CarsStart_Asset.volume = newVolume * carsStartVolume;
 		}
         busVolume = newVolume;
     }

@@ -19,6 +19,7 @@ public string stateGroupName = string.Empty;
 public string lastSavedState = string.Empty;
 
 private float volume = 1.0f;
+private float loopVolume = 1.0f;
 private float busVolume = 1.0f;
 private float pitch = 1.0f;
 private float busPitch = 1.0f;
@@ -77,16 +78,15 @@ audioE2_4_GeneratorsPower_Asset.loop = info.loop;
 audioE2_4_GeneratorsPower_Asset.Play();
 }
 
-// The loop source is handled after the main one. When its clip is not "NULL", its state name and
-// volume overwrite what the main clip stored, so bus changes then scale both sources by the loop
-// clip's volume.
+// The loop source is handled after the main one. When its clip is not "NULL", its state name
+// overwrites what the main clip stored.
 WwiseClipInfo info1 = E2_4_GeneratorsPower_loop_Asset.ReturnClip();
 if (info1.clipName != "NULL") {
 lastSavedState = info1.initialStateName;
 audioE2_4_GeneratorsPower_loop_Asset.clip = Resources.Load("SFX/" + info1.clipName) as AudioClip;
 // For example, a clip volume of 0.6 with a bus volume of 0.5 gives 0.3.
 audioE2_4_GeneratorsPower_loop_Asset.volume = info1.volume * busVolume;
-volume = info1.volume;
+loopVolume = info1.volume;
 audioE2_4_GeneratorsPower_loop_Asset.pitch = info1.pitch * busPitch;
 pitch = info1.pitch;
 audioE2_4_GeneratorsPower_loop_Asset.loop = info1.loop;
@@ -169,11 +169,11 @@ busPitch = newPitch;
 
 public void AdjustVolumeFromBus(float newVolume) {
 if (audioE2_4_GeneratorsPower_Asset != null) {
-// Both sources get the single stored volume times the bus volume, so they end up at equal levels.
+// Each source gets its own stored volume times the bus volume.
 audioE2_4_GeneratorsPower_Asset.volume = newVolume * volume;
 }
 if (audioE2_4_GeneratorsPower_loop_Asset != null) {
-audioE2_4_GeneratorsPower_loop_Asset.volume = newVolume * volume;
+audioE2_4_GeneratorsPower_loop_Asset.volume = newVolume * loopVolume;
 }
 
 busVolume = newVolume;
@@ -220,8 +220,7 @@ WwiseClipInfo info = E2_4_GeneratorsPower_Asset.ReturnClip();
 if (info.clipName != "NULL") {
 volume = info.volume;
 float fadeTime = E2_4_GeneratorsPower_Asset.ReturnFadeInTime();
-// The fade-in target is the new clip volume times the current bus volume. Assigning volume here
-// also changes the level that bus updates apply to the loop source.
+// The fade-in target is the new clip volume times the current bus volume.
 float targetVolume = volume * busVolume;
 
 audioE2_4_GeneratorsPower_Asset.volume = 0;
@@ -238,8 +237,7 @@ yield return null;
 
 audioE2_4_GeneratorsPower_Asset.volume = targetVolume;
 } else {
-// A "NULL" clip mutes the main source, and the zeroed volume also mutes the loop source on the
-// next bus update.
+// A "NULL" clip mutes the main source, and the zeroed volume keeps it muted on the next bus update.
 audioE2_4_GeneratorsPower_Asset.volume = 0;
 volume = 0;
 }

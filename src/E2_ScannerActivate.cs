@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drives two sources from one event, the activation sound and the scan sound, sharing one bus, one
-/// volume and one state.
+/// Drives two sources from one event, the activation sound and the scan sound, sharing one bus and
+/// one state.
 /// </summary>
 public class E2_ScannerActivate : AudioEvent {
 	
@@ -23,6 +23,7 @@ public class E2_ScannerActivate : AudioEvent {
 		[HideInInspector]public string stateGroupName = string.Empty;
 		[HideInInspector]public string lastSavedState = string.Empty;
 		private float volume = 1f;
+		private float scanVolume = 1f;
 		private float busVolume = 1f;
 		private float pitch = 1f;
 		private float busPitch = 1f;
@@ -111,12 +112,11 @@ public class E2_ScannerActivate : AudioEvent {
 				info2 = E2_ScannerActivate_Scan_Asset.ReturnClip();
 				if (info2.clipName != "NULL") 
 				{
-					// The second clip overwrites the state and volume from the first, so later bus
-					// changes scale both sources by the scan clip's volume.
+					// The second clip overwrites the state from the first.
 					lastSavedState = info2.initialStateName;
 					audioE2_ScannerActivate_Scan_Asset.clip = Resources.Load("SFX/" + info2.clipName) as AudioClip;
 					audioE2_ScannerActivate_Scan_Asset.volume = info2.volume * busVolume;
-					volume = info2.volume;
+					scanVolume = info2.volume;
 					audioE2_ScannerActivate_Scan_Asset.pitch = info2.pitch * busPitch;
 					pitch = info2.pitch;
 					audioE2_ScannerActivate_Scan_Asset.loop = info2.loop;
@@ -202,14 +202,13 @@ public class E2_ScannerActivate : AudioEvent {
 		
 			if(audioE2_ScannerActivate_Asset != null)
 			{			
-				// Both sources share the single volume field, so they end up at the same level
-				// after any bus change, even if their clip volumes differ.
+				// Each source keeps its own clip volume under the bus.
 				audioE2_ScannerActivate_Asset.volume = newVolume * volume;
 			}
 				
 			if(audioE2_ScannerActivate_Scan_Asset != null)
 			{			
-				audioE2_ScannerActivate_Scan_Asset.volume = newVolume * volume;
+				audioE2_ScannerActivate_Scan_Asset.volume = newVolume * scanVolume;
 			}
 			
 			busVolume = newVolume;

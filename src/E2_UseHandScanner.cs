@@ -17,6 +17,7 @@ public class E2_UseHandScanner : AudioEvent
 	    public string stateGroupName = string.Empty;
 	    public string lastSavedState = string.Empty;
 	    float volume = 1.0f;
+	    float goreVolume = 1.0f;
 	    float busVolume = 1.0f;
 	    float pitch = 1.0f;
 	    float busPitch = 1.0f;
@@ -80,8 +81,8 @@ WwiseClipInfo wwiseClipInfo = E2_UseHandScanner_Asset.ReturnClip();
             	audioE2_UseHandScanner_Asset.loop = wwiseClipInfo.loop;
 	            audioE2_UseHandScanner_Asset.Play();
             }
-// The second clip runs after the first, so when both exist, its state name, volume and pitch
-// overwrite the fields set just above.
+// The second clip runs after the first, so when both exist, its state name and pitch overwrite the
+// fields set just above.
 WwiseClipInfo wwiseClipInfo_Gore = E2_HandScanner_Gore_Asset.ReturnClip();
             if(wwiseClipInfo_Gore.clipName != "NULL")
             {
@@ -89,7 +90,7 @@ WwiseClipInfo wwiseClipInfo_Gore = E2_HandScanner_Gore_Asset.ReturnClip();
 	            audioE2_HandScanner_Gore_Asset.clip = (Resources.Load("SFX/" + wwiseClipInfo_Gore.clipName) as AudioClip);
 	            audioE2_HandScanner_Gore_Asset.volume = wwiseClipInfo_Gore.volume * busVolume;
 
-	            volume = wwiseClipInfo_Gore.volume;
+	            goreVolume = wwiseClipInfo_Gore.volume;
 	            // Both sources share the one pitch field, which this clip's pitch overwrites, so a
 	            // bus pitch change scales both alike.
 	            audioE2_HandScanner_Gore_Asset.pitch = wwiseClipInfo_Gore.pitch * busPitch;
@@ -173,9 +174,7 @@ audioE2_HandScanner_Gore_Asset.Stop();
             }
             if (audioE2_HandScanner_Gore_Asset != null)
             {
-                // Both sources are rescaled by the one shared volume field, which holds whichever
-                // clip volume PlayEvent set last.
-                audioE2_HandScanner_Gore_Asset.volume = newVolume * volume;
+                audioE2_HandScanner_Gore_Asset.volume = newVolume * goreVolume;
             }
             busVolume = newVolume;
         }

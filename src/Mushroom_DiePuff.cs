@@ -23,6 +23,7 @@ public class Mushroom_DiePuff : AudioEvent  {
 	/// product, e.g. 0.8 * 0.5 = 0.4.
 	/// </summary>
 	float volume = 1.0f;
+	float puffVolume = 1.0f;
 	float busVolume = 1.0f;
 	float pitch = 1.0f;
 	float busPitch = 1.0f;
@@ -105,13 +106,13 @@ public class Mushroom_DiePuff : AudioEvent  {
 			}
 			
 			// This block runs after the DieNoPuff block and writes the same fields. When both
-			// clips exist, volume and lastSavedState end up holding the Puff values.
+			// clips exist, lastSavedState ends up holding the Puff value.
 			currentClip = Mushroom_Puff_Asset.ReturnClip();		
 			if(currentClip.clipName != "NULL") {
 				lastSavedState = currentClip.initialStateName;
 				audioMushroom_Puff_Asset.clip = Resources.Load("SFX/" + currentClip.clipName) as AudioClip;	
 				audioMushroom_Puff_Asset.volume = currentClip.volume * busVolume;
-				volume = currentClip.volume;
+				puffVolume = currentClip.volume;
 				
 				audioMushroom_Puff_Asset.pitch = currentClip.pitch * busPitch;
 				pitch = currentClip.pitch;
@@ -199,7 +200,7 @@ public class Mushroom_DiePuff : AudioEvent  {
 			audioMushroom_DieNoPuff_Asset.volume = (newVolume * volume);
 		}
 		if(audioMushroom_Puff_Asset != null) {
-			audioMushroom_Puff_Asset.volume = (newVolume * volume);
+			audioMushroom_Puff_Asset.volume = (newVolume * puffVolume);
 		}
 				
 		busVolume = newVolume;

@@ -627,6 +627,8 @@ public class E2_3_LadyBeginsWalk : AudioEvent
 	
 	private float volume = 1;
 	
+	private float loopVolume = 1;
+	
 	private float busVolume = 1;
 	
 	private float pitch = 1;
@@ -694,9 +696,9 @@ public class E2_3_LadyBeginsWalk : AudioEvent
 				// load in the clip from the game's resources directory
 				audioE2_3_LadyBeginsWalkLoop_Asset.clip = Resources.Load("SFX/" + temp2.clipName) as AudioClip;
 				audioE2_3_LadyBeginsWalkLoop_Asset.volume = temp2.volume*busVolume;
-				// volume and pitch end up holding the loop clip's values, so later bus changes
-				// scale both sources by the loop clip's volume.
-				volume = temp2.volume;
+				// pitch ends up holding the loop clip's value, so later bus changes scale both
+				// sources by the loop clip's pitch; its volume is kept apart.
+				loopVolume = temp2.volume;
 				audioE2_3_LadyBeginsWalkLoop_Asset.pitch = temp2.pitch*busPitch;
 				pitch = temp2.pitch;
 				audioE2_3_LadyBeginsWalkLoop_Asset.loop = temp2.loop;
@@ -780,9 +782,9 @@ public class E2_3_LadyBeginsWalk : AudioEvent
 		}
 		if(audioE2_3_LadyBeginsWalkLoop_Asset != null)
 		{
-			// Both sources get the same product, newVolume times the last stored clip volume; a
-			// bus volume of 0.5 with a clip volume of 0.8 sets each to 0.4.
-			audioE2_3_LadyBeginsWalkLoop_Asset.volume = newVolume*volume;
+			// Each source gets newVolume times its own stored clip volume; a bus volume of 0.5
+			// with a clip volume of 0.8 sets it to 0.4.
+			audioE2_3_LadyBeginsWalkLoop_Asset.volume = newVolume*loopVolume;
 		}
 
 		busVolume = newVolume;
